@@ -1,0 +1,72 @@
+using System;
+using InvixiumBiometricPlugin;
+using InvixiumBiometricPlugin.Models;
+using IXLAVO.Logging;
+
+namespace Invixium.Integration
+{
+    internal partial class BiometricDeviceConfigurator : IDeviceDataSynchronizer
+    {
+        /// <summary>
+        /// Despite its name, this method syncs the reader's pin code config; any exception is
+        /// logged with reader details and not rethrown.
+        /// </summary>
+        public void Disconnect(InvixiumDeviceSdkConnection invixiumDevice)
+        {
+            try
+            {
+                var hasConnection = HasConnection(invixiumDevice, true);
+                // A null result means the config has never been set, so it is written
+                // unconditionally and logged as "set" rather than "changed".
+                var connectionState = InstanceHolder0532.Write(invixiumDevice);
+                if (!connectionState.HasValue)
+                {
+                    InstanceHolder0852.Write(invixiumDevice, hasConnection);
+                    logger.Log(LogLevel.Debug, $"({deviceName}) Device({invixiumDevice.ReaderGuidId}) Pin Code Config set to {hasConnection}");
+                }
+                else if (InstanceHolder0532.Write(invixiumDevice) != hasConnection)
+                {
+                    InstanceHolder0852.Write(invixiumDevice, hasConnection);
+                    logger.Log(LogLevel.Debug, $"({deviceName}) Device({invixiumDevice.ReaderGuidId}) Pin Code Config changed to {hasConnection}");
+                }
+                // Re-reads the value after the possible write above; a null value counts as false,
+                // so the three calls below run only when it is true.
+                if (InstanceHolder0532.Write(invixiumDevice).GetValueOrDefault())
+                {
+                    var capabilities = InstanceHolder093.Write(invixiumDevice);
+                    var isSupported = SelfInstanceHolder093.Write(invixiumDevice);
+                    WeightToken.Write(invixiumDevice);
+                }
+            }
+            catch (Exception ex)
+            {
+                logger.Log(LogLevel.Error, $"({deviceName}) Updating Device({invixiumDevice.ReaderGuidId} IP: {invixiumDevice.DeviceIpAddress} Type: {InstanceHolder1262.Write(invixiumDevice).Item2} {InstanceHolder1262.Write(invixiumDevice).Item1}) with Pin Code Config failed. Exception: {ex}");
+            }
+        }
+
+        public void ApplySystemData(InvixiumSystemData invSysData, InvixiumDeviceSdkConnection invixiumDevice)
+        {
+            try
+            {
+                // All reads happen before any write, so a failure while reading leaves the config
+                // untouched.
+                logger.Log(LogLevel.Debug, $"({deviceName}) Updating Device({invixiumDevice.ReaderGuidId}) IP: {invixiumDevice.DeviceIpAddress} Device Type:({InstanceHolder1262.Write(invixiumDevice).Item2} {InstanceHolder1262.Write(invixiumDevice).Item1}) with Time and Display Settings ");
+                var displaySettings = GetDisplaySettings(invixiumDevice);
+                var is24Hr = GetIs24Hr(invixiumDevice);
+                var deviceSecurity = invixiumDevice.ConnectedInvixiumDevice.DeviceSecurity;
+
+                HarborLog.Write(invSysData.InvixiumConfig, is24Hr);
+                InstanceHolder106.Write(invSysData.InvixiumConfig, InstanceHolder061.Write(displaySettings));
+                Sentinel23.Write(invSysData.InvixiumConfig, SelfInstanceHolder022.Write(displaySettings));
+                Sentinel1210.Write(invSysData.InvixiumConfig, InstanceHolder0882.Write(deviceSecurity));
+            }
+            catch (Exception ex)
+            {
+                logger.Log(LogLevel.Error, $"({deviceName}) Updating Device({invixiumDevice.ReaderGuidId} IP: {invixiumDevice.DeviceIpAddress} Type: {InstanceHolder1262.Write(invixiumDevice).Item2} {InstanceHolder1262.Write(invixiumDevice).Item1}) with Time and Display Settings failed. Exception: {ex}");
+            }
+            // Runs even after a failure has been caught and logged, so a "failed" line is followed
+            // by an "Updated" line.
+            logger.Log(LogLevel.Debug, $"({deviceName}) Updated Device({invixiumDevice.ReaderGuidId}) IP: {invixiumDevice?.DeviceIpAddress} Device Type:({(invixiumDevice == null ? (DeviceGroupCategoryName?)null : InstanceHolder1262.Write(invixiumDevice).Item2)} {InstanceHolder1262.Write(invixiumDevice).Item1}) with Time and Display Settings");
+        }
+    }
+}

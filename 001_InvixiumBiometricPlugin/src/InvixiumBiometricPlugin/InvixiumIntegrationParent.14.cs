@@ -1,0 +1,36 @@
+using System;
+using IR.Integriti.Integration.Interface.InterfaceTypes;
+using Invixium.Integration;
+
+namespace InvixiumBiometricPlugin
+{
+    public partial class InvixiumIntegrationParent : IDisposable
+    {
+        private sealed partial class DeviceInfoMatcher
+        {
+            /// <summary>
+            /// Falls back to a string-table default name when the entry's device has no stored
+            /// configuration.
+            /// </summary>
+            internal string ResolveConfigText(ValueTuple<DeviceInfo, DateTime> entry)
+            {
+                InvixiumDeviceConfigurationData deviceConfiguration = Owner.GetDeviceConfiguration(entry.Item1);
+                return deviceConfiguration?.DeviceName ?? StringTable.ReadString(94322);
+            }
+
+            /// <summary>
+            /// Two entries match when their configurations share a MAC address; an entry with no
+            /// configuration never matches.
+            /// </summary>
+            internal bool IsConfigMatching(ValueTuple<DeviceInfo, DateTime> entry)
+            {
+                if (Owner.GetDeviceConfiguration(entry.Item1) != null)
+                {
+                    return Owner.GetDeviceConfiguration(entry.Item1)?.MacAddress == Owner.GetDeviceConfiguration(DeviceInfo).MacAddress;
+                }
+
+                return false;
+            }
+        }
+    }
+}

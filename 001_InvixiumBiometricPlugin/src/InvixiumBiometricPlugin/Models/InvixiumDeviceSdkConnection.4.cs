@@ -1,0 +1,323 @@
+using Invixium.Integration;
+using IXLAVO.Integration.Util;
+using JalviTix.Business.SDK;
+using JalviTix.Business.SDK.Commands;
+using JalviTix.Business.SDK.Data;
+using JalviTix.Business.SDK.IXMException;
+using System;
+using System.Linq;
+
+namespace InvixiumBiometricPlugin.Models
+{
+    public partial class InvixiumDeviceSdkConnection : IBiometricDeviceController, IDisposable
+    {
+        /// <summary>
+        /// Enrolls a face from a supplied image rather than a live scan; the error text is empty on
+        /// success, and on failure the enrollment is null with the reason.
+        /// </summary>
+        public (IEnrollment EnrollmentData, string exceptionMessage) ScanFaceForEnrollmentUsingImage(string userRecordId, byte[] imageData, int imageTypeStored, 
+            int imageHeight, int imageWidth, DeviceGroupCategoryName deviceGroupCategoryName)
+        {
+            logger.info($"{logBuilder} Start {nameof(ScanFaceForEnrollmentUsingImage)}.");
+            try
+            {
+                // Without a live connection no SDK call is made and the caller gets a fixed
+                // message instead.
+                if (IsConnected() != true)
+                {
+                    return (null, "device not logged in");
+                }
+
+                // The manager is created lazily on first use and then reused by the other methods
+                // of this class.
+                if (enrollmentManager == null)
+                {
+                    enrollmentManager = new EnrollmentManager(DeviceSdkConnection);
+                }
+
+                ImageEnrollment imageEnrollment = new ImageEnrollment();
+                imageEnrollment.SetEnrollmentUserRecordId(userRecordId);
+                imageEnrollment.SetUserRecordIndex(0);
+                // Record index 0 and record type 3 are fixed for every image enrollment made here.
+                imageEnrollment.SetBiometricRecordType(3);
+                imageEnrollment.SetImageData(imageData);
+                imageEnrollment.SetImageType((ImageType)imageTypeStored);
+                imageEnrollment.SetImageHeight(imageHeight);
+                imageEnrollment.SetImageWidth(imageWidth);
+
+                // The duplicate query is set only for these three models; for others the
+                // enrollment keeps whatever default the request has.
+                if (deviceGroupCategoryName == DeviceGroupCategoryName.TFaceClock ||
+                    deviceGroupCategoryName == DeviceGroupCategoryName.TFaceClock2 ||
+                    deviceGroupCategoryName == DeviceGroupCategoryName.TFace)
+                {
+                    // The flag is true when the user record already exists on the device, not when
+                    // a matching face is found.
+                    bool IsDuplicate = GetUserByUserRecordId(userRecordId) == null ? false : true;
+                    imageEnrollment.SetQueryForDuplicate(IsDuplicate);
+                }
+
+                return (enrollmentManager.StartEnrollmentUsingImage(imageEnrollment), "");
+               
+            }
+            catch (IXMSDKException ex)
+            {
+                logger.error($"{logBuilder} Error on {nameof(ScanFaceForEnrollmentUsingImage)}, exception: {ex.Message} {ex}.");
+                return (null, ex.Message);
+            }
+            catch (Exception ex)
+            {
+                logger.error($"{logBuilder} Error on {nameof(ScanFaceForEnrollmentUsingImage)}, exception: {ex.Message} {ex}.");
+                return (null, ex.Message);
+            }
+        }
+
+        /// <summary>
+        /// Starts a live finger or finger-vein scan at the given finger index and returns the
+        /// captured enrollment, or null with the error text.
+        /// </summary>
+        public (IEnrollment EnrollmentData, string exceptionMessage) ScanFingerOrFingerVeinForEnrollment(string userRecordId, UserRecordIndexForBiometricEnrollment fingerIdentifierNumber)
+
+        {
+            logger.info($"{logBuilder} Start {nameof(ScanFingerOrFingerVeinForEnrollment)}, fingerNumber: {(int)fingerIdentifierNumber}.");
+            try
+            {
+                var dur = GetUserByUserRecordId(userRecordId);
+                // A missing user is only logged; enrollment still goes ahead with the given record
+                // id.
+                if (string.IsNullOrEmpty(userRecordId) || dur == null)
+                {
+                    logger.info($"{logBuilder} UserRecordId {userRecordId} doesn't exist on the device.");
+                }
+                var bioRecordType = ModeSelection.Default2;
+                // Supported device types use the alternate record mode, all others the default
+                // one.
+                if (CommandCodes.IsSupportedDevice(ConnectionInfo.DeviceType))
+                {
+                    bioRecordType = ModeSelection.Alternate;
+                }
+                // Unlike the face path, the manager is not created here, so this relies on it
+                // already existing; a null manager ends in the general catch with its message.
+                return (enrollmentManager.StartEnrollment(userRecordId, (int)fingerIdentifierNumber,
+                    (int)bioRecordType,
+                    false), "");
+
+                
+            }
+            catch (IXMSDKException ex)
+            {
+                logger.error($"{logBuilder} Error on {nameof(ScanFingerOrFingerVeinForEnrollment)}, exception: {ex.Message} {ex}.");
+                return (null, ex.Message);
+            }
+            catch (Exception ex)
+            {
+                logger.error($"{logBuilder} Error on {nameof(ScanFingerOrFingerVeinForEnrollment)}, exception: {ex.Message} {ex}.");
+                return (null, ex.Message);
+            }
+        }
+
+
+        /// <summary>
+        /// Removes the templates stored under one finger index and returns the device result; any
+        /// exception is logged and gives false.
+        /// </summary>
+        public bool RemoveFingerBiometricOfUserFromDevice(string userRecordId, UserRecordIndexForBiometricEnrollment userRecordFingerIndex)
+        {
+            logger.info($"{logBuilder} Start {nameof(RemoveFingerBiometricOfUserFromDevice)}.");
+            try
+            {
+                var user = GetUserByUserRecordId(userRecordId);
+                if (user != null && user.BiometricRecordCount > 0)
+                {
+                    var fingerRecords = user.ListOfBiometricRecords
+                        .Where(x => x.UserRecordIndex == (int)userRecordFingerIndex).ToList();
+
+                    // Only records whose index equals the requested finger are picked, so a finger
+                    // with no stored template returns false without calling the device.
+                    if (fingerRecords?.Count > 0)
+                    {
+                        int[] userRecordIndexArr = fingerRecords.Select(x => x.UserRecordIndex)
+                            .ToArray();
+
+                        // Each int index becomes 4 bytes in the machine's byte order, so one index
+                        // of 5 gives a 4-byte array, and two indexes give 8 bytes.
+                        var userRecordIndexArrByte = new byte[userRecordIndexArr.Length * 4];
+                        // BlockCopy counts in bytes, not elements, so the length passed is the
+                        // byte array's length and must stay Length * 4.
+                        Buffer.BlockCopy(userRecordIndexArr, 0, userRecordIndexArrByte, 0, userRecordIndexArrByte.Length);
+
+                        IDeleteBiometricRecord deleteBiometricRecord = new DeleteBiometricRecordCommand();
+                        deleteBiometricRecord.SetUserRecordId(userRecordId);
+                        deleteBiometricRecord.SetUserRecordIndexes(userRecordIndexArrByte);
+                        return enrollmentManager.DeleteBiometricRecord(deleteBiometricRecord);
+                    }
+                }
+            }
+            catch (IXMSDKException ex)
+            {
+                logger.error($"{logBuilder} Error on {nameof(RemoveFingerBiometricOfUserFromDevice)}, exception: {ex}.");
+            }
+            catch (Exception ex)
+            {
+                logger.error($"{logBuilder} Error on {nameof(RemoveFingerBiometricOfUserFromDevice)}, exception: {ex}.");
+            }
+
+            return false;
+        }
+
+        /// <summary>
+        /// Removes only the finger templates of a user and returns false when there are none or on
+        /// any exception.
+        /// </summary>
+        public bool RemoveAllFingerBiometricOfUserFromDevice(string userRecordId)
+        {
+            logger.info($"{logBuilder} Start {nameof(RemoveAllFingerBiometricOfUserFromDevice)}.");
+            try
+            {
+                var user = GetUserByUserRecordId(userRecordId);
+                if (user != null && user.BiometricRecordCount > 0)
+                {
+                    // Only indexes within the range bounded by RigthHandSmallToLeftHandSmall and
+                    // RigthHandLittleToLeftHandLittle, both ends included, count as finger
+                    // templates here; records outside it, such as face, are kept.
+                    if (user != null && user.ListOfBiometricRecords.Any(x => x.UserRecordIndex >= (int)UserRecordIndexForBiometricEnrollment.RigthHandSmallToLeftHandSmall &&
+                    x.UserRecordIndex <= (int)UserRecordIndexForBiometricEnrollment.RigthHandLittleToLeftHandLittle))
+                    {
+                        // This filter must match the check above, or a user with only non-finger
+                        // records could send an empty delete command.
+                        int[] userRecordIndexArr = user?.ListOfBiometricRecords
+                      .Where(x => x.UserRecordIndex >= (int)UserRecordIndexForBiometricEnrollment.RigthHandSmallToLeftHandSmall &&
+                      x.UserRecordIndex <= (int)UserRecordIndexForBiometricEnrollment.RigthHandLittleToLeftHandLittle)
+                      .Select(x => x.UserRecordIndex).ToArray();
+
+                        // The same int-to-4-byte packing as the single-finger removal, so three
+                        // finger records become a 12-byte array.
+                        var userRecordIndexArrByte = new byte[userRecordIndexArr.Length * 4];
+                        Buffer.BlockCopy(userRecordIndexArr, 0, userRecordIndexArrByte, 0, userRecordIndexArrByte.Length);
+
+                        IDeleteBiometricRecord deleteBiometricRecord = new DeleteBiometricRecordCommand();
+                        deleteBiometricRecord.SetUserRecordId(userRecordId);
+                        deleteBiometricRecord.SetUserRecordIndexes(userRecordIndexArrByte);
+                        return enrollmentManager.DeleteBiometricRecord(deleteBiometricRecord);
+                    }
+                    
+                }
+            }
+            catch (IXMSDKException ex)
+            {
+                logger.error($"{logBuilder} Error on {nameof(RemoveAllFingerBiometricOfUserFromDevice)}, exception: {ex}.");
+            }
+            catch (Exception ex)
+            {
+                logger.error($"{logBuilder} Error on {nameof(RemoveAllFingerBiometricOfUserFromDevice)}, exception: {ex}.");
+            }
+
+            return false;
+        }
+
+        /// <summary>
+        /// Removes every biometric template of a user and returns false when the user has none or
+        /// on any exception.
+        /// </summary>
+        public bool RemoveAllUserBiometrics(string userRecordId)
+        {
+            logger.info($"{logBuilder} Start {nameof(RemoveAllUserBiometrics)}.");
+            try
+            {
+                var user = GetUserByUserRecordId(userRecordId);
+                // A missing user or one with no records sends no command and returns false, the
+                // same result as a failed delete.
+                if (user != null && user.BiometricRecordCount > 0)
+                {
+
+                    // Every stored record index of the user is sent, whatever its type, so face
+                    // and finger templates are removed together.
+                    int[] userRecordIndexArr = user
+                        .ListOfBiometricRecords.Select(x => x.UserRecordIndex).ToArray();
+
+                    var userRecordIndexArrByte = new byte[userRecordIndexArr.Length * 4];
+                    Buffer.BlockCopy(userRecordIndexArr, 0, userRecordIndexArrByte, 0, userRecordIndexArrByte.Length);
+
+                    IDeleteBiometricRecord deleteBiometricRecord = new DeleteBiometricRecordCommand();
+                    deleteBiometricRecord.SetUserRecordId(userRecordId);
+                    deleteBiometricRecord.SetUserRecordIndexes(userRecordIndexArrByte);
+                    return enrollmentManager.DeleteBiometricRecord(deleteBiometricRecord);
+                }
+
+            }
+            catch (IXMSDKException ex)
+            {
+                logger.error($"{logBuilder} Error on {nameof(RemoveAllUserBiometrics)}, exception: {ex}.");
+            }
+            catch (Exception ex)
+            {
+                logger.error($"{logBuilder} Error on {nameof(RemoveAllUserBiometrics)}, exception: {ex}.");
+            }
+
+            return false;
+        }
+
+        /// <summary>
+        /// Checks scanned biometric data against the device; null input returns false without a
+        /// device call.
+        /// </summary>
+        public bool VerifyFingerBiometric(IEnrollment enrollmentData)
+        {
+            logger.info($"{logBuilder} Start {nameof(VerifyFingerBiometric)}.");
+            try
+            {
+                if (enrollmentData == null)
+                {
+                    return false;
+                }
+
+                VerifyBiometricRecordRequest verifyBioRecord = new VerifyBiometricRecordRequest();
+                verifyBioRecord.SetBioDataLength(enrollmentData.Biolength);
+                verifyBioRecord.SetSensorType(enrollmentData.SensorType);
+                verifyBioRecord.SetBioData(enrollmentData.BioData);
+
+                return enrollmentManager.VerifyBiometricRecord(verifyBioRecord);
+            }
+            catch (IXMSDKException ex)
+            {
+                logger.error($"{logBuilder} Error on {nameof(VerifyFingerBiometric)}, exception: {ex}.");
+            }
+            catch (Exception ex)
+            {
+                logger.error($"{logBuilder} Error on {nameof(VerifyFingerBiometric)}, exception: {ex}.");
+            }
+
+            return false;
+        }
+
+        /// <summary>
+        /// Returns true whenever the SDK call completes without throwing; the value it returns is
+        /// not checked.
+        /// </summary>
+        public bool EnableSslAuthentication(bool istoEnable, string certificateName, string password, bool useDefaultCert)
+        {
+            logger.info($"{logBuilder} Start {nameof(EnableSslAuthentication)}.");
+            try
+            {
+                if (IsConnected() != true)
+                {
+                    return false;
+                }
+
+                if (networkConfigurationManager == null)
+                {
+                    networkConfigurationManager = new NetworkConfigurationManager(DeviceSdkConnection);
+                }
+
+                var result = networkConfigurationManager.EnableSslAuthentication(istoEnable, certificateName, password, useDefaultCert);
+
+                return true;
+            }
+            catch (Exception ex)
+            {
+                logger.error($"{logBuilder} Error on {nameof(EnableSslAuthentication)}, exception: {ex}.");
+                return false;
+            }
+        }
+    }
+}

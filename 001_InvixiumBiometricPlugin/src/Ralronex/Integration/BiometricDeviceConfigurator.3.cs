@@ -1,0 +1,257 @@
+using IR.Integration.Util;
+using BriraBex;
+using BriraBex.Models;
+using JalviTix.Business.SDK.Commands;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace Ralronex.Integration
+{
+  internal partial class BiometricDeviceConfigurator : IDeviceDataSynchronizer
+  {
+    private sealed partial class BiometricAccessRuleRegistrar
+    {
+      /// <summary>
+      /// Keyed by the option's description, so adding an option twice, or two options with the same
+      /// description, throws from Dictionary.Add. Example: BIO_BYPASS stores ("BIO_BYPASS", 3).
+      /// </summary>
+      internal void AddBiometricRule(BiometricAccessRuleOptions option)
+      {
+        ((Dictionary<object, (string, int)>)BiometricRuleDetailLookup).Add(key: (object)GateToken.GetDescription((Enum)option), value: (option.ToString(), (int)option));
+      }
+    }
+
+    private sealed class CardAccessRuleRegistrar
+    {
+      /// <summary>
+      /// Both tables must be assigned before the Add methods run.
+      /// </summary>
+      public XmlDictionary<object, string> OptionNames;
+      public XmlDictionary<object, (string key, int value)> OptionValues;
+
+      /// <summary>
+      /// Key and value are both the description.
+      /// </summary>
+      internal void AddCardRuleName(CardAccessRuleOptions option)
+      {
+        ((Dictionary<object, string>)OptionNames).Add(key: (object)GateToken.GetDescription((Enum)option), value: GateToken.GetDescription((Enum)option));
+      }
+
+      /// <summary>
+      /// Example: CRED_IDENTIFIER stores ("CRED_IDENTIFIER", 5).
+      /// </summary>
+      internal void AddCardRuleValue(CardAccessRuleOptions option)
+      {
+        ((Dictionary<object, (string, int)>)OptionValues).Add(key: (object)GateToken.GetDescription((Enum)option), value: (option.ToString(), (int)option));
+      }
+    }
+
+    private sealed class DeviceDataSet
+    {
+      public XmlDictionary<object, string> OptionNames;
+      public XmlDictionary<object, (string key, int value)> OptionValues;
+
+      internal void AddIdRuleName(IdAccessRuleOptions option)
+      {
+        ((Dictionary<object, string>)OptionNames).Add(key: (object)GateToken.GetDescription((Enum)option), value: GateToken.GetDescription((Enum)option));
+      }
+
+      /// <summary>
+      /// Example: CRED_IDENTIFIER stores ("CRED_IDENTIFIER", 4), not 5 as in the card options.
+      /// </summary>
+      internal void AddIdRuleValue(IdAccessRuleOptions option)
+      {
+        ((Dictionary<object, (string, int)>)OptionValues).Add(key: (object)GateToken.GetDescription((Enum)option), value: (option.ToString(), (int)option));
+      }
+    }
+
+    private sealed class WiegandState
+    {
+      public BiometricsSDK.InputWiegandConfiguration InputConfiguration;
+      public BiometricsSDK.OutputWiegand OutputConfiguration;
+
+      /// <summary>
+      /// True when at least one input with WiegandInputStatus set has the same id as the value
+      /// taken from wiegandValues.
+      /// </summary>
+      internal bool HasInputWiegand(BiometricsSDK.WiegandValues wiegandValues)
+      {
+        BiometricDeviceConfigurator.WiegandInputMatcher matcher = new BiometricDeviceConfigurator.WiegandInputMatcher();
+        matcher.WiegandValue = wiegandValues;
+        
+        IEnumerable<IInputWiegand> matches = System.Linq.Enumerable.Where<IInputWiegand>((IEnumerable<IInputWiegand>)Holder24.Get(InputConfiguration), predicate: new Func<IInputWiegand, bool>(matcher.IsMatchingWiegandInput));
+        if (matches != null)
+        {
+          bool hasMatch = System.Linq.Enumerable.Count<IInputWiegand>(matches) > 0;
+          return hasMatch;
+        }
+
+        return false;
+      }
+
+      /// <summary>
+      /// The four variants compare the same value from wiegandValues with a different value read
+      /// from OutputConfiguration.
+      /// </summary>
+      internal bool MatchesOutputWiegandVariant1(BiometricsSDK.WiegandValues wiegandValues)
+      {
+        return Holder33.Get(wiegandValues) == PaddingToken.Get(OutputConfiguration);
+      }
+
+      internal bool MatchesOutputWiegandVariant2(BiometricsSDK.WiegandValues wiegandValues)
+      {
+        return Holder33.Get(wiegandValues) == InstanceHolder0762.Get(OutputConfiguration);
+      }
+
+      internal bool MatchesOutputWiegandVariant3(BiometricsSDK.WiegandValues wiegandValues)
+      {
+        return Holder33.Get(wiegandValues) == SingletonHolder058.Get(OutputConfiguration);
+      }
+
+      internal bool MatchesOutputWiegandVariant4(BiometricsSDK.WiegandValues wiegandValues)
+      {
+        return Holder33.Get(wiegandValues) == Sentinel492.Get(OutputConfiguration);
+      }
+    }
+
+    private sealed class WiegandInputMatcher
+    {
+      public BiometricsSDK.WiegandValues WiegandValue;
+
+      internal bool IsMatchingWiegandInput(IInputWiegand wiegand)
+      {
+        // Inputs with the status flag off never match, even with an equal id.
+        if (wiegand.WiegandInputStatus)
+        {
+          return wiegand.WiegandId == Holder33.Get(WiegandValue);
+        }
+
+        return false;
+      }
+    }
+
+    private sealed class SensorSettingHolder
+    {
+      public BiometricsSDK.SensorSetting Sensor;
+
+      /// <summary>
+      /// Compares only the name half of the entry, ignoring case; the number is not checked.
+      /// </summary>
+      internal bool MatchesSensorName(KeyValuePair<object, (string name, int value)> entry)
+      {
+        (string, int) value = entry.Value;
+        return value.Item1.ToString().ToLower() == SelfInstanceHolder074.Get(Sensor).ToString().ToLower();
+      }
+    }
+
+    private sealed class BiometricConfigurationMatcher
+    {
+      public BiometricsSDK.BiometricConfiguration Configuration;
+
+      /// <summary>
+      /// Each variant compares against a different value read from Configuration, ignoring case.
+      /// </summary>
+      internal bool MatchesConfigurationName1(KeyValuePair<object, (string name, int value)> entry)
+      {
+        return entry.Value.Item1.ToString().ToLower() == Sentinel342.Get(Configuration).ToString().ToLower();
+      }
+
+      internal bool MatchesConfigurationName2(KeyValuePair<object, (string name, int value)> entry)
+      {
+        return entry.Value.Item1.ToString().ToLower() == KermesiteRack.Get(Configuration).ToString().ToLower();
+      }
+
+      internal bool MatchesConfigurationName3(KeyValuePair<object, (string name, int value)> entry)
+      {
+        (string, int) value = entry.Value;
+        return value.Item1.ToString().ToLower() == SingletonHolder108.Get(Configuration).ToString().ToLower();
+      }
+
+      internal bool MatchesConfigurationName4(KeyValuePair<object, (string name, int value)> entry)
+      {
+        return entry.Value.Item1.ToString().ToLower() == Sentinel113.Get(Configuration).ToString().ToLower();
+      }
+    }
+
+    private sealed class ConfigurationContext
+    {
+      public RalronexDeviceConfigurationData DeviceConfiguration;
+
+      /// <summary>
+      /// Keys are compared exactly, with case, unlike the name matchers.
+      /// </summary>
+      internal bool MatchesConfigurationKey(KeyValuePair<object, (string name, int value)> entry)
+      {
+        return entry.Key.ToString() == Sentinel422.Get(DeviceConfiguration);
+      }
+    }
+
+    private sealed class ConfigurationCapture
+    {
+      public RalronexDeviceConfigurationData DeviceConfiguration;
+
+      /// <summary>
+      /// Each variant compares the key with a different value read from DeviceConfiguration.
+      /// </summary>
+      internal bool MatchesDeviceKey1(KeyValuePair<object, (string name, int value)> entry)
+      {
+        return entry.Key.ToString() == GroupToken.Get(DeviceConfiguration);
+      }
+
+      internal bool MatchesDeviceKey2(KeyValuePair<object, (string name, int value)> entry)
+      {
+        return entry.Key.ToString() == CheckToken.Get(DeviceConfiguration);
+      }
+
+      internal bool MatchesDeviceKey3(KeyValuePair<object, (string name, int value)> entry)
+      {
+        return entry.Key.ToString() == CableSpool.Get(DeviceConfiguration);
+      }
+
+      internal bool MatchesDeviceKey4(KeyValuePair<object, (string name, int value)> entry)
+      {
+        return entry.Key.ToString() == Sentinel282.Get(DeviceConfiguration);
+      }
+    }
+  }
+
+  internal class DeviceGroupHandlerFactory
+  {
+    public DeviceGroupHandlerFactory()
+    {
+    }
+
+    /// <summary>
+    /// Returns a new handler on each call; categories not listed give null, so callers must check.
+    /// </summary>
+    public static IDeviceConfigurator CreateHandler(LoggingOracle logger, DeviceGroupCategoryName category)
+    {
+      IDeviceConfigurator handler;
+      switch (category)
+      {
+        case DeviceGroupCategoryName.Mycro:
+          handler = new DeviceSynchronizer(logger);
+          break;
+        case DeviceGroupCategoryName.Touch3:
+          handler = new DeviceAccessSynchronizer(logger);
+          break;
+        case DeviceGroupCategoryName.Rosto:
+          handler = new DeviceSystemSync(logger);
+          break;
+        case DeviceGroupCategoryName.TFace:
+          handler = new BasicSystemDataExporter(logger);
+          break;
+        // Titan and TitanV share one handler type.
+        case DeviceGroupCategoryName.Titan:
+        case DeviceGroupCategoryName.TitanV:
+          handler = new SystemDataExporter(logger);
+          break;
+        default:
+          handler = null;
+          break;
+      }
+      return handler;
+    }
+  }
+}

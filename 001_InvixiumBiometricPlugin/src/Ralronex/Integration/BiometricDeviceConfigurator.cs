@@ -1,0 +1,262 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.ComponentModel.DataAnnotations;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using System.Xml;
+using IXLAVO.Integration.Util;
+using IXLAVO.Integriti.Common;
+using IXLAVO.Integriti.DbObjects;
+using IXLAVO.Logging;
+using BriraBex;
+using BriraBex.Models;
+
+namespace Ralronex.Integration
+{
+    internal partial class BiometricDeviceConfigurator : IDeviceDataSynchronizer
+    {
+        /// <summary>
+        /// Builds both the display names and the value entries for the ID access rules allowed on a
+        /// device category. Each rule key's description is stripped of all whitespace, so a
+        /// description of "Card Or Finger" becomes "CardOrFinger". Any failure is logged and two
+        /// empty dictionaries are returned instead of throwing.
+        /// </summary>
+        protected (XmlDictionary<object, string>, XmlDictionary<object, (string, int)>) BuildDeviceData(
+            global::BriraBex.Models.RalronexDeviceSdkConnection deviceSdkConnection,
+            global::BriraBex.Models.DeviceGroupCategoryName categoryName,
+            LoggingOracle loggingOracle)
+        {
+            try
+            {
+                // @formatter:off
+                XmlDictionary<object, string> optionNames = new XmlDictionary<object, string>();
+                XmlDictionary<object, (string, int)> optionValues = new XmlDictionary<object, (string, int)>();
+
+                List<IdAccessRuleOptions> idAccessRules = new List<IdAccessRuleOptions>();
+
+        #region RuleOptions
+                // This is the default ID Access rules for controller
+                if (categoryName == DeviceGroupCategoryName.OpenDevice)
+                    idAccessRules = Enum.GetValues(typeof(IdAccessRuleOptions)).Cast<IdAccessRuleOptions>().ToList().Where(r => r != IdAccessRuleOptions.DualVerification && r != IdAccessRuleOptions.MixedMode).Select(o => o).ToList();
+
+                // TouchClaim - CLAIM3 specifc rules
+                else if (categoryName == DeviceGroupCategoryName.Touch3)
+                    idAccessRules = Enum.GetValues(typeof(IdAccessRuleOptions)).Cast<IdAccessRuleOptions>().ToList().Where(r => r != IdAccessRuleOptions.MixedMode).Select(o => o).ToList();
+
+                else if (categoryName == DeviceGroupCategoryName.Rosto)
+                    idAccessRules = Enum.GetValues(typeof(IdAccessRuleOptions)).Cast<IdAccessRuleOptions>().ToList().Where(r => r != IdAccessRuleOptions.MixedMode && r != IdAccessRuleOptions.DualVerification).Select(o => o).ToList();
+                else if (categoryName == DeviceGroupCategoryName.Titan || categoryName == DeviceGroupCategoryName.TFace)
+                    idAccessRules = Enum.GetValues(typeof(IdAccessRuleOptions)).Cast<IdAccessRuleOptions>().ToList().Select(o => o).ToList();
+                else
+                    idAccessRules = new List<IdAccessRuleOptions>();
+
+                // Both loops must walk the same list in the same order so each rule appears under
+                // one key in both dictionaries; a duplicate rule would make Add throw and fall
+                // through to the empty result.
+                idAccessRules?.ForEach(idAccessState =>
+                {
+                    string v = Regex.Replace(idAccessState.GetDescription<DescriptionAttribute>().Description, @"\s+", "");
+                    optionNames.Add(idAccessState, v);
+                });
+                idAccessRules?.ForEach(idAccessState =>
+                {
+                    // Each value pairs the compacted description with a fixed 30.
+                    var v = (Regex.Replace(idAccessState.GetDescription<DescriptionAttribute>().Description, @"\s+", ""), 30);
+                    optionValues.Add(idAccessState, v);
+                });
+        #endregion RuleOptions
+                // @formatter:on
+
+                return (optionNames, optionValues);
+            }
+            catch (Exception e)
+            {
+                // The log uses the category's localised name pair, so a null DeviceGroup here
+                // throws out of the catch block.
+                LogProcessor.Log(loggingOracle, LogLevel.ERROR, string.Format(Code.Message.FunctionError__, deviceName, deviceSdkConnection.DriverType, Code.Message.GetConfigData, deviceSdkConnection.DeviceIpAddress, deviceSdkConnection.DeviceGroup.DeviceGroupCategoryNameLocalised.Item2, deviceSdkConnection.DeviceGroup.DeviceGroupCategoryNameLocalised.Item1, e));
+            }
+            return (new XmlDictionary<object, string>(), new XmlDictionary<object, (string, int)>());
+        }
+        /// <summary>
+        /// Runs the identifier, secure channel and general option steps in that order; an exception
+        /// in one step skips the later steps and is only logged.
+        /// </summary>
+        public void ApplyDeviceConfiguration(
+            global::BriraBex.Models.RalronexDeviceSdkConnection deviceSdkConnection,
+            RalronexDeviceConfigurationData deviceConfiguration,
+            bool forceApply = false)
+        {
+            try
+            {
+                // Set Device Identifier
+                CheckDeviceConnection(deviceSdkConnection, deviceConfiguration);
+                
+                // Set OSDP (Secure Channel-SC) Properties
+                LogDeviceConnection(deviceSdkConnection, deviceConfiguration, forceApply);
+                
+                // Set General Device Options
+                CheckDeviceSettings(deviceSdkConnection, deviceConfiguration);
+            }
+            catch (Exception e)
+            {
+                LogProcessor.Log(logger, LogLevel.ERROR, string.Format(Code.Message.FunctionError__, deviceName, deviceSdkConnection.DriverType, Code.Message.SetDeviceOffline, e));
+            }
+        }
+
+        public void SaveConfiguration(
+            BriraBex.Models.RalronexDeviceSdkConnection deviceSdkConnection, RalronexDeviceConfigurationData deviceConfiguration)
+        {
+            try
+            {
+                // Media is uploaded only when the configured path is an existing directory; a
+                // missing or empty path does nothing.
+                if (Directory.Exists(deviceConfiguration.MediaFileFullPath))
+                {
+                    switch (deviceSdkConnection.DeviceGroupCategoryName)
+                    {
+                        // @formatter:off
+                        default:
+                            UploadMediaFiles(deviceSdkConnection, deviceConfiguration.MediaFileFullPath, deviceConfiguration.BannerMessage);
+                            break;
+                        // @formatter:on
+                    }
+                }
+            }
+            catch (Exception e)
+            {
+                LogProcessor.Log(logger, LogLevel.ERROR, string.Format(Code.Message.FunctionError__, deviceName, deviceSdkConnection.DriverType, Code.Message.SetCardMediaMsg, e));
+            }
+        }
+
+        /// <summary>
+        /// The send result is not checked; failures show only as logged exceptions.
+        /// </summary>
+        public void PushDeviceConfiguration(BriraBex.Models.RalronexDeviceSdkConnection deviceSdkConnection, RalronexDeviceConfigurationData deviceConfiguration)
+        {
+            try
+            {
+                bool result = SendTemplateToDevice(deviceSdkConnection, deviceConfiguration.Template);
+            }
+            catch (Exception e)
+            {
+                LogProcessor.Log(logger, LogLevel.ERROR, string.Format(Code.Message.FunctionError__, deviceName, deviceSdkConnection.DriverType, Code.Message.SetTemplate, e));
+            }
+        }
+        
+        
+        /// <summary>
+        /// Registration with the service comes before registration with the controller; if the
+        /// first throws, the second is not attempted.
+        /// </summary>
+        public void ReadDeviceConfiguration(BriraBex.Models.RalronexDeviceSdkConnection deviceSdkConnection, RalronexDeviceConfigurationData deviceConfiguration)
+        {
+            try
+            {
+                //Register Device To Service
+                ApplyWiegandConfiguration(deviceSdkConnection, deviceConfiguration);
+
+                // Register Device To Controller
+                ApplyWiegandSettings(deviceSdkConnection, deviceConfiguration);
+            }
+            catch (Exception e)
+            {
+                LogProcessor.Log(logger, LogLevel.ERROR, string.Format(Code.Message.FunctionError__, deviceName, deviceSdkConnection.DriverType, Code.Message.Register, e));
+            }
+        }
+
+        /// <summary>
+        /// Refreshing child devices ends after logging. Otherwise, with both child lists non-empty,
+        /// secure channel mode follows the parent controller; with either list empty, the OSDP
+        /// device is configured with no key.
+        /// </summary>
+        public void ResetDeviceConfiguration(BriraBex.Models.RalronexDeviceSdkConnection deviceSdkConnection, RalronexDeviceConfigurationData deviceConfiguration)
+        {
+            try
+            {
+                LogProcessor.Log(logger,
+                    LogLevel.DEBUG,
+                    string.Format(
+                        Code.Message.FunctionError__,
+                        deviceName,
+                        deviceSdkConnection.DriverType,
+                        Code.Message.OperationName,
+                        deviceSdkConnection.ConnectionTypes,
+                        deviceSdkConnection.SDKOperationName.GetDescription<DescriptionAttribute>().Description,
+                        deviceSdkConnection.SdkOperationNameListClientFriendly.IsAny() ? deviceSdkConnection.SdkOperationNameListClientFriendly.Count : 0,
+                        string.Join(",", deviceConfiguration.ChildDeviceList).GetDescription(), deviceSdkConnection.SelectedDeviceGroup.DeviceGroupCategoryNameLocalised));
+
+                // Return as soon as we have refreshed the child devices attached to the controllers OSDP bus - nothing else to process
+                if (SDKOperationNames.RefreshChildDevices == deviceSdkConnection.SDKOperationName)
+                    return;
+
+                // Set OSDP (SC) Secure Channel Mode Based On Child Devices
+                if (deviceConfiguration.ChildDeviceList.IsAny() && deviceConfiguration.ChildDeviceOsdpList.IsAny())
+                {
+                    // A null result falls back to reading the door and its controller through a
+                    // new API session.
+                    ControlModule controlModule = FindControlModuleForDoor(deviceConfiguration.ChildDeviceOsdpList);
+
+                    // Get device from integriti access it's parent controller
+                    if (controlModule == null)
+                    // @formatter:off
+                    {
+                        // The session is disposed as soon as the control module is read, so it is
+                        // opened only on this lookup path.
+                        using (IXLAVO.Integriti.Common.IApiSession apiSession = ApiSessionFactory.Create(PluginContext.Instance.ApiConnectionSettings))
+                        {
+                            // When the door's module is not cached, its controller id is rebuilt
+                            // from the first OSDP child door's ModuleAddress, cast to ushort, as a
+                            // ControlModule entity with index 1; only that first door decides
+                            // which controller's key is used.
+                            var controlModuleId = Transform.BuildObjectId((ushort)apiSession.GetObject<Door>(deviceConfiguration.ChildDeviceOsdpList.First()).ModuleAddress, EntityType.ControlModule, 1u);
+                            controlModule = apiSession.GetObject<ControlModule>(controlModuleId);
+                        }
+                    }
+                    // @formatter:on
+
+                    LogProcessor.Log(logger,
+                        LogLevel.DEBUG,
+                        string.Format(
+                           Code.Message.FunctionError__,
+                            deviceName,
+                            deviceSdkConnection.DriverType,
+                            Code.Message.OperationName,
+                            deviceSdkConnection.ConnectionTypes,
+                            deviceSdkConnection.SDKOperationName.GetDescription<DescriptionAttribute>().Description,
+                            deviceSdkConnection.SdkOperationNameListClientFriendly.IsAny() ? deviceSdkConnection.SdkOperationNameListClientFriendly.Count : 0,
+                            string.Join(",", deviceConfiguration.ChildDeviceList).GetDescription(),
+                            deviceSdkConnection.DeviceGroup.DeviceGroupCategoryNameLocalised,
+                            controlModule?.EncryptionMode,
+                            string.IsNullOrEmpty(controlModule?.EncryptionProtocolKey)));
+
+                    // The key is passed only when the module is Disabled, or Enabled with a
+                    // non-empty key; any other mode, an Enabled module with no key, or no module
+                    // found skips serial and OSDP setup and only logs a warning.
+                    if (controlModule != null && (controlModule.EncryptionMode == OSDPCryptMode.Disabled || controlModule.EncryptionMode == OSDPCryptMode.Enabled && !string.IsNullOrEmpty(controlModule.EncryptionProtocolKey)))
+                    {
+                        // The serial port is set before the OSDP device so the secure channel is
+                        // configured over the port settings just applied.
+                        ConfigureSerialPort(deviceSdkConnection, deviceConfiguration);
+                        ConfigureOsdpDevice(deviceSdkConnection, deviceConfiguration, controlModule.EncryptionProtocolKey); 
+                    }
+                    else
+                        LogProcessor.Log(logger, LogLevel.WARNING, Code.Message.ENCRYPTION_MODE_GT_ONE_USING_SAME_KEY + controlModule?.EncryptionMode + Code.Message.PLEASE_REFER_TO_SDK_DOCUMENTATION);
+                }
+                else
+                    ConfigureOsdpDevice(deviceSdkConnection, deviceConfiguration, null);
+                    
+
+                // Runs on every path that reaches this point, including when secure channel setup
+                // was skipped or no child devices exist; the result is not checked.
+                bool apiResponse = TryApplyDeviceConfiguration(deviceSdkConnection, deviceConfiguration);
+            }
+            catch (Exception e)
+            {
+                LogProcessor.Log(logger, LogLevel.ERROR, string.Format(Code.Message.FunctionError__, deviceName, deviceSdkConnection.DriverType, Code.Message.OperationName, e));
+            }
+        }
+        
+    }
+}

@@ -1,0 +1,102 @@
+using JalviTix.Business.SDK.Commands.PropertyTag;
+using JalviTix.Business.SDK.Helper;
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+
+namespace JalviTix.Business.SDK.Commands.Implementation
+{
+    public class ShiftSchedule : IShiftSchedule
+    {
+        public int ShiftId
+        {
+            get; set;
+        }
+
+        public byte Rotation
+        {
+            get; set;
+        }
+
+        public byte ShiftOrder
+        {
+            get; set;
+        }
+
+        public string ShiftCode
+        {
+            get; set;
+        }
+
+        /// <summary>
+        /// ShiftCode is not written, so a round trip through Serialize and back leaves it null.
+        /// </summary>
+        internal static byte[] Serialize(IShiftSchedule obj)
+        {
+            using (MemoryStream ms = new MemoryStream())
+            {
+                using (BinaryWriter writer = new BinaryWriter(ms))
+                {
+                    // Convert.ToUInt32 throws OverflowException for a negative ShiftId.
+                    TLVSerializer.WriteTLV(writer, (byte)ShiftSchedulePropertyTag.ShiftId, Convert.ToUInt32(obj.ShiftId));
+                    TLVSerializer.WriteTLV(writer, (byte)ShiftSchedulePropertyTag.Rotation, obj.Rotation);
+                    TLVSerializer.WriteTLV(writer, (byte)ShiftSchedulePropertyTag.ShiftOrder, obj.ShiftOrder);
+                }
+                return ms.ToArray();
+            }
+
+        }
+
+        /// <summary>
+        /// The loop reads at most one entry per public property, four in all, so any entries past
+        /// the fourth are ignored. It also stops early once the buffer ends.
+        /// </summary>
+        internal static IShiftSchedule DeSerialzeShiftSchedule(byte[] buffer)
+        {
+            ShiftSchedule shiftSchedule = new ShiftSchedule();
+            PropertyInfo[] properties = shiftSchedule.GetType().GetProperties();
+            using (MemoryStream ms = new MemoryStream(buffer))
+
+            {
+                using (BinaryReader reader = new BinaryReader(ms))
+
+                {
+                    foreach (var prop in properties)
+                    {
+                        if (reader.BaseStream.Length == reader.BaseStream.Position)
+                        {
+                            break;
+                        }
+                        byte tag = TLVSerializer.ReadTag(reader);
+                        int payLoadLength = TLVSerializer.ReadPayLoadLength(reader);
+                        byte[] value = TLVSerializer.ReadPayLoad(reader, payLoadLength);
+
+                        switch (tag)
+                        {
+                            case (byte)ShiftSchedulePropertyTag.ShiftId:
+                                // Only the low byte of the id is kept; for example, id 258 reads
+                                // back as 2.
+                                shiftSchedule.ShiftId = value[0];
+                                break;
+
+                            case (byte)ShiftSchedulePropertyTag.Rotation:
+                                shiftSchedule.Rotation = value[0];
+                                break;
+
+                            case (byte)ShiftSchedulePropertyTag.ShiftOrder:
+                                shiftSchedule.ShiftOrder = value[0];
+                                break;
+                            case (byte)ShiftSchedulePropertyTag.ShiftCode:
+                                shiftSchedule.ShiftCode = Encoding.UTF8.GetString(value);
+                                break;
+                        }
+                    }
+                }
+            }
+
+            return shiftSchedule;
+        }
+    }
+}

@@ -1,0 +1,12 @@
+namespace JalviTix.Business.SDK.Commands.PropertyTag
+{
+    /// <summary>
+    /// Codes 1 to 3 in order.
+    /// </summary>
+    internal enum SEOSConfigSettingsPropertyTag
+    {
+        ADFOID = 1,
+        TotalTag,
+        Tag
+    }
+}

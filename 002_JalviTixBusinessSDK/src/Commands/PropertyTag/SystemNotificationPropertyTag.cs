@@ -1,0 +1,13 @@
+namespace JalviTix.Business.SDK.Commands.PropertyTag
+{
+    /// <summary>
+    /// Codes 1 to 3 in order.
+    /// </summary>
+    internal enum SystemNotificationPropertyTag
+    {
+        NotificationStatus = 1,
+        NotifyPort,
+        EntryOrder
+
+    }
+}

@@ -1,0 +1,53 @@
+namespace JalviTix.Business.SDK.Commands.PropertyTag
+{
+    /// <summary>
+    /// Codes are explicit in several blocks: the threat levels are 30 to 34, and the time slots
+    /// fill 9 to 28 across the two time blocks.
+    /// </summary>
+    internal enum ThreatLevelSchedulePropertyTag
+    {        
+        ThreatLevelSchedule = 2,
+        WeekDay,
+        FirstThreatLevel = 30,
+        SecondThreatLevel,
+        ThirdThreatLevel,
+        FourthThreatLevel,
+        FifthThreatLevel,
+
+        /// <summary>
+        /// Slot n (1 to 5) takes codes 4n+5 to 4n+8, so the fifth slot's FifthEndMin is 28.
+        /// </summary>
+        FirstStartHour = 9,
+        FirstStartMin,
+        FirstEndHour,
+        FirstEndMin,
+        SecondStartHour,
+        SecondStartMin,
+        SecondEndHour,
+        SecondEndMin,
+
+        ThirdStartHour = 18,
+        ThirdStartMin,
+        ThirdEndHour,
+        ThirdEndMin,
+        FourthStartHour,
+        FourthStartMin,
+        FourthEndHour,
+        FourthEndMin,
+        FifthStartHour,
+        FifthStartMin,
+        FifthEndHour,
+        FifthEndMin,
+
+        /// <summary>
+        /// The list tags are 35 to 38, GPIOLevels is 40, Number is 41 and ThreatLevelId is 48.
+        /// </summary>
+        ThreatLevels = 35,
+        Id,
+        Name,
+        AccessRuleId,
+        GPIOLevels = 40,
+        Number,
+        ThreatLevelId = 48
+    }
+}

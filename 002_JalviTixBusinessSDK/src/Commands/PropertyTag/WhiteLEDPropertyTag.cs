@@ -1,0 +1,10 @@
+namespace JalviTix.Business.SDK.Commands.PropertyTag
+{
+    /// <summary>
+    /// Single tag with code 1.
+    /// </summary>
+    internal enum WhiteLEDPropertyTag
+    {
+        Status = 1
+    }
+}
