@@ -4,7 +4,7 @@ namespace JalviTix.Business.SDK
     using JalviTix.Business.SDK.Commands;
     using JalviTix.Business.SDK.Commands.Implementation;
     using JalviTix.Business.SDK.Helper;
-    using JalviTix.Business.SDK.FENLERELException;
+    using JalviTix.Business.SDK.IXMException;
 
     /// <summary>
     /// BiometricScheduleManager class has methods to retrieve, store and restore the Biometric Schedule.

@@ -1,5 +1,4 @@
 using System.Text;
-using JalviTix.Business.SDK.Enum;
 using JalviTix.Business.SDK.IXMException;
 using System.IO.Ports;
 

@@ -35,7 +35,7 @@ namespace JalviTix.Business.SDK
                 UserPhoto userPhoto = UserPhoto.Deserialize(dataPacketObj.Payload);
                 return userPhoto;
             }
-            catch (FENLERELException.IXMSDKException)
+            catch (IXMException.IXMSDKException)
             {
                 throw;
             }
@@ -43,7 +43,7 @@ namespace JalviTix.Business.SDK
             {
                 // Any other failure, including a null payload or a malformed reply, is wrapped
                 // with its message kept and the original as the inner exception.
-                throw new FENLERELException.IXMSDKException(ex.Message, ex);
+                throw new IXMException.IXMSDKException(ex.Message, ex);
             }
         }
 
@@ -66,13 +66,13 @@ namespace JalviTix.Business.SDK
                 ThermalCalibrationTest userPhoto = ThermalCalibrationTest.Deserialize(dataPacketObj.Payload);
                 return userPhoto;
             }
-            catch (FENLERELException.IXMSDKException)
+            catch (IXMException.IXMSDKException)
             {
                 throw;
             }
             catch (Exception ex)
             {
-                throw new FENLERELException.IXMSDKException(ex.Message, ex);
+                throw new IXMException.IXMSDKException(ex.Message, ex);
             }
         }
 
@@ -95,13 +95,13 @@ namespace JalviTix.Business.SDK
                 UserPhoto userPhoto = UserPhoto.Deserialize(dataPacketObj.Payload);
                 return userPhoto;
             }
-            catch (FENLERELException.IXMSDKException)
+            catch (IXMException.IXMSDKException)
             {
                 throw;
             }
             catch (Exception ex)
             {
-                throw new FENLERELException.IXMSDKException(ex.Message, ex);
+                throw new IXMException.IXMSDKException(ex.Message, ex);
             }
         }
 
@@ -124,13 +124,13 @@ namespace JalviTix.Business.SDK
                 UserPhoto userPhoto = UserPhoto.DeserializeFromIR(dataPacketObj.Payload);
                 return userPhoto;
             }
-            catch (FENLERELException.IXMSDKException)
+            catch (IXMException.IXMSDKException)
             {
                 throw;
             }
             catch (Exception ex)
             {
-                throw new FENLERELException.IXMSDKException(ex.Message, ex);
+                throw new IXMException.IXMSDKException(ex.Message, ex);
             }
         }
 
@@ -152,13 +152,13 @@ namespace JalviTix.Business.SDK
                 UserPhoto userPhoto = UserPhoto.Deserialize(dataPacketObj.Payload);
                 return userPhoto;
             }
-            catch (FENLERELException.IXMSDKException)
+            catch (IXMException.IXMSDKException)
             {
                 throw;
             }
             catch (Exception ex)
             {
-                throw new FENLERELException.IXMSDKException(ex.Message, ex);
+                throw new IXMException.IXMSDKException(ex.Message, ex);
             }
         }
 
@@ -181,13 +181,13 @@ namespace JalviTix.Business.SDK
                 UserPhoto userPhoto = UserPhoto.Deserialize(dataPacketObj.Payload);
                 return userPhoto;
             }
-            catch (FENLERELException.IXMSDKException)
+            catch (IXMException.IXMSDKException)
             {
                 throw;
             }
             catch (Exception ex)
             {
-                throw new FENLERELException.IXMSDKException(ex.Message, ex);
+                throw new IXMException.IXMSDKException(ex.Message, ex);
             }
         }
 
@@ -208,13 +208,13 @@ namespace JalviTix.Business.SDK
                 // contents are not checked.
                 var dataPacketObj = NetworkConnection.ReceiveData();
             }
-            catch (FENLERELException.IXMSDKException)
+            catch (IXMException.IXMSDKException)
             {
                 throw;
             }
             catch (Exception exception)
             {
-                throw new FENLERELException.IXMSDKException(exception.Message, exception);
+                throw new IXMException.IXMSDKException(exception.Message, exception);
             }
         }
 
@@ -234,13 +234,13 @@ namespace JalviTix.Business.SDK
                 ICamera camera = Camera.Deserialize(dataPacketObj.Payload);
                 return camera;
             }
-            catch (FENLERELException.IXMSDKException)
+            catch (IXMException.IXMSDKException)
             {
                 throw;
             }
             catch (Exception exception)
             {
-                throw new FENLERELException.IXMSDKException(exception.Message, exception);
+                throw new IXMException.IXMSDKException(exception.Message, exception);
             }
         }
 
@@ -262,13 +262,13 @@ namespace JalviTix.Business.SDK
                 // data in the reply returns false.
                 return dataPacketObj != null && dataPacketObj.Payload.Length == 0;
             }
-            catch (FENLERELException.IXMSDKException)
+            catch (IXMException.IXMSDKException)
             {
                 throw;
             }
             catch (Exception ex)
             {
-                throw new FENLERELException.IXMSDKException(ex.Message, ex);
+                throw new IXMException.IXMSDKException(ex.Message, ex);
             }
         }
 
@@ -287,13 +287,13 @@ namespace JalviTix.Business.SDK
                 var dataPacketObj = NetworkConnection.ReceiveData();
                 return dataPacketObj != null && dataPacketObj.Payload.Length == 0;
             }
-            catch (FENLERELException.IXMSDKException)
+            catch (IXMException.IXMSDKException)
             {
                 throw;
             }
             catch (Exception ex)
             {
-                throw new FENLERELException.IXMSDKException(ex.Message, ex);
+                throw new IXMException.IXMSDKException(ex.Message, ex);
             }
         }
 
@@ -313,13 +313,13 @@ namespace JalviTix.Business.SDK
 				// restore methods.
 				return (dataPacketObj != null && dataPacketObj.ErrorCode == 0);
 			}
-			catch (FENLERELException.IXMSDKException)
+			catch (IXMException.IXMSDKException)
 			{
 				throw;
 			}
 			catch (Exception ex)
 			{
-				throw new FENLERELException.IXMSDKException(ex.Message, ex);
+				throw new IXMException.IXMSDKException(ex.Message, ex);
 			}
 		}
 	}

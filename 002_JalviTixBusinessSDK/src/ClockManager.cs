@@ -33,13 +33,13 @@ namespace JalviTix.Business.SDK
                 NetworkConnection.SendData(packet);
                 var dataPacketObj = NetworkConnection.ReceiveData(); // no points in parsing ack packet
             }
-            catch (FENLERELException.IXMSDKException)
+            catch (IXMException.IXMSDKException)
             {
                 throw;
             }
             catch (Exception exception)
             {
-                throw new FENLERELException.IXMSDKException(exception.Message, exception);
+                throw new IXMException.IXMSDKException(exception.Message, exception);
             }
         }
 
@@ -58,13 +58,13 @@ namespace JalviTix.Business.SDK
                 var dateTime = JalviTix.Business.SDK.Commands.Implementation.Clock.Deserialize(dataPacketObj.Payload);
                 return dateTime;
             }
-            catch (FENLERELException.IXMSDKException)
+            catch (IXMException.IXMSDKException)
             {
                 throw;
             }
             catch (Exception exception)
             {
-                throw new FENLERELException.IXMSDKException(exception.Message, exception);
+                throw new IXMException.IXMSDKException(exception.Message, exception);
             }
         }
     }

@@ -55,13 +55,13 @@ namespace JalviTix.Business.SDK
                 NetworkConnection.SendData(packet);
                 var dataPacketObj = NetworkConnection.ReceiveData();
             }
-            catch (FENLERELException.IXMSDKException)
+            catch (IXMException.IXMSDKException)
             {
                 throw;
             }
             catch (Exception ex)
             {
-                throw new FENLERELException.IXMSDKException(ex.Message, ex);
+                throw new IXMException.IXMSDKException(ex.Message, ex);
             }
         }
 
@@ -79,13 +79,13 @@ namespace JalviTix.Business.SDK
                 ICloudSettings cloudSettings = CloudSettings.Deserialize(dataPacketObj.Payload);
                 return cloudSettings;
             }
-            catch (FENLERELException.IXMSDKException)
+            catch (IXMException.IXMSDKException)
             {
                 throw;
             }
             catch (Exception exception)
             {
-                throw new FENLERELException.IXMSDKException(exception.Message, exception);
+                throw new IXMException.IXMSDKException(exception.Message, exception);
             }
         }
 
@@ -104,13 +104,13 @@ namespace JalviTix.Business.SDK
                 // A null reply returns false rather than throwing.
                 return dataPacketObj != null && dataPacketObj.Payload.Length == 0;
             }
-            catch (FENLERELException.IXMSDKException)
+            catch (IXMException.IXMSDKException)
             {
                 throw;
             }
             catch (Exception ex)
             {
-                throw new FENLERELException.IXMSDKException(ex.Message, ex);
+                throw new IXMException.IXMSDKException(ex.Message, ex);
             }
         }
         #endregion

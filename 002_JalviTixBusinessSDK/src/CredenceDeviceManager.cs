@@ -1,7 +1,5 @@
 using System;
-using JalviTix.Business.SDK.Enum;
 using JalviTix.Business.SDK.Commands.Implementation;
-using JalviTix.Business.SDK.Commands.Enum;
 using JalviTix.Business.SDK.IXMException;
 using System.Diagnostics;
 

@@ -17,7 +17,7 @@ namespace JalviTix.Business.SDK
         public int BaudRate { get; set; }
         public int DataBitsPerByte { get; set; }
         public Parity Parity { get; set; }
-        public StopBits StopBit { get; set; }
+        public System.IO.Ports.StopBits StopBit { get; set; }
         public Encoding Encoding { get; set; }
 
         //Required for ethernet and Gsm

@@ -43,13 +43,13 @@ namespace JalviTix.Business.SDK
                 // so a null reply throws and reaches the caller as an SDK exception.
                 return null != dataPacketObj.Payload && dataPacketObj.Payload.Length == 0;
             }
-            catch (FENLERELException.IXMSDKException)
+            catch (IXMException.IXMSDKException)
             {
                 throw;
             }
             catch (Exception ex)
             {
-                throw new FENLERELException.IXMSDKException(ex.Message, ex);
+                throw new IXMException.IXMSDKException(ex.Message, ex);
             }
         }
 
@@ -69,13 +69,13 @@ namespace JalviTix.Business.SDK
               return secureSetting;
 
             }
-            catch (FENLERELException.IXMSDKException)
+            catch (IXMException.IXMSDKException)
             {
                 throw;
             }
             catch (Exception exception)
             {
-                throw new FENLERELException.IXMSDKException(exception.Message, exception);
+                throw new IXMException.IXMSDKException(exception.Message, exception);
             }
         }
 
@@ -97,13 +97,13 @@ namespace JalviTix.Business.SDK
                 NetworkConnection.SendData(packet);
                 var dataPacketObj = NetworkConnection.ReceiveData();
             }
-            catch (FENLERELException.IXMSDKException)
+            catch (IXMException.IXMSDKException)
             {
                 throw;
             }
             catch (Exception ex)
             {
-                throw new FENLERELException.IXMSDKException(ex.Message, ex);
+                throw new IXMException.IXMSDKException(ex.Message, ex);
             }
         }
 
@@ -140,13 +140,13 @@ namespace JalviTix.Business.SDK
                 NetworkConnection.SendData(packet);
                 var dataPacketObj = NetworkConnection.ReceiveData();
             }
-            catch (FENLERELException.IXMSDKException)
+            catch (IXMException.IXMSDKException)
             {
                 throw;
             }
             catch (Exception ex)
             {
-                throw new FENLERELException.IXMSDKException(ex.Message, ex);
+                throw new IXMException.IXMSDKException(ex.Message, ex);
             }
 
         }

@@ -1,7 +1,7 @@
 #region usings
 using JalviTix.Business.SDK.Commands;
 using JalviTix.Business.SDK.Commands.Implementation;
-using JalviTix.Business.SDK.FENLERELException;
+using JalviTix.Business.SDK.IXMException;
 using System;
 #endregion
 

@@ -1,4 +1,3 @@
-using JalviTix.Business.SDK.Commands.Enum;
 using JalviTix.Business.SDK.Commands.Implementation;
 using JalviTix.Business.SDK.IXMException;
 using System;

@@ -29,13 +29,13 @@ namespace JalviTix.Business.SDK
                 NetworkConnection.SendData(packet);
                 var dataPacketObj = NetworkConnection.ReceiveData();
             }
-            catch (FENLERELException.IXMSDKException)
+            catch (IXMException.IXMSDKException)
             {
                 throw;
             }
             catch (Exception exception)
             {
-                throw new FENLERELException.IXMSDKException(exception.Message, exception);
+                throw new IXMException.IXMSDKException(exception.Message, exception);
             }
         }
 
@@ -54,13 +54,13 @@ namespace JalviTix.Business.SDK
                 var readerObject = ExternalReader.Deserialize(dataPacketObj.Payload);
                 return readerObject;
             }
-            catch (FENLERELException.IXMSDKException)
+            catch (IXMException.IXMSDKException)
             {
                 throw;
             }
             catch (Exception exception)
             {
-                throw new FENLERELException.IXMSDKException(exception.Message, exception);
+                throw new IXMException.IXMSDKException(exception.Message, exception);
             }
         }
 
@@ -78,13 +78,13 @@ namespace JalviTix.Business.SDK
                 // Success means a non-null reply with an empty payload.
                 return dataPacketObj != null && dataPacketObj.Payload.Length == 0;
             }
-            catch (FENLERELException.IXMSDKException)
+            catch (IXMException.IXMSDKException)
             {
                 throw;
             }
             catch (Exception ex)
             {
-                throw new FENLERELException.IXMSDKException(ex.Message, ex);
+                throw new IXMException.IXMSDKException(ex.Message, ex);
             }
         }
     }

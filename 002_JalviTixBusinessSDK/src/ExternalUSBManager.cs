@@ -31,13 +31,13 @@ namespace JalviTix.Business.SDK
                 NetworkConnection.SendData(packet);
                 var dataPacketObj = NetworkConnection.ReceiveData();
             }
-            catch (FENLERELException.IXMSDKException)
+            catch (IXMException.IXMSDKException)
             {
                 throw;
             }
             catch (Exception exception)
             {
-                throw new FENLERELException.IXMSDKException(exception.Message, exception);
+                throw new IXMException.IXMSDKException(exception.Message, exception);
             }
         }
 
@@ -55,13 +55,13 @@ namespace JalviTix.Business.SDK
                 // Success means a non-null reply with an empty payload.
                 return null != dataPacketObj && dataPacketObj.Payload.Length == 0;
             }
-            catch (FENLERELException.IXMSDKException)
+            catch (IXMException.IXMSDKException)
             {
                 throw;
             }
             catch (Exception ex)
             {
-                throw new FENLERELException.IXMSDKException(ex.Message, ex);
+                throw new IXMException.IXMSDKException(ex.Message, ex);
             }
         }
 
@@ -79,13 +79,13 @@ namespace JalviTix.Business.SDK
                 var  _usbObject = ExternalUSB.Deserialize(dataPacketObj.Payload);
                 return _usbObject;
             }
-            catch (FENLERELException.IXMSDKException)
+            catch (IXMException.IXMSDKException)
             {
                 throw;
             }
             catch (Exception exception)
             {
-                throw new FENLERELException.IXMSDKException(exception.Message, exception);
+                throw new IXMException.IXMSDKException(exception.Message, exception);
             }
         }
 

@@ -4,7 +4,7 @@ namespace JalviTix.Business.SDK
     using JalviTix.Business.SDK.Commands;
     using JalviTix.Business.SDK.Commands.Implementation;
     using JalviTix.Business.SDK.Helper;
-    using JalviTix.Business.SDK.FENLERELException;
+    using JalviTix.Business.SDK.IXMException;
 
     /// <summary>
     /// The HolidayScheduleManager class allows to get the current holiday schedule configurations, set the holiday schedule configurations and restore the holiday schedule configurations to default.

@@ -3,7 +3,7 @@ using System;
 using JalviTix.Business.SDK.Commands;
 using JalviTix.Business.SDK.Commands.Implementation;
 using JalviTix.Business.SDK.Helper;
-using JalviTix.Business.SDK.FENLERELException;
+using JalviTix.Business.SDK.IXMException;
 
 #endregion
 

@@ -3,7 +3,6 @@ using System.Linq;
 using JalviTix.Business.SDK.Data;
 using JalviTix.Business.SDK.Commands;
 using JalviTix.Business.SDK.Commands.Implementation;
-using JalviTix.Business.SDK.Enums;
 using JalviTix.Business.SDK.IXMException;
 using JalviTix.Business.SDK.Helper;
 

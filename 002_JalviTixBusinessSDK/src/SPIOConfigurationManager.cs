@@ -1,5 +1,5 @@
 using JalviTix.Business.SDK.Commands.Implementation;
-using JalviTix.Business.SDK.FENLERELException;
+using JalviTix.Business.SDK.IXMException;
 using System;
 using System.Net.Sockets;
 

@@ -7,7 +7,6 @@ using JalviTix.Business.SDK.Data;
 using JalviTix.Business.SDK.Commands;
 using JalviTix.Business.SDK.Commands.Implementation;
 using JalviTix.Business.SDK.Helper;
-using JalviTix.Business.SDK.Enums;
 using JalviTix.Business.SDK.IXMException;
 
 namespace JalviTix.Business.SDK
@@ -57,7 +56,7 @@ namespace JalviTix.Business.SDK
             // or Enum.Parse throws; the baud rate and data bits must parse as integers.
             _serialPortSettings = new COMPort() { PortName = portName
                                         , Parity = (Parity)Enum.Parse(typeof(Parity), parity)
-                                            , StopBit = (StopBits)Enum.Parse(typeof(StopBits), stopbits)
+                                            , StopBit = (System.IO.Ports.StopBits)Enum.Parse(typeof(System.IO.Ports.StopBits), stopbits)
                                                 , BaudRate = Convert.ToInt32(baudRate)
                                                     , DataBitsPerByte = Convert.ToInt32(databits)
                                                     , Encoding = Encoding.GetEncoding(encoding) };

@@ -2,7 +2,7 @@ using JalviTix.Business.SDK.Commands;
 using JalviTix.Business.SDK.Commands.Implementation;
 using JalviTix.Business.SDK.Data;
 using JalviTix.Business.SDK.Helper;
-using JalviTix.Business.SDK.FENLERELException;
+using JalviTix.Business.SDK.IXMException;
 using System;
 using System.Collections.Generic;
 using System.Globalization;

@@ -1,7 +1,7 @@
 using JalviTix.Business.SDK.Commands.Implementation;
 using JalviTix.Business.SDK.Data;
 using JalviTix.Business.SDK.Helper;
-using JalviTix.Business.SDK.FENLERELException;
+using JalviTix.Business.SDK.IXMException;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -467,10 +467,10 @@ namespace JalviTix.Business.SDK
         /// <summary>
         /// Returns a new empty file object without any device call.
         /// </summary>
-        public Commands.IFenlerelFile DummyRetrieveFile()
+        public Commands.IIxmFile DummyRetrieveFile()
         {
 
-            return new FenlerelFile();
+            return new IxmFile();
         }
         #endregion
 

@@ -2,8 +2,6 @@ using System;
 using JalviTix.Business.SDK;
 using JalviTix.Business.SDK.Commands;
 using JalviTix.Business.SDK.Commands.Implementation;
-using JalviTix.Business.SDK.Commands.Enum;
-using JalviTix.Business.SDK.Enum;
 using JalviTix.Business.SDK.IXMException;
 
 

@@ -3,8 +3,6 @@ using System.Linq;
 using JalviTix.Business.SDK;
 using JalviTix.Business.SDK.Commands;
 using JalviTix.Business.SDK.Commands.Implementation;
-using JalviTix.Business.SDK.Commands.Enum;
-using JalviTix.Business.SDK.Enum;
 using JalviTix.Business.SDK.IXMException;
 using System.IO;
 using JalviTix.Business.SDK.Helper;

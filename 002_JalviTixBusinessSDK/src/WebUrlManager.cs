@@ -2,7 +2,7 @@ namespace JalviTix.Business.SDK
 {
     using System;
     using JalviTix.Business.SDK.Commands.Implementation;
-    using JalviTix.Business.SDK.FENLERELException;
+    using JalviTix.Business.SDK.IXMException;
 
     /// <summary>
     /// Reads, sets and restores the web server URL the device is configured with.

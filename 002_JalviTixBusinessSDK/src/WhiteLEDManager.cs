@@ -1,7 +1,7 @@
 namespace JalviTix.Business.SDK
 {
     using System;
-    using JalviTix.Business.SDK.FENLERELException;
+    using JalviTix.Business.SDK.IXMException;
     using JalviTix.Business.SDK.Commands.Implementation;
 
     /// <summary>

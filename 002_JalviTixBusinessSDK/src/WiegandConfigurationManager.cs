@@ -5,7 +5,7 @@ namespace JalviTix.Business.SDK
     using JalviTix.Business.SDK.Commands;
     using JalviTix.Business.SDK.Commands.Implementation;
     using JalviTix.Business.SDK.Helper;
-    using JalviTix.Business.SDK.FENLERELException;
+    using JalviTix.Business.SDK.IXMException;
 
     /// <summary>
     /// Stores, reads, deletes and restores Wiegand formats, input and output Wiegand settings and

@@ -1,4 +1,3 @@
-using JalviTix.Business.SDK.Models;
 
 namespace JalviTix.Business.SDK.IXMException
 {

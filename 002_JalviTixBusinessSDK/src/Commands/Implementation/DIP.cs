@@ -3,7 +3,6 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using JalviTix.Business.SDK.Commands.PropertyTag;
-using JalviTix.Business.SDK.Commands.Settings;
 using JalviTix.Business.SDK.Data;
 using JalviTix.Business.SDK.Helper;
 

@@ -3,7 +3,6 @@ using System.IO;
 using System.Reflection;
 using JalviTix.Business.SDK.Commands.PropertyTag;
 using JalviTix.Business.SDK.Helper;
-using JalviTix.Business.SDK.Utilities;
 
 namespace JalviTix.Business.SDK.Commands.Implementation
 {

@@ -1,7 +1,6 @@
 using JalviTix.Business.SDK.Commands.PropertyTag;
 using JalviTix.Business.SDK.Data;
 using JalviTix.Business.SDK.Helper;
-using JalviTix.Business.SDK.Interface;
 using System;
 using System.IO;
 

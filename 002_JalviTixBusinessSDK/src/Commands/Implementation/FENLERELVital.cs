@@ -1,4 +1,3 @@
-using JalviTix.Business.SDK.Commands.Implementation.UsingDeveloper;
 using JalviTix.Business.SDK.Commands.PropertyTag;
 using JalviTix.Business.SDK.Data;
 using JalviTix.Business.SDK.Helper;
@@ -16,7 +15,7 @@ namespace JalviTix.Business.SDK.Commands.Implementation
     internal class FENLERELVital : IIXMVital
     {
         public bool Status { get; set; }
-        public FENLERELVitalAuthenticationMode AuthenticationMode { get; set; }
+        public IXMVitalAuthenticationMode AuthenticationMode { get; set; }
         public bool Wiegand { get; set; }
         public bool DuressStatus { get; set; }
         public bool CaptureImage { get; set; }
@@ -56,13 +55,13 @@ namespace JalviTix.Business.SDK.Commands.Implementation
                         var payload = TLVSerializer.ReadPayLoad(binaryReader, payloadLength);
                         // Tags not listed here are read and dropped, so unknown fields from the
                         // device do not stop the parse.
-                        switch ((FENLERELVitalPropertyTag)tag)
+                        switch ((IXMVitalPropertyTag)tag)
                         {
                             // The integer and enum fields expect at least four payload bytes, read
                             // in the machine's byte order by BitConverter.
-                            case FENLERELVitalPropertyTag.VitalSign: vitalSignOption.VitalSign = (VitalSignData)(System.BitConverter.ToInt32(payload,0)); break;
-                            case FENLERELVitalPropertyTag.MinThreshold: vitalSignOption.MinThreshold = (System.BitConverter.ToInt32(payload, 0)); break;
-                            case FENLERELVitalPropertyTag.MaxThreshold: vitalSignOption.MaxThreshold = (System.BitConverter.ToInt32(payload, 0)); break;
+                            case IXMVitalPropertyTag.VitalSign: vitalSignOption.VitalSign = (VitalSignData)(System.BitConverter.ToInt32(payload,0)); break;
+                            case IXMVitalPropertyTag.MinThreshold: vitalSignOption.MinThreshold = (System.BitConverter.ToInt32(payload, 0)); break;
+                            case IXMVitalPropertyTag.MaxThreshold: vitalSignOption.MaxThreshold = (System.BitConverter.ToInt32(payload, 0)); break;
                         }
                     }
                 }
@@ -85,10 +84,10 @@ namespace JalviTix.Business.SDK.Commands.Implementation
                         byte tag = TLVSerializer.ReadTag(binaryReader);
                         int payloadLength = TLVSerializer.ReadPayLoadLength(binaryReader);
                         var payload = TLVSerializer.ReadPayLoad(binaryReader, payloadLength);
-                        switch ((FENLERELVitalPropertyTag)tag)
+                        switch ((IXMVitalPropertyTag)tag)
                         {
-                            case FENLERELVitalPropertyTag.Question: userDeclaration.Question = Encoding.UTF8.GetString(payload); ; break;
-                            case FENLERELVitalPropertyTag.Answer: userDeclaration.Answer = (System.BitConverter.ToBoolean(payload, 0)); break;
+                            case IXMVitalPropertyTag.Question: userDeclaration.Question = Encoding.UTF8.GetString(payload); ; break;
+                            case IXMVitalPropertyTag.Answer: userDeclaration.Answer = (System.BitConverter.ToBoolean(payload, 0)); break;
 
                         }
                     }
@@ -112,43 +111,43 @@ namespace JalviTix.Business.SDK.Commands.Implementation
                         byte tag = TLVSerializer.ReadTag(binaryReader);
                         int payloadLength = TLVSerializer.ReadPayLoadLength(binaryReader);
                         var payload = TLVSerializer.ReadPayLoad(binaryReader, payloadLength);
-                        switch ((FENLERELVitalPropertyTag)tag)
+                        switch ((IXMVitalPropertyTag)tag)
                         {
-                            case FENLERELVitalPropertyTag.Status: vitalSetting.Status = (System.BitConverter.ToBoolean(payload, 0)); break;
-                            case FENLERELVitalPropertyTag.AuthenticationMode: vitalSetting.AuthenticationMode = (FENLERELVitalAuthenticationMode)(System.BitConverter.ToInt32(payload, 0)); break;
-                            case FENLERELVitalPropertyTag.Wiegand: vitalSetting.Wiegand = (System.BitConverter.ToBoolean(payload, 0)); break;
-                            case FENLERELVitalPropertyTag.DuressStatus: vitalSetting.DuressStatus = (System.BitConverter.ToBoolean(payload, 0)); break;
-                            case FENLERELVitalPropertyTag.CaptureImage: vitalSetting.CaptureImage = (System.BitConverter.ToBoolean(payload, 0)); break;
+                            case IXMVitalPropertyTag.Status: vitalSetting.Status = (System.BitConverter.ToBoolean(payload, 0)); break;
+                            case IXMVitalPropertyTag.AuthenticationMode: vitalSetting.AuthenticationMode = (IXMVitalAuthenticationMode)(System.BitConverter.ToInt32(payload, 0)); break;
+                            case IXMVitalPropertyTag.Wiegand: vitalSetting.Wiegand = (System.BitConverter.ToBoolean(payload, 0)); break;
+                            case IXMVitalPropertyTag.DuressStatus: vitalSetting.DuressStatus = (System.BitConverter.ToBoolean(payload, 0)); break;
+                            case IXMVitalPropertyTag.CaptureImage: vitalSetting.CaptureImage = (System.BitConverter.ToBoolean(payload, 0)); break;
                             // Each VitalSignsMainTag carries one whole option, so repeated tags
                             // add to the list instead of replacing it.
-                            case FENLERELVitalPropertyTag.VitalSignsMainTag:
+                            case IXMVitalPropertyTag.VitalSignsMainTag:
                                 if (vitalSetting.VitalSigns == null)
                                     vitalSetting.VitalSigns = new List<IVitalSignOption>();
                                 vitalSetting.VitalSigns.Add(Deserialize_VitalSign(payload));
                                 break;
-                            case FENLERELVitalPropertyTag.MeasureMode: vitalSetting.MeasureMode = (MeasureMode)(System.BitConverter.ToInt32(payload, 0)); break;
-                            case FENLERELVitalPropertyTag.QRCodeTimeDuration: vitalSetting.QRCodeTimeDuration = (System.BitConverter.ToInt32(payload, 0)); break;
-                            case FENLERELVitalPropertyTag.DataLogging: vitalSetting.DataLogging = (System.BitConverter.ToBoolean(payload, 0)); break;
-                            case FENLERELVitalPropertyTag.DisplayResultOnScreen: vitalSetting.DisplayResultOnScreen = (System.BitConverter.ToBoolean(payload, 0)); break;
-                            case FENLERELVitalPropertyTag.CalculationTimeout: vitalSetting.CalculationTimeout = (System.BitConverter.ToInt32(payload, 0)); break;
-                            case FENLERELVitalPropertyTag.UserDeclaration: vitalSetting.EnableUserDeclaration = (System.BitConverter.ToBoolean(payload, 0)); break;
+                            case IXMVitalPropertyTag.MeasureMode: vitalSetting.MeasureMode = (MeasureMode)(System.BitConverter.ToInt32(payload, 0)); break;
+                            case IXMVitalPropertyTag.QRCodeTimeDuration: vitalSetting.QRCodeTimeDuration = (System.BitConverter.ToInt32(payload, 0)); break;
+                            case IXMVitalPropertyTag.DataLogging: vitalSetting.DataLogging = (System.BitConverter.ToBoolean(payload, 0)); break;
+                            case IXMVitalPropertyTag.DisplayResultOnScreen: vitalSetting.DisplayResultOnScreen = (System.BitConverter.ToBoolean(payload, 0)); break;
+                            case IXMVitalPropertyTag.CalculationTimeout: vitalSetting.CalculationTimeout = (System.BitConverter.ToInt32(payload, 0)); break;
+                            case IXMVitalPropertyTag.UserDeclaration: vitalSetting.EnableUserDeclaration = (System.BitConverter.ToBoolean(payload, 0)); break;
                             // Declarations are collected the same way, one record per repeated
                             // tag.
-                            case FENLERELVitalPropertyTag.UserDeclarationsMainTag:
+                            case IXMVitalPropertyTag.UserDeclarationsMainTag:
                                 if (vitalSetting.UserDeclarations == null)
                                     vitalSetting.UserDeclarations = new List<IUserDeclaration>();
                                 vitalSetting.UserDeclarations.Add(Deserialize_UserDeclaration(payload));
                                 break;
-                            case FENLERELVitalPropertyTag.NotInRangeMessage: vitalSetting.NotInRangeMessage = Encoding.UTF8.GetString(payload); break;
+                            case IXMVitalPropertyTag.NotInRangeMessage: vitalSetting.NotInRangeMessage = Encoding.UTF8.GetString(payload); break;
                             // Timeout fields take one byte, so they hold values from 0 to 255.
-                            case FENLERELVitalPropertyTag.NotInRangeMsgTimeout: vitalSetting.NotInRangeMsgTimeout = (payload[0]); break;
-                            case FENLERELVitalPropertyTag.VisitorMode: vitalSetting.VisitorMode = (System.BitConverter.ToBoolean(payload, 0)); break;
-                            case FENLERELVitalPropertyTag.CustomMsgForVisitor: vitalSetting.CustomMsgForVisitor = Encoding.UTF8.GetString(payload); break;
-                            case FENLERELVitalPropertyTag.CustomMsgTimeout: vitalSetting.CustomMsgTimeout = (payload[0]); break;
-                            case FENLERELVitalPropertyTag.NotInRangeForVisitor: vitalSetting.NotInRangeForVisitor = Encoding.UTF8.GetString(payload); break;
-                            case FENLERELVitalPropertyTag.RemoveMaskWarningMsg: vitalSetting.RemoveMaskWarningMsg = Encoding.UTF8.GetString(payload); break;
-                            case FENLERELVitalPropertyTag.RemoveMaskWarningMsgTimeout: vitalSetting.RemoveMaskWarningMsgTimeout = (payload[0]); break;
-                            case FENLERELVitalPropertyTag.AdvancedAuthenticationMode: vitalSetting.AdvancedAuthenticationMode = (AdvancedAuthenticationMode)(System.BitConverter.ToInt32(payload, 0)); break;
+                            case IXMVitalPropertyTag.NotInRangeMsgTimeout: vitalSetting.NotInRangeMsgTimeout = (payload[0]); break;
+                            case IXMVitalPropertyTag.VisitorMode: vitalSetting.VisitorMode = (System.BitConverter.ToBoolean(payload, 0)); break;
+                            case IXMVitalPropertyTag.CustomMsgForVisitor: vitalSetting.CustomMsgForVisitor = Encoding.UTF8.GetString(payload); break;
+                            case IXMVitalPropertyTag.CustomMsgTimeout: vitalSetting.CustomMsgTimeout = (payload[0]); break;
+                            case IXMVitalPropertyTag.NotInRangeForVisitor: vitalSetting.NotInRangeForVisitor = Encoding.UTF8.GetString(payload); break;
+                            case IXMVitalPropertyTag.RemoveMaskWarningMsg: vitalSetting.RemoveMaskWarningMsg = Encoding.UTF8.GetString(payload); break;
+                            case IXMVitalPropertyTag.RemoveMaskWarningMsgTimeout: vitalSetting.RemoveMaskWarningMsgTimeout = (payload[0]); break;
+                            case IXMVitalPropertyTag.AdvancedAuthenticationMode: vitalSetting.AdvancedAuthenticationMode = (AdvancedAuthenticationMode)(System.BitConverter.ToInt32(payload, 0)); break;
 
                         }
                     }
@@ -166,9 +165,9 @@ namespace JalviTix.Business.SDK.Commands.Implementation
             {
                 using (BinaryWriter bw = new BinaryWriter(ms))
                 {
-                    TLVSerializer.WriteTLV(bw, (byte)FENLERELVitalPropertyTag.VitalSign, (int)vitalOption.VitalSign);
-                    TLVSerializer.WriteTLV(bw, (byte)FENLERELVitalPropertyTag.MinThreshold, vitalOption.MinThreshold);
-                    TLVSerializer.WriteTLV(bw, (byte)FENLERELVitalPropertyTag.MaxThreshold, vitalOption.MaxThreshold);
+                    TLVSerializer.WriteTLV(bw, (byte)IXMVitalPropertyTag.VitalSign, (int)vitalOption.VitalSign);
+                    TLVSerializer.WriteTLV(bw, (byte)IXMVitalPropertyTag.MinThreshold, vitalOption.MinThreshold);
+                    TLVSerializer.WriteTLV(bw, (byte)IXMVitalPropertyTag.MaxThreshold, vitalOption.MaxThreshold);
                 }
                 // ToArray runs after the writer is disposed, so its output has been flushed into
                 // the stream.
@@ -181,8 +180,8 @@ namespace JalviTix.Business.SDK.Commands.Implementation
             {
                 using (BinaryWriter bw = new BinaryWriter(ms))
                 {
-                    TLVSerializer.WriteTLV(bw, (byte)FENLERELVitalPropertyTag.Question, declaration.Question);
-                    TLVSerializer.WriteTLV(bw, (byte)FENLERELVitalPropertyTag.Answer, declaration.Answer);
+                    TLVSerializer.WriteTLV(bw, (byte)IXMVitalPropertyTag.Question, declaration.Question);
+                    TLVSerializer.WriteTLV(bw, (byte)IXMVitalPropertyTag.Answer, declaration.Answer);
                 }
                 return ms.ToArray();
             }
@@ -197,15 +196,15 @@ namespace JalviTix.Business.SDK.Commands.Implementation
             {
                 using (BinaryWriter bw = new BinaryWriter(ms))
                 {
-                    TLVSerializer.WriteTLV(bw, (byte)FENLERELVitalPropertyTag.Status, vitalSetting.Status);
+                    TLVSerializer.WriteTLV(bw, (byte)IXMVitalPropertyTag.Status, vitalSetting.Status);
 
-                    TLVSerializer.WriteTLV(bw, (byte)FENLERELVitalPropertyTag.AuthenticationMode, (int)vitalSetting.AuthenticationMode);
+                    TLVSerializer.WriteTLV(bw, (byte)IXMVitalPropertyTag.AuthenticationMode, (int)vitalSetting.AuthenticationMode);
 
-                    TLVSerializer.WriteTLV(bw, (byte)FENLERELVitalPropertyTag.Wiegand, vitalSetting.Wiegand);
+                    TLVSerializer.WriteTLV(bw, (byte)IXMVitalPropertyTag.Wiegand, vitalSetting.Wiegand);
 
-                    TLVSerializer.WriteTLV(bw, (byte)FENLERELVitalPropertyTag.DuressStatus, vitalSetting.DuressStatus);
+                    TLVSerializer.WriteTLV(bw, (byte)IXMVitalPropertyTag.DuressStatus, vitalSetting.DuressStatus);
 
-                    TLVSerializer.WriteTLV(bw, (byte)FENLERELVitalPropertyTag.CaptureImage, vitalSetting.CaptureImage);
+                    TLVSerializer.WriteTLV(bw, (byte)IXMVitalPropertyTag.CaptureImage, vitalSetting.CaptureImage);
 
                     // An empty or null list emits no VitalSignsMainTag entry, and reading it back
                     // leaves VitalSigns null rather than empty.
@@ -214,48 +213,48 @@ namespace JalviTix.Business.SDK.Commands.Implementation
                         foreach (var item in vitalSetting.VitalSigns)
                         {
                             byte[] buffer = Serialize_VitalSigns(item);
-                            TLVSerializer.WriteTLV(bw, (byte)FENLERELVitalPropertyTag.VitalSignsMainTag, buffer);
+                            TLVSerializer.WriteTLV(bw, (byte)IXMVitalPropertyTag.VitalSignsMainTag, buffer);
                         }
                     }
-                    TLVSerializer.WriteTLV(bw, (byte)FENLERELVitalPropertyTag.MeasureMode, (int)vitalSetting.MeasureMode);
+                    TLVSerializer.WriteTLV(bw, (byte)IXMVitalPropertyTag.MeasureMode, (int)vitalSetting.MeasureMode);
 
-                    TLVSerializer.WriteTLV(bw, (byte)FENLERELVitalPropertyTag.QRCodeTimeDuration, vitalSetting.QRCodeTimeDuration);
+                    TLVSerializer.WriteTLV(bw, (byte)IXMVitalPropertyTag.QRCodeTimeDuration, vitalSetting.QRCodeTimeDuration);
 
-                    TLVSerializer.WriteTLV(bw, (byte)FENLERELVitalPropertyTag.DataLogging, vitalSetting.DataLogging);
-                    TLVSerializer.WriteTLV(bw, (byte)FENLERELVitalPropertyTag.DisplayResultOnScreen, vitalSetting.DisplayResultOnScreen);
-                    TLVSerializer.WriteTLV(bw, (byte)FENLERELVitalPropertyTag.CalculationTimeout, vitalSetting.CalculationTimeout);
+                    TLVSerializer.WriteTLV(bw, (byte)IXMVitalPropertyTag.DataLogging, vitalSetting.DataLogging);
+                    TLVSerializer.WriteTLV(bw, (byte)IXMVitalPropertyTag.DisplayResultOnScreen, vitalSetting.DisplayResultOnScreen);
+                    TLVSerializer.WriteTLV(bw, (byte)IXMVitalPropertyTag.CalculationTimeout, vitalSetting.CalculationTimeout);
 
                     // EnableUserDeclaration is written only inside this check, so when there are
                     // no declarations the flag is left out and reads back as false.
                     if (vitalSetting.UserDeclarations!=null&& vitalSetting.UserDeclarations.Count>0)
                     {
-                        TLVSerializer.WriteTLV(bw, (byte)FENLERELVitalPropertyTag.UserDeclaration, vitalSetting.EnableUserDeclaration);
+                        TLVSerializer.WriteTLV(bw, (byte)IXMVitalPropertyTag.UserDeclaration, vitalSetting.EnableUserDeclaration);
 
                         foreach (var item in vitalSetting.UserDeclarations)
                         {
                             byte[] buffer = Serialize_UserDeclarations(item);
-                            TLVSerializer.WriteTLV(bw, (byte)FENLERELVitalPropertyTag.UserDeclarationsMainTag, buffer);
+                            TLVSerializer.WriteTLV(bw, (byte)IXMVitalPropertyTag.UserDeclarationsMainTag, buffer);
                         }
                     }
 
                     // The string fields are handed to WriteTLV as they are, even when null.
-                    TLVSerializer.WriteTLV(bw, (byte)FENLERELVitalPropertyTag.NotInRangeMessage, vitalSetting.NotInRangeMessage);
+                    TLVSerializer.WriteTLV(bw, (byte)IXMVitalPropertyTag.NotInRangeMessage, vitalSetting.NotInRangeMessage);
 
-                    TLVSerializer.WriteTLV(bw, (byte)FENLERELVitalPropertyTag.NotInRangeMsgTimeout, vitalSetting.NotInRangeMsgTimeout);
+                    TLVSerializer.WriteTLV(bw, (byte)IXMVitalPropertyTag.NotInRangeMsgTimeout, vitalSetting.NotInRangeMsgTimeout);
 
-                    TLVSerializer.WriteTLV(bw, (byte)FENLERELVitalPropertyTag.VisitorMode, vitalSetting.VisitorMode);
+                    TLVSerializer.WriteTLV(bw, (byte)IXMVitalPropertyTag.VisitorMode, vitalSetting.VisitorMode);
 
-                    TLVSerializer.WriteTLV(bw, (byte)FENLERELVitalPropertyTag.CustomMsgForVisitor, vitalSetting.CustomMsgForVisitor);
+                    TLVSerializer.WriteTLV(bw, (byte)IXMVitalPropertyTag.CustomMsgForVisitor, vitalSetting.CustomMsgForVisitor);
 
-                    TLVSerializer.WriteTLV(bw, (byte)FENLERELVitalPropertyTag.CustomMsgTimeout, vitalSetting.CustomMsgTimeout);
+                    TLVSerializer.WriteTLV(bw, (byte)IXMVitalPropertyTag.CustomMsgTimeout, vitalSetting.CustomMsgTimeout);
 
-                    TLVSerializer.WriteTLV(bw, (byte)FENLERELVitalPropertyTag.NotInRangeForVisitor, vitalSetting.NotInRangeForVisitor);
+                    TLVSerializer.WriteTLV(bw, (byte)IXMVitalPropertyTag.NotInRangeForVisitor, vitalSetting.NotInRangeForVisitor);
 
-                    TLVSerializer.WriteTLV(bw, (byte)FENLERELVitalPropertyTag.RemoveMaskWarningMsg, vitalSetting.RemoveMaskWarningMsg);
+                    TLVSerializer.WriteTLV(bw, (byte)IXMVitalPropertyTag.RemoveMaskWarningMsg, vitalSetting.RemoveMaskWarningMsg);
 
-                    TLVSerializer.WriteTLV(bw, (byte)FENLERELVitalPropertyTag.RemoveMaskWarningMsgTimeout, vitalSetting.RemoveMaskWarningMsgTimeout);
+                    TLVSerializer.WriteTLV(bw, (byte)IXMVitalPropertyTag.RemoveMaskWarningMsgTimeout, vitalSetting.RemoveMaskWarningMsgTimeout);
 
-                    TLVSerializer.WriteTLV(bw, (byte)FENLERELVitalPropertyTag.AdvancedAuthenticationMode, (int)vitalSetting.AdvancedAuthenticationMode);
+                    TLVSerializer.WriteTLV(bw, (byte)IXMVitalPropertyTag.AdvancedAuthenticationMode, (int)vitalSetting.AdvancedAuthenticationMode);
 
                 }
                 return ms.ToArray();

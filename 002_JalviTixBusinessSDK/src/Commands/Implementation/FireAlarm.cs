@@ -1,6 +1,5 @@
 using JalviTix.Business.SDK.Commands.PropertyTag;
 using JalviTix.Business.SDK.Helper;
-using JalviTix.Business.SDK.Interface;
 using System;
 using System.IO;
 

@@ -1,4 +1,3 @@
-using JalviTix.Business.SDK.Commands.GPIOThreatLevelCommands;
 using JalviTix.Business.SDK.Commands.PropertyTag;
 using JalviTix.Business.SDK.Helper;
 using System.Collections.Generic;

@@ -1,7 +1,5 @@
 using JalviTix.Business.SDK.Commands.PropertyTag;
-using JalviTix.Business.SDK.Commands.Types;
 using JalviTix.Business.SDK.Data;
-using JalviTix.Business.SDK.Exceptions;
 using JalviTix.Business.SDK.Helper;
 using System;
 using System.IO;

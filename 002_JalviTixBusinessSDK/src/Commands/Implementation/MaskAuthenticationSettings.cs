@@ -1,4 +1,3 @@
-using JalviTix.Business.SDK.Commands.Implementation.UsingDeveloper;
 using JalviTix.Business.SDK.Commands.PropertyTag;
 using JalviTix.Business.SDK.Data;
 using JalviTix.Business.SDK.Helper;

@@ -1,5 +1,4 @@
 using JalviTix.Business.SDK.Commands.PropertyTag;
-using JalviTix.Business.SDK.Commands.Settings;
 using JalviTix.Business.SDK.Data;
 using JalviTix.Business.SDK.Helper;
 using System;

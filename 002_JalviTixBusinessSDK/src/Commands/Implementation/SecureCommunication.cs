@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Linq;
 using JalviTix.Business.SDK.Commands.PropertyTag;
-using JalviTix.Business.SDK.Commands.Settings;
 using JalviTix.Business.SDK.Helper;
 
 namespace JalviTix.Business.SDK.Commands.Implementation

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.IO;
 using JalviTix.Business.SDK.Commands.PropertyTag;
-using JalviTix.Business.SDK.Commands.Settings;
 using JalviTix.Business.SDK.Helper;
 using JalviTix.Business.SDK.Data;
 namespace JalviTix.Business.SDK.Commands.Implementation

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using JalviTix.Business.SDK.Commands.PropertyTag;
-using JalviTix.Business.SDK.Commands.Status;
 using JalviTix.Business.SDK.Data;
 using JalviTix.Business.SDK.Helper;
 

@@ -7,8 +7,6 @@ using JalviTix.Business.SDK.Commands.PropertyTag;
 using System.IO;
 using JalviTix.Business.SDK.Helper;
 using JalviTix.Business.SDK.Data;
-using JalviTix.Business.SDK.CSI;
-using JalviTix.Business.SDK.Commands.Enums;
 
 namespace JalviTix.Business.SDK.Commands.Implementation
 {
@@ -60,10 +58,10 @@ namespace JalviTix.Business.SDK.Commands.Implementation
         public bool IsThermalScreening { set; get; }
         public AuthenticationRule ThermalScreeningRule { set; get; }
         public System.Collections.Generic.ICollection<ICard> Cards { set; get; }
-        public bool FENLERELVitalEnabled { set; get; }
+        public bool IXMVitalEnabled { set; get; }
         public VitalSignRule VitalSignsRule { set; get; }
         public bool AttestationEnabled { set; get; }
-        public AttestationRule FENLERELAttestationRule { set; get; }
+        public AttestationRule IXMAttestationRule { set; get; }
         public bool IsThreatLevel { set; get; }
 
         /// <summary>
@@ -279,10 +277,10 @@ namespace JalviTix.Business.SDK.Commands.Implementation
                         }
                     }
 
-                    bw.WriteTLV((byte)UserRecordDevicePropertyTag.FENLERELVitalEnabled, obj.FENLERELVitalEnabled);
+                    bw.WriteTLV((byte)UserRecordDevicePropertyTag.IXMVitalEnabled, obj.IXMVitalEnabled);
                     bw.WriteTLV((byte)UserRecordDevicePropertyTag.VitalSignsRule, (int)obj.VitalSignsRule);
                     bw.WriteTLV((byte)UserRecordDevicePropertyTag.AttestationEnabled, obj.AttestationEnabled);
-                    bw.WriteTLV((byte)UserRecordDevicePropertyTag.FENLERELAttestationRule, (int)obj.FENLERELAttestationRule);
+                    bw.WriteTLV((byte)UserRecordDevicePropertyTag.IXMAttestationRule, (int)obj.IXMAttestationRule);
                     // IsThreatLevel is written as a 4-byte int (0 or 1). The reader decodes it
                     // with ToBoolean on the first byte, which matches on a little-endian host.
                     bw.WriteTLV((byte)UserRecordDevicePropertyTag.IsThreatLevel, Convert.ToInt32(obj.IsThreatLevel));
@@ -547,8 +545,8 @@ namespace JalviTix.Business.SDK.Commands.Implementation
                                     obj.EndDate = new DateTime(obj.EndDate.Value.Year, obj.EndDate.Value.Month, obj.EndDate.Value.Day, endTime.Value.Hour, endTime.Value.Minute, endTime.Value.Second); ;
                                 }
                                 break;
-                            case (byte)UserRecordDevicePropertyTag.FENLERELVitalEnabled:
-                                obj.FENLERELVitalEnabled = BitConverter.ToBoolean(payload, 0);
+                            case (byte)UserRecordDevicePropertyTag.IXMVitalEnabled:
+                                obj.IXMVitalEnabled = BitConverter.ToBoolean(payload, 0);
                                 break;
                             case (byte)UserRecordDevicePropertyTag.VitalSignsRule:
                                 obj.VitalSignsRule = (VitalSignRule)BitConverter.ToInt32(payload, 0);
@@ -556,8 +554,8 @@ namespace JalviTix.Business.SDK.Commands.Implementation
                             case (byte)UserRecordDevicePropertyTag.AttestationEnabled:
                                 obj.AttestationEnabled = BitConverter.ToBoolean(payload, 0);
                                 break;
-                            case (byte)UserRecordDevicePropertyTag.FENLERELAttestationRule:
-                                obj.FENLERELAttestationRule = (AttestationRule)BitConverter.ToInt32(payload, 0);
+                            case (byte)UserRecordDevicePropertyTag.IXMAttestationRule:
+                                obj.IXMAttestationRule = (AttestationRule)BitConverter.ToInt32(payload, 0);
                                 break;
                             case (byte)UserRecordDevicePropertyTag.IsThreatLevel:
                                 obj.IsThreatLevel = BitConverter.ToBoolean(payload, 0);

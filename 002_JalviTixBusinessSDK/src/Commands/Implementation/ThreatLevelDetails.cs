@@ -1,5 +1,3 @@
-using JalviTix.Business.SDK.Commands.GPIOThreatLevelCommands;
-using JalviTix.Business.SDK.Commands.ThreatLevelCommands;
 using System.Collections.Generic;
 
 namespace JalviTix.Business.SDK.Commands.Implementation

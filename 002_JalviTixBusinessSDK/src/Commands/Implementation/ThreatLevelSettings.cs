@@ -1,4 +1,3 @@
-using JalviTix.Business.SDK.Commands.ThreatLevelCommands;
 using JalviTix.Business.SDK.Commands.PropertyTag;
 using JalviTix.Business.SDK.Helper;
 using System;

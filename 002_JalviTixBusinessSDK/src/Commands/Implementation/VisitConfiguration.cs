@@ -1,8 +1,6 @@
 using JalviTix.Business.SDK.Commands.PropertyTag;
-using JalviTix.Business.SDK.Commands.VisitConfigCommands;
 using JalviTix.Business.SDK.Data;
 using JalviTix.Business.SDK.Helper;
-using JalviTix.Business.SDK.Results;
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -1,4 +1,3 @@
-using JalviTix.Business.SDK.Commands.VisitConfigCommands;
 using JalviTix.Business.SDK.Data;
 
 namespace JalviTix.Business.SDK.Commands.Implementation

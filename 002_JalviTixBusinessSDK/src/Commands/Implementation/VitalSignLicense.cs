@@ -1,4 +1,3 @@
-using JalviTix.Business.SDK.Commands.VitalSignLicenseCommands;
 using JalviTix.Business.SDK.Helper;
 using System;
 using System.IO;
