@@ -1,16 +1,16 @@
-using IXLAVO.Integration.Util;
-using IXLAVO.Logging;
-using IXLAVO.Util;
+using IR.Integration.Util;
+using IR.Logging;
+using IR.Util;
 using BriraBex.IntegritiIntegration.Integration;
-using BriraBex.Models.BiometricsSDK;
+using InvixiumBiometricPlugin.Models.BiometricsSDK;
 using Newtonsoft.Json;
 using System;
 using System.Linq;
 using System.Net;
 
-namespace BriraBex
+namespace InvixiumBiometricPlugin
 {
-    public class RalronexHttpListener : HttpListenerManager
+    public class InvixiumHttpListener : HttpListenerManager
     {
         public event EventHandler<EventArgs<BiometricMessage>> OnRalronexEventReceived;
         public event EventHandler<EventArgs<PushNotificationHeartBeatData>> OnRalronexHeartbeatEventReceived;
@@ -18,7 +18,7 @@ namespace BriraBex
 
         #region Constants
         const string JSON_MIME_TYPE = "application/json";
-        const string TAG = "RalronexHttpListener::";
+        const string TAG = "InvixiumHttpListener::";
         #endregion
 
         #region Member Variables
@@ -26,7 +26,7 @@ namespace BriraBex
         readonly string _webhookUrl;
         #endregion
 
-        public RalronexHttpListener(string hashKey, string[] prefixes, SecurityTypes securityType, IXLAVO.Integration.Util.LoggingOracle loggingOracle, bool isHeartBeatListener = false)
+        public InvixiumHttpListener(string hashKey, string[] prefixes, SecurityTypes securityType, IR.Integration.Util.LoggingOracle loggingOracle, bool isHeartBeatListener = false)
             : base(prefixes, SecurityTypes.None, "",
                   "", loggingOracle, DataFormat.Unknown)
         {
@@ -40,7 +40,7 @@ namespace BriraBex
         /// <summary>
         /// Used to update logging oracle when user changes any logger setting in Integriti
         /// </summary>
-        public void UpdateLogger(IXLAVO.Integration.Util.LoggingOracle loggingOracle)
+        public void UpdateLogger(IR.Integration.Util.LoggingOracle loggingOracle)
         {
             m_loggingOracle = loggingOracle;
         }

@@ -1,7 +1,7 @@
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
 
-namespace BriraBex
+namespace InvixiumBiometricPlugin
 {
     /// <summary>
     /// Serialized by member name, so renaming a member changes the JSON text.

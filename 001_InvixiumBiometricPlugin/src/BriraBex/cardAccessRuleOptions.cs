@@ -1,7 +1,7 @@
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
 
-namespace BriraBex
+namespace InvixiumBiometricPlugin
 {
     [JsonConverter(typeof(StringEnumConverter))]
     public enum CardAccessRuleOptions

@@ -1,7 +1,7 @@
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
 
-namespace BriraBex
+namespace InvixiumBiometricPlugin
 {
     /// <summary>
     /// Written as member names in JSON; the numbers differ from the card options.

@@ -1,6 +1,6 @@
-using IXLAVO.Integration.Util;
-using IXLAVO.Util;
-using IXLAVO.Util.Translation;
+using IR.Integration.Util;
+using IR.Util;
+using IR.Util.Translation;
 using Newtonsoft.Json;
 using System.ComponentModel;
 

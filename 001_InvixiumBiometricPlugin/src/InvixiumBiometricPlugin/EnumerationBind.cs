@@ -1,7 +1,7 @@
-using IXLAVO.Integration.Util;
-using IXLAVO.Integriti.Integration.Interface;
-using IXLAVO.Util;
-using IXLAVO.Util.Translation;
+using IR.Integration.Util;
+using IR.Integriti.Integration.Interface;
+using IR.Util;
+using IR.Util.Translation;
 using System.ComponentModel;
 
 

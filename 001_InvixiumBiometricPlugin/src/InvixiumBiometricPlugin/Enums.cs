@@ -1,10 +1,10 @@
-using IXLAVO.Integration.Util;
-using IXLAVO.Integriti.Integration.Interface;
-using IXLAVO.Util;
-using IXLAVO.Util.Translation;
+using IR.Integration.Util;
+using IR.Integriti.Integration.Interface;
+using IR.Util;
+using IR.Util.Translation;
 using System;
 using System.ComponentModel;
-using IXLAVO.Integriti.Integration.Interface.InterfaceTypes;
+using static IR.Integriti.Integration.Interface.InterfaceTypes;
 using Newtonsoft.Json;
 
 namespace InvixiumBiometricPlugin

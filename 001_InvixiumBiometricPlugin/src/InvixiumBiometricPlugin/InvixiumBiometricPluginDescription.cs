@@ -1,14 +1,14 @@
 namespace InvixiumBiometricPlugin
 {
-    using IXLAVO.ORM;
-    using IXLAVO.Integration.Util;
-    using IXLAVO.Integriti.Common;
-    using IXLAVO.Integriti.DbObjects;
-    using IXLAVO.Integriti.DbObjects.Messages;
-    using IXLAVO.Integriti.Integration.Interface;
-    using IXLAVO.Integriti.Integration.IntegritiInterface;
-    using IXLAVO.Logging;
-    using IXLAVO.Integriti.Integration.Interface.InterfaceTypes;
+    using IR.ORM;
+    using IR.Integration.Util;
+    using IR.Integriti.Common;
+    using IR.Integriti.DbObjects;
+    using IR.Integriti.DbObjects.Messages;
+    using IR.Integriti.Integration.Interface;
+    using IR.Integriti.Integration.IntegritiInterface;
+    using IR.Logging;
+    using static IR.Integriti.Integration.Interface.InterfaceTypes;
     using System;
     using System.Collections.Concurrent;
     using System.Collections.Generic;
@@ -18,7 +18,7 @@ namespace InvixiumBiometricPlugin
     using Newtonsoft.Json;
     using InvixiumBiometricPlugin.Models;
     using Invixium.Integration;
-    using IXLAVO.Util;
+    using IR.Util;
 
     public class InvixiumBiometricPluginDescription :
         IIntegrationSummary,

@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using IR.Integration.Util;
 using IR.Integriti.DbObjects;
-using IR.Integriti.Integration.Interface.InterfaceTypes;
+using static IR.Integriti.Integration.Interface.InterfaceTypes;
 using IR.Integriti.Integration.IntegritiInterface;
 using IR.Logging;
 using IR.Util;

@@ -1,8 +1,8 @@
 using System.ComponentModel.DataAnnotations;
-using IXLAVO.Integration.Util;
-using IXLAVO.Integriti.DbObjects;
-using IXLAVO.Util;
-using IXLAVO.Util.Translation;
+using IR.Integration.Util;
+using IR.Integriti.DbObjects;
+using IR.Util;
+using IR.Util.Translation;
 
 namespace InvixiumBiometricPlugin
 {

@@ -7,7 +7,7 @@ using IntegritiSDK;
 using IR.Integriti.Common;
 using IR.Integriti.DbObjects;
 using IR.Integriti.Integration.Interface;
-using IR.Integriti.Integration.Interface.InterfaceTypes;
+using static IR.Integriti.Integration.Interface.InterfaceTypes;
 using IR.Integration.Util;
 using IR.Logging;
 using JalviTix.Business.SDK;

@@ -1,10 +1,10 @@
 namespace InvixiumBiometricPlugin
 {
     using Invixium.Integration;
-    using IXLAVO.Integration.Util;
-    using IXLAVO.Integriti.Integration.Interface.InterfaceTypes;
-    using IXLAVO.Logging;
-    using IXLAVO.Util;
+    using IR.Integration.Util;
+    using static IR.Integriti.Integration.Interface.InterfaceTypes;
+    using IR.Logging;
+    using IR.Util;
     using InvixiumBiometricPlugin.Models;
     using InvixiumBiometricPlugin.Models.BiometricsSDK;
     using System;

@@ -1,5 +1,5 @@
 using System;
-using IR.Integriti.Integration.Interface.InterfaceTypes;
+using static IR.Integriti.Integration.Interface.InterfaceTypes;
 using Invixium.Integration;
 
 namespace InvixiumBiometricPlugin

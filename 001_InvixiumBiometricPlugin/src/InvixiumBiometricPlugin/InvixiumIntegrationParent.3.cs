@@ -1,8 +1,8 @@
 using System;
 using System.Linq;
-using IXLAVO.Integration.Util;
-using IXLAVO.Integriti.Integration.Interface;
-using IR_LogLevel = IXLAVO.Logging.LogLevel;
+using IR.Integration.Util;
+using IR.Integriti.Integration.Interface;
+using IR_LogLevel = IR.Logging.LogLevel;
 using JalviTix.Business.SDK.Data;
 using InvixiumBiometricPlugin.Models;
 using InvixiumBiometricPlugin.Models.BiometricsSDK;

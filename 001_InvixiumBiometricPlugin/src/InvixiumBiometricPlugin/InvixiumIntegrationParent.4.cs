@@ -2,10 +2,10 @@ using System;
 using System.Linq;
 using System.Threading;
 using InvixiumBiometricPlugin.Models.BiometricsSDK;
-using IXLAVO.Integration.Util;
-using IXLAVO.Integriti.Common;
-using IXLAVO.Integriti.DbObjects;
-using IXLAVO.Integriti.Integration.Interface.InterfaceTypes;
+using IR.Integration.Util;
+using IR.Integriti.Common;
+using IR.Integriti.DbObjects;
+using static IR.Integriti.Integration.Interface.InterfaceTypes;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 
@@ -19,7 +19,7 @@ namespace InvixiumBiometricPlugin
         /// </summary>
         private void ProcessHeartBeats(object state)
         {
-            logger.Log(IXLAVO.Logging.LogLevel.Debug, $"{GetType().Name}:HandleHeartBeatLogs - HeartBeat logging executing");
+            logger.Log(IR.Logging.LogLevel.Debug, $"{GetType().Name}:HandleHeartBeatLogs - HeartBeat logging executing");
             lock (staticLock)
             {
                 if (heartBeatQueue.IsEmpty)
@@ -31,7 +31,7 @@ namespace InvixiumBiometricPlugin
                 // is still consumed and dropped.
                 if (logger == null)
                 {
-                    new LoggingOracle(nameof(InvixiumIntegrationParent)).Log(IXLAVO.Logging.LogLevel.Debug, $"_logger is null  {this.GetType().Name}:HandleHeartBeatLogs  {isDequeued}");
+                    new LoggingOracle(nameof(InvixiumIntegrationParent)).Log(IR.Logging.LogLevel.Debug, $"_logger is null  {this.GetType().Name}:HandleHeartBeatLogs  {isDequeued}");
                     return;
                 }
                 try
@@ -79,7 +79,7 @@ namespace InvixiumBiometricPlugin
                                     messageStr = $" To server: {GetDeviceConfiguration(v.Value.device).ServerAddress}";
                                 }
 
-                                logger.Log(IXLAVO.Logging.LogLevel.Debug, $" {GetType().Name}:HandleHeartBeatLogs | Device came across again since={since} | lastSeen={v.Value.lastSeen} | hbCheckRecord.dateTime={existingMessage.dateTime} | seenBefore={existingMessage.seenBefore}. {messageStr}");
+                                logger.Log(IR.Logging.LogLevel.Debug, $" {GetType().Name}:HandleHeartBeatLogs | Device came across again since={since} | lastSeen={v.Value.lastSeen} | hbCheckRecord.dateTime={existingMessage.dateTime} | seenBefore={existingMessage.seenBefore}. {messageStr}");
 
                                 // && binds tighter than ||, so this reads (battery present and
                                 // since > 1) or since < 1. A since of exactly 1 logs nothing.
@@ -108,7 +108,7 @@ namespace InvixiumBiometricPlugin
                                     // existingMessage. For a device with no entry it returns false
                                     // and adds nothing.
                                     var updated = deviceStatusMap.TryUpdate(v.Value.device.ID, (DateTime.Now, existingMessage.seenBefore), existingMessage);
-                                    logger.Log(IXLAVO.Logging.LogLevel.Debug, string.Format("{0}:HandleHeartBeatLogs dateTime updated for device({2}) updated=({1}), seenBefore={3}",
+                                    logger.Log(IR.Logging.LogLevel.Debug, string.Format("{0}:HandleHeartBeatLogs dateTime updated for device({2}) updated=({1}), seenBefore={3}",
                                         this.GetType().Name, updated, GetDeviceConfiguration(v.Value.device).DeviceName, existingMessage.seenBefore));
                                 }
                                 continue;
@@ -119,17 +119,17 @@ namespace InvixiumBiometricPlugin
                         }
                         else
                         {
-                            logger.Log(IXLAVO.Logging.LogLevel.Debug, $"{this.GetType().Name}:HandleHeartBeatLogs - device info could not be retrieved from last hb checks " + heartbeatData?.DeviceStatus?.ToString());
-                            logger.Log(IXLAVO.Logging.LogLevel.Debug, $"{this.GetType().Name}:HandleHeartBeatLogs Current mismatched heartbeats {string.Join(", ", deviceCache?.Keys)}");
+                            logger.Log(IR.Logging.LogLevel.Debug, $"{this.GetType().Name}:HandleHeartBeatLogs - device info could not be retrieved from last hb checks " + heartbeatData?.DeviceStatus?.ToString());
+                            logger.Log(IR.Logging.LogLevel.Debug, $"{this.GetType().Name}:HandleHeartBeatLogs Current mismatched heartbeats {string.Join(", ", deviceCache?.Keys)}");
                         }
                     }
                 }
                 catch (Exception ex)
                 {
-                    logger.Log(IXLAVO.Logging.LogLevel.Error, string.Format("{0}:HandleHeartBeatLogs ERROR:\r\n\r\n{1}", this.GetType().Name, ex));
+                    logger.Log(IR.Logging.LogLevel.Error, string.Format("{0}:HandleHeartBeatLogs ERROR:\r\n\r\n{1}", this.GetType().Name, ex));
                 }
             }
-            logger.Log(IXLAVO.Logging.LogLevel.Debug, $"HandleHeartBeatLogs - End");
+            logger.Log(IR.Logging.LogLevel.Debug, $"HandleHeartBeatLogs - End");
         }
 
         private void RefreshDeviceIds()
@@ -150,11 +150,11 @@ namespace InvixiumBiometricPlugin
 
                 try
                 {
-                    logger.Log(IXLAVO.Logging.LogLevel.Debug, $"{GetType().Name}:RefreshConfigurationData = Starting to refresh configuration data for {GetType().Name}");
+                    logger.Log(IR.Logging.LogLevel.Debug, $"{GetType().Name}:RefreshConfigurationData = Starting to refresh configuration data for {GetType().Name}");
 
                     if (parent == null)
                     {
-                        logger.Log(IXLAVO.Logging.LogLevel.Error, $"{GetType().Name}:RefreshConfigurationData = RefreshConfigurationData parent is null");
+                        logger.Log(IR.Logging.LogLevel.Error, $"{GetType().Name}:RefreshConfigurationData = RefreshConfigurationData parent is null");
                         return;
                     }
 
@@ -176,7 +176,7 @@ namespace InvixiumBiometricPlugin
                         }
                         catch (Exception ex)
                         {
-                            logger?.Log(IXLAVO.Logging.LogLevel.Error, string.Format("{0}:RefreshConfigurationData = RefreshConfigurationData GetIntegration + DevicesList encountered an error ({1})",
+                            logger?.Log(IR.Logging.LogLevel.Error, string.Format("{0}:RefreshConfigurationData = RefreshConfigurationData GetIntegration + DevicesList encountered an error ({1})",
                                 this.GetType().Name, ex));
 
                             // Rethrowing sends control to the outer catch, which still records the
@@ -210,12 +210,12 @@ namespace InvixiumBiometricPlugin
                     var heartbeatMismatchCount = s_heartBeatRefreshIDs.Count;
                     var integriDevicesLastHeartbeatsHandledCount = integriDevicesLastHeartbeatsHandled.Count;
 
-                    logger?.Log(IXLAVO.Logging.LogLevel.Debug, string.Format("{0}:RefreshConfigurationData = RefreshConfigurationData completed checks integriDevicesLastHeartbeatsHandledCount=({1}), heartBeatMismatch=({2}), lastHeartbeatCheckResponseItems=({3}) ",
+                    logger?.Log(IR.Logging.LogLevel.Debug, string.Format("{0}:RefreshConfigurationData = RefreshConfigurationData completed checks integriDevicesLastHeartbeatsHandledCount=({1}), heartBeatMismatch=({2}), lastHeartbeatCheckResponseItems=({3}) ",
                         this.GetType().Name, integriDevicesLastHeartbeatsHandledCount, heartbeatMismatchCount, lastHeartbeatCheckResponseItems.Count));
 
                     if (heartbeatMismatchCount > 0)
                     {
-                        logger?.Log(IXLAVO.Logging.LogLevel.Debug, $"{ this.GetType().Name}{":RefreshConfigurationData = Found " + string.Join(",", s_heartBeatRefreshIDs.Keys)}");
+                        logger?.Log(IR.Logging.LogLevel.Debug, $"{ this.GetType().Name}{":RefreshConfigurationData = Found " + string.Join(",", s_heartBeatRefreshIDs.Keys)}");
                     }
 
                     // The timestamp is set on success here and on failure below, so a failed
@@ -224,7 +224,7 @@ namespace InvixiumBiometricPlugin
                 }
                 catch (Exception ex)
                 {
-                    logger.Log(IXLAVO.Logging.LogLevel.Error, string.Format("{0}:RefreshConfigurationData = RefreshConfigurationData encountered an error ({1})",
+                    logger.Log(IR.Logging.LogLevel.Error, string.Format("{0}:RefreshConfigurationData = RefreshConfigurationData encountered an error ({1})",
                         this.GetType().Name, ex));
                     Interlocked.Exchange(ref lastRefreshTicks, DateTime.Now.Ticks);
                 }

@@ -1,16 +1,16 @@
-using IXLAVO.Integration.Util;
-using IXLAVO.Integriti.Common;
-using IXLAVO.Integriti.Integration.IntegritiInterface;
-using IXLAVO.Integriti.Integration.Interface;
-using IXLAVO.Logging;
-using IXLAVO.Util;
+using IR.Integration.Util;
+using IR.Integriti.Common;
+using IR.Integriti.Integration.IntegritiInterface;
+using IR.Integriti.Integration.Interface;
+using IR.Logging;
+using IR.Util;
 using JalviTix.Business.SDK;
 using Newtonsoft.Json.Linq;
 using System;
 using System.Collections.Concurrent;
 using System.Linq;
 using System.Threading;
-using static IXLAVO.Integriti.Integration.Interface.InterfaceTypes;
+using static IR.Integriti.Integration.Interface.InterfaceTypes;
 
 namespace InvixiumBiometricPlugin
 {

@@ -1,9 +1,9 @@
 using Invixium.Integration;
-using IXLAVO.Integration.Util;
-using IXLAVO.Integriti.DbObjects;
-using IXLAVO.Integriti.Integration.Interface.InterfaceTypes;
-using IXLAVO.Integriti.Integration.IntegritiInterface;
-using IXLAVO.Logging;
+using IR.Integration.Util;
+using IR.Integriti.DbObjects;
+using static IR.Integriti.Integration.Interface.InterfaceTypes;
+using IR.Integriti.Integration.IntegritiInterface;
+using IR.Logging;
 using InvixiumBiometricPlugin.Models;
 using JalviTix.Business.SDK;
 using Newtonsoft.Json;

@@ -1,6 +1,6 @@
 using IR.Integration.Util;
 using IR.Integriti.DbObjects;
-using IR.Integriti.Integration.Interface.InterfaceTypes;
+using static IR.Integriti.Integration.Interface.InterfaceTypes;
 using IR.Logging;
 using IR.ORM;
 using InvixiumBiometricPlugin.JSONParser.Users;

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Invixium.Integration;
-using IXLAVO.Logging;
+using IR.Logging;
 
 namespace InvixiumBiometricPlugin
 {

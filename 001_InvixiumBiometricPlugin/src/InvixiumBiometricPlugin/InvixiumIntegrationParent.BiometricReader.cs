@@ -7,10 +7,10 @@ using InvixiumBiometricPlugin.Configuration;
 using InvixiumBiometricPlugin.Models;
 using InvixiumBiometricPlugin.Models.BiometricsSDK;
 using InvixiumBiometricPlugin.Utility;
-using IXLAVO.Integration.Util;
-using IXLAVO.Integriti.DbObjects;
-using IXLAVO.Integriti.Integration.Interface.InterfaceTypes;
-using IXLAVO.Util;
+using IR.Integration.Util;
+using IR.Integriti.DbObjects;
+using static IR.Integriti.Integration.Interface.InterfaceTypes;
+using IR.Util;
 using JalviTix.Business.SDK.Exceptions;
 using Newtonsoft.Json;
 
@@ -64,7 +64,7 @@ namespace InvixiumBiometricPlugin
             }
             catch (Exception ex)
             {
-                iLogging.LogMessage(IXLAVO.Logging.LogLevel.Warning, $"{nameof(DecryptBytes)} {ex}");
+                iLogging.LogMessage(IR.Logging.LogLevel.Warning, $"{nameof(DecryptBytes)} {ex}");
                 return null;
             }
         }
@@ -97,7 +97,7 @@ namespace InvixiumBiometricPlugin
             }
             catch (Exception ex)
             {
-                iLogging.LogMessage(IXLAVO.Logging.LogLevel.Warning, $"{nameof(DecryptWithFallback)} {ex}");
+                iLogging.LogMessage(IR.Logging.LogLevel.Warning, $"{nameof(DecryptWithFallback)} {ex}");
             }
             return Array.Empty<byte>();
         }
@@ -132,7 +132,7 @@ namespace InvixiumBiometricPlugin
                     }
 
                     iLogging.LogMessage(
-                        IXLAVO.Logging.LogLevel.Trace,
+                        IR.Logging.LogLevel.Trace,
                         string.Format(
                             "Enrolment photo saved to user [DeviceAddress={0}, DeviceName={1}, DeviceGroup={2}, DeviceCategory={3}]",
                             iConnection.DeviceIpAddress,
@@ -145,7 +145,7 @@ namespace InvixiumBiometricPlugin
                 catch (Exception)
                 {
                     iLogging.LogMessage(
-                        IXLAVO.Logging.LogLevel.Warning,
+                        IR.Logging.LogLevel.Warning,
                         string.Format(
                             "Failed to save enrolment photo to user [DeviceAddress={0}, DeviceName={1}, DeviceGroup={2}, DeviceCategory={3}]",
                             iConnection.DeviceIpAddress,

@@ -6,12 +6,12 @@ using System.Threading.Tasks;
 using Invixium.Integration;
 using InvixiumBiometricPlugin.Models;
 using InvixiumBiometricPlugin.Models.BiometricsSDK;
-using IXLAVO.Integriti.DbObjects;
-using IXLAVO.Integriti.Integration.Interface.InterfaceTypes;
-using IXLAVO.Integration.Util;
-using IXLAVO.Integriti.Common;
-using IXLAVO.Util;
-using IXLAVO.Logging;
+using IR.Integriti.DbObjects;
+using static IR.Integriti.Integration.Interface.InterfaceTypes;
+using IR.Integration.Util;
+using IR.Integriti.Common;
+using IR.Util;
+using IR.Logging;
 
 namespace InvixiumBiometricPlugin
 {

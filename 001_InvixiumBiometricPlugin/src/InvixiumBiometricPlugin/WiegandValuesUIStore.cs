@@ -1,6 +1,6 @@
 using JalviTix.Business.SDK.Commands;
 using JalviTix.Business.SDK.Data;
-using IXLAVO.Integration.Util;
+using IR.Integration.Util;
 
 namespace InvixiumBiometricPlugin
 {

@@ -4,7 +4,7 @@ using Newtonsoft.Json.Converters;
 using Newtonsoft.Json.Linq;
 using System.Collections.Generic;
 
-namespace BriraBex.Models
+namespace InvixiumBiometricPlugin.Models
 {
     public partial class BiometricsSDK
     {

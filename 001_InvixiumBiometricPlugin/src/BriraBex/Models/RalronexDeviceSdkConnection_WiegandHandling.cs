@@ -1,18 +1,18 @@
-using IXLAVO.Integration.Util;
-using IXLAVO.Integration.Util.Interfaces;
-using BriraBex.Models.BiometricsSDK;
+using IR.Integration.Util;
+using IR.Integration.Util.Interfaces;
+using InvixiumBiometricPlugin.Models.BiometricsSDK;
 using JalviTix.Business.SDK;
 using JalviTix.Business.SDK.Commands;
 using JalviTix.Business.SDK.IXMException;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Logging = IXLAVO.Logging;
+using Logging = IR.Logging;
 
 
-namespace BriraBex.Models
+namespace InvixiumBiometricPlugin.Models
 {
-    public partial class RalronexDeviceSdkConnection
+    public partial class InvixiumDeviceSdkConnection
     {
         public InputWiegand RetrieveOnlyInputWiegandCardFormats()
         {
@@ -190,7 +190,7 @@ namespace BriraBex.Models
             ConnectionLayerLogger.LogMessage(logger, Logging.LogLevel.DEBUG, string.Format("{0} - {1} - Started...", logBuilder, "AddWeigandCardFormatSupportFromIntegriti"));
             try
             {
-                IWiegand wiegandCard = new BriraBex.Models.BiometricsSDK.WiegandValues();
+                IWiegand wiegandCard = new InvixiumBiometricPlugin.Models.BiometricsSDK.WiegandValues();
                 wiegandCard.Name = wiegandName;
                 wiegandCard.NoOfBits = totalBits;
                 wiegandCard.WiegandType = wiegandType;

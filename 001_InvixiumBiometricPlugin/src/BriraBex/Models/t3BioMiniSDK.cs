@@ -2,7 +2,7 @@
 using Newtonsoft.Json;
 using System.Collections.Generic;
 
-namespace BriraBex.Models
+namespace InvixiumBiometricPlugin.Models
 {
     public partial class T3BioMiniSDK
     {

@@ -1,10 +1,10 @@
-using IXLAVO.Integration.Util;
-using IXLAVO.Logging;
+using IR.Integration.Util;
+using IR.Logging;
 
 using InvixiumBiometricPlugin;
 using InvixiumBiometricPlugin.Models;
 
-using IXLAVO.Util;
+using IR.Util;
 
 using System;
 

@@ -1,7 +1,7 @@
 using System;
 using InvixiumBiometricPlugin;
 using InvixiumBiometricPlugin.Models;
-using IXLAVO.Logging;
+using IR.Logging;
 
 namespace Invixium.Integration
 {

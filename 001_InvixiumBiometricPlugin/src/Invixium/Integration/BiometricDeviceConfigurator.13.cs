@@ -1,5 +1,5 @@
-using IXLAVO.Integration.Util;
-using IXLAVO.Logging;
+using IR.Integration.Util;
+using IR.Logging;
 using JalviTix.Business.SDK.Data;
 using InvixiumBiometricPlugin;
 using InvixiumBiometricPlugin.Models;

@@ -13,7 +13,7 @@ namespace Invixium.Integration
                 // Each sync step logs the device name, connection, step label, IP address and both
                 // items of the connection tuple. Item2 is passed before Item1, and the format
                 // strings in the table rely on that order.
-                InstanceHolder0402.Write(logger, IXLAVO.Logging.LogLevel.Information, string.Format(StringTable.ReadString(58204), deviceName, Sentinel21.Get(connection), StringTable.ReadString(66133), connection.DeviceIpAddress, InstanceHolder1262.Get(connection).Item2, InstanceHolder1262.Get(connection).Item1));
+                InstanceHolder0402.Write(logger, IR.Logging.LogLevel.Information, string.Format(StringTable.ReadString(58204), deviceName, Sentinel21.Get(connection), StringTable.ReadString(66133), connection.DeviceIpAddress, InstanceHolder1262.Get(connection).Item2, InstanceHolder1262.Get(connection).Item1));
                 // The barcode settings are read once and reused for all five copies below, so
                 // every stored field comes from the same read.
                 InvixiumBiometricPlugin.Models.BiometricsSDK.BarcodeAuthentication barcodeAuthentication = TransitionToken.Get(connection);
@@ -29,11 +29,11 @@ namespace Invixium.Integration
             {
                 // The exception is logged and swallowed, so callers never see a failure from this
                 // method.
-                InstanceHolder0402.Write(logger, IXLAVO.Logging.LogLevel.Error, string.Format(StringTable.ReadString(58539), deviceName, Sentinel21.Get(connection), StringTable.ReadString(66133), connection.DeviceIpAddress, InstanceHolder1262.Get(connection).Item2, InstanceHolder1262.Get(connection).Item1, ex));
+                InstanceHolder0402.Write(logger, IR.Logging.LogLevel.Error, string.Format(StringTable.ReadString(58539), deviceName, Sentinel21.Get(connection), StringTable.ReadString(66133), connection.DeviceIpAddress, InstanceHolder1262.Get(connection).Item2, InstanceHolder1262.Get(connection).Item1, ex));
             }
             // This runs on both the success path and the error path, so a completion entry always
             // follows an error entry.
-            InstanceHolder0402.Write(logger, IXLAVO.Logging.LogLevel.Information, string.Format(StringTable.ReadString(58430), deviceName, Sentinel21.Get(connection), StringTable.ReadString(66133), connection.DeviceIpAddress, InstanceHolder1262.Get(connection).Item2, InstanceHolder1262.Get(connection).Item1));
+            InstanceHolder0402.Write(logger, IR.Logging.LogLevel.Information, string.Format(StringTable.ReadString(58430), deviceName, Sentinel21.Get(connection), StringTable.ReadString(66133), connection.DeviceIpAddress, InstanceHolder1262.Get(connection).Item2, InstanceHolder1262.Get(connection).Item1));
         }
 
         public void SyncSystemData(InvixiumBiometricPlugin.InvixiumSystemData systemData, InvixiumBiometricPlugin.Models.InvixiumDeviceSdkConnection connection)
@@ -42,21 +42,21 @@ namespace Invixium.Integration
             {
                 // The step label from table entry 66216 separates this sync's log entries from the
                 // barcode save, which uses 66133.
-                InstanceHolder0402.Write(logger, IXLAVO.Logging.LogLevel.Information, string.Format(StringTable.ReadString(58204), deviceName, Sentinel21.Get(connection), StringTable.ReadString(66216), connection.DeviceIpAddress, InstanceHolder1262.Get(connection).Item2, InstanceHolder1262.Get(connection).Item1));
+                InstanceHolder0402.Write(logger, IR.Logging.LogLevel.Information, string.Format(StringTable.ReadString(58204), deviceName, Sentinel21.Get(connection), StringTable.ReadString(66216), connection.DeviceIpAddress, InstanceHolder1262.Get(connection).Item2, InstanceHolder1262.Get(connection).Item1));
                 // These three steps run in this order inside one try block. An exception in one
                 // step skips the steps after it, and the catch below only logs it.
                 ApplyConnectionSettings(systemData, connection);
                 LogSerialSettings(systemData, connection);
                 ConfigureSerialSettings(systemData, connection);
-                InstanceHolder0402.Write(logger, IXLAVO.Logging.LogLevel.Information, string.Format(StringTable.ReadString(58430), deviceName, Sentinel21.Get(connection), StringTable.ReadString(66216), connection.DeviceIpAddress, InstanceHolder1262.Get(connection).Item2, InstanceHolder1262.Get(connection).Item1));
+                InstanceHolder0402.Write(logger, IR.Logging.LogLevel.Information, string.Format(StringTable.ReadString(58430), deviceName, Sentinel21.Get(connection), StringTable.ReadString(66216), connection.DeviceIpAddress, InstanceHolder1262.Get(connection).Item2, InstanceHolder1262.Get(connection).Item1));
             }
             catch (System.Exception ex)
             {
                 // The exception is logged and not rethrown, so a failed sync returns normally to
                 // the caller.
-                InstanceHolder0402.Write(logger, IXLAVO.Logging.LogLevel.Error, string.Format(StringTable.ReadString(58539), deviceName, Sentinel21.Get(connection), StringTable.ReadString(66216), connection.DeviceIpAddress, InstanceHolder1262.Get(connection).Item2, InstanceHolder1262.Get(connection).Item1, ex));
+                InstanceHolder0402.Write(logger, IR.Logging.LogLevel.Error, string.Format(StringTable.ReadString(58539), deviceName, Sentinel21.Get(connection), StringTable.ReadString(66216), connection.DeviceIpAddress, InstanceHolder1262.Get(connection).Item2, InstanceHolder1262.Get(connection).Item1, ex));
             }
-            InstanceHolder0402.Write(logger, IXLAVO.Logging.LogLevel.Information, string.Format(StringTable.ReadString(58430), deviceName, Sentinel21.Get(connection), StringTable.ReadString(66216), connection.DeviceIpAddress, InstanceHolder1262.Get(connection).Item2, InstanceHolder1262.Get(connection).Item1));
+            InstanceHolder0402.Write(logger, IR.Logging.LogLevel.Information, string.Format(StringTable.ReadString(58430), deviceName, Sentinel21.Get(connection), StringTable.ReadString(66216), connection.DeviceIpAddress, InstanceHolder1262.Get(connection).Item2, InstanceHolder1262.Get(connection).Item1));
         }
 
         [Serializable]

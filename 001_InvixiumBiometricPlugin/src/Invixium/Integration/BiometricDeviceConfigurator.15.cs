@@ -11,9 +11,9 @@ namespace Invixium.Integration
     {
         private sealed partial class BiometricAccessRuleRegistrar
         {
-            public IXLAVO.Integration.Util.XmlDictionary<object, string> BiometricRuleNameLookup;
+            public IR.Integration.Util.XmlDictionary<object, string> BiometricRuleNameLookup;
 
-            public IXLAVO.Integration.Util.XmlDictionary<object, ValueTuple<string, int>> BiometricRuleDetailLookup;
+            public IR.Integration.Util.XmlDictionary<object, ValueTuple<string, int>> BiometricRuleDetailLookup;
 
             internal void RegisterBiometricRuleName(BiometricAccessRuleOptions value)
             {
@@ -23,9 +23,9 @@ namespace Invixium.Integration
 
         private sealed class FaceAccessRuleRegistry
         {
-            public IXLAVO.Integration.Util.XmlDictionary<object, string> FaceRuleNameLookup;
+            public IR.Integration.Util.XmlDictionary<object, string> FaceRuleNameLookup;
 
-            public IXLAVO.Integration.Util.XmlDictionary<object, ValueTuple<string, int>> FaceRuleDetailLookup;
+            public IR.Integration.Util.XmlDictionary<object, ValueTuple<string, int>> FaceRuleDetailLookup;
 
             internal void RegisterFaceRuleName(FaceAccessRuleOptions value)
             {
@@ -40,9 +40,9 @@ namespace Invixium.Integration
 
         private sealed class ProximitySensorActionRegistry
         {
-            public IXLAVO.Integration.Util.XmlDictionary<object, string> ActionNameLookup;
+            public IR.Integration.Util.XmlDictionary<object, string> ActionNameLookup;
 
-            public IXLAVO.Integration.Util.XmlDictionary<object, ValueTuple<string, int>> ActionDetailLookup;
+            public IR.Integration.Util.XmlDictionary<object, ValueTuple<string, int>> ActionDetailLookup;
 
             internal void RegisterActionName(ProximitySensorActionOptions value)
             {
@@ -321,7 +321,7 @@ namespace Invixium.Integration
             {
                 // Null-conditional reads let a null input still log its device and id list, with
                 // the per-input fields left blank.
-                InstanceHolder0402.Write(Context.Mapper.logger, global::IXLAVO.Logging.LogLevel.Debug, string.Format(StringTable.ReadString(94406), Context.Mapper.deviceName, Sentinel21.Invoke(Context.Connection), StringTable.ReadString(56489), string.Join(StringTable.ReadString(12881), (IEnumerable<sbyte>)WiegandIds), value?.WiegandId, value?.WiegandInputStatus, value?.WiegandId, value?.VerifyFacilityCode, value?.ProxCardMode));
+                InstanceHolder0402.Write(Context.Mapper.logger, global::IR.Logging.LogLevel.Debug, string.Format(StringTable.ReadString(94406), Context.Mapper.deviceName, Sentinel21.Invoke(Context.Connection), StringTable.ReadString(56489), string.Join(StringTable.ReadString(12881), (IEnumerable<sbyte>)WiegandIds), value?.WiegandId, value?.WiegandInputStatus, value?.WiegandId, value?.VerifyFacilityCode, value?.ProxCardMode));
             }
         }
 

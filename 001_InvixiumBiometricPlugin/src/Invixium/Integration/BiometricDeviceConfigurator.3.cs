@@ -1,5 +1,5 @@
 using Invixium.Integration;
-using IXLAVO.Integration.Util;
+using IR.Integration.Util;
 using JalviTix.Business.SDK;
 using JalviTix.Business.SDK.Data;
 using JalviTix.Business.SDK.Data.DataArguments;
@@ -54,7 +54,7 @@ namespace Invixium.Integration
                 Sentinel452.Invoke(settings, configuration == null ? default(int?) : Sentinel98.Call(configuration));
                 // Logged before the push so the intended values are on record even if the call
                 // throws.
-                InstanceHolder0402.Write(logger, IXLAVO.Logging.LogLevel.Info, string.Format(StringTable.ReadString(55168), new object[]
+                InstanceHolder0402.Write(logger, IR.Logging.LogLevel.Info, string.Format(StringTable.ReadString(55168), new object[]
                 {
                     deviceName,
                     Sentinel21.Invoke(connection),
@@ -63,7 +63,7 @@ namespace Invixium.Integration
                 }));
                 // A false result is only logged, not treated as an error.
                 bool applied = DockToken.Invoke(connection, settings);
-                InstanceHolder0402.Write(logger, IXLAVO.Logging.LogLevel.Info, string.Format(StringTable.ReadString(55984), new object[]
+                InstanceHolder0402.Write(logger, IR.Logging.LogLevel.Info, string.Format(StringTable.ReadString(55984), new object[]
                 {
                     deviceName,
                     Sentinel21.Invoke(connection),
@@ -74,7 +74,7 @@ namespace Invixium.Integration
             }
             catch (Exception ex)
             {
-                InstanceHolder0402.Write(logger, IXLAVO.Logging.LogLevel.Error, string.Format(StringTable.ReadString(55470), new object[]
+                InstanceHolder0402.Write(logger, IR.Logging.LogLevel.Error, string.Format(StringTable.ReadString(55470), new object[]
                 {
                     deviceName,
                     Sentinel21.Invoke(connection),
@@ -106,7 +106,7 @@ namespace Invixium.Integration
                 EmberSpill.Invoke(settings, SingletonHolder005.Invoke(configuration));
                 QuarrySlot.Invoke(settings, current == null ? null : SharedInstanceHolder79.Call(current));
                 InstanceHolder0042.Invoke(settings, current != null ? InstanceHolder0362.Call(current) : null);
-                InstanceHolder0402.Write(logger, IXLAVO.Logging.LogLevel.Info, string.Format(StringTable.ReadString(55579), new object[]
+                InstanceHolder0402.Write(logger, IR.Logging.LogLevel.Info, string.Format(StringTable.ReadString(55579), new object[]
                 {
                     deviceName,
                     Sentinel21.Invoke(connection),
@@ -114,7 +114,7 @@ namespace Invixium.Integration
                     settings
                 }));
                 bool applied = Sentinel74.Invoke(connection, settings);
-                InstanceHolder0402.Write(logger, IXLAVO.Logging.LogLevel.Info, string.Format(StringTable.ReadString(56195), new object[]
+                InstanceHolder0402.Write(logger, IR.Logging.LogLevel.Info, string.Format(StringTable.ReadString(56195), new object[]
                 {
                     deviceName,
                     Sentinel21.Invoke(connection),
@@ -125,7 +125,7 @@ namespace Invixium.Integration
             }
             catch (Exception ex)
             {
-                InstanceHolder0402.Write(logger, IXLAVO.Logging.LogLevel.Error, string.Format(StringTable.ReadString(55470), new object[]
+                InstanceHolder0402.Write(logger, IR.Logging.LogLevel.Error, string.Format(StringTable.ReadString(55470), new object[]
                 {
                     deviceName,
                     Sentinel21.Invoke(connection),
@@ -187,7 +187,7 @@ namespace Invixium.Integration
                 Holder47.Invoke(wiegandConfiguration, CardToken.Invoke(context.DeviceConfiguration) == InvixiumBiometricPlugin.WiegandInputPassThruType.WiegandPassThru);
                 SelfInstanceHolder080.Invoke(wiegandConfiguration, inputs);
                 bool applied = Sentinel37.Invoke(context.Connection, wiegandConfiguration);
-                InstanceHolder0402.Write(logger, IXLAVO.Logging.LogLevel.Info, string.Format(StringTable.ReadString(56333), new object[]
+                InstanceHolder0402.Write(logger, IR.Logging.LogLevel.Info, string.Format(StringTable.ReadString(56333), new object[]
                 {
                     deviceName,
                     Sentinel21.Invoke(context.Connection),
@@ -198,7 +198,7 @@ namespace Invixium.Integration
             }
             catch (Exception ex)
             {
-                InstanceHolder0402.Write(logger, IXLAVO.Logging.LogLevel.Error, string.Format(StringTable.ReadString(55470), new object[]
+                InstanceHolder0402.Write(logger, IR.Logging.LogLevel.Error, string.Format(StringTable.ReadString(55470), new object[]
                 {
                     deviceName,
                     Sentinel21.Invoke(context.Connection),

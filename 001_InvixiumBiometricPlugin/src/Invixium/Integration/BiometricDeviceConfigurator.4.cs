@@ -1,12 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using IXLAVO.Logging;
+using IR.Logging;
 using InvixiumBiometricPlugin;
 using InvixiumBiometricPlugin.Codes;
 using InvixiumBiometricPlugin.Models;
 using InvixiumBiometricPlugin.Models.BiometricsSDK;
-using IXLAVO.Integration.Util;
+using IR.Integration.Util;
 
 namespace Invixium.Integration
 {

@@ -1,8 +1,8 @@
 using System;
 using InvixiumBiometricPlugin;
 using InvixiumBiometricPlugin.Models;
-using IXLAVO.Integration.Util;
-using IXLAVO.Logging;
+using IR.Integration.Util;
+using IR.Logging;
 using JalviTix.Business.SDK.Commands;
 
 namespace Invixium.Integration

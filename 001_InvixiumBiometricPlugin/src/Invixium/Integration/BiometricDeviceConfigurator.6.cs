@@ -1,6 +1,6 @@
 using System;
 
-using IXLAVO.Logging;
+using IR.Logging;
 using InvixiumBiometricPlugin;
 
 using InvixiumDeviceSdkConnection = InvixiumBiometricPlugin.Models.InvixiumDeviceSdkConnection;

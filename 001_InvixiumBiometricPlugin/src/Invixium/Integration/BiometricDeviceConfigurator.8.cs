@@ -9,13 +9,13 @@ using System.Runtime.CompilerServices;
 using System.Xml;
 
 using Newtonsoft.Json;
-using IXLAVO.Integration.Util;
+using IR.Integration.Util;
 using JalviTix.Business.SDK;
 using JalviTix.Business.SDK.Data;
 using System.Collections.Concurrent;
 using InvixiumBiometricPlugin;
 using InvixiumBiometricPlugin.Models;
-using IXLAVO.Logging;
+using IR.Logging;
 
 namespace Invixium.Integration
 {

@@ -1,8 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using IXLAVO.Integration.Util;
-using IXLAVO.Logging;
+using IR.Integration.Util;
+using IR.Logging;
 using InvixiumBiometricPlugin;
 using InvixiumBiometricPlugin.Models;
 

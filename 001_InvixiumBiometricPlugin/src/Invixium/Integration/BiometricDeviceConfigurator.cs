@@ -10,7 +10,7 @@ namespace Invixium.Integration
 {
 	internal partial class BiometricDeviceConfigurator : IDeviceDataSynchronizer
 	{
-		public BiometricDeviceConfigurator(IXLAVO.Integration.Util.LoggingOracle logger, string name)
+		public BiometricDeviceConfigurator(IR.Integration.Util.LoggingOracle logger, string name)
 		{
 			// The name is appended to the prefix set at field initialization, which runs before
 			// this constructor body.
@@ -19,7 +19,7 @@ namespace Invixium.Integration
 		}
 
 		private readonly string deviceName = StringTable.ReadString(66287);
-		private IXLAVO.Integration.Util.LoggingOracle logger;
+		private IR.Integration.Util.LoggingOracle logger;
 		private const string FaceCredentialName = "face";
 		private const string FingerCredentialName = "finger";
 		private const string PinCredentialName = "pin";
@@ -38,7 +38,7 @@ namespace Invixium.Integration
 			// callers never see it.
 			try
 			{
-				(IXLAVO.Integration.Util.XmlDictionary<object, string>, IXLAVO.Integration.Util.XmlDictionary<object, (string, int)>) n = BuildProximitySensorOptions(connection, InstanceHolder1262.Write(connection).Item2, logger);
+				(IR.Integration.Util.XmlDictionary<object, string>, IR.Integration.Util.XmlDictionary<object, (string, int)>) n = BuildProximitySensorOptions(connection, InstanceHolder1262.Write(connection).Item2, logger);
 				// Only entries accepted by the context's key match are kept; if several match, the
 				// first in the option table's order wins.
 				IEnumerable<KeyValuePair<object, (string keyValue, int position)>> o = from entry in n.Item2
@@ -62,7 +62,7 @@ namespace Invixium.Integration
 				SingletonHolder084.Write(sensor3, InstanceHolder005.Write(h.DeviceConfiguration));
 				InstanceHolder013.Write(sensorSetting, i);
 				j = sensorSetting;
-				InstanceHolder0402.Write(logger, IXLAVO.Logging.LogLevel.Information, string.Format(StringTable.ReadString(55168), new object[4]
+				InstanceHolder0402.Write(logger, IR.Logging.LogLevel.Information, string.Format(StringTable.ReadString(55168), new object[4]
 				{
 					deviceName,
 					Sentinel21.Write(connection),
@@ -73,7 +73,7 @@ namespace Invixium.Integration
 				// reported as Information.
 				bool ae = RelayToken.Write(connection, j);
 				k = ae;
-				InstanceHolder0402.Write(logger, IXLAVO.Logging.LogLevel.Information, string.Format(StringTable.ReadString(55340), new object[5]
+				InstanceHolder0402.Write(logger, IR.Logging.LogLevel.Information, string.Format(StringTable.ReadString(55340), new object[5]
 				{
 					deviceName,
 					Sentinel21.Write(connection),
@@ -84,7 +84,7 @@ namespace Invixium.Integration
 			}
 			catch (Exception ex)
 			{
-				InstanceHolder0402.Write(logger, IXLAVO.Logging.LogLevel.Error, string.Format(StringTable.ReadString(55470), new object[4]
+				InstanceHolder0402.Write(logger, IR.Logging.LogLevel.Error, string.Format(StringTable.ReadString(55470), new object[4]
 				{
 					deviceName,
 					Sentinel21.Write(connection),

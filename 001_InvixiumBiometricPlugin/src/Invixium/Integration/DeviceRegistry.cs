@@ -2,7 +2,7 @@ using System;
 using System.Collections.Concurrent;
 using System.Linq;
 using IR.Integration.Util;
-using IR.Integriti.Integration.Interface.InterfaceTypes;
+using static IR.Integriti.Integration.Interface.InterfaceTypes;
 using IR.Logging;
 using IR.Util;
 using InvixiumBiometricPlugin;

@@ -1,9 +1,9 @@
 using InvixiumBiometricPlugin;
 using InvixiumBiometricPlugin.Models;
 using InvixiumBiometricPlugin.Models.BiometricsSDK;
-using IXLAVO.Integration.Util;
-using IXLAVO.Logging;
-using IXLAVO.Util;
+using IR.Integration.Util;
+using IR.Logging;
+using IR.Util;
 using JalviTix.Business.SDK.Data;
 using System;
 using System.Collections.Generic;

@@ -1,6 +1,6 @@
 namespace Invixium.Integration
 {
-    using IXLAVO.Logging;
+    using IR.Logging;
     
     /// <summary>
     /// Pushes configuration to a reader and gathers its system information, logging under one
@@ -9,9 +9,9 @@ namespace Invixium.Integration
     internal class DeviceSystemSync : BiometricDeviceConfigurator, IDeviceConfigurator
     {
         
-        private IXLAVO.Integration.Util.LoggingOracle logger;
+        private IR.Integration.Util.LoggingOracle logger;
         
-        public DeviceSystemSync(IXLAVO.Integration.Util.LoggingOracle logger) : 
+        public DeviceSystemSync(IR.Integration.Util.LoggingOracle logger) : 
                 base(logger, StringTable.ReadString(66649))
         {
             this.logger = logger;
@@ -82,7 +82,7 @@ namespace Invixium.Integration
                 this.SyncSystemData(systemData, connection);
                 // The returned string is the serialized systemData after all steps, so whatever
                 // the later steps changed is reflected in it.
-                return IXLAVO.Util.SerializeHelper.SerializeItem<InvixiumBiometricPlugin.InvixiumSystemData>(systemData);
+                return IR.Util.SerializeHelper.SerializeItem<InvixiumBiometricPlugin.InvixiumSystemData>(systemData);
             }
             catch (System.Exception ex)
             {

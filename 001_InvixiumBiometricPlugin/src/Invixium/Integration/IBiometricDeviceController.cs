@@ -259,7 +259,7 @@ namespace Invixium.Integration
         /// <param name="startPosition">Start position</param>
         /// <param name="endPosition">End position</param>
         /// <returns>Success status</returns>
-        bool AddWeigandCardFormatSupportFromQuavotra(string wiegandName, WiegandType wiegandType,
+        bool AddWeigandCardFormatSupportFromIntegriti(string wiegandName, WiegandType wiegandType,
             ushort totalBits, byte startPosition, byte endPosition);
 
         /// <summary>
@@ -267,7 +267,7 @@ namespace Invixium.Integration
         /// </summary>
         /// <param name="wiegandValues">Wiegand values</param>
         /// <returns>Success status</returns>
-        bool AddWeigandCardFormatSupportFromQuavotra(InvixiumBiometricPlugin.Models.BiometricsSDK.WiegandValues wiegandValues);
+        bool AddWeigandCardFormatSupportFromIntegriti(InvixiumBiometricPlugin.Models.BiometricsSDK.WiegandValues wiegandValues);
 
         /// <summary>
         /// Save output Wiegand card format

@@ -2,7 +2,7 @@ using System;
 using System.Diagnostics;
 using System.Linq;
 using System.Collections.Generic;
-using IXLAVO.Integration.Util;
+using IR.Integration.Util;
 
 namespace Invixium.Integration
 {

@@ -1,11 +1,11 @@
 using InvixiumBiometricPlugin.Constants;
 using InvixiumBiometricPlugin.Models.BiometricsSDK;
-using IXLAVO.Integration.Util;
+using IR.Integration.Util;
 using JalviTix.Business.SDK.Commands;
 using JalviTix.Business.SDK.IXMException;
 using System;
 using JalviTix.Business.SDK;
-using IXLAVO.Logging;
+using IR.Logging;
 using Invixium.Integration;
 
 namespace InvixiumBiometricPlugin.Models

@@ -1,7 +1,7 @@
 namespace InvixiumBiometricPlugin.Models
 {
 	using global::InvixiumBiometricPlugin.Models.BiometricsSDK;
-	using global::IXLAVO.Integration.Util;
+	using global::IR.Integration.Util;
 	using global::JalviTix.Business.SDK;
 	using global::JalviTix.Business.SDK.Commands;
 	using global::JalviTix.Business.SDK.Data;
@@ -53,17 +53,17 @@ namespace InvixiumBiometricPlugin.Models
 				// The result is only whether the reader accepted the start request, not whether
 				// the upgrade finished.
 				bool result = deviceInfoManager.StartFirmwareUpgrade();
-				logger?.LogEntry(global::IXLAVO.Logging.LogLevel.Info, $"{logBuilder} - {nameof(UpgradeDeviceFirmware)} result ({result})");
+				logger?.LogEntry(global::IR.Logging.LogLevel.Info, $"{logBuilder} - {nameof(UpgradeDeviceFirmware)} result ({result})");
 				return result;
 			}
 			catch (IXMSDKException ex)
 			{
-				logger?.LogEntry(global::IXLAVO.Logging.LogLevel.Error, $"{logBuilder} - {nameof(UpgradeDeviceFirmware)} IXMSDKException : {ex} ");
+				logger?.LogEntry(global::IR.Logging.LogLevel.Error, $"{logBuilder} - {nameof(UpgradeDeviceFirmware)} IXMSDKException : {ex} ");
 				return false;
 			}
 			catch (Exception ex)
 			{
-				logger?.LogEntry(global::IXLAVO.Logging.LogLevel.Error, $"{logBuilder} - {nameof(UpgradeDeviceFirmware)} : {ex}");
+				logger?.LogEntry(global::IR.Logging.LogLevel.Error, $"{logBuilder} - {nameof(UpgradeDeviceFirmware)} : {ex}");
 				return false;
 			}
 		}
@@ -82,11 +82,11 @@ namespace InvixiumBiometricPlugin.Models
 				if (list == null)
 					return;
 				var json = JsonConvert.SerializeObject(list);
-				this.logger?.LogEntry(IXLAVO.Logging.LogLevel.Info, $"{this.logBuilder} - {methodName}\r\nType: ({list?.GetType()})\r\nValues: {json}");
+				this.logger?.LogEntry(IR.Logging.LogLevel.Info, $"{this.logBuilder} - {methodName}\r\nType: ({list?.GetType()})\r\nValues: {json}");
 			}
 			catch (Exception ex)
 			{
-				this.logger?.LogEntry(IXLAVO.Logging.LogLevel.Error, $"{this.logBuilder} - {methodName}\r\nType: ({list?.GetType()})\r\nError Getting Values: {ex}");
+				this.logger?.LogEntry(IR.Logging.LogLevel.Error, $"{this.logBuilder} - {methodName}\r\nType: ({list?.GetType()})\r\nError Getting Values: {ex}");
 			}
 		}
 		#endregion

@@ -2,11 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Invixium.Integration;
-using IXLAVO.Integration.Util;
+using IR.Integration.Util;
 using JalviTix.Business.SDK;
 using JalviTix.Business.SDK.Commands;
 using JalviTix.Business.SDK.IXMException;
-using IXLAVO.Logging;
+using IR.Logging;
 
 namespace InvixiumBiometricPlugin.Models
 {

@@ -1,5 +1,5 @@
 using Invixium.Integration;
-using IXLAVO.Integration.Util;
+using IR.Integration.Util;
 using JalviTix.Business.SDK;
 using JalviTix.Business.SDK.Commands;
 using JalviTix.Business.SDK.Data;

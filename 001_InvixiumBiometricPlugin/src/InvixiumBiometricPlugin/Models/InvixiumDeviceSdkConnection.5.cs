@@ -1,7 +1,7 @@
-using IXLAVO.Integration.Util;
+using IR.Integration.Util;
 using System;
 using System.Collections.Generic;
-using IXLAVO.Logging;
+using IR.Logging;
 using Newtonsoft.Json;
 using static JalviTix.Business.SDK.DeviceInfoManager;
 using JalviTix.Business.SDK;

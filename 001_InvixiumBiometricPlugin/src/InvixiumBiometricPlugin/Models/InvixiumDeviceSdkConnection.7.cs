@@ -1,11 +1,11 @@
-using IXLAVO.Integration.Util;
+using IR.Integration.Util;
 using JalviTix.Business.SDK;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using InvixiumBiometricPlugin.Models;
 using JalviTix.Business.SDK.Commands;
-using IXLAVO.Logging;
+using IR.Logging;
 using JalviTix.Business.SDK.IXMException;
 using InvixiumBiometricPlugin.Models.BiometricsSDK;
 using Invixium.Integration;

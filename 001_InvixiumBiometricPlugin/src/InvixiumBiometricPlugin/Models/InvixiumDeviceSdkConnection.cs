@@ -1,4 +1,4 @@
-using IXLAVO.Logging;
+using IR.Logging;
 using Invixium.Integration;
 using InvixiumBiometricPlugin.Globalization;
 using InvixiumBiometricPlugin.Models.BiometricsSDK;
@@ -26,7 +26,7 @@ namespace InvixiumBiometricPlugin.Models
         public bool m_isDisposed;
         private bool? deviceOnline;
         private IBasicDevicePropertyIdentifiers propertyIdentifiers;
-        private IXLAVO.Integration.Util.LoggingOracle logger;
+        private IR.Integration.Util.LoggingOracle logger;
         #endregion
 
         #region Construstor
@@ -35,7 +35,7 @@ namespace InvixiumBiometricPlugin.Models
         /// Connects and probes the terminal as soon as it is built. Only a timeout escapes the
         /// constructor; any other failure is logged and the instance is still returned.
         /// </summary>
-        public InvixiumDeviceSdkConnection(IXLAVO.Integration.Util.LoggingOracle loggingOracle, string ipAddress, string port, SDKOperationNames operationName)
+        public InvixiumDeviceSdkConnection(IR.Integration.Util.LoggingOracle loggingOracle, string ipAddress, string port, SDKOperationNames operationName)
         {
             logger = loggingOracle;
             DeviceIpAddress = ipAddress;

@@ -1,8 +1,8 @@
-using IXLAVO.Integriti.Common;
-using IXLAVO.Integriti.DbObjects;
-using IXLAVO.ORM;
-using IXLAVO.Util;
-using IXLAVO.Util.Translation;
+using IR.Integriti.Common;
+using IR.Integriti.DbObjects;
+using IR.ORM;
+using IR.Util;
+using IR.Util.Translation;
 using Newtonsoft.Json;
 using System;
 using System.ComponentModel.Design;

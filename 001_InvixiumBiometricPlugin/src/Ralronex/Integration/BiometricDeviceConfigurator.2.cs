@@ -1,15 +1,15 @@
-namespace Ralronex.Integration
+namespace Invixium.Integration
 {
 	using System;
 	using System.Collections.Generic;
 	using System.Linq;
-	using global::BriraBex;
-	using global::BriraBex.Models;
-	using global::BriraBex.Models.BiometricsSDK;
+	using global::InvixiumBiometricPlugin;
+	using global::InvixiumBiometricPlugin.Models;
+	using global::InvixiumBiometricPlugin.Models.BiometricsSDK;
 
 	internal partial class BiometricDeviceConfigurator : IDeviceDataSynchronizer
 	{
-		public void ValidateSystemData(RalronexSystemData systemData, RalronexDeviceSdkConnection connection)
+		public void ValidateSystemData(InvixiumSystemData systemData, InvixiumDeviceSdkConnection connection)
 		{
 			// Failures are only logged, never rethrown, so the caller cannot tell that a step
 			// stopped part-way.
@@ -43,7 +43,7 @@ namespace Ralronex.Integration
 			InstanceHolder0402.Write(this.logger, global::IR.Logging.LogLevel.Info, string.Format(StringTable.ReadString(0xE43E), this.deviceName, Sentinel21.Invoke(connection), StringTable.ReadString(0x1009C), connection.DeviceIpAddress, InstanceHolder1262.Invoke(connection).Item2, InstanceHolder1262.Invoke(connection).Item1));
 		}
 
-		public void ReadSystemData(RalronexSystemData systemData, RalronexDeviceSdkConnection connection)
+		public void ReadSystemData(InvixiumSystemData systemData, InvixiumDeviceSdkConnection connection)
 		{
 			try
 			{

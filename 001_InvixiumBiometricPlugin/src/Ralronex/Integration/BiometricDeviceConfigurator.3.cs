@@ -1,12 +1,12 @@
 using IR.Integration.Util;
-using BriraBex;
-using BriraBex.Models;
+using InvixiumBiometricPlugin;
+using InvixiumBiometricPlugin.Models;
 using JalviTix.Business.SDK.Commands;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 
-namespace Ralronex.Integration
+namespace Invixium.Integration
 {
   internal partial class BiometricDeviceConfigurator : IDeviceDataSynchronizer
   {
@@ -176,7 +176,7 @@ namespace Ralronex.Integration
 
     private sealed class ConfigurationContext
     {
-      public RalronexDeviceConfigurationData DeviceConfiguration;
+      public InvixiumDeviceConfigurationData DeviceConfiguration;
 
       /// <summary>
       /// Keys are compared exactly, with case, unlike the name matchers.
@@ -189,7 +189,7 @@ namespace Ralronex.Integration
 
     private sealed class ConfigurationCapture
     {
-      public RalronexDeviceConfigurationData DeviceConfiguration;
+      public InvixiumDeviceConfigurationData DeviceConfiguration;
 
       /// <summary>
       /// Each variant compares the key with a different value read from DeviceConfiguration.

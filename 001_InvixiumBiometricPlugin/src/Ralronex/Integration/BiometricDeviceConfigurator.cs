@@ -6,14 +6,14 @@ using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using System.Xml;
-using IXLAVO.Integration.Util;
-using IXLAVO.Integriti.Common;
-using IXLAVO.Integriti.DbObjects;
-using IXLAVO.Logging;
-using BriraBex;
-using BriraBex.Models;
+using IR.Integration.Util;
+using IR.Integriti.Common;
+using IR.Integriti.DbObjects;
+using IR.Logging;
+using InvixiumBiometricPlugin;
+using InvixiumBiometricPlugin.Models;
 
-namespace Ralronex.Integration
+namespace Invixium.Integration
 {
     internal partial class BiometricDeviceConfigurator : IDeviceDataSynchronizer
     {
@@ -24,8 +24,8 @@ namespace Ralronex.Integration
         /// empty dictionaries are returned instead of throwing.
         /// </summary>
         protected (XmlDictionary<object, string>, XmlDictionary<object, (string, int)>) BuildDeviceData(
-            global::BriraBex.Models.RalronexDeviceSdkConnection deviceSdkConnection,
-            global::BriraBex.Models.DeviceGroupCategoryName categoryName,
+            global::InvixiumBiometricPlugin.Models.InvixiumDeviceSdkConnection deviceSdkConnection,
+            global::InvixiumBiometricPlugin.Models.DeviceGroupCategoryName categoryName,
             LoggingOracle loggingOracle)
         {
             try
@@ -84,8 +84,8 @@ namespace Ralronex.Integration
         /// in one step skips the later steps and is only logged.
         /// </summary>
         public void ApplyDeviceConfiguration(
-            global::BriraBex.Models.RalronexDeviceSdkConnection deviceSdkConnection,
-            RalronexDeviceConfigurationData deviceConfiguration,
+            global::InvixiumBiometricPlugin.Models.InvixiumDeviceSdkConnection deviceSdkConnection,
+            InvixiumDeviceConfigurationData deviceConfiguration,
             bool forceApply = false)
         {
             try
@@ -106,7 +106,7 @@ namespace Ralronex.Integration
         }
 
         public void SaveConfiguration(
-            BriraBex.Models.RalronexDeviceSdkConnection deviceSdkConnection, RalronexDeviceConfigurationData deviceConfiguration)
+            InvixiumBiometricPlugin.Models.InvixiumDeviceSdkConnection deviceSdkConnection, InvixiumDeviceConfigurationData deviceConfiguration)
         {
             try
             {
@@ -133,7 +133,7 @@ namespace Ralronex.Integration
         /// <summary>
         /// The send result is not checked; failures show only as logged exceptions.
         /// </summary>
-        public void PushDeviceConfiguration(BriraBex.Models.RalronexDeviceSdkConnection deviceSdkConnection, RalronexDeviceConfigurationData deviceConfiguration)
+        public void PushDeviceConfiguration(InvixiumBiometricPlugin.Models.InvixiumDeviceSdkConnection deviceSdkConnection, InvixiumDeviceConfigurationData deviceConfiguration)
         {
             try
             {
@@ -150,7 +150,7 @@ namespace Ralronex.Integration
         /// Registration with the service comes before registration with the controller; if the
         /// first throws, the second is not attempted.
         /// </summary>
-        public void ReadDeviceConfiguration(BriraBex.Models.RalronexDeviceSdkConnection deviceSdkConnection, RalronexDeviceConfigurationData deviceConfiguration)
+        public void ReadDeviceConfiguration(InvixiumBiometricPlugin.Models.InvixiumDeviceSdkConnection deviceSdkConnection, InvixiumDeviceConfigurationData deviceConfiguration)
         {
             try
             {
@@ -171,7 +171,7 @@ namespace Ralronex.Integration
         /// secure channel mode follows the parent controller; with either list empty, the OSDP
         /// device is configured with no key.
         /// </summary>
-        public void ResetDeviceConfiguration(BriraBex.Models.RalronexDeviceSdkConnection deviceSdkConnection, RalronexDeviceConfigurationData deviceConfiguration)
+        public void ResetDeviceConfiguration(InvixiumBiometricPlugin.Models.InvixiumDeviceSdkConnection deviceSdkConnection, InvixiumDeviceConfigurationData deviceConfiguration)
         {
             try
             {
@@ -204,7 +204,7 @@ namespace Ralronex.Integration
                     {
                         // The session is disposed as soon as the control module is read, so it is
                         // opened only on this lookup path.
-                        using (IXLAVO.Integriti.Common.IApiSession apiSession = ApiSessionFactory.Create(PluginContext.Instance.ApiConnectionSettings))
+                        using (IR.Integriti.Common.IApiSession apiSession = ApiSessionFactory.Create(PluginContext.Instance.ApiConnectionSettings))
                         {
                             // When the door's module is not cached, its controller id is rebuilt
                             // from the first OSDP child door's ModuleAddress, cast to ushort, as a

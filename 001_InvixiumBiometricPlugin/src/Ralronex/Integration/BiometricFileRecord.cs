@@ -1,7 +1,7 @@
 using JalviTix.Business.SDK.Commands;
 using JalviTix.Business.SDK.Data;
 
-namespace Ralronex.Integration
+namespace Invixium.Integration
 {
     /// <summary>
     /// Has the same shape as the IxmFile model under another namespace. FileSize is not tied to

@@ -1,4 +1,4 @@
-namespace Ralronex.Integration
+namespace Invixium.Integration
 {
     /// <summary>
     /// Holds the terminals' numeric command codes and size limits, plus predicates that sort a code

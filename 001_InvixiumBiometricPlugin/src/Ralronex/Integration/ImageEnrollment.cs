@@ -1,7 +1,7 @@
 using JalviTix.Business.SDK.Commands;
 using JalviTix.Business.SDK.Data;
 
-namespace Ralronex.Integration
+namespace Invixium.Integration
 {
     /// <summary>
     /// A plain data carrier passed to the SDK as IImageEnrollment. It has no validation, so width,

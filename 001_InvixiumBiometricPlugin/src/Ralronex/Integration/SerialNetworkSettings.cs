@@ -1,7 +1,7 @@
 using JalviTix.Business.SDK.Commands;
 using JalviTix.Business.SDK.Data;
 
-namespace Ralronex.Integration
+namespace Invixium.Integration
 {
     /// <summary>
     /// Serial line settings sent to a reader. Each property holds an SDK enum value as given, with

@@ -1,7 +1,7 @@
 using JalviTix.Business.SDK.Commands;
 using JalviTix.Business.SDK.Data;
 
-namespace Ralronex.Integration
+namespace Invixium.Integration
 {
     internal class TelnetSettings : ITelnetSettings
     {

@@ -1,7 +1,7 @@
 using JalviTix.Business.SDK.Commands;
 using JalviTix.Business.SDK.Data;
 
-namespace Ralronex.Integration
+namespace Invixium.Integration
 {
     /// <summary>
     /// Request carrying one biometric record to be checked by a reader, tagged with the sensor type

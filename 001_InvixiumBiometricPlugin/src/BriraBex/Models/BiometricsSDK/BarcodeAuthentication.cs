@@ -1,7 +1,7 @@
 using JalviTix.Business.SDK.Commands;
 using JalviTix.Business.SDK.Data;
 
-namespace BriraBex.Models.BiometricsSDK
+namespace InvixiumBiometricPlugin.Models.BiometricsSDK
 {
     /// <summary>
     /// Mutable copy of the reader's QR-code login settings; the copy constructor never throws on a

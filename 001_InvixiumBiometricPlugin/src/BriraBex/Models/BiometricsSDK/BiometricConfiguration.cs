@@ -1,7 +1,7 @@
 using JalviTix.Business.SDK.Commands;
 using JalviTix.Business.SDK.Data;
 
-namespace BriraBex.Models.BiometricsSDK
+namespace InvixiumBiometricPlugin.Models.BiometricsSDK
 {
     /// <summary>
     /// Mutable copy of the reader's verification and identification rules, built from the vendor

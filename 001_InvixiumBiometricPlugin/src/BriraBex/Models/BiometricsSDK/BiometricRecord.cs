@@ -1,6 +1,6 @@
 using JalviTix.Business.SDK.Commands;
 
-namespace BriraBex.Models.BiometricsSDK
+namespace InvixiumBiometricPlugin.Models.BiometricsSDK
 {
     /// <summary>
     /// Mutable copy of one stored fingerprint or face template, built either from a record or from

@@ -1,4 +1,4 @@
-namespace BriraBex.Models.BiometricsSDK
+namespace InvixiumBiometricPlugin.Models.BiometricsSDK
 {
 	/// <summary>
 	/// Represents the model of Card Format Details

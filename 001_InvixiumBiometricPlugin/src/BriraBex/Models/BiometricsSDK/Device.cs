@@ -1,4 +1,4 @@
-namespace BriraBex.Models.BiometricsSDK
+namespace InvixiumBiometricPlugin.Models.BiometricsSDK
 {
     using System.IO.Ports;
     using System.Text;

@@ -1,4 +1,4 @@
-namespace BriraBex.Models.BiometricsSDK
+namespace InvixiumBiometricPlugin.Models.BiometricsSDK
 {
     using System.Collections.Generic;
     using JalviTix.Business.SDK.Commands;

@@ -1,4 +1,4 @@
-namespace BriraBex.Models.BiometricsSDK
+namespace InvixiumBiometricPlugin.Models.BiometricsSDK
 {
 	using global::JalviTix.Business.SDK.Commands;
 	using global::JalviTix.Business.SDK.Data;

@@ -2,15 +2,15 @@ using System;
 using JalviTix.Business.SDK.Commands;
 using JalviTix.Business.SDK.Data;
 
-namespace BriraBex.Models.BiometricsSDK
+namespace InvixiumBiometricPlugin.Models.BiometricsSDK
 {
     /// <summary>
     /// An ICard implementation the SDK can consume, built either empty or as a copy of another
     /// card.
     /// </summary>
-    public class RalronexCard : ICard
+    public class InvixiumCard : ICard
     {
-        public RalronexCard()
+        public InvixiumCard()
         {
         }
 
@@ -18,7 +18,7 @@ namespace BriraBex.Models.BiometricsSDK
         /// A null source yields a card with all default values instead of throwing. CardId is
         /// copied by reference, so the byte array stays shared with the source card.
         /// </summary>
-        public RalronexCard(ICard card)
+        public InvixiumCard(ICard card)
         {
             if (card != null)
             {

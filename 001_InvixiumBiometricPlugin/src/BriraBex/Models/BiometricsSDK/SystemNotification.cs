@@ -1,7 +1,7 @@
 using JalviTix.Business.SDK.Commands;
 using JalviTix.Business.SDK.Data;
 
-namespace BriraBex.Models.BiometricsSDK
+namespace InvixiumBiometricPlugin.Models.BiometricsSDK
 {
     public class SystemNotification : ISystemNotification
     {

@@ -1,7 +1,7 @@
 using JalviTix.Business.SDK.Commands;
 using JalviTix.Business.SDK.Data;
 
-namespace BriraBex.Models.BiometricsSDK
+namespace InvixiumBiometricPlugin.Models.BiometricsSDK
 {
     /// <summary>
     /// Layout of a Wiegand card format: its bit count plus byte masks marking which bits carry the
@@ -76,10 +76,10 @@ namespace BriraBex.Models.BiometricsSDK
                 UserFieldsMask = wiegandValues.UserFieldsMask;
                 WiegandSkeleton = wiegandValues.WiegandSkeleton;
 
-                BitsForOddParityMaskCalc = (wiegandValues.BitsForOddParityMaskCalc == null) ? null : WiegandValuesUIStore.ConvertXmlDictionaryToDictionary(RalronexIntegrationParent.Instance, wiegandValues.BitsForOddParityMaskCalc);
+                BitsForOddParityMaskCalc = (wiegandValues.BitsForOddParityMaskCalc == null) ? null : WiegandValuesUIStore.ConvertXmlDictionaryToDictionary(InvixiumIntegrationParent.Instance, wiegandValues.BitsForOddParityMaskCalc);
                 // Each parity dictionary is converted only when present, so a null in the store
                 // stays null here rather than becoming an empty dictionary.
-                BitsForEvenParityMaskCalc = (wiegandValues.BitsForEvenParityMaskCalc == null) ? null : WiegandValuesUIStore.ConvertXmlDictionaryToDictionary(RalronexIntegrationParent.Instance, wiegandValues.BitsForEvenParityMaskCalc);
+                BitsForEvenParityMaskCalc = (wiegandValues.BitsForEvenParityMaskCalc == null) ? null : WiegandValuesUIStore.ConvertXmlDictionaryToDictionary(InvixiumIntegrationParent.Instance, wiegandValues.BitsForEvenParityMaskCalc);
             }
         }
     }
