@@ -32,7 +32,7 @@ namespace JalviTix.Business.SDK
                 var packet = DataPacket.PrepareDataPacket(NetworkConnection.DeviceId, requestByte, 311, 0x00020000);
                 NetworkConnection.SendData(packet);
                 var dataPacketObj = NetworkConnection.ReceiveData();
-                UserPhoto userPhoto = UserPhoto.Deserialize(dataPacketObj.Payload);
+                IUserPhoto userPhoto = UserPhoto.Deserialize(dataPacketObj.Payload);
                 return userPhoto;
             }
             catch (IXMException.IXMSDKException)
@@ -63,7 +63,7 @@ namespace JalviTix.Business.SDK
                 NetworkConnection.SendData(packet);
                 var dataPacketObj = NetworkConnection.ReceiveData();
                 // The reply is parsed as a thermal calibration test result, not as a user photo.
-                ThermalCalibrationTest userPhoto = ThermalCalibrationTest.Deserialize(dataPacketObj.Payload);
+                IThermalCalibrationTest userPhoto = ThermalCalibrationTest.Deserialize(dataPacketObj.Payload);
                 return userPhoto;
             }
             catch (IXMException.IXMSDKException)
@@ -92,7 +92,7 @@ namespace JalviTix.Business.SDK
                 var packet = DataPacket.PrepareDataPacket(NetworkConnection.DeviceId, requestByte, 311, 0x00020000);
                 NetworkConnection.SendData(packet);
                 var dataPacketObj = NetworkConnection.ReceiveData();
-                UserPhoto userPhoto = UserPhoto.Deserialize(dataPacketObj.Payload);
+                IUserPhoto userPhoto = UserPhoto.Deserialize(dataPacketObj.Payload);
                 return userPhoto;
             }
             catch (IXMException.IXMSDKException)
@@ -121,7 +121,7 @@ namespace JalviTix.Business.SDK
                 var packet = DataPacket.PrepareDataPacket(NetworkConnection.DeviceId, requestByte, 318, 0x00020000);
                 NetworkConnection.SendData(packet);
                 var dataPacketObj = NetworkConnection.ReceiveData();
-                UserPhoto userPhoto = UserPhoto.DeserializeFromIR(dataPacketObj.Payload);
+                IUserPhoto userPhoto = UserPhoto.DeserializeFromIR(dataPacketObj.Payload);
                 return userPhoto;
             }
             catch (IXMException.IXMSDKException)
@@ -149,7 +149,7 @@ namespace JalviTix.Business.SDK
                 var packet = DataPacket.PrepareDataPacket(NetworkConnection.DeviceId, requestByte, 311, 0x00020000);
                 NetworkConnection.SendData(packet);
                 var dataPacketObj = NetworkConnection.ReceiveData();
-                UserPhoto userPhoto = UserPhoto.Deserialize(dataPacketObj.Payload);
+                IUserPhoto userPhoto = UserPhoto.Deserialize(dataPacketObj.Payload);
                 return userPhoto;
             }
             catch (IXMException.IXMSDKException)
@@ -178,7 +178,7 @@ namespace JalviTix.Business.SDK
                 var packet = DataPacket.PrepareDataPacket(NetworkConnection.DeviceId, requestByte, 318, 0x00020000);
                 NetworkConnection.SendData(packet);
                 var dataPacketObj = NetworkConnection.ReceiveData();
-                UserPhoto userPhoto = UserPhoto.Deserialize(dataPacketObj.Payload);
+                IUserPhoto userPhoto = UserPhoto.Deserialize(dataPacketObj.Payload);
                 return userPhoto;
             }
             catch (IXMException.IXMSDKException)

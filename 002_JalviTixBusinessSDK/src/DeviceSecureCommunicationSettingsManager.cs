@@ -127,7 +127,7 @@ namespace JalviTix.Business.SDK
                 obj.Status = true;
                 // The key has to be encrypted before serializing, so only the encrypted form is
                 // sent to the device.
-                obj.UserDefinedCommunicationkey = FENLERELSecurity.EncryptUserKeyForDevice(
+                obj.UserDefinedCommunicationkey = IXMSecurity.EncryptUserKeyForDevice(
                     obj.UserDefinedCommunicationkey, serialNumber, engineeringCode);
 
                 var requestByte = Commands.Implementation.SecureCommunication

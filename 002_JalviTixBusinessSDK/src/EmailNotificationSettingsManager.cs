@@ -21,7 +21,7 @@ namespace JalviTix.Business.SDK
         {
             try
             {
-                IDataPacket packet = DataPacket.PrepareDataPacket(this.NetworkConnection.DeviceId, new byte[] { }, (uint)IXMCommandEnum.EMAILSETTINGS, (uint)Enum.IXMActionEnum.IXM_RESTORE);
+                IDataPacket packet = DataPacket.PrepareDataPacket(this.NetworkConnection.DeviceId, new byte[] { }, (uint)IXMCommandEnum.EMAILSETTINGS, (uint)IXMActionEnum.IXM_RESTORE);
                 this.NetworkConnection.SendData(packet);
 
                 var receivedPacket = this.NetworkConnection.ReceiveData();
@@ -47,7 +47,7 @@ namespace JalviTix.Business.SDK
         {
             try
             {
-                IDataPacket packet = DataPacket.PrepareDataPacket(this.NetworkConnection.DeviceId, new byte[] { }, (uint)IXMCommandEnum.EMAILSETTINGS, (uint)Enum.IXMActionEnum.IXM_GET);
+                IDataPacket packet = DataPacket.PrepareDataPacket(this.NetworkConnection.DeviceId, new byte[] { }, (uint)IXMCommandEnum.EMAILSETTINGS, (uint)IXMActionEnum.IXM_GET);
                 this.NetworkConnection.SendData(packet);
 
                 var receivedPacket = this.NetworkConnection.ReceiveData();
@@ -73,7 +73,7 @@ namespace JalviTix.Business.SDK
             {
                 byte[] data = EmailNotificationSettings.SerializeTestEmailNotification(obj);
 
-                IDataPacket packet = DataPacket.PrepareDataPacket(this.NetworkConnection.DeviceId, data, (uint)IXMCommandEnum.SEND_TEST_EMAIL, (uint)Enum.IXMActionEnum.IXM_SET);
+                IDataPacket packet = DataPacket.PrepareDataPacket(this.NetworkConnection.DeviceId, data, (uint)IXMCommandEnum.SEND_TEST_EMAIL, (uint)IXMActionEnum.IXM_SET);
                 this.NetworkConnection.SendData(packet);
 
                 this.NetworkConnection.ReceiveData();
@@ -95,7 +95,7 @@ namespace JalviTix.Business.SDK
             {
                 byte[] data = EmailNotificationSettings.SerializeEmailNotificationSettings(obj);
 
-                IDataPacket packet = DataPacket.PrepareDataPacket(this.NetworkConnection.DeviceId, data, (uint)IXMCommandEnum.EMAILSETTINGS, (uint)Enum.IXMActionEnum.IXM_SET);
+                IDataPacket packet = DataPacket.PrepareDataPacket(this.NetworkConnection.DeviceId, data, (uint)IXMCommandEnum.EMAILSETTINGS, (uint)IXMActionEnum.IXM_SET);
                 this.NetworkConnection.SendData(packet);
 
                 this.NetworkConnection.ReceiveData();

@@ -694,7 +694,7 @@ namespace JalviTix.Business.SDK
                 NetworkConnection.SendData(commandRequest);
                 // The system notification reply is parsed directly into the concrete type and
                 // returned as the interface.
-                SystemNotification setting = SystemNotification.Deserialize(NetworkConnection.ReceiveData().Payload);
+                ISystemNotification setting = SystemNotification.Deserialize(NetworkConnection.ReceiveData().Payload);
                 return setting;
             }
             catch (IXMException.IXMSDKException)

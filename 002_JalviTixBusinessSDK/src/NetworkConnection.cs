@@ -831,7 +831,7 @@ namespace JalviTix.Business.SDK
     /// <summary>
     /// Structure of the Data Packet that is sent to the device
     /// </summary>
-    internal class DataPacket : IDataPacket
+    internal partial class DataPacket : IDataPacket
     {
         private const UInt32 DataPacketSyncWord = 0xAABBCCDD;
         private const UInt32 DataPacketSecureSyncWord = 0xAABBCCEE;

@@ -27,7 +27,7 @@ namespace JalviTix.Business.SDK
         {
             try
             {
-                IDataPacket packet = DataPacket.PrepareDataPacket(this.NetworkConnection.DeviceId, new byte[] { }, (uint)Commands.Enum.IXMCommandEnum.THREAT_LEVEL, (uint)Enum.IXMActionEnum.IXM_GET);
+                IDataPacket packet = DataPacket.PrepareDataPacket(this.NetworkConnection.DeviceId, new byte[] { }, (uint)IXMCommandEnum.THREAT_LEVEL, (uint)IXMActionEnum.IXM_GET);
                 this.NetworkConnection.SendData(packet);
 
                 IDataPacket receivedPacket = this.NetworkConnection.ReceiveData();
@@ -50,7 +50,7 @@ namespace JalviTix.Business.SDK
             {
                 byte[] data = ThreatLevelSettings.Serialize(threatLevelSettings);
 
-                IDataPacket packet = DataPacket.PrepareDataPacket(this.NetworkConnection.DeviceId, data, (uint)Commands.Enum.IXMCommandEnum.THREAT_LEVEL, (uint)Enum.IXMActionEnum.IXM_SET);
+                IDataPacket packet = DataPacket.PrepareDataPacket(this.NetworkConnection.DeviceId, data, (uint)IXMCommandEnum.THREAT_LEVEL, (uint)IXMActionEnum.IXM_SET);
                 this.NetworkConnection.SendData(packet);
 
                 // The reply is read and discarded so the request/reply pairing on the connection
@@ -75,7 +75,7 @@ namespace JalviTix.Business.SDK
         {
             try
             {
-                IDataPacket packet = DataPacket.PrepareDataPacket(this.NetworkConnection.DeviceId, new byte[] { }, (uint)Commands.Enum.IXMCommandEnum.THREAT_LEVEL, (uint)Enum.IXMActionEnum.IXM_RESTORE);
+                IDataPacket packet = DataPacket.PrepareDataPacket(this.NetworkConnection.DeviceId, new byte[] { }, (uint)IXMCommandEnum.THREAT_LEVEL, (uint)IXMActionEnum.IXM_RESTORE);
                 this.NetworkConnection.SendData(packet);
 
                 var receivedPacket = this.NetworkConnection.ReceiveData();
@@ -100,7 +100,7 @@ namespace JalviTix.Business.SDK
         {
             try
             {
-                IDataPacket packet = DataPacket.PrepareDataPacket(this.NetworkConnection.DeviceId, new byte[] { }, (uint)Commands.Enum.IXMCommandEnum.THREAT_LEVEL_SCHEDULE, (uint)Enum.IXMActionEnum.IXM_GET);
+                IDataPacket packet = DataPacket.PrepareDataPacket(this.NetworkConnection.DeviceId, new byte[] { }, (uint)IXMCommandEnum.THREAT_LEVEL_SCHEDULE, (uint)IXMActionEnum.IXM_GET);
                 this.NetworkConnection.SendData(packet);
 
                 IDataPacket receivedPacket = this.NetworkConnection.ReceiveData();
@@ -123,7 +123,7 @@ namespace JalviTix.Business.SDK
             {
                 byte[] data = ThreatLevelSchedule.Serialize_ScheduleList(schedules);
 
-                IDataPacket packet = DataPacket.PrepareDataPacket(this.NetworkConnection.DeviceId, data, (uint)Commands.Enum.IXMCommandEnum.THREAT_LEVEL_SCHEDULE, (uint)Enum.IXMActionEnum.IXM_SET);
+                IDataPacket packet = DataPacket.PrepareDataPacket(this.NetworkConnection.DeviceId, data, (uint)IXMCommandEnum.THREAT_LEVEL_SCHEDULE, (uint)IXMActionEnum.IXM_SET);
                 this.NetworkConnection.SendData(packet);
 
                 this.NetworkConnection.ReceiveData();
@@ -183,7 +183,7 @@ namespace JalviTix.Business.SDK
             {
                 byte[] data = ThreatLevelDefinition.Serialize_List(threatLevelDefinitions);
 
-                IDataPacket packet = DataPacket.PrepareDataPacket(this.NetworkConnection.DeviceId, data, (uint)Commands.Enum.IXMCommandEnum.THREAT_LEVEL_SCHEDULE, (uint)Enum.IXMActionEnum.IXM_SET);
+                IDataPacket packet = DataPacket.PrepareDataPacket(this.NetworkConnection.DeviceId, data, (uint)IXMCommandEnum.THREAT_LEVEL_SCHEDULE, (uint)IXMActionEnum.IXM_SET);
                 this.NetworkConnection.SendData(packet);
 
                 this.NetworkConnection.ReceiveData();
@@ -202,7 +202,7 @@ namespace JalviTix.Business.SDK
         {
             try
             {
-                IDataPacket packet = DataPacket.PrepareDataPacket(this.NetworkConnection.DeviceId, new byte[] { }, (uint)Commands.Enum.IXMCommandEnum.THREAT_LEVEL_SCHEDULE, (uint)Enum.IXMActionEnum.IXM_GET);
+                IDataPacket packet = DataPacket.PrepareDataPacket(this.NetworkConnection.DeviceId, new byte[] { }, (uint)IXMCommandEnum.THREAT_LEVEL_SCHEDULE, (uint)IXMActionEnum.IXM_GET);
                 this.NetworkConnection.SendData(packet);
 
                 IDataPacket receivedPacket = this.NetworkConnection.ReceiveData();
@@ -255,7 +255,7 @@ namespace JalviTix.Business.SDK
             {
                 byte[] data = GPIOThreatLevel.Serialize_GPIOList(gPIOThreatLevels);
 
-                IDataPacket packet = DataPacket.PrepareDataPacket(this.NetworkConnection.DeviceId, data, (uint)Commands.Enum.IXMCommandEnum.THREAT_LEVEL_SCHEDULE, (uint)Enum.IXMActionEnum.IXM_SET);
+                IDataPacket packet = DataPacket.PrepareDataPacket(this.NetworkConnection.DeviceId, data, (uint)IXMCommandEnum.THREAT_LEVEL_SCHEDULE, (uint)IXMActionEnum.IXM_SET);
                 this.NetworkConnection.SendData(packet);
 
                 this.NetworkConnection.ReceiveData();
@@ -276,7 +276,7 @@ namespace JalviTix.Business.SDK
             {
                 byte[] data = ThreatLevelSchedule.Serialize_Details(details);
 
-                IDataPacket packet = DataPacket.PrepareDataPacket(this.NetworkConnection.DeviceId, data, (uint)Commands.Enum.IXMCommandEnum.THREAT_LEVEL_SCHEDULE, (uint)Enum.IXMActionEnum.IXM_SET);
+                IDataPacket packet = DataPacket.PrepareDataPacket(this.NetworkConnection.DeviceId, data, (uint)IXMCommandEnum.THREAT_LEVEL_SCHEDULE, (uint)IXMActionEnum.IXM_SET);
                 this.NetworkConnection.SendData(packet);
 
                 this.NetworkConnection.ReceiveData();
@@ -299,7 +299,7 @@ namespace JalviTix.Business.SDK
         {
             try
             {
-                IDataPacket packet = DataPacket.PrepareDataPacket(this.NetworkConnection.DeviceId, new byte[1], (uint)Commands.Enum.IXMCommandEnum.THREAT_LEVEL_SCHEDULE, (uint)Enum.IXMActionEnum.IXM_RESTORE);
+                IDataPacket packet = DataPacket.PrepareDataPacket(this.NetworkConnection.DeviceId, new byte[1], (uint)IXMCommandEnum.THREAT_LEVEL_SCHEDULE, (uint)IXMActionEnum.IXM_RESTORE);
                 this.NetworkConnection.SendData(packet);
 
                 var receivedPacket = this.NetworkConnection.ReceiveData();
@@ -323,7 +323,7 @@ namespace JalviTix.Business.SDK
         {
             try
             {
-                IDataPacket packet = DataPacket.PrepareDataPacket(this.NetworkConnection.DeviceId, new byte[] { }, (uint)Commands.Enum.IXMCommandEnum.THREAT_LEVEL_SCHEDULE, (uint)Enum.IXMActionEnum.IXM_GET);
+                IDataPacket packet = DataPacket.PrepareDataPacket(this.NetworkConnection.DeviceId, new byte[] { }, (uint)IXMCommandEnum.THREAT_LEVEL_SCHEDULE, (uint)IXMActionEnum.IXM_GET);
                 this.NetworkConnection.SendData(packet);
 
                 IDataPacket receivedPacket = this.NetworkConnection.ReceiveData();

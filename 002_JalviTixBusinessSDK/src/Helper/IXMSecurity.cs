@@ -132,9 +132,9 @@ namespace JalviTix.Business.SDK.Helper
                         cipher.Padding = PaddingMode.PKCS7;
                         using (var cs = new CryptoStream(ms, cipher.CreateDecryptor(decryptionKey, IV), CryptoStreamMode.Read))
                         {
-                            var decrypted = new byte[cs.Read(data_copy, 0, data_copy.Length)];
-                            Array.Copy(ms.ToArray(), decrypted, decrypted.Length);                            
-                            return decrypted;
+                            var decrypted = new System.IO.MemoryStream();
+                            cs.CopyTo(decrypted);
+                            return decrypted.ToArray();
                         }
                     }
                 }

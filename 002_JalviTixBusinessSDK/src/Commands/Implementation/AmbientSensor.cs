@@ -20,7 +20,7 @@ namespace JalviTix.Business.SDK.Commands.Implementation
                 {
                     // The value is sent under the Available tag, and Deserialize reads that same
                     // tag back.
-                    TLVSerializer.WriteTLV(writer, (byte)AmbientSensorTag.Available, obj.SensorValue);
+                    TLVSerializer.WriteTLV(writer, (byte)AmbientSensorPropertyTag.SensorValue, obj.SensorValue);
                 }
                 return stream.ToArray();
             }
@@ -41,7 +41,7 @@ namespace JalviTix.Business.SDK.Commands.Implementation
                         var payloadLength = TLVSerializer.ReadPayLoadLength(reader);
                         var buf = TLVSerializer.ReadPayLoad(reader, payloadLength);
 
-                        if (tag == (byte)AmbientSensorTag.Available)
+                        if (tag == (byte)AmbientSensorPropertyTag.SensorValue)
                         {
                             // Needs at least four payload bytes; BitConverter uses the machine's
                             // byte order, which is little-endian on .NET Framework on x86 and x64.

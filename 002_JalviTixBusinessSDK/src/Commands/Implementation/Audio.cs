@@ -84,7 +84,7 @@ namespace JalviTix.Business.SDK.Commands.Implementation
                     foreach (var item in audiocollection)
                     {
                         byte[] payload = SerializeAudio(item);
-                        TLVSerializer.WriteTLV(bw, (byte)AudioTag.Audios, payload);
+                        TLVSerializer.WriteTLV(bw, (byte)AudioTag.AudioTag, payload);
                     }
                     return ms.ToArray();
                 }
@@ -149,7 +149,7 @@ namespace JalviTix.Business.SDK.Commands.Implementation
                         {
                             switch (tag)
                             {
-                                case (byte)AudioTag.Audios:
+                                case (byte)AudioTag.AudioTag:
                                     int length = TLVSerializer.ReadPayLoadLength(br);
                                     byte[] payload = TLVSerializer.ReadPayLoad(br, length);
                                     Audio audio = DeserializeAudio(payload);

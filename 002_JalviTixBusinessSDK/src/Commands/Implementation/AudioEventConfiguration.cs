@@ -36,7 +36,7 @@ namespace JalviTix.Business.SDK.Commands.Implementation
                         {
 
                             byte[] payload = Audio.SerializeAudio(item);
-                            TLVSerializer.WriteTLV(bw, (byte)AudioTag.Audios, payload);
+                            TLVSerializer.WriteTLV(bw, (byte)AudioTag.AudioTag, payload);
                         }
                     }
                     return ms.ToArray();
@@ -73,7 +73,7 @@ namespace JalviTix.Business.SDK.Commands.Implementation
                                         byte[] payload1 = TLVSerializer.ReadPayLoad(br, length1);
                                         obj.Voice = BitConverter.ToBoolean(payload1, 0);
                                         break;
-                                    case (byte)AudioTag.Audios:
+                                    case (byte)AudioTag.AudioTag:
                                         int length = TLVSerializer.ReadPayLoadLength(br);
                                         byte[] payload = TLVSerializer.ReadPayLoad(br, length);
                                         Audio audio = Audio.DeserializeAudio(payload);

@@ -103,7 +103,7 @@ namespace JalviTix.Business.SDK.Commands.Implementation
                         {
                             switch ((BluetoothSettingsPropertyTag)tag)
                             {
-                                case BluetoothSettingsPropertyTag.ListBluetoothScanned:
+                                case BluetoothSettingsPropertyTag.BluetoothMainTag:
                                     {
                                         dataLength = TLVSerializer.ReadPayLoadLength(br);
                                         IBluetoothScanning bluetoothScanning = BluetoothScanning.DeserializeBluetoothScanning(TLVSerializer.ReadPayLoad(br, dataLength));

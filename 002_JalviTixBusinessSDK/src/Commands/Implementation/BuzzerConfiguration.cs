@@ -71,7 +71,7 @@ namespace JalviTix.Business.SDK.Commands.Implementation
                         if (item != null)
                         {
                             var buffer = Serialize(item);
-                            TLVSerializer.WriteTLV(writer, (byte)BuzzerPropertyTag.BuzzerConfiguration, buffer);
+                            TLVSerializer.WriteTLV(writer, (byte)BuzzerPropertyTag.BuzzerTag, buffer);
                         }
                     }
                 }
@@ -167,7 +167,7 @@ namespace JalviTix.Business.SDK.Commands.Implementation
                             // A defined tag other than BuzzerConfiguration has neither its length
                             // nor its payload consumed, so the next tag read lands inside that
                             // record.
-                            if (tag == (byte)BuzzerPropertyTag.BuzzerConfiguration)
+                            if (tag == (byte)BuzzerPropertyTag.BuzzerTag)
                             {
                                 int length = TLVSerializer.ReadPayLoadLength(reader);
                                 var payload = TLVSerializer.ReadPayLoad(reader, length);

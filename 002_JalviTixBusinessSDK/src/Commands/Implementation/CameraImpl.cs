@@ -263,8 +263,8 @@ namespace JalviTix.Business.SDK.Commands.Implementation
                     // All three fields are always sent: the capture type as a 4-byte integer, then
                     // the two flags.
                     TLVSerializer.WriteTLV(writer, (byte)CameraRequestTag.CaptureRequest, (int)request.CaptureRequest);
-                    TLVSerializer.WriteTLV(writer, (byte)CameraRequestTag.IsNotifyLCD, request.LCDNotification);
-                    TLVSerializer.WriteTLV(writer, (byte)CameraRequestTag.IsRAW, request.CaptureRAWImage);
+                    TLVSerializer.WriteTLV(writer, (byte)CameraRequestTag.LCDNotification, request.LCDNotification);
+                    TLVSerializer.WriteTLV(writer, (byte)CameraRequestTag.CaptureRAWImage, request.CaptureRAWImage);
                 }
                 return stream.ToArray();
             }

@@ -40,7 +40,7 @@ namespace JalviTix.Business.SDK.Commands.Implementation
                     {
                         byte tag = TLVSerializer.ReadTag(reader);
 
-                        if (Enum.IsDefined(typeof(DeviceAppListPropertyTag), (int)tag) && (DeviceAppListPropertyTag)tag == DeviceAppListPropertyTag.DeviceAppList)
+                        if (Enum.IsDefined(typeof(DeviceAppListPropertyTag), (int)tag) && (DeviceAppListPropertyTag)tag == DeviceAppListPropertyTag.AppList)
                         {
                             int payloadLength = TLVSerializer.ReadPayLoadLength(reader);
 

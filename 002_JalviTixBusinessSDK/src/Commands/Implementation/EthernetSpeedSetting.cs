@@ -17,7 +17,7 @@ namespace JalviTix.Business.SDK.Commands.Implementation
             using (var stream = new MemoryStream())
             using (var writer = new BinaryWriter(stream))
             {
-                writer.WriteTLV(PropertyTag.EthernetSpeedSettingPropertyTag.EthernetSpeed, (int)obj.EthernetSpeed);
+                writer.WriteTLV(PropertyTag.EthernetSpeedPropertyTag.EthernetSpeed, (int)obj.EthernetSpeed);
                 return stream.ToArray();
             }
         }
@@ -35,7 +35,7 @@ namespace JalviTix.Business.SDK.Commands.Implementation
                     var tag = reader.ReadTag();
                     var length = reader.ReadPayLoadLength();
                     var payLoad = reader.ReadPayLoad(length);
-                    if (tag == (int)PropertyTag.EthernetSpeedSettingPropertyTag.EthernetSpeed)
+                    if (tag == (int)PropertyTag.EthernetSpeedPropertyTag.EthernetSpeed)
                     {
                         obj.EthernetSpeed = (EthernetSpeed)BitConverter.ToUInt32(payLoad, 0);
                     }

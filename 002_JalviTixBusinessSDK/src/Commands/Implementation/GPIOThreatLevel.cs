@@ -28,7 +28,7 @@ namespace JalviTix.Business.SDK.Commands.Implementation
                     foreach (var item in gPIOThreatLevels)
                     {
                         byte[] bb = Serialize_GPIO(item);
-                        TLVSerializer.WriteTLV(writer, (byte)ThreatLevelSchedulePropertyTag.GPIO, bb);
+                        TLVSerializer.WriteTLV(writer, (byte)ThreatLevelSchedulePropertyTag.GPIOLevels, bb);
                     }
                 }
                 // ToArray is called after the writer is disposed; MemoryStream still allows
@@ -73,7 +73,7 @@ namespace JalviTix.Business.SDK.Commands.Implementation
                         byte[] payloadValueCheck = TLVSerializer.ReadPayLoad(reader, payloadLength);
                         switch (tag)
                         {
-                            case (byte)ThreatLevelSchedulePropertyTag.GPIO:
+                            case (byte)ThreatLevelSchedulePropertyTag.GPIOLevels:
                                 list.Add(Deserialize_GPIO(payloadValueCheck));
                                 break;
                         }

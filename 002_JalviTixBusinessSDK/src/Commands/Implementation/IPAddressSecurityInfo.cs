@@ -23,7 +23,7 @@ namespace JalviTix.Business.SDK.Commands.Implementation
             {
                 using (System.IO.BinaryWriter bw = new System.IO.BinaryWriter(ms))
                 {
-                    TLVSerializer.WriteTLV(bw, (byte)NetworkSecurityPropertyTag.IP, obj.IPAddress);
+                    TLVSerializer.WriteTLV(bw, (byte)NetworkSecurityPropertyTag.IPAddress, obj.IPAddress);
                 }
                 return ms.ToArray();
             }
@@ -42,7 +42,7 @@ namespace JalviTix.Business.SDK.Commands.Implementation
                     foreach(var IPAddress in IpAddressCollection)
                     {
                         byte[] buffer = SerializeIPAddress(IPAddress);
-                        TLVSerializer.WriteTLV(bw, (byte)NetworkSecurityPropertyTag.IPAddressInfo,buffer);
+                        TLVSerializer.WriteTLV(bw, (byte)NetworkSecurityPropertyTag.MainIPAddressTag,buffer);
                     }
                 }
                 return ms.ToArray();
@@ -69,7 +69,7 @@ namespace JalviTix.Business.SDK.Commands.Implementation
                         //Read the payload
                         byte[] payLoad = TLVSerializer.ReadPayLoad(br, length);
 
-                        if (tag == (byte)NetworkSecurityPropertyTag.IP)
+                        if (tag == (byte)NetworkSecurityPropertyTag.IPAddress)
                         {
                             // Decoding as UTF-8 must match the encoding WriteTLV uses for strings.
                             ipSecurityInfo.IPAddress = System.Text.Encoding.UTF8.GetString(payLoad);
@@ -99,7 +99,7 @@ namespace JalviTix.Business.SDK.Commands.Implementation
                         // NetworkSecurityPropertyTag member.
                         if (Enum.IsDefined(typeof(NetworkSecurityPropertyTag), (int)tag))
                         {
-                            if (tag == (byte)NetworkSecurityPropertyTag.IPAddressInfo)
+                            if (tag == (byte)NetworkSecurityPropertyTag.MainIPAddressTag)
                             {
                                 //Read the length
                                 int length = TLVSerializer.ReadPayLoadLength(br);

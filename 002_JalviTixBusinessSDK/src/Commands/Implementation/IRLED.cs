@@ -17,7 +17,7 @@ namespace JalviTix.Business.SDK.Commands.Implementation
             using (var stream = new MemoryStream())
             using (var writer = new BinaryWriter(stream))
             {
-                writer.WriteTLV(PropertyTag.IRLEDPropertyTag.LED_Status, obj.Status);
+                writer.WriteTLV(PropertyTag.IRLEDPropertyTag.Status, obj.Status);
                 return stream.ToArray();
             }
         }
@@ -33,7 +33,7 @@ namespace JalviTix.Business.SDK.Commands.Implementation
                     var tag = (PropertyTag.IRLEDPropertyTag)reader.ReadTag();
                     var lenght = reader.ReadPayLoadLength();
                     var payLoad = reader.ReadPayLoad(lenght);
-                    if (tag==PropertyTag.IRLEDPropertyTag.LED_Status)
+                    if (tag==PropertyTag.IRLEDPropertyTag.Status)
                     {
                         // A payload shorter than four bytes makes ToInt32 throw.
                         obj.Status = BitConverter.ToInt32(payLoad, 0);

@@ -24,7 +24,7 @@ namespace JalviTix.Business.SDK.Commands.Implementation
                         foreach (var jobCode in obj.JobCodeList)
                         {
                             var jobCodeBuffer = JobCode.SearializeJobCode(jobCode);
-                            TLVSerializer.WriteTLV(writer, (byte)JobcodeSettingsPropertyTag.JobCodesList, jobCodeBuffer);
+                            TLVSerializer.WriteTLV(writer, (byte)JobCodePropertyTag.JobCodeMainTag, jobCodeBuffer);
                         }
                     }
 
@@ -53,10 +53,10 @@ namespace JalviTix.Business.SDK.Commands.Implementation
                         {
                             if (System.Enum.IsDefined(typeof(JobCodePropertyTag), (int)tag) == true)
                             {
-                                var propert = (JobcodeSettingsPropertyTag)System.Enum.Parse(typeof(JobcodeSettingsPropertyTag), tag.ToString());
+                                var propert = (JobCodePropertyTag)System.Enum.Parse(typeof(JobCodePropertyTag), tag.ToString());
                                 switch (propert)
                                 {
-                                    case JobcodeSettingsPropertyTag.JobCodesList:
+                                    case JobCodePropertyTag.JobCodeMainTag:
                                         var payLoadLength = TLVSerializer.ReadPayLoadLength(reader);
                                         var jobcode = JobCode.DeserializeJobCode(TLVSerializer.ReadPayLoad(reader, payLoadLength));
                                         tmp.JobCodeList.Add(jobcode);

@@ -23,7 +23,7 @@ namespace JalviTix.Business.SDK.Commands.Implementation
             {
                 using (System.IO.BinaryWriter bw=new System.IO.BinaryWriter(ms))
                 {
-                    TLVSerializer.WriteTLV(bw, (byte)NetworkSecurityPropertyTag.MAC, obj.MACAddress);
+                    TLVSerializer.WriteTLV(bw, (byte)NetworkSecurityPropertyTag.MACAddress, obj.MACAddress);
                 }
 
                 return ms.ToArray();
@@ -43,7 +43,7 @@ namespace JalviTix.Business.SDK.Commands.Implementation
                     foreach(var MACAddress in macAddressCollection)
                     {
                         byte[] buffer = SerializeMACAddress(MACAddress);
-                        TLVSerializer.WriteTLV(bw, (byte)NetworkSecurityPropertyTag.MACAddressInfo, buffer);
+                        TLVSerializer.WriteTLV(bw, (byte)NetworkSecurityPropertyTag.MainMacAddressTag, buffer);
                     }
                 }
                 return ms.ToArray();
@@ -71,7 +71,7 @@ namespace JalviTix.Business.SDK.Commands.Implementation
                     //Read the payload
                     byte[] payLoad = TLVSerializer.ReadPayLoad(br, length);
 
-                    if (tag == (byte)NetworkSecurityPropertyTag.MAC)
+                    if (tag == (byte)NetworkSecurityPropertyTag.MACAddress)
                     {
                         MacAddressSecurityInfo.MACAddress = Encoding.UTF8.GetString(payLoad);
                     }
@@ -99,7 +99,7 @@ namespace JalviTix.Business.SDK.Commands.Implementation
                         // NetworkSecurityPropertyTag members.
                         if (Enum.IsDefined(typeof(NetworkSecurityPropertyTag), (int)tag))
                         {
-                            if (tag == (byte)NetworkSecurityPropertyTag.MACAddressInfo)
+                            if (tag == (byte)NetworkSecurityPropertyTag.MainMacAddressTag)
                             {
                                 //Read the length
                                 int length = TLVSerializer.ReadPayLoadLength(br);

@@ -57,7 +57,7 @@ namespace JalviTix.Business.SDK.Commands.Implementation
                 {
                     foreach (var item in EmployeeIds)
                     {
-                        TLVSerializer.WriteTLV(binWriter, (byte)MultiUserPropertyTag.EmployeeID, item);
+                        TLVSerializer.WriteTLV(binWriter, (byte)MultiUserPropertyTag.EmployeeIdInList, item);
                     }
 
                 }
@@ -122,7 +122,7 @@ namespace JalviTix.Business.SDK.Commands.Implementation
                         var buf = TLVSerializer.ReadPayLoad(binReaders, _payloadLength);
                         switch (_tag)
                         {
-                            case (byte)MultiUserPropertyTag.EmployeeID:
+                            case (byte)MultiUserPropertyTag.EmployeeIdInList:
                                 employeeIds.Add(Encoding.UTF8.GetString(buf));
                                 break;
                         }

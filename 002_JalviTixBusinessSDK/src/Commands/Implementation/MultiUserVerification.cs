@@ -22,7 +22,7 @@ namespace JalviTix.Business.SDK.Commands.Implementation
             {
                 using (BinaryWriter binWriter = new BinaryWriter(memStream))
                 {
-                    TLVSerializer.WriteTLV(binWriter, (byte)MultiUserPropertyTag.GetMultiUserAccess, obj.MultiUserStatus);
+                    TLVSerializer.WriteTLV(binWriter, (byte)MultiUserPropertyTag.MultiUserStatus, obj.MultiUserStatus);
                     // The wait time is cut to one byte, so values of 256 and above wrap: 260 is
                     // sent as 4.
                     TLVSerializer.WriteTLV(binWriter, (byte)MultiUserPropertyTag.MultiUserWaitTime, (byte)obj.MultiUserWaitTime);
@@ -31,7 +31,7 @@ namespace JalviTix.Business.SDK.Commands.Implementation
                         foreach (var item in obj.MultiUserVerificationInfo)
                         {
                             var _buffer = MultiUserInformation.SerializeMultiUserInfo(item);
-                            TLVSerializer.WriteTLV(binWriter, (byte)MultiUserPropertyTag.MultiUserInfo, _buffer);
+                            TLVSerializer.WriteTLV(binWriter, (byte)MultiUserPropertyTag.MultiUserInfoTag, _buffer);
                         }
                     }
 
@@ -63,7 +63,7 @@ namespace JalviTix.Business.SDK.Commands.Implementation
                         {
                             switch (_tag)
                             {
-                                case (byte)MultiUserPropertyTag.GetMultiUserAccess:
+                                case (byte)MultiUserPropertyTag.MultiUserStatus:
                                     {
                                         int length = TLVSerializer.ReadPayLoadLength(binReader);
                                         var buf = TLVSerializer.ReadPayLoad(binReader, length);
@@ -79,7 +79,7 @@ namespace JalviTix.Business.SDK.Commands.Implementation
                                         obj.MultiUserWaitTime = byteArray[0];
                                         break;
                                     }
-                                case (byte)MultiUserPropertyTag.MultiUserInfo:
+                                case (byte)MultiUserPropertyTag.MultiUserInfoTag:
                                     {
                                         int length = TLVSerializer.ReadPayLoadLength(binReader);
                                         var buf = TLVSerializer.ReadPayLoad(binReader, length);

@@ -42,7 +42,7 @@ namespace JalviTix.Business.SDK.Commands.Implementation
                             // SerializeIPAddressCollection, so its payload can be decoded with
                             // DeserializeIPAddressInfo.
                             byte[] ipAdressBuffer = IPAddressSecurityInfo.SerializeIPAddress(IPAddress);
-                            TLVSerializer.WriteTLV(bw, (byte)NetworkSecurityPropertyTag.IPAddressInfo, ipAdressBuffer);
+                            TLVSerializer.WriteTLV(bw, (byte)NetworkSecurityPropertyTag.MainIPAddressTag, ipAdressBuffer);
                         }
                     }
                     //Serialize MAC Address List
@@ -53,7 +53,7 @@ namespace JalviTix.Business.SDK.Commands.Implementation
                             // Nested the same way as SerializeMacAddressCollection, so
                             // DeserializeMacAddress can read each payload.
                             byte[] macAddressBuffer = MACAddressSecurityInfo.SerializeMACAddress(MACAddress);
-                            TLVSerializer.WriteTLV(bw, (byte)NetworkSecurityPropertyTag.MACAddressInfo, macAddressBuffer);
+                            TLVSerializer.WriteTLV(bw, (byte)NetworkSecurityPropertyTag.MainMacAddressTag, macAddressBuffer);
                         }
                     }
                 }
@@ -95,7 +95,7 @@ namespace JalviTix.Business.SDK.Commands.Implementation
                                             networkSettings.Status = BitConverter.ToBoolean(payLoad, 0);
                                             break;
                                         }
-                                    case NetworkSecurityPropertyTag.IPAddressInfo:
+                                    case NetworkSecurityPropertyTag.MainIPAddressTag:
                                         {
                                             //Read the length
                                             int readLength = TLVSerializer.ReadPayLoadLength(br);
@@ -108,7 +108,7 @@ namespace JalviTix.Business.SDK.Commands.Implementation
                                             networkSettings.IPAddressList.Add(IPInfo);
                                             break;
                                         }
-                                    case NetworkSecurityPropertyTag.MACAddressInfo:
+                                    case NetworkSecurityPropertyTag.MainMacAddressTag:
                                         {
                                             //Read the length
                                             int readLength = TLVSerializer.ReadPayLoadLength(br);

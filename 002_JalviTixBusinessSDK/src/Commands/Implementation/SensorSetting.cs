@@ -69,10 +69,10 @@ namespace JalviTix.Business.SDK.Commands.Implementation
                 {
                     // The flag goes out as a 4-byte int (true becomes 1, false becomes 0). The
                     // reader's ToBoolean looks only at the first byte, so it reads 1 back as true.
-                    TLVSerializer.WriteTLV<int>(writer, (byte)SensorSettingPropertyTag.ProximitySensorStatus, Convert.ToInt32(obj.ProximitySensorStatus));
-                    TLVSerializer.WriteTLV<int>(writer, (byte)SensorSettingPropertyTag.ProximitySensorEventAction, (int)obj.ProximitySensorEventAction);
-                    TLVSerializer.WriteTLV<int>(writer, (byte)SensorSettingPropertyTag.ProximityLevel, (int)obj.ProximityLevel);
-                    TLVSerializer.WriteTLV<int>(writer, (byte)SensorSettingPropertyTag.CameraCloseTimeout, obj.CameraCloseTimeout);
+                    TLVSerializer.WriteTLV<int>(writer, (byte)SensorTag.ProximitySensorStatus, Convert.ToInt32(obj.ProximitySensorStatus));
+                    TLVSerializer.WriteTLV<int>(writer, (byte)SensorTag.ProximitySensorEventAction, (int)obj.ProximitySensorEventAction);
+                    TLVSerializer.WriteTLV<int>(writer, (byte)SensorTag.ProximityLevel, (int)obj.ProximityLevel);
+                    TLVSerializer.WriteTLV<int>(writer, (byte)SensorTag.CameraCloseTimeout, obj.CameraCloseTimeout);
                 }
                 return memoryStream.ToArray();
             }
@@ -100,16 +100,16 @@ namespace JalviTix.Business.SDK.Commands.Implementation
                         byte[] payLoad = TLVSerializer.ReadPayLoad(reader, payloadLength);
                         switch (tag)
                         {
-                            case (byte)SensorSettingPropertyTag.ProximitySensorStatus:
+                            case (byte)SensorTag.ProximitySensorStatus:
                                 sensorSetting.ProximitySensorStatus = BitConverter.ToBoolean(payLoad, 0);
                                 break;
-                            case (byte)SensorSettingPropertyTag.ProximitySensorEventAction:
+                            case (byte)SensorTag.ProximitySensorEventAction:
                                 sensorSetting.ProximitySensorEventAction = (ProximitySensorAction)BitConverter.ToInt32(payLoad, 0);
                                 break;
-                            case (byte)SensorSettingPropertyTag.ProximityLevel:
+                            case (byte)SensorTag.ProximityLevel:
                                 sensorSetting.ProximityLevel = (ProximityLevel)BitConverter.ToInt32(payLoad, 0);
                                 break;
-                            case (byte)SensorSettingPropertyTag.CameraCloseTimeout:
+                            case (byte)SensorTag.CameraCloseTimeout:
                                 sensorSetting.CameraCloseTimeout = BitConverter.ToInt32(payLoad, 0);
                                 break;
                             // Unknown tags have already been consumed above and are simply

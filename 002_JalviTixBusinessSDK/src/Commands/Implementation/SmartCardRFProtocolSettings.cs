@@ -27,7 +27,7 @@ namespace JalviTix.Business.SDK.Commands.Implementation
                    
                             // The protocol is written as a four-byte int, while the reader uses
                             // only its first byte.
-                            TLVSerializer.WriteTLV(bw, (byte)SmartCardRFProtocolPropertyTag.Protocol, (int)obj.ActiveRFProtocol);
+                            TLVSerializer.WriteTLV(bw, (byte)ActiveRFProtocolPropertyTag.ActiveRFProtocol, (int)obj.ActiveRFProtocol);
                             
                         
                     
@@ -53,7 +53,7 @@ namespace JalviTix.Business.SDK.Commands.Implementation
                         var payloadLength = TLVSerializer.ReadPayLoadLength(br);
                         var payload = TLVSerializer.ReadPayLoad(br, payloadLength);
 
-                        if (tag == (byte)SmartCardRFProtocolPropertyTag.Protocol)
+                        if (tag == (byte)ActiveRFProtocolPropertyTag.ActiveRFProtocol)
                         {
 
                             // Parsing the byte's decimal text accepts any number, even one with no

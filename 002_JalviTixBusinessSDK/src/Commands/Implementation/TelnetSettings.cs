@@ -17,7 +17,7 @@ namespace JalviTix.Business.SDK.Commands.Implementation
             {
                 using (BinaryWriter writer = new BinaryWriter(ms))
                 {
-                    TLVSerializer.WriteTLV(writer, (byte)TelnetSchedulePropertyTag.Telnet, obj.TelnetStatus);
+                    TLVSerializer.WriteTLV(writer, (byte)TelnetPropertyTag.TelnetStatus, obj.TelnetStatus);
                 }
                 return ms.ToArray();
             }
@@ -41,7 +41,7 @@ namespace JalviTix.Business.SDK.Commands.Implementation
                         int payLoadLength = TLVSerializer.ReadPayLoadLength(reader);
                         byte[] value = TLVSerializer.ReadPayLoad(reader, payLoadLength);
 
-                        if (tag == ((byte)TelnetSchedulePropertyTag.Telnet))
+                        if (tag == ((byte)TelnetPropertyTag.TelnetStatus))
                         {
                             // Needs a payload of at least four bytes, or ToInt32 throws.
                             Telnet.TelnetStatus =BitConverter.ToInt32(value,0);

@@ -130,7 +130,7 @@ namespace JalviTix.Business.SDK.Commands.Implementation
                 {
                     TLVSerializer.WriteTLV<bool>(writer, (byte)TimeAndAttendancePropertyTag.Status, obj.Status);
                     TLVSerializer.WriteTLV<int>(writer, (byte)TimeAndAttendancePropertyTag.TimeAndAttendanceModeType, (int)obj.TimeAndAttendanceModeType);
-                    TLVSerializer.WriteTLV<bool>(writer, (byte)TimeAndAttendancePropertyTag.HardSoftStatus, obj.HardSoftStatus);
+                    TLVSerializer.WriteTLV<bool>(writer, (byte)TimeAndAttendancePropertyTag.TandAHardSoftMode, obj.HardSoftStatus);
                     // These two flags are written as 4-byte ints (true becomes 1), while Status,
                     // HardSoftStatus and StrictJobCode use bool. The reader takes the first byte
                     // in both cases.
@@ -144,7 +144,7 @@ namespace JalviTix.Business.SDK.Commands.Implementation
                             // The nested key is serialized on its own and then embedded as a
                             // byte-array payload, so its length prefix covers the whole key.
                             byte[] temp = TimeAndAttendanceFunctionKey.SearializeFunctionKey(item);
-                            TLVSerializer.WriteTLV<byte[]>(writer, (byte)TimeAndAttendancePropertyTag.Key, temp);
+                            TLVSerializer.WriteTLV<byte[]>(writer, (byte)TimeAndAttendancePropertyTag.FuntionKeyMainTag, temp);
                         }
                     }
                     if (obj.FKeyScheduleList != null && obj.FKeyScheduleList.Count > 0)
@@ -152,7 +152,7 @@ namespace JalviTix.Business.SDK.Commands.Implementation
                         foreach (ITimeAndAttendanceFunctionKeySchedule item in obj.FKeyScheduleList)
                         {
                             byte[] temp = TimeAndAttendanceFunctionKeySchedule.SerializeFunctionKeySchedule(item);
-                            TLVSerializer.WriteTLV<byte[]>(writer, (byte)TimeAndAttendancePropertyTag.KeySchedule, temp);
+                            TLVSerializer.WriteTLV<byte[]>(writer, (byte)TimeAndAttendancePropertyTag.FuntionKeyScheduleTag, temp);
                         }
                     }
                 }
@@ -198,7 +198,7 @@ namespace JalviTix.Business.SDK.Commands.Implementation
                                     break;
                                 // Repeated Key tags accumulate, one function key per tag, in
                                 // stream order.
-                                case TimeAndAttendancePropertyTag.Key:
+                                case TimeAndAttendancePropertyTag.FuntionKeyMainTag:
                                     var payloadLength2 = TLVSerializer.ReadPayLoadLength(reader);
                                     byte[] data = TLVSerializer.ReadPayLoad(reader, payloadLength2);
                                     // A zero-length key payload is consumed but adds no entry to
@@ -209,12 +209,12 @@ namespace JalviTix.Business.SDK.Commands.Implementation
                                         configuration.FunctionKeyList.Add(obj);
                                     }
                                     break;
-                                case TimeAndAttendancePropertyTag.KeySchedule:
+                                case TimeAndAttendancePropertyTag.FuntionKeyScheduleTag:
                                     var payloadLength3 = TLVSerializer.ReadPayLoadLength(reader);
                                     ITimeAndAttendanceFunctionKeySchedule obj1 = TimeAndAttendanceFunctionKeySchedule.DeserializeFunctionKeyScehdule(TLVSerializer.ReadPayLoad(reader, payloadLength3));
                                     configuration.FKeyScheduleList.Add(obj1);
                                     break;
-                                case TimeAndAttendancePropertyTag.HardSoftStatus:
+                                case TimeAndAttendancePropertyTag.TandAHardSoftMode:
                                     {
                                         var payloadLength4 = TLVSerializer.ReadPayLoadLength(reader);
                                         byte[] data1 = TLVSerializer.ReadPayLoad(reader, payloadLength4);

@@ -743,7 +743,7 @@ namespace JalviTix.Business.SDK.Commands.Implementation
                         {
                             switch ((TransactionLogArgsPropertyTag)tag)
                             {
-                                case TransactionLogArgsPropertyTag.Logs:
+                                case TransactionLogArgsPropertyTag.Log:
                                     var payloadLength = TLVSerializer.ReadPayLoadLength(reader);
                                     // The inner payload is parsed by Deserialize, so the same tag
                                     // rules apply to every log.

@@ -349,7 +349,7 @@ namespace JalviTix.Business.SDK.Commands.Implementation
                         // unread, so the next entry would be read from inside them.
                         switch ((VPNSettingPropertyTag)tag)
                         {
-                            case VPNSettingPropertyTag.VPNCACertificates:
+                            case VPNSettingPropertyTag.CertificateListMainTag:
                                 int payloadLength = TLVSerializer.ReadPayLoadLength(tr);
                                 var cacertificates = DeserializeCACertificate(TLVSerializer.ReadPayLoad(tr, payloadLength));
                                 result.Add(cacertificates);
@@ -383,7 +383,7 @@ namespace JalviTix.Business.SDK.Commands.Implementation
                         {
                             // This matches VPNCACertificates and then pulls the UserCertificate
                             // entry out of each nested message.
-                            case VPNSettingPropertyTag.VPNCACertificates:
+                            case VPNSettingPropertyTag.CertificateListMainTag:
                                 int payloadLength = TLVSerializer.ReadPayLoadLength(tr);
                                 var cacertificates = DeserializeUserCertificate(TLVSerializer.ReadPayLoad(tr, payloadLength));
                                 result.Add(cacertificates);
@@ -405,9 +405,9 @@ namespace JalviTix.Business.SDK.Commands.Implementation
                 using (var tw = new BinaryWriter(ms))
                 {
                     if (!String.IsNullOrEmpty(certificateFileName))
-                        TLVSerializer.WriteTLV(tw, (Byte)VPNSettingPropertyTag.InstallCertificateName, certificateFileName);
+                        TLVSerializer.WriteTLV(tw, (Byte)VPNSettingPropertyTag.CertificateFileName, certificateFileName);
                     if (!String.IsNullOrEmpty(password))
-                        TLVSerializer.WriteTLV(tw, (Byte)VPNSettingPropertyTag.InstallCertificatePassCode, password);
+                        TLVSerializer.WriteTLV(tw, (Byte)VPNSettingPropertyTag.CertificatePassword, password);
                 }
                 return ms.ToArray();
             }

@@ -87,11 +87,11 @@ namespace JalviTix.Business.SDK.Commands.Implementation
                     // The sensor type is cut down to one byte, so values above 255 wrap. The
                     // length is sent as uint, so a negative length becomes a large unsigned
                     // number.
-                    TLVSerializer.WriteTLV<byte>(writer, (byte)PropertyTag.VerifyBiometricRecordPropertyTag.SensorType, (byte)obj.SensorType);
+                    TLVSerializer.WriteTLV<byte>(writer, (byte)PropertyTag.VerifyBiometricPropertyTag.SensorType, (byte)obj.SensorType);
                     // The length is taken from the property, not from BiometricRecords.Length. The
                     // caller has to keep the two consistent.
-                    TLVSerializer.WriteTLV<uint>(writer, (byte)PropertyTag.VerifyBiometricRecordPropertyTag.BiometricRecordLength, (uint)obj.BiometricRecordLength);
-                    TLVSerializer.WriteTLV<byte[]>(writer, (byte)PropertyTag.VerifyBiometricRecordPropertyTag.BiometricRecords, obj.BiometricRecords);
+                    TLVSerializer.WriteTLV<uint>(writer, (byte)PropertyTag.VerifyBiometricPropertyTag.TemplateLength, (uint)obj.BiometricRecordLength);
+                    TLVSerializer.WriteTLV<byte[]>(writer, (byte)PropertyTag.VerifyBiometricPropertyTag.TemplateData, obj.BiometricRecords);
                 }
 
                 return stream.ToArray();

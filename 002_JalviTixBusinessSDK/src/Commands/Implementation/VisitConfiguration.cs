@@ -59,7 +59,7 @@ namespace JalviTix.Business.SDK.Commands.Implementation
             {
                 using (BinaryWriter writer = new BinaryWriter(stream))
                 {
-                    TLVSerializer.WriteTLV(writer, (byte)VisitConfigVisitDayPropertyTag.VisitDay, daysList.day);
+                    TLVSerializer.WriteTLV(writer, (byte)VisitConfigPropertyTag.Day, daysList.day);
                 }
                 return stream.ToArray();
             }
@@ -133,9 +133,9 @@ namespace JalviTix.Business.SDK.Commands.Implementation
                         byte tag = TLVSerializer.ReadTag(reader);
                         int payLoadLength = TLVSerializer.ReadPayLoadLength(reader);
                         byte[] payLoad = TLVSerializer.ReadPayLoad(reader, payLoadLength);
-                        switch ((VisitConfigVisitDayPropertyTag)tag)
+                        switch ((VisitConfigPropertyTag)tag)
                         {
-                            case VisitConfigVisitDayPropertyTag.VisitDay:
+                            case VisitConfigPropertyTag.Day:
                                 visitDays.day = (VisitDay)BitConverter.ToInt32(payLoad, 0);
                                 break;
                             default:

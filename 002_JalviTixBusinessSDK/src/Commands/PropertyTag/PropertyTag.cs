@@ -244,6 +244,8 @@ namespace JalviTix.Business.SDK.Commands.PropertyTag
         CaptureRequest = 1,
         NotifyDevice = 2,
         ThermalCalibrationTest = 0x0003,
+        CaptureTemperature = 0x0004,
+        CaptureUtilityRequest = 0x0005,
         /// <summary>
         /// This value is 12 and is separate from the CameraRequestTag values. The kind of request
         /// carried under it uses CameraRequestTag.
@@ -369,6 +371,7 @@ namespace JalviTix.Business.SDK.Commands.PropertyTag
         Password = 0x0006,
         MaxTransactionLogCapacity = 0x0007,
         MaxVerifyTemplateCapactiy = 0x0008,
+        Signature = 0x0001,
     }
     /// <summary>
     /// Represents a collection of the DIP property tag.
@@ -550,6 +553,7 @@ namespace JalviTix.Business.SDK.Commands.PropertyTag
         UserGroupId = 0x0007,
         PIN = 0x0008,
         AppList = 0x0009,
+        AppId = 0x000A,
     }
 
     internal enum DeviceSettingsParameterPropertyTag

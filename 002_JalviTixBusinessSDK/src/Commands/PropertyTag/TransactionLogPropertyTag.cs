@@ -45,6 +45,7 @@ namespace JalviTix.Business.SDK.Commands.PropertyTag
         EBTThermal,
         InvalidVital,
         InvalidAttestationQuestions,
-        TimeZoneOffset
+        TimeZoneOffset,
+        Question = 201
     }
 }

@@ -93,6 +93,7 @@ namespace JalviTix.Business.SDK.Commands.PropertyTag
         /// VisitConfiguration is 88, and VisitConfigPropertyTag starts its codes at 89.
         /// </summary>
         VisitConfigStatus = 87,
-        VisitConfiguration
+        VisitConfiguration,
+        SmartcardSerializedData = 200
     }
 }
