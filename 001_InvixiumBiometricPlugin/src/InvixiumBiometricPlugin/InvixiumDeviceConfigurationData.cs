@@ -6,9 +6,6 @@ using IR.Integration.Util;
 using IR.Integriti.Common;
 using IR.Integriti.DbObjects;
 using IR.Integriti.Integration.Interface;
-using IR.Integriti.Schema;
-using IR.Integriti.Schema.Helpers;
-using IR.Integriti.Util.Config;
 using IR.Util.Translation;
 using JalviTix.Business.SDK.Data;
 using Invixium.Integration;
@@ -710,7 +707,7 @@ namespace InvixiumBiometricPlugin
         [IRCategory("OSDP")]
         [SupportedModels("OSDPBaudRate", "Mycro,Touch3,Rosto,TFace,Titan")]
         [IRDescription("Baud Rate is 115200 & is required for communicating with controller")]
-        public BaudRate OSDPBaudRate { get; set; }
+        public IR.Integriti.DbObjects.BaudRate OSDPBaudRate { get; set; }
 
         [ReadOnly(true)]
         [Visibility(VisLevel.Hidden)]

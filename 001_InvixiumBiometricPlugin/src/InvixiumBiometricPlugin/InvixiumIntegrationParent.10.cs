@@ -1,5 +1,3 @@
-using IR.Integration.IntegritiInterface;
-using IR.Integration.IntegritiInterface.lang;
 using IR.Integration.Util;
 using IR.Integriti.Integration.Interface;
 using Invixium.Integration;

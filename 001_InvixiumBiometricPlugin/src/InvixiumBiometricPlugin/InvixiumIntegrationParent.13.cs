@@ -1,12 +1,10 @@
 using IR.Integration.Util;
-using IR.Integration.Util.ConfigBuilder;
 using IR.Integriti.DbObjects;
 using IR.Integriti.Integration.Interface;
 using IR.Integriti.Integration.IntegritiInterface;
 using IR.Logging;
 using IR.ORM;
 using IR.Util;
-using IR.Util.Server;
 using IXM.Biometrics.SDK.Common.Model.Enums;
 using IXM.Biometrics.SDK.Common.ProtocolClient.Builder;
 using IXM.Biometrics.SDK.Common.ProtocolClient.Device;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Invixium.Integration;
 using IR.Integration.Util;
-using IR.Integration.Util.Enum;
 using IR.Integriti.DbObjects;
 using InvixiumBiometricPlugin.Models;
 using IR.Util;

@@ -1,5 +1,4 @@
 using IR.Integration.Util;
-using IR.Integration.Util.Interfaces;
 using InvixiumBiometricPlugin.Models.BiometricsSDK;
 using JalviTix.Business.SDK;
 using JalviTix.Business.SDK.Commands;

@@ -40,7 +40,7 @@ namespace Invixium.Integration
                 // RS485 is the only serial mode this method ever writes, whatever the reader was
                 // set to before.
                 InstanceHolder0352.Invoke(Holder94.Invoke(systemData), InvixiumIntegrationParent.ToOsdpSerialMode(SerialMode.RS485));
-                TulipGrid.Invoke(Holder94.Invoke(systemData), InvixiumIntegrationParent.ToIntegritiBaudRate(BaudRate._115200));
+                TulipGrid.Invoke(Holder94.Invoke(systemData), InvixiumIntegrationParent.ToIntegritiBaudRate(JalviTix.Business.SDK.Data.BaudRate._115200));
                 SelfInstanceHolder021.Invoke(Holder94.Invoke(systemData), InvixiumIntegrationParent.ToIntegritiParity(ParityBit.NoParity));
                 RoselitePort.Invoke(Holder94.Invoke(systemData), InvixiumIntegrationParent.ToIntegritiStopBits(StopBits.None));
 

@@ -1,7 +1,4 @@
 using IR.Integriti.Common;
-using IR.Integriti.DbObjects.Devices;
-using IR.Integriti.DbObjects.SDKs;
-using IR.Integriti.DbObjects.SDKs.SDKExtensions;
 
 namespace InvixiumBiometricPlugin.Models
 {

@@ -1,12 +1,10 @@
 using System;
 using System.Net.Sockets;
 using IR.Integration.Util;
-using IR.Integration.InvixiumBiometricPlugin;
 using JalviTix.Business.SDK;
 using JalviTix.Business.SDK.Commands;
 using JalviTix.Business.SDK.IXMException;
 using JalviTix.Data;
-using IR.Integriti.DbObjects.Communications;
 using Logging = IR.Logging;
 
 namespace InvixiumBiometricPlugin.Models
