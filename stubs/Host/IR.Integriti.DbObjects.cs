@@ -18,21 +18,55 @@ namespace IR.Integriti.DbObjects
     public class User : DBObject
     {
         public Photograph Picture { get; set; }
+        public string FirstName { get; set; }
+        public string LastName { get; set; }
+        public string Pin { get; set; }
+        public List<Card> Cards { get; set; } = new List<Card>();
     }
 
-    public class Card : DBObject { }
+    public class Card : DBObject
+    {
+        public CardTemplate CardTemplate { get; set; }
+        public string CardNumber { get; set; }
+        public List<ExternalCredentialData> ExternalCredentials { get; set; } = new List<ExternalCredentialData>();
+    }
 
-    public class CardTemplate : DBObject { }
+    public class CardTemplate : DBObject
+    {
+        public string CardFormat { get; set; }
+        public long CardFormatNumber { get; set; }
+    }
 
     public class SerializedIntegritiObjectRef<T> where T : DBObject
     {
         public T Value { get; set; }
+        public long Id { get; set; }
     }
 
-    public class ExternalCredentialData : DBObject { }
-    public class BiometricCredentialData : ExternalCredentialData { }
+    public class ExternalCredentialData : DBObject
+    {
+        public byte[] Data { get; set; }
+        public byte[] EncryptedData { get; set; }
+        public ExternalCredentialType CredentialType { get; set; }
+    }
+
+    public class BiometricCredentialData : ExternalCredentialData
+    {
+        public string CardNumber { get; set; }
+        public Card Card { get; set; }
+        public Guid Facility { get; set; }
+        public long UserId { get; set; }
+    }
+
     public class FingerprintCredentialData : BiometricCredentialData { }
-    public class FaceCredentialData : BiometricCredentialData { }
+
+    public class FaceCredentialData : BiometricCredentialData
+    {
+        public bool HasUser { get; set; }
+        public bool Generated { get; set; }
+        public Guid DeviceId { get; set; }
+        public int AssociatedReaderType { get; set; }
+    }
 
     [Flags]
     public enum ExternalCredentialType
@@ -85,5 +119,8 @@ namespace IR.Integriti.DbObjects
 namespace IR.Integriti.DbObjects.Messages
 {
     public class GenerateExternalCredentialParams { }
-    public class GenerateFaceCredentialParams : GenerateExternalCredentialParams { }
+    public class GenerateFaceCredentialParams : GenerateExternalCredentialParams
+    {
+        public FaceModelType FaceModelType { get; set; }
+    }
 }

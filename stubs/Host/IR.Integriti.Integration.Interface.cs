@@ -35,6 +35,7 @@ namespace IR.Integriti.Integration.Interface
             public string DevicePairingInfo { get; set; }
             public object DeviceData { get; set; }
             public DeviceState ConnectionStatus { get; set; }
+            public long CardTemplateId { get; set; }
 
             public string SerializeToXml() => SerializedConfigurationData;
         }
@@ -236,9 +237,44 @@ namespace IR.Integriti.Integration.Interface
 namespace IR.Integriti.Integration.IntegritiInterface
 {
     public class Entity { }
-    public class EntityChange { }
-    public class UserChange : EntityChange { }
-    public class PendingEntitySync { }
-    public class EntitySyncResult { }
-    public class EntitySyncWarning { }
+    public class EntityChange
+    {
+        public object Entity { get; set; }
+        public bool IsDeleted { get; set; }
+        public string ThirdPartyId { get; set; }
+        public long EntityId { get; set; }
+        public string EntityName { get; set; }
+        public string ChangeType { get; set; }
+        public Type EntityType { get; set; }
+        public DateTime TimeStamp { get; set; }
+    }
+
+    public class UserChange : EntityChange
+    {
+        public List<IR.ORM.DBObject> Entities { get; set; } = new List<IR.ORM.DBObject>();
+    }
+
+    public class PendingEntitySync
+    {
+        public bool IsDeleted { get; set; }
+        public string ThirdPartyId { get; set; }
+        public long EntityId { get; set; }
+        public object DTO { get; set; }
+    }
+
+    public class EntitySyncResult
+    {
+        public long EntityId { get; set; }
+        public string ThirdPartyId { get; set; }
+        public bool Success { get; set; }
+        public PendingEntitySync PendingEntitySync { get; set; }
+        public EntitySyncWarning Warning { get; set; }
+    }
+
+    public class EntitySyncWarning
+    {
+        public LocalisableMessage Message { get; set; }
+        public LocalisableMessage Details { get; set; }
+        public ErrorType ErrorType { get; set; }
+    }
 }

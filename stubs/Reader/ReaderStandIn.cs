@@ -119,6 +119,11 @@ namespace Reader
                 case 0x78: return File(high, req, ref reply);
                 case 8: reply = Tlv.Make(26, BitConverter.GetBytes(Get(7).Count)); return 0;
                 case 0x01: case 0x12: return Enroll(req, ref reply);
+                case 0x03: case 0x04: return Verify(tag, req, ref reply);
+                case 0x0A: reply = Groups(high, req, payload); return 0;
+                case 0x7E when high == 2 && !kept.ContainsKey(tag):
+                    // A reader whose clock was never set reports its own time: date (tag 1) and time (tag 2).
+                    reply = Concat(Tlv.Make(1, DateBytes(DateTime.Now)), Tlv.Make(2, TimeBytes(DateTime.Now))); return 0;
                 case 0x2BF: case 0x3A0:
                     if (Card == null) return CardNotFound;
                     reply = Tlv.Make(2, Card); return 0;
@@ -233,6 +238,34 @@ namespace Reader
             return 0;
         }
 
+        // Groups (0x0A): a store carries one group's fields (GroupId 2, GroupName 3) and is kept as one group; a delete
+        // names the GroupId; a retrieve gives the range StartIndex (4) to EndIndex (5), 0-based, each group under tag 1.
+        byte[] Groups(uint high, List<Tlv> req, byte[] payload)
+        {
+            var groups = Get(0x0A);
+            var id = req.FirstOrDefault(t => t.Tag == 2);
+            if (high == 1 || high == 3) groups.RemoveAll(g => id != null && Parse(g).Any(t => t.Tag == 2 && t.Value.SequenceEqual(id.Value)));
+            if (high == 1) groups.Add(payload);
+            if (high != 2) return new byte[0];
+            int from = req.FirstOrDefault(t => t.Tag == 4)?.Int ?? 0, to = req.FirstOrDefault(t => t.Tag == 5)?.Int ?? groups.Count - 1;
+            return groups.Skip(from).Take(to - from + 1).SelectMany(g => Tlv.Make(1, g)).ToArray();
+        }
+
+        // Verification: the device captures the live finger (--finger) and matches it with the template presented (0x04,
+        // template data tag 3) or with the user records (tag 7) that carry the user id (0x03, tag 1). Result 0 is a match.
+        int Verify(uint tag, List<Tlv> req, ref byte[] reply)
+        {
+            if (Finger == null) return SensorTimeout;
+            var template = req.FirstOrDefault(t => t.Tag == 3); var id = req.FirstOrDefault(t => t.Tag == 1);
+            bool match = tag == 4 ? template != null && template.Value.SequenceEqual(Finger)
+                : id != null && Get(7).Any(r => Holds(r, id.Value) && Holds(r, Finger));
+            reply = Concat(Tlv.Make(1, BitConverter.GetBytes(match ? 0 : 1)), Tlv.Make(2, BitConverter.GetBytes(match ? 100 : 0)));
+            return 0;
+        }
+
+        static bool Holds(byte[] data, byte[] part) => part.Length > 0 && data.Length >= part.Length &&
+            Enumerable.Range(0, data.Length - part.Length + 1).Any(i => data.Skip(i).Take(part.Length).SequenceEqual(part));
+
         // Counts 0x195-0x198, pages 0x191-0x194 (1-based counters), mark read 0x199, delete all 0x19D.
         byte[] TransactionLogs(uint tag, List<Tlv> req, byte[] payload)
         {
@@ -247,10 +280,13 @@ namespace Reader
             int first = Math.Max(1, start?.Int ?? 1), last = end?.Int ?? sel.Count;
             return sel.Skip(first - 1).Take(Math.Max(0, last - first + 1)).SelectMany(l => Tlv.Make(1, Concat(
                 Tlv.Make(7, BitConverter.GetBytes(l.Id)),
-                Tlv.Make(8, new[] { (byte)l.When.Day, (byte)l.When.Month }.Concat(BitConverter.GetBytes((ushort)l.When.Year)).ToArray()),
-                Tlv.Make(9, new byte[] { (byte)l.When.Second, (byte)l.When.Minute, (byte)l.When.Hour, 0 }),
+                Tlv.Make(8, DateBytes(l.When)), Tlv.Make(9, TimeBytes(l.When)),
                 Tlv.Make(10, BitConverter.GetBytes(l.Event)), Tlv.Make(12, l.UserId), Tlv.Make(13, l.UserName)))).ToArray();
         }
+
+        static byte[] DateBytes(DateTime d) => new[] { (byte)d.Day, (byte)d.Month }.Concat(BitConverter.GetBytes((ushort)d.Year)).ToArray();
+
+        static byte[] TimeBytes(DateTime d) => new byte[] { (byte)d.Second, (byte)d.Minute, (byte)d.Hour, 0 };
 
         static DateTime ToDate(byte[] v) => new DateTime(BitConverter.ToUInt16(v, 2), v[1], v[0]);
 

@@ -42,18 +42,8 @@ namespace JalviTix.Business.SDK.Commands.Implementation
                         if (obj.LanguageNames != null && obj.LanguageNames.Count > 0)
                         {
 
-                            // This writes the whole collection under the same tag that the
-                            // per-name wrappers below use, so Deserialize treats it as one more
-                            // LanguageNames entry. Keep that in mind before changing the order or
-                            // the tag.
-                            TLVSerializer.WriteTLV(binWriter, (byte)LocalizationPropertyTag.LanguageMainTag, obj.LanguageNames);
-
                             foreach (var langName in obj.LanguageNames)
                             {
-                                // Keyboard names also go through SerializeLanguageName, so their
-                                // inner tag is LanguageName and not KeyBoardName.
-                                // DeserializeKeyBoardName looks only for KeyBoardName, so it
-                                // returns an empty string for these records.
                                 var byteArray = SerializeLanguageName(langName);
                                 TLVSerializer.WriteTLV(binWriter, (byte)LocalizationPropertyTag.LanguageMainTag, byteArray);
                             }
@@ -64,7 +54,7 @@ namespace JalviTix.Business.SDK.Commands.Implementation
 
                             foreach (var keyboardName in obj.KeyBoardNames)
                             {
-                                var byteArray = SerializeLanguageName(keyboardName);
+                                var byteArray = SerializeKeyBoardName(keyboardName);
                                 TLVSerializer.WriteTLV(binWriter, (byte)LocalizationPropertyTag.KeyBoardMainTag, byteArray);
                             }
                         }

@@ -166,9 +166,9 @@ namespace JalviTix.Business.SDK.Commands.Implementation
                                 break;
 
                             case OSDPTag.SecureChannelKey:
-                                // The key comes back as hyphen-separated hex text in
-                                // SecureKeyString, not as bytes in SecureKey, so a decoded object
-                                // sent back on would carry no key unless SecureKey is set again.
+                                // The key comes back as bytes in SecureKey and as hyphen-separated
+                                // hex text in SecureKeyString.
+                                obj.SecureKey = data;
                                 obj.SecureKeyString = BitConverter.ToString(data, 0);
                                 break;
 

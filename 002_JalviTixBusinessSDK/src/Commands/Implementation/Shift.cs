@@ -56,9 +56,8 @@ namespace JalviTix.Business.SDK.Commands.Implementation
                     TLVSerializer.WriteTLV(writer, (byte)ShiftPropertyTag.StartMin, obj.StartMin);
                     TLVSerializer.WriteTLV(writer, (byte)ShiftPropertyTag.EndHours, obj.EndHours);
                     TLVSerializer.WriteTLV(writer, (byte)ShiftPropertyTag.EndMin, obj.EndMin);
-                    // The error code is always sent as a single zero byte, but Deserialize reads
-                    // ErrorCode with BitConverter.ToInt32, which needs four bytes.
-                    TLVSerializer.WriteTLV(writer, (byte)ShiftPropertyTag.ErrorCode,Convert.ToByte( 0));
+                    // The error code is always sent as zero, as the four bytes Deserialize reads.
+                    TLVSerializer.WriteTLV(writer, (byte)ShiftPropertyTag.ErrorCode, 0);
                     TLVSerializer.WriteTLV(writer, (byte)ShiftPropertyTag.MaxEarlyInAllowed, obj.MaxEarlyInAllowed);
                     TLVSerializer.WriteTLV(writer, (byte)ShiftPropertyTag.MaxLateOutAllowed, obj.MaxLateOutAllowed);
                 }

@@ -751,6 +751,8 @@ namespace JalviTix.Business.SDK.Commands.Implementation
                                     collection.Add(transactionLog);
                                     break;
                               default:
+                                    var skip = TLVSerializer.ReadPayLoadLength(reader);
+                                    reader.BaseStream.Position += skip;
                                     break;
                             }
                         }
