@@ -1,7 +1,6 @@
 using IR.Integration.Util;
 using IR.Logging;
 using IR.Util;
-using BriraBex.IntegritiIntegration.Integration;
 using InvixiumBiometricPlugin.Models.BiometricsSDK;
 using Newtonsoft.Json;
 using System;
@@ -15,6 +14,8 @@ namespace InvixiumBiometricPlugin
         public event EventHandler<EventArgs<BiometricMessage>> OnRalronexEventReceived;
         public event EventHandler<EventArgs<PushNotificationHeartBeatData>> OnRalronexHeartbeatEventReceived;
         public string WebhookUrl { get { return _webhookUrl; } }
+        public event EventHandler LogMessage;
+        public event EventHandler EventMessage;
 
         #region Constants
         const string JSON_MIME_TYPE = "application/json";
@@ -77,7 +78,7 @@ namespace InvixiumBiometricPlugin
         {
             try
             {
-                if (requestContainer.Context.Request.Url.AbsoluteUri.ToLower() != (WebhookUrl + "/pushheartbeatnotificationevent").ToLower())
+                if (requestContainer.Context.Request.Url.AbsoluteUri.ToLower() != (WebhookUrl.TrimEnd('/') + "/pushheartbeatnotificationevent").ToLower())
                 {
                     SendResponse(requestContainer, "pushheartbeatnotificationevent", HttpStatusCode.OK, "OK");
                     return;
@@ -87,7 +88,7 @@ namespace InvixiumBiometricPlugin
 
                 if (!string.IsNullOrEmpty(requestData) && requestContainer.Context.Request.HttpMethod.ToUpper() == "POST")
                 {
-                    if (requestContainer.Context.Request.Url.AbsoluteUri.ToLower() == (WebhookUrl + "/pushheartbeatnotificationevent").ToLower())
+                    if (requestContainer.Context.Request.Url.AbsoluteUri.ToLower() == (WebhookUrl.TrimEnd('/') + "/pushheartbeatnotificationevent").ToLower())
                     {
                         Log(LogLevel.TRACE, string.Format("{0} Url: {1}, {2}, {3}, Data: ", TAG, requestContainer.Context.Request.Url, requestContainer.Context.Request.Url.AbsolutePath, requestContainer.Context.Request.Url.AbsoluteUri) + requestData);
 

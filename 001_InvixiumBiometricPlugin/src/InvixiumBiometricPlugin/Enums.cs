@@ -5,6 +5,7 @@ using IR.Util.Translation;
 using System;
 using System.ComponentModel;
 using static IR.Integriti.Integration.Interface.InterfaceTypes;
+using InvixiumBiometricPlugin.Commands.DeviceCommands;
 using Newtonsoft.Json;
 
 namespace InvixiumBiometricPlugin

@@ -77,6 +77,11 @@ namespace InvixiumBiometricPlugin
         /// </summary>
         public Guid PluginId => new Guid("4F8734D8-0136-4301-A788-821A78B081F7");
 
+        /// <summary>
+        /// PluginId for callers without an instance.
+        /// </summary>
+        internal static readonly Guid GUID = new InvixiumBiometricPluginDescription().PluginId;
+
 
 
         public string IntegrationName => INTEGRATION_NAME;
@@ -87,6 +92,9 @@ namespace InvixiumBiometricPlugin
         /// </summary>
         public string IntegrationVersion => FileVersionInfo.GetVersionInfo(Assembly.GetExecutingAssembly().Location).FileVersion;
         public string PluginName => this.IntegrationName + " " + this.IntegrationVersion + " " + this.IntegrationType;
+
+        public LoggingOracle Logger => this.CreateLog();
+        public LogWriter LogWriter { get; } = new LogWriter();
 
         public object CompanyLogo
         {
@@ -146,6 +154,7 @@ namespace InvixiumBiometricPlugin
             // licence version.
             this.CheckVersion(hostInterface.GetVersionNumber(), REQUIRED_VERSION_NUMBER);
             var log = _hostInterface.CreateLog(this.IntegrationName, _hostInterface.GetSystemIdentifier());
+            IntegrationParent = InvixiumIntegrationParent.GetInstance();
 
             log?.Write(LogLevel.Info, this.PluginName + " Initialised");
         }
@@ -210,7 +219,7 @@ namespace InvixiumBiometricPlugin
                 // Missing or empty stored settings fall back to the defaults, so a newly created
                 // device still gets an editor.
                 var config = context.SerializedConfigurationData.DeserializeItem<InvixiumSystemData>()
-                    ?? InvixiumSystemData.CreateDefault();
+                    ?? new InvixiumSystemData();
 
                 // Each key is read back with its typed parser and stored again, so values saved as
                 // text come back with the type the editor expects. For example, a stored "4001"
@@ -227,13 +236,13 @@ namespace InvixiumBiometricPlugin
                 config.Add("BioUseGetValidated", config.Parse<int>("BioUseGetValidated"));
                 config.Add("BioUseIdentification", config.Parse<int>("BioUseIdentification"));
 
-                return config.ApplyToInvixiumDeviceConfigurationData();
+                return config.DeviceData;
             }
             else if (context.DeviceType == InterfaceTypes.DeviceType.Integration)
             {
                 var config = context.SerializedConfigurationData.DeserializeItem<InvixiumSystemData>()
-                             ?? InvixiumSystemData.CreateDefault();
-                return config.ApplyToInvixiumDeviceCollectionSystemData();
+                             ?? new InvixiumSystemData();
+                return config.InvixiumDeviceCollectionSystemData;
             }
             return null;
         }
@@ -263,16 +272,16 @@ namespace InvixiumBiometricPlugin
             {
                 // The stored settings are loaded first and the editor's values are applied on top,
                 // so keys the editor does not show are kept when the settings are reserialized.
-                var config = context.SerializedConfigurationData.DeserializeItem<InvixiumSystemData>() ?? InvixiumSystemData.CreateDefault();
+                var config = context.SerializedConfigurationData.DeserializeItem<InvixiumSystemData>() ?? new InvixiumSystemData();
 
-                config.ApplyFromInvixiumDeviceConfigurationData(attributes as InvixiumDeviceConfigurationData);
+                config.DeviceData = attributes as InvixiumDeviceConfigurationData;
                 return SerializeHelper.SerializeItem(config);
             }
             else if (context.DeviceType == InterfaceTypes.DeviceType.Integration || attributes is InvixiumSystemData)
             {
-                var config = context.SerializedConfigurationData.DeserializeItem<InvixiumSystemData>() ?? InvixiumSystemData.CreateDefault();
+                var config = context.SerializedConfigurationData.DeserializeItem<InvixiumSystemData>() ?? new InvixiumSystemData();
 
-                config.ApplyFromInvixiumDeviceCollectionSystemData(attributes as InvixiumDeviceCollectionSystemData);
+                config.InvixiumDeviceCollectionSystemData = attributes as InvixiumDeviceCollectionSystemData;
 
                 return SerializeHelper.SerializeItem(config);
             }
@@ -307,10 +316,10 @@ namespace InvixiumBiometricPlugin
 
             // Unlike the editor path, there is no fallback to defaults here, so the device must
             // already have stored settings.
-            var invixiumDeviceConfigurationData = deviceInfo.SerializedConfigurationData.DeserializeItem<InvixiumSystemData>().ApplyToInvixiumDeviceConfigurationData();
+            var invixiumDeviceConfigurationData = deviceInfo.SerializedConfigurationData.DeserializeItem<InvixiumSystemData>().DeviceData;
             // Each call opens its own connection, named after the operation, and disposes it when
             // the call ends. Nothing is kept open between calls.
-            using (var connection = new InvixiumDeviceSdkConnection(log, invixiumDeviceConfigurationData.IP, invixiumDeviceConfigurationData.Port.ToString(), SDKOperationNames.GetCurrentCredentials))
+            using (var connection = new InvixiumDeviceSdkConnection(log, invixiumDeviceConfigurationData.IpAddress, invixiumDeviceConfigurationData.Port.ToString(), SDKOperationNames.GetCurrentCredentials))
             {
                 this.CopyIntegrationConfigDetailsToSdkConnection(invixiumDeviceConfigurationData, connection);
                 // The returned sequence is produced while the connection is still open, inside the
@@ -324,8 +333,8 @@ namespace InvixiumBiometricPlugin
             var log = this.CreateLog();
             log.Write(LogLevel.Info, "Generating credential");
 
-            var invixiumDeviceConfigurationData = deviceInfo.SerializedConfigurationData.DeserializeItem<InvixiumSystemData>().ApplyToInvixiumDeviceConfigurationData();
-            using (var connection = new InvixiumDeviceSdkConnection(log, invixiumDeviceConfigurationData.IP, invixiumDeviceConfigurationData.Port.ToString(), SDKOperationNames.GenerateCredential))
+            var invixiumDeviceConfigurationData = deviceInfo.SerializedConfigurationData.DeserializeItem<InvixiumSystemData>().DeviceData;
+            using (var connection = new InvixiumDeviceSdkConnection(log, invixiumDeviceConfigurationData.IpAddress, invixiumDeviceConfigurationData.Port.ToString(), SDKOperationNames.GenerateCredential))
             {
                 this.CopyIntegrationConfigDetailsToSdkConnection(invixiumDeviceConfigurationData, connection);
                 log.Write(LogLevel.Info, "Getting Invixium SDK connection");
@@ -350,8 +359,8 @@ namespace InvixiumBiometricPlugin
         {
             var log = this.CreateLog();
 
-            var invixiumDeviceConfigurationData = deviceInfo.SerializedConfigurationData.DeserializeItem<InvixiumSystemData>().ApplyToInvixiumDeviceConfigurationData();
-            using (var connection = new InvixiumDeviceSdkConnection(log, invixiumDeviceConfigurationData.IP, invixiumDeviceConfigurationData.Port.ToString(), SDKOperationNames.VerifyCredential))
+            var invixiumDeviceConfigurationData = deviceInfo.SerializedConfigurationData.DeserializeItem<InvixiumSystemData>().DeviceData;
+            using (var connection = new InvixiumDeviceSdkConnection(log, invixiumDeviceConfigurationData.IpAddress, invixiumDeviceConfigurationData.Port.ToString(), SDKOperationNames.VerifyCredential))
             {
                 this.CopyIntegrationConfigDetailsToSdkConnection(invixiumDeviceConfigurationData, connection);
 
@@ -370,13 +379,13 @@ namespace InvixiumBiometricPlugin
         {
             var log = this.CreateLog();
 
-            var invixiumDeviceConfigurationData = deviceInfo.SerializedConfigurationData.DeserializeItem<InvixiumSystemData>().ApplyToInvixiumDeviceConfigurationData();
-            using (var connection = new InvixiumDeviceSdkConnection(log, invixiumDeviceConfigurationData.IP, invixiumDeviceConfigurationData.Port.ToString(), SDKOperationNames.ConvertToDTO))
+            var invixiumDeviceConfigurationData = deviceInfo.SerializedConfigurationData.DeserializeItem<InvixiumSystemData>().DeviceData;
+            using (var connection = new InvixiumDeviceSdkConnection(log, invixiumDeviceConfigurationData.IpAddress, invixiumDeviceConfigurationData.Port.ToString(), SDKOperationNames.ConvertToDTO))
             {
                 // When the connection does not allow SDK calls, the change is skipped and null is
                 // returned without contacting the terminal. Configuration is copied to the
                 // connection only after this check passes.
-                var shouldProcessMessage = connection.LogSDKStartIfSDKCallsAreAllowed() == true;
+                var shouldProcessMessage = connection.IsDeviceOnline == true;
                 if (!shouldProcessMessage)
                 {
                     return null;
@@ -386,7 +395,7 @@ namespace InvixiumBiometricPlugin
 
                 this.CopyIntegrationConfigDetailsToSdkConnection(invixiumDeviceConfigurationData, connection);
 
-                using (var synchroniser = new CredentialSynchroniser(log, deviceInfo, connection, thirdPartyIdMap, this.PluginId))
+                using (var synchroniser = new CredentialSynchroniser(log, deviceInfo, connection, InvixiumIntegrationParent.QrCodeCardTemplate, this.PluginId))
                 {
                     eventDto = synchroniser.ProcessUserChange(change);
                 }
@@ -399,12 +408,12 @@ namespace InvixiumBiometricPlugin
         {
             var log = this.CreateLog();
 
-            var invixiumDeviceConfigurationData = deviceInfo.SerializedConfigurationData.DeserializeItem<InvixiumSystemData>().ApplyToInvixiumDeviceConfigurationData();
-            using (var connection = new InvixiumDeviceSdkConnection(log, invixiumDeviceConfigurationData.IP, invixiumDeviceConfigurationData.Port.ToString(), SDKOperationNames.SyncEntityChanges))
+            var invixiumDeviceConfigurationData = deviceInfo.SerializedConfigurationData.DeserializeItem<InvixiumSystemData>().DeviceData;
+            using (var connection = new InvixiumDeviceSdkConnection(log, invixiumDeviceConfigurationData.IpAddress, invixiumDeviceConfigurationData.Port.ToString(), SDKOperationNames.SyncEntityChanges))
             {
                 // Same gate as ConvertToDTO. When SDK calls are not allowed, null is returned
                 // instead of a result per change.
-                var shouldProcessMessage = connection.LogSDKStartIfSDKCallsAreAllowed() == true;
+                var shouldProcessMessage = connection.IsDeviceOnline == true;
                 if (!shouldProcessMessage)
                 {
                     return null;
@@ -414,7 +423,7 @@ namespace InvixiumBiometricPlugin
 
                 this.CopyIntegrationConfigDetailsToSdkConnection(invixiumDeviceConfigurationData, connection);
 
-                using (var synchroniser = new CredentialSynchroniser(log, deviceInfo, connection, thirdPartyIdMap, this.PluginId))
+                using (var synchroniser = new CredentialSynchroniser(log, deviceInfo, connection, InvixiumIntegrationParent.QrCodeCardTemplate, this.PluginId))
                 {
                     syncResult = synchroniser.SyncEntities(changes);
                 }
@@ -444,7 +453,7 @@ namespace InvixiumBiometricPlugin
                 switch (parentInfo.DeviceType)
                 {
                     case InterfaceTypes.DeviceType.Invixium:
-                        parentInfo.RefreshDeviceData(this.IntegrationName);
+                        InvixiumBiometricRefreshDevice.RefreshDevice(parentInfo, this.IntegrationName);
                         break;
                 }
 
@@ -461,10 +470,10 @@ namespace InvixiumBiometricPlugin
             try
             {
                 // Check already running operation, don't start new one.
-                var deviceCollectioninfo = parentInfo.SerializedConfigurationData.DeserializeItem<InvixiumDeviceCollectionSystemData>();
+                var deviceCollectioninfo = parentInfo.SerializedConfigurationData.DeserializeItem<InvixiumSystemData>().InvixiumDeviceCollectionSystemData;
                 // If the collection holds no devices, the parent's background resources are shut
                 // down instead of starting a refresh.
-                if (deviceCollectioninfo.Count == 0)
+                if (DeviceRegistry.devices.Values.Count(d => d.DeviceType == InterfaceTypes.DeviceType.Invixium) == 0)
                 {
                     InvixiumIntegrationParent.GetInstance().ShutdownResources();
                 }
@@ -475,7 +484,7 @@ namespace InvixiumBiometricPlugin
                     // state is set to Started before the refresh is launched so that a second call
                     // arriving meanwhile falls through to the throw below. Any other state means
                     // the previous refresh is still running.
-                    if (InvixiumIntegrationParent.GetInstance().RefreshChildDevicesStatus == RefreshChildDevicesOperationState.NotStarted ||
+                    if (InvixiumIntegrationParent.GetInstance().RefreshChildDevicesStatus == RefreshChildDevicesOperationState.None ||
                         InvixiumIntegrationParent.GetInstance().RefreshChildDevicesStatus == RefreshChildDevicesOperationState.Completed)
                     {
                         InvixiumIntegrationParent.GetInstance().RefreshChildDevicesStatus = RefreshChildDevicesOperationState.Started;
@@ -592,7 +601,7 @@ namespace InvixiumBiometricPlugin
         {
             var sdkConnection = connection;
             InvixiumSystemData collectionData = new InvixiumSystemData();
-            collectionData.Add(nameof(deviceConfigurationData.IP), deviceConfigurationData.IP);
+            collectionData.Add(nameof(deviceConfigurationData.IpAddress), deviceConfigurationData.IpAddress);
             collectionData.Add(nameof(deviceConfigurationData.Port), deviceConfigurationData.Port);
             collectionData.Add(nameof(deviceConfigurationData.SlaveAddress), deviceConfigurationData.SlaveAddress);
             collectionData.Add(nameof(deviceConfigurationData.DeletedIntegritiUsers), deviceConfigurationData.DeletedIntegritiUsers);

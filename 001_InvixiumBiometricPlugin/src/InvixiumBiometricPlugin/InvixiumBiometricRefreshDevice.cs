@@ -39,9 +39,9 @@ namespace InvixiumBiometricPlugin
             // failure here escapes the try block below and is not logged.
             InvixiumSystemData system = SerializeHelper.DeserializeItem<InvixiumSystemData>(deviceInfo.SerializeToXml());
 
-            InvixiumDeviceConfigurationData deviceData = system.ToInvixiumDeviceConfigurationData();
+            InvixiumDeviceConfigurationData deviceData = system.DeviceData;
 
-            LoggingOracle loggingOracle = ExceptionHandlingUtilities.GetLoggingOracle(StringTable.ReadString(11386), InvixiumBiometricPluginDescription.IntegrationName, InvixiumBiometricPluginDescription.InvixiumBiometricIntegrationID);
+            LoggingOracle loggingOracle = ExceptionHandlingUtilities.GetLoggingOracle(StringTable.ReadString(11386), integrationName, InvixiumBiometricPluginDescription.GUID);
             ExceptionHandlingUtilities.LogFunctionStart(loggingOracle, deviceInfo);
 
             // The cast throws for any device that is not an external reader.
@@ -51,22 +51,21 @@ namespace InvixiumBiometricPlugin
             {
                 // 1. Connect To The Invixium Device
                 loggingOracle.WriteToLog(LogLevel.Information, $"{LogPrefix} {nameof(RefreshDevice)}: Update the Invixium Type ({InvixiumIntegrationParent.Instance.RefreshChildDevicesStatus}).");
-                var sdkConnection = InvixiumDeviceSdkConnectionHelper.GetAuthenticatedInvixiumDeviceSdkConnection(loggingOracle, deviceData.IpAddress, deviceData.DevicePort.ToString(), SDKOperationNames.RefreshDeviceOnActualDevice);
+                var sdkConnection = new InvixiumDeviceSdkConnection(loggingOracle, deviceData.IpAddress, deviceData.Port.ToString(), SDKOperationNames.RefreshDeviceOnActualDevice);
 
                 try
                 {
                     // The call's result is unused here; the call itself still goes out to the
                     // reader.
-                    var fullDeviceInfo = sdkConnection.GetDeviceInfo(false);
+                    var fullDeviceInfo = sdkConnection.GetDeviceDetails(false);
 
-                    DeviceGroupHandlerFactory.CreateHandler(loggingOracle, sdkConnection.DeviceGroupCategory.Item2).UpdateLastRefresh(sdkConnection);
+                    DeviceGroupHandlerFactory.CreateHandler(loggingOracle, sdkConnection.DeviceTypeDetails.Item2).Disconnect(sdkConnection);
 
                     // Pins, credential type, device data, names and permissions are updated only
-                    // when the connection reports pins; otherwise only the last-refresh time is
-                    // updated.
-                    if (sdkConnection.Pins.GetValueOrDefault())
+                    // when the handler above finds the reader online.
+                    if (sdkConnection.IsDeviceOnline.GetValueOrDefault())
                     {
-                        iExternalDeviceInfo.UpdatePins((int)sdkConnection.DeviceGroupCategory.Item2);
+                        iExternalDeviceInfo.UpdatePins((int)sdkConnection.DeviceTypeDetails.Item2);
 
                         var hasFinger = sdkConnection.HasFinger;
                         var hasFace = sdkConnection.HasFace;
@@ -75,14 +74,12 @@ namespace InvixiumBiometricPlugin
                         // gives Card.
                         iExternalDeviceInfo.ExternalCredentialType = hasFinger && hasFace ? ExternalCredentialType.CardAndPIN : hasFinger ? ExternalCredentialType.PIN : ExternalCredentialType.Card;
 
-                        // Each call converts system again, so these assignments only last if the
-                        // conversion returns a shared instance.
-                        system.ToInvixiumDeviceConfigurationData().LastConnectionToIntegriti = DateTime.UtcNow.ToLocalTime().ToString(InvixiumBiometricPluginDescription.PluginLabel);
-                        system.ToInvixiumDeviceConfigurationData().ConnectionStatus = deviceInfo.ConnectionStatus;
+                        system.DeviceData.RefreshDeviceDateTimeUpdated = DateTime.UtcNow.ToLocalTime().ToString(InvixiumBiometricPluginDescription.PluginLabel);
+                        system.DeviceData.ConnectionStatus = deviceInfo.ConnectionStatus;
 
                         // Device data is rebuilt after the two assignments above, so it is built
                         // from whatever state they left in system.
-                        deviceInfo.DeviceData = DeviceGroupHandlerFactory.CreateHandler(loggingOracle, sdkConnection.DeviceGroupCategory.Item2).BuildDeviceData(sdkConnection, system);
+                        deviceInfo.DeviceData = DeviceGroupHandlerFactory.CreateHandler(loggingOracle, sdkConnection.DeviceTypeDetails.Item2).ReadSystemInfo(sdkConnection, system);
 
                         UpdateNames(sdkConnection, deviceInfo);
                         // Permissions are set last, so the Card credential type set there replaces
@@ -171,8 +168,8 @@ namespace InvixiumBiometricPlugin
                 // as it is.
                 if (String.IsNullOrEmpty(deviceData.ObjectName)
                     || String.IsNullOrEmpty(deviceData.DeviceUsername)
-                    || String.IsNullOrEmpty(deviceData.DeviceSerialNumber)
-                    || String.IsNullOrEmpty(deviceData.DevicePassword))
+                    || String.IsNullOrEmpty(deviceData.ReaderSerial)
+                    || String.IsNullOrEmpty(deviceData.ReaderPassword))
                 {
                     // FirstOrDefault on an unordered collection may pick any entry when there are
                     // several.
@@ -185,15 +182,15 @@ namespace InvixiumBiometricPlugin
                     }
                     if (deviceData.DevicePasswordsAndTypes.Count >= 1)
                     {
-                        if (String.IsNullOrEmpty(deviceData.DevicePassword))
+                        if (String.IsNullOrEmpty(deviceData.ReaderPassword))
                         {
-                            deviceData.DevicePassword = deviceData.DevicePasswordsAndTypes.FirstOrDefault().Value;
+                            deviceData.ReaderPassword = deviceData.DevicePasswordsAndTypes.FirstOrDefault().Value;
                         }
                     }
                 }
 
                 // Update the integriti device cache changes to the invixium device.
-                DeviceGroupHandlerFactory.CreateHandler(loggingOracle, deviceConnectionObj.DeviceGroupCategory.Item2).WriteIntegritiExternalDeviceConfigurationDataToInvixiumDevice(deviceConnectionObj, deviceData);
+                DeviceGroupHandlerFactory.CreateHandler(loggingOracle, deviceConnectionObj.DeviceTypeDetails.Item2).ApplyConfiguration(deviceConnectionObj, deviceData);
             }
             catch (Exception ex)
             {

@@ -3,6 +3,7 @@
 #region Using Directives
 using System;
 using System.ComponentModel;
+using System.Reflection;
 using IR.Integriti.Common;
 using IR.Integriti.DbObjects;
 using IR.Util.Translation;
@@ -55,6 +56,16 @@ namespace InvixiumBiometricPlugin
 					this.SetFieldLable("HTTPS Port");
 				}
 			}
+		}
+
+		/// <summary>
+		/// Relabels the Port field as the property grid shows it, by changing the display name
+		/// that TypeDescriptor reports for it.
+		/// </summary>
+		private void SetFieldLable(string label)
+		{
+			var displayName = TypeDescriptor.GetProperties(this)[nameof(Port)].Attributes[typeof(DisplayNameAttribute)];
+			typeof(DisplayNameAttribute).GetProperty("DisplayNameValue", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(displayName, label);
 		}
 
 		/// <summary>

@@ -1,3 +1,4 @@
+using System.ComponentModel;
 using System.ComponentModel.DataAnnotations;
 using IR.Integration.Util;
 using IR.Integriti.DbObjects;
@@ -53,6 +54,12 @@ namespace InvixiumBiometricPlugin
         [Display(GroupName = "Connection/")]
 
         public LogVerbosity LogVerbosity { get; set; }
+
+        // Read by the parent and the registry's log line; nothing here fills them in.
+        [Browsable(false)] public string Name { get; set; }
+        [Browsable(false)] public string Site { get; set; }
+        [Browsable(false)] public string CardReader { get; set; }
+        [Browsable(false)] public object Devices { get; set; }
 
         /// <summary>
         /// Overrides the toString method

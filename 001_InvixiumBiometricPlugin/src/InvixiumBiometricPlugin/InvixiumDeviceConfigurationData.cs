@@ -981,6 +981,50 @@ namespace InvixiumBiometricPlugin
         /// </summary>
         public string RefreshDeviceDateTimeUpdated { get; set; }
         public string PushDeviceDateTimeUpdated { get; set; }
+        public string LastDeviceActiveCheckTime { get; set; }
+        public string LastDeviceListUpdate { get; set; }
+
+        // Connection state that the parent reads and nothing here fills in.
+        public string comPort { get; set; }
+        public string sDKLicense { get; set; }
+        public bool TeminateEndpointWhenDeviceOffline { get; set; }
+        public bool IsConnectedToServer { get; set; }
+        public string ServerAddress { get; set; }
+        public NetworkType ActiveNetwork { get; set; }
+        public int NetworkLevel { get; set; }
+        public int WifiLevel { get; set; }
+
+        // Media and template settings the configurator reads; nothing sends them to the reader.
+        public string MediaFileFullPath { get; set; }
+        public string BannerMessage { get; set; }
+        public string Template { get; set; }
+
+        // Settings the description, the dispatcher and the refresh read and write under these
+        // names; nothing sends them to the reader.
+        public int SlaveAddress { get; set; }
+        public int DeletedIntegritiUsers { get; set; }
+        public int ConnectedTerminalUID { get; set; }
+        public bool OverrideSerialIP { get; set; }
+        public bool WorkOfflineMode { get; set; }
+        public string ErrorMessage { get; set; }
+        public int CredentialFailuresLogged { get; set; }
+        public int BioUseGetValidated { get; set; }
+        public int BioUseIdentification { get; set; }
+        public InterfaceTypes.DeviceState ConnectionStatus { get; set; }
+        public string ObjectName { get; set; }
+        public string DeviceUsername { get; set; }
+        public XmlDictionary<string, string> DeviceUsernamesAndPasswords { get; set; } = new XmlDictionary<string, string>();
+        public XmlDictionary<string, string> DevicePasswordsAndTypes { get; set; } = new XmlDictionary<string, string>();
+        public string DeviceModel { get; set; }
+        public string CardType { get; set; }
+        public string CommunicationPassword { get; set; }
+        public string DNSAddress { get; set; }
+        public string DNSAlternateAddress { get; set; }
+        public int BioSecurityThreshold { get; set; }
+        public int BioSpoofSetting { get; set; }
+        public int FarNormal { get; set; }
+        public int FarHigh { get; set; }
+        public bool IsDhcp { get; set; }
 
         /// <summary>
         /// Returns a model name to test visibility against when the family is still unknown, so

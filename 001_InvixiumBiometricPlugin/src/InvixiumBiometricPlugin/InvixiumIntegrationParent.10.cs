@@ -40,12 +40,12 @@ namespace InvixiumBiometricPlugin
                 cachedCustomCardFormatDetailslist?.Clear();
 
                 //---Check null
-                if (cardFormatConfig.CardFormatDetails != null)
+                if (cardFormatConfig.CardFormats != null)
                 {
                     // This flag is set only when the file has a format list.
                     CardFormats.Item1 = cardFormatConfig.HasCardFormats;
 
-                    foreach (CardFormat item in cardFormatConfig.CardFormatDetails)
+                    foreach (CardFormat item in cardFormatConfig.CardFormats)
                     {
                         // A format that fails is logged and skipped, and the remaining formats
                         // still load. This covers a non-numeric position, a repeated ByteDigit, or
@@ -56,21 +56,22 @@ namespace InvixiumBiometricPlugin
                             WiegandValues cardFormatDetail = new()
                             {
                                 WiegandType = WiegandType.Custom,
-                                CardFormatName = item.CardFormatName,
-                                TotalWiegandBits = (ushort)item.TotalBits,
+                                Name = item.CardFormatName,
+                                NoOfBits = (ushort)item.TotalBits,
                                 LeadingParityBitCount = (sbyte)item.LeadingE,
+                                BitsForEvenParityMaskCalc = new Dictionary<int, byte[]>(),
                             };
 
                             //---Even Parities positions
                             if (!string.IsNullOrEmpty(item.E1))
-                                cardFormatDetail.EvenParitiyValueOne = ToBitmask(ConvertToIntArr(item.E1.Split(new[] { CardLoadConfiguration.CardFormatParitySeparator }, StringSplitOptions.RemoveEmptyEntries)));
+                                cardFormatDetail.BitsForEvenParityMaskCalc[0] = ToBitmask(ConvertToIntArr(item.E1.Split(new[] { CardLoadConfiguration.CardFormatParitySeparator }, StringSplitOptions.RemoveEmptyEntries)));
                             if (!string.IsNullOrEmpty(item.E2))
-                                cardFormatDetail.EvenParitiyValueTwo = ToBitmask(ConvertToIntArr(item.E2.Split(new[] { CardLoadConfiguration.CardFormatParitySeparator }, StringSplitOptions.RemoveEmptyEntries)));
+                                cardFormatDetail.BitsForEvenParityMaskCalc[1] = ToBitmask(ConvertToIntArr(item.E2.Split(new[] { CardLoadConfiguration.CardFormatParitySeparator }, StringSplitOptions.RemoveEmptyEntries)));
                             // With no indexes this gives 64 zero bytes.
-                            cardFormatDetail.EvenParitiyValueThree = ToBitmask(Array.Empty<int>());
+                            cardFormatDetail.BitsForEvenParityMaskCalc[2] = ToBitmask(Array.Empty<int>());
 
                             //---Even parities as a byte[]
-                            cardFormatDetail.EvenParitiyMasks = PackBits(CreateFalseBitMap());
+                            cardFormatDetail.EvenParityMask = PackBits(CreateFalseBitMap());
 
                             //---IDB
                             var idValues = new Dictionary<int, byte[]>();
@@ -80,8 +81,8 @@ namespace InvixiumBiometricPlugin
                                 // BitDigit "1" gives "101", which sorts before "2" with "0"
                                 // ("20").
                                 var idBits = item.IDB.OrderBy(x => $"{x.ByteDigit}{x.BitDigit}").ToList();
-                                // This mask marks which byte numbers have ID values.
-                                cardFormatDetail.IdValuesBitMask = ToBitmask(ConvertToIntArr(idBits.Select(x => x.ByteDigit)));
+                                // This mask marks the ID bit positions.
+                                cardFormatDetail.IdBitsMask = ToBitmask(ConvertToIntArr(idBits.Select(x => x.ByteDigit)));
                                 foreach (var bp in idBits)
                                 {
                                     var biIndex = ConvertToIntArr(bp.Index.Split(new[] { CardLoadConfiguration.CardFormatParitySeparator }, StringSplitOptions.RemoveEmptyEntries));
@@ -98,7 +99,7 @@ namespace InvixiumBiometricPlugin
                             if (item.ODB != null && item.ODB.Length > 0)
                             {
                                 var odbBits = item.ODB.OrderBy(x => $"{x.ByteDigit}{x.BitDigit}").ToList();
-                                cardFormatDetail.OdbValuesBitMask = ToBitmask(ConvertToIntArr(odbBits.Select(x => x.ByteDigit)));
+                                cardFormatDetail.OddParityMask = ToBitmask(ConvertToIntArr(odbBits.Select(x => x.ByteDigit)));
                                 foreach (var bp in odbBits)
                                 {
                                     var biIndex = ConvertToIntArr(bp.Index.Split(new[] { CardLoadConfiguration.CardFormatParitySeparator }, StringSplitOptions.RemoveEmptyEntries));
@@ -108,12 +109,12 @@ namespace InvixiumBiometricPlugin
                                     odbValues.Add(byteIndex, ToBitmask(biIndex));
                                 }
                             }
-                            cardFormatDetail.OdbValuesByteArr = odbValues;
+                            cardFormatDetail.BitsForOddParityMaskCalc = odbValues;
 
                             //---Create wiegand card format details
                             CardFormatDetails cardFormatDefinition = new()
                             {
-                                CardFormat = cardFormatDetail,
+                                CardFormatDetail = cardFormatDetail,
                                 CardFormatName = item.DisplayName,
                             };
 

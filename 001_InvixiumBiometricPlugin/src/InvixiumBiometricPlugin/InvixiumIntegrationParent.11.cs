@@ -3,7 +3,6 @@ using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using IntegritiSDK;
 using IR.Integriti.Common;
 using IR.Integriti.DbObjects;
 using IR.Integriti.Integration.Interface;
@@ -12,7 +11,6 @@ using IR.Integration.Util;
 using IR.Logging;
 using JalviTix.Business.SDK;
 using InvixiumBiometricPlugin.Models;
-using InvixiumBiometricPlugin.Extensions;
 namespace InvixiumBiometricPlugin
 {
     public partial class InvixiumIntegrationParent : IDisposable
@@ -31,7 +29,7 @@ namespace InvixiumBiometricPlugin
                 // never sees one changed without the other.
                 lock (heartbeatLock)
                 {
-                    CurrentOperation = SDKOperationNames.RefreshChildDevices;
+                    SDKOperationName = SDKOperationNames.RefreshChildDevices;
                     RefreshChildDevicesStatus = RefreshChildDevicesOperationState.Running;
                 }
                 logger.SDKCallback(device.ID, DeviceState.Processing, "Importing Devices from Invixium");
@@ -59,11 +57,11 @@ namespace InvixiumBiometricPlugin
                         {
                             var current = existing.FirstOrDefault();
                             logger.Log(LogLevel.TRACE, $"Duplicate person {current.Value.Person.Name} {current.Value.Person.UserId} {current.Value.Person.ModifiedDate} vs {entry.Value.Person.ModifiedDate}");
-                            var entryDate = ParseDateTime(entry.Value.Person.ModifiedDate);
+                            var entryDate = ParseLastStatusTime(entry.Value.Person.ModifiedDate);
                             // Only a strictly newer ModifiedDate replaces the kept record. On
                             // equal dates the first one seen stays, so the input order decides
                             // ties.
-                            if (entryDate.Subtract(ParseDateTime(current.Value.Person.ModifiedDate)).TotalSeconds > 0)
+                            if (entryDate.Subtract(ParseLastStatusTime(current.Value.Person.ModifiedDate)).TotalSeconds > 0)
                             {
                                 // The older record is removed under its own key before the newer
                                 // one is added under a different Guid, so each UniqueId holds at
@@ -83,13 +81,14 @@ namespace InvixiumBiometricPlugin
                 ConcurrentDictionary<string, string> catchMeUp = new ConcurrentDictionary<string, string>();
                 logger.Log(LogLevel.DEBUG, "Creating parallel devices...");
                 // The loop body runs concurrently, so each iteration opens its own session and
-                // writes shared results only into the ConcurrentDictionary catchMeUp. parallelJobs
-                // is never filled, so the Job State log below is always empty.
+                // writes shared results only into the ConcurrentDictionary catchMeUp. Each group's
+                // readers are refreshed first, and their loop results land in parallelJobs.
                 var result = Parallel.ForEach(groupedByUser, item =>
                 {
+                    RefreshChildDevices(item, new ConcurrentDictionary<string, string>(), parallelJobs);
                     var userInID = item.Key;
                     var groupedByUserGuids = item.Select(x => x.Key).ToList();
-                    using (IApiSession session = connector.GetSession(device.ID))
+                    using (IApiSession session = ApiSessionFactory.Create(IntegritiAPI))
                     {
                         try
                         {
@@ -109,16 +108,16 @@ namespace InvixiumBiometricPlugin
                                     var latestEntryToUse = recordsWithEntryAsPersonsToUpdate.OrderByDescending(x => x.Value.DateTime).FirstOrDefault();
                                     if (latestEntryToUse.Value != null)
                                     {
-                                        logger.Log(LogLevel.DEBUG, $"Making updates for user {latestEntryToUse.Value.UserId}");
+                                        logger.Log(LogLevel.DEBUG, $"Making updates for user {latestEntryToUse.Value.Person.UserId}");
                                         using (PersonIntegrator personIntegrator = new PersonIntegrator())
                                         {
                                             var newPerson = personIntegrator.CreatePerson(latestEntryToUse.Value);
                                             // updateResult is not checked, so only a thrown
                                             // exception sends the group to catch-up.
-                                            UpdatePersonResult updateResult = session.UpdatePerson(latestEntryToUse.Value.UserId, newPerson);
+                                            UpdatePersonResult updateResult = session.UpdatePerson(latestEntryToUse.Value.Person.UserId, newPerson);
                                         }
-                                        logger.SDKCallback(device.ID, DeviceState.Processing, $"saving {recordsWithEntryAsPersonsToUpdate.Count} person(s) for latest entry {latestEntryToUse.Value.UserId}");
-                                        logger.Log(LogLevel.DEBUG, $"Updated {recordsWithEntryAsPersonsToUpdate.Count} person(s) for latest entry {latestEntryToUse.Value.UserId}");
+                                        logger.SDKCallback(device.ID, DeviceState.Processing, $"saving {recordsWithEntryAsPersonsToUpdate.Count} person(s) for latest entry {latestEntryToUse.Value.Person.UserId}");
+                                        logger.Log(LogLevel.DEBUG, $"Updated {recordsWithEntryAsPersonsToUpdate.Count} person(s) for latest entry {latestEntryToUse.Value.Person.UserId}");
                                     }
                                     else
                                     {
@@ -191,7 +190,7 @@ namespace InvixiumBiometricPlugin
                         if(guids.Count > 0)
                         {
                             logger.Log(LogLevel.TRACE, $"Catchup for {guids.Count} persons");
-                            using (IApiSession session = connector.GetSession(device.ID))
+                            using (IApiSession session = ApiSessionFactory.Create(IntegritiAPI))
                             {
                                 var deviceIds = guids.Select(x => x.guid).ToList();
                                 // The Guids taken from the keys are matched against
@@ -264,7 +263,7 @@ namespace InvixiumBiometricPlugin
             {
                 lock (heartbeatLock)
                 {
-                    CurrentOperation = SDKOperationNames.None;
+                    SDKOperationName = SDKOperationNames.None;
                     RefreshChildDevicesStatus = RefreshChildDevicesOperationState.Completed;
                 }
                 logger?.Log(LogLevel.DEBUG, $"RefreshChildDevices State = {RefreshChildDevicesStatus}");

@@ -23,25 +23,25 @@ namespace InvixiumBiometricPlugin
             try
             {
                 if (logger != null)
-                    logger.Log(LogLevel.LOG_LEVEL_TRACE, $"{assemblyName} - AddConnectedDevice - publishing devices found {systemData.DeviceConfiguration.SystemName}:{systemData.DeviceConfiguration.Host}:{systemData.DeviceConfiguration.Port}:{deviceName}");
+                    logger.Log(LogLevel.LOG_LEVEL_TRACE, $"{assemblyName} - AddConnectedDevice - publishing devices found {systemData.DeviceData.DeviceName}:{systemData.DeviceData.IpAddress}:{systemData.DeviceData.Port}:{deviceName}");
 
-                systemData.DeviceConfiguration.LastDeviceActiveCheckTime = DateTime.Now.ToString(InvixiumBiometricPluginDescription.PluginLabel);
-                systemData.DeviceConfiguration.LastDeviceListUpdate = DateTime.Now.ToString(InvixiumBiometricPluginDescription.PluginLabel);
+                systemData.DeviceData.LastDeviceActiveCheckTime = DateTime.Now.ToString(InvixiumBiometricPluginDescription.PluginLabel);
+                systemData.DeviceData.LastDeviceListUpdate = DateTime.Now.ToString(InvixiumBiometricPluginDescription.PluginLabel);
 
-                var group = device.DatabaseGroupName();
-                var groupName = DeviceGroupHandlerFactory.CreateHandler(logger, group.DeviceGroup).CreateGroupName(device, systemData);
-                var deviceKey = string.Concat(device?.ConnectionInfo.IpAddress, ":", device?.ConnectionInfo.Port, ":", device?.ConnectionInfo.SerialNumber);
+                var group = device.DeviceTypeDetails;
+                var groupName = DeviceGroupHandlerFactory.CreateHandler(logger, group.Item2).ReadSystemInfo(device, systemData);
+                var deviceKey = string.Concat(device?.DevicePropertyIdentifiers.IpAddress, ":", device?.DevicePropertyIdentifiers.Port, ":", device?.DevicePropertyIdentifiers.ReaderSerial);
                 // TryAdd keeps the first group name for a key. Registering the same reader again
                 // with the same address, port and serial leaves the entry unchanged, and the
                 // result is false.
                 var add = log.TryAdd($"{deviceName}-{deviceKey}", groupName);
                 if (logger != null)
-                    logger.Log(LogLevel.LOG_LEVEL_INFO, $"{assemblyName} - AddConnectedDevice - device added? {systemData.DeviceConfiguration.SystemName}:{systemData.DeviceConfiguration.Host}:{systemData.DeviceConfiguration.Port}:{deviceName}:{add}");
+                    logger.Log(LogLevel.LOG_LEVEL_INFO, $"{assemblyName} - AddConnectedDevice - device added? {systemData.DeviceData.DeviceName}:{systemData.DeviceData.IpAddress}:{systemData.DeviceData.Port}:{deviceName}:{add}");
             }
             catch (Exception ex)
             {
                 if (logger != null)
-                    logger.Log(LogLevel.LOG_LEVEL_ERROR, $"{assemblyName} - AddConnectedDevice - Exception: {systemData.DeviceConfiguration.SystemName}:{systemData.DeviceConfiguration.Host}:{systemData.DeviceConfiguration.Port}:{deviceName}:{ex}");
+                    logger.Log(LogLevel.LOG_LEVEL_ERROR, $"{assemblyName} - AddConnectedDevice - Exception: {systemData.DeviceData.DeviceName}:{systemData.DeviceData.IpAddress}:{systemData.DeviceData.Port}:{deviceName}:{ex}");
             }
 
         }

@@ -5,23 +5,9 @@ using IR.Integriti.Integration.IntegritiInterface;
 using IR.Logging;
 using IR.ORM;
 using IR.Util;
-using IXM.Biometrics.SDK.Common.Model.Enums;
-using IXM.Biometrics.SDK.Common.ProtocolClient.Builder;
-using IXM.Biometrics.SDK.Common.ProtocolClient.Device;
-using IXM.Biometrics.SDK.Common.ProtocolClient.IXM;
-using IXM.Biometrics.SDK.IXM.Models;
-using IXM.Biometrics.SDK.IXM.Models.Webhooks.Request.Device;
-using IXM.Biometrics.SDK.Server.Model.Entities.Onboarding;
-using IXM.Biometrics.SDK.Server.ProtocolClient.Builder;
-using IXM.Biometrics.SDK.Server.ProtocolClient.Device;
-using JalviTix.Business.SDK.V1.Client;
-using JalviTix.Business.SDK.V1.Client.Interface;
-using JalviTix.Business.SDK.V1.Contracts;
 using Invixium.Integration;
-using InvixiumBiometricPlugin.BiometricsSDK;
 using InvixiumBiometricPlugin.Models;
 using InvixiumBiometricPlugin.Models.BiometricsSDK;
-using InvixiumBiometricPlugin.Models.IntegratedDevices;
 
 using System;
 using System.Collections.Concurrent;
@@ -39,12 +25,12 @@ namespace InvixiumBiometricPlugin
     public partial class InvixiumIntegrationParent : IDisposable
     {
         #region Worker Methods
-        private void DoCopyFirmwareFiles(InvixiumDeviceConfigurationData devCfg, string filePathApplicationFirmwareFile)
+        internal void DoCopyFirmwareFiles(InvixiumDeviceConfigurationData devCfg, string filePathApplicationFirmwareFile)
         {
             try
             {
-                var connection = IntegrationConnections.GetDeviceConnection(logger,
-                    devCfg.ipAddress, devCfg.devSerNum.ToString(), InvixiumBiometricPlugin.Models.SDKOperationNames.UpgradeFirmware);
+                var connection = new InvixiumDeviceSdkConnection(logger,
+                    devCfg.IpAddress, devCfg.Port.ToString(), InvixiumBiometricPlugin.Models.SDKOperationNames.UpgradeFirmware);
 
                 try
                 {
@@ -56,7 +42,7 @@ namespace InvixiumBiometricPlugin
                     if (File.Exists(filePathApplicationFirmwareFile))
                     {
                         // Push to device.
-                        bool result = connection.UploadFirmwareFile(filePathApplicationFirmwareFile);
+                        bool result = connection.UpgradeDeviceFirmware(filePathApplicationFirmwareFile);
 
                         logger?.Log(LogLevel.INFO, $"Firmware File Upgrade Result: {result}");
                     }
@@ -82,8 +68,8 @@ namespace InvixiumBiometricPlugin
 
                 if (deviceData != null)
                 {
-                    var sysSett = SerializeHelper.DeserializeItem<InvixiumSystemData>(deviceData.systemSetting);
-                    var sysData = sysSett?.GetDeviceCollectionSystemData();
+                    var sysSett = SerializeHelper.DeserializeItem<InvixiumSystemData>(deviceData.SystemData);
+                    var sysData = sysSett?.InvixiumDeviceCollectionSystemData;
 
                     // The device record is refreshed whether the upload returned true, false or
                     // the file was missing; only an exception from connecting or mapping skips it.
@@ -124,15 +110,15 @@ namespace InvixiumBiometricPlugin
                     {
                         try
                         {
-                            var connectionChild = IntegrationConnections.GetDeviceConnection(logger,
-                                y.Value.GetDeviceConfigurationData().ipAddress,
-                                y.Value.GetDeviceConfigurationData().devSerNum.ToString(), SDKOperationNames.RefreshChildDevices);
+                            var connectionChild = new InvixiumDeviceSdkConnection(logger,
+                                y.Value.DeviceData.IpAddress,
+                                y.Value.DeviceData.Port.ToString(), SDKOperationNames.RefreshChildDevices);
 
                             try
                             {
-                                this.MapConfigurationToConnection(y.Value.GetDeviceConfigurationData(), connectionChild);
+                                this.MapConfigurationToConnection(y.Value.DeviceData, connectionChild);
 
-                                IntegrationConnections.ModifyConnectionState(logger, connectionChild, firstOrDefaultDevice.Value.GetDeviceConfigurationData());
+                                IntegrationConnections.ModifyConnectionState(logger, connectionChild, firstOrDefaultDevice.Value.DeviceData);
 
                                 // Registration happens only in the branch with a parent.
                                 // RegisterDevice runs on several threads at once, so
@@ -148,13 +134,13 @@ namespace InvixiumBiometricPlugin
                         {
                             logger.Log(LogLevel.ERROR, string.Format("{0}.{1}: Error RefreshChildDevice.Parallel.ForEach, Device :: {2}, Name: {3}, MAC: {4}, IP: {5}, {6}",
                                 nameof(InvixiumIntegrationParent), nameof(RefreshChildDevices), x.Key,
-                                y.Value.GetDeviceConfigurationData().devName,
-                                y.Value.GetDeviceConfigurationData().macAddress,
-                                y.Value.GetDeviceConfigurationData().ipAddress, exc));
+                                y.Value.DeviceData.DeviceName,
+                                y.Value.DeviceData.ReaderMAC,
+                                y.Value.DeviceData.IpAddress, exc));
                         }
                     });
 
-                    devRefrPLR.TryAdd(firstOrDefaultDevice.Value.GetDeviceConfigurationData().externalId, plr);
+                    devRefrPLR.TryAdd(firstOrDefaultDevice.Value.DeviceData.ReaderSerial, plr);
                 }
                 else
                 {
@@ -166,15 +152,15 @@ namespace InvixiumBiometricPlugin
                     {
                         try
                         {
-                            var connectionChild = IntegrationConnections.GetDeviceConnection(logger,
-                                y.Value.GetDeviceConfigurationData().ipAddress,
-                                y.Value.GetDeviceConfigurationData().devSerNum.ToString(), SDKOperationNames.RefreshChildDevices);
+                            var connectionChild = new InvixiumDeviceSdkConnection(logger,
+                                y.Value.DeviceData.IpAddress,
+                                y.Value.DeviceData.Port.ToString(), SDKOperationNames.RefreshChildDevices);
 
                             try
                             {
-                                this.MapConfigurationToConnection(y.Value.GetDeviceConfigurationData(), connectionChild);
+                                this.MapConfigurationToConnection(y.Value.DeviceData, connectionChild);
 
-                                IntegrationConnections.ModifyConnectionState(logger, connectionChild, y.Value.GetDeviceConfigurationData());
+                                IntegrationConnections.ModifyConnectionState(logger, connectionChild, y.Value.DeviceData);
                             }
                             finally
                             {
@@ -185,9 +171,9 @@ namespace InvixiumBiometricPlugin
                         {
                             logger.Log(LogLevel.ERROR, string.Format("{0}.{1}: Error RefreshChildDevice.Parallel.ForEach, Device :: {2}, Name: {3}, MAC: {4}, IP: {5}, {6}",
                                 nameof(InvixiumIntegrationParent), nameof(RefreshChildDevices), x.Key,
-                                y.Value.GetDeviceConfigurationData().devName,
-                                y.Value.GetDeviceConfigurationData().macAddress,
-                                y.Value.GetDeviceConfigurationData().ipAddress, exc));
+                                y.Value.DeviceData.DeviceName,
+                                y.Value.DeviceData.ReaderMAC,
+                                y.Value.DeviceData.IpAddress, exc));
                         }
                     });
 
@@ -211,9 +197,9 @@ namespace InvixiumBiometricPlugin
         private static bool MatchesSystem(KeyValuePair<Guid, InvixiumSystemData> targetEntry, KeyValuePair<Guid, InvixiumSystemData> x)
         {
             if (x.Value != null &&
-                x.Value.GetDeviceConfigurationData().ipAddress == targetEntry.Value.GetDeviceConfigurationData().ipAddress)
+                x.Value.DeviceData.IpAddress == targetEntry.Value.DeviceData.IpAddress)
             {
-                return x.Value.GetDeviceConfigurationData().devSerNum == targetEntry.Value.GetDeviceConfigurationData().devSerNum;
+                return x.Value.DeviceData.ReaderSerial == targetEntry.Value.DeviceData.ReaderSerial;
             }
 
             return false;
@@ -228,17 +214,17 @@ namespace InvixiumBiometricPlugin
         {
             // Heartbeat and DeviceInfo matching below compare MAC addresses exactly, but here both
             // sides are lower-cased and trimmed, so "AA:BB " matches "aa:bb".
-            return GetDeviceConfiguration(x.Item1).macAddress.ToLower().Trim() == ixm.Device.MacAddress.ToLower().Trim();
+            return GetDeviceConfiguration(x.Item1).ReaderSerial?.ToLower().Trim() == ixm.TransLogData?.DeviceSerialNumber?.ToLower().Trim();
         }
 
         private bool MatchesHeartBeat(PushNotificationHeartBeatData heartBeat, KeyValuePair<Guid, (DeviceInfo, DateTime)> x)
         {
-            return GetDeviceConfiguration(x.Value.Item1).macAddress == heartBeat.Device.MacAddress;
+            return GetDeviceConfiguration(x.Value.Item1).ReaderSerial == heartBeat.DeviceStatus?.SerialNumber;
         }
 
         private bool MatchesDeviceInfo(DeviceInfo deviceInfo, (DeviceInfo, DateTime) x)
         {
-            return GetDeviceConfiguration(x.Item1).macAddress == GetDeviceConfiguration(deviceInfo).macAddress;
+            return GetDeviceConfiguration(x.Item1).ReaderMAC == GetDeviceConfiguration(deviceInfo).ReaderMAC;
         }
         #endregion Matching
     }

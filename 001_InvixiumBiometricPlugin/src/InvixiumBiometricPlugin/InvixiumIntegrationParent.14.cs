@@ -8,6 +8,9 @@ namespace InvixiumBiometricPlugin
     {
         private sealed partial class DeviceInfoMatcher
         {
+            internal InvixiumIntegrationParent Owner { get; set; }
+            internal DeviceInfo DeviceInfo { get; set; }
+
             /// <summary>
             /// Falls back to a string-table default name when the entry's device has no stored
             /// configuration.
@@ -26,7 +29,7 @@ namespace InvixiumBiometricPlugin
             {
                 if (Owner.GetDeviceConfiguration(entry.Item1) != null)
                 {
-                    return Owner.GetDeviceConfiguration(entry.Item1)?.MacAddress == Owner.GetDeviceConfiguration(DeviceInfo).MacAddress;
+                    return Owner.GetDeviceConfiguration(entry.Item1)?.ReaderMAC == Owner.GetDeviceConfiguration(DeviceInfo).ReaderMAC;
                 }
 
                 return false;

@@ -11,7 +11,6 @@ using IR.ORM;
 using IR.Util;
 using IR.Logging;
 using InvixiumBiometricPlugin.Models.BiometricsSDK;
-using InvixiumBiometricPlugin.Models.Interfaces;
 
 namespace InvixiumBiometricPlugin
 {
@@ -26,27 +25,27 @@ namespace InvixiumBiometricPlugin
                 // Rebuild only when no listener exists or its address string no longer matches the
                 // current endpoint settings, so repeated calls with unchanged settings keep the
                 // running listener and timer.
-                if (InvixiumHttpListener == default(InvixiumHttpListener)
-                    || InvixiumHttpListener.ToString() !=
+                if (InvixiumHttpHeartbeatListener == default(InvixiumHttpListener)
+                    || InvixiumHttpHeartbeatListener.BaseUri !=
                     string.Format(StringResources.InvixiumIntigrationParent__OpenPanelPort_To__0__, endpointSettings))
                 {
                     // Detach heartbeat handlers from the previous listener before replacing it, so
                     // heartbeats from the old listener are not handled twice.
                     UnsubscribeHeartBeatEvents();
-                    var secType = connectionSettings.IsSecured()
+                    var secType = !endpointSettings.UseHttp
                                    ? HttpListenerManager.SecurityTypes.Anonymous
                                    : HttpListenerManager.SecurityTypes.None;
-                    InvixiumHttpListener = new InvixiumHttpListener("",
+                    InvixiumHttpHeartbeatListener = new InvixiumHttpListener("",
                         new[] { string.Format(StringResources.InvixiumIntigrationParent__OpenPanelPort_To__0__, endpointSettings) },
                         secType, logger, true);
                     // The handler is kept in a field so the same delegate instance can later be
                     // removed with -=.
                     heartBeatHandler = HandleHeartBeat;
-                    InvixiumHttpListener.OnHeartBeatDataReceived += heartBeatHandler;
-                    InvixiumHttpListener?.Start();
-                    // A period of -1 makes this a one-shot timer that fires once after
-                    // HeartbeatPeriodMs.
-                    _connectionCheckerTimer = new Timer(ProcessHeartBeats, "", HeartbeatPeriodMs, -1);
+                    InvixiumHttpHeartbeatListener.OnRalronexHeartbeatEventReceived += heartBeatHandler;
+                    InvixiumHttpHeartbeatListener?.Start();
+                    _biometricDeviceSdkSubscription = InvixiumHttpHeartbeatListener;
+                    // The queue is drained every HeartbeatPeriodMs, one heartbeat per pass.
+                    EventHeartbeatQueueProcessTimer = new NonReEntrantTimer(ProcessHeartBeats, "", HeartbeatPeriodMs, HeartbeatPeriodMs);
                     DataProcessingManager.RegisterDataProcessingManager(MessageTimeoutMs, HeartbeatPeriodMs);
                 }
             }

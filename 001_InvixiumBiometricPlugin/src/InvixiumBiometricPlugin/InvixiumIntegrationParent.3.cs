@@ -42,83 +42,83 @@ namespace InvixiumBiometricPlugin
 
                     // Throws InvalidCastException when the queued item carries anything other than
                     // a transaction log; the catch below logs it and the item is not processed.
-                    var transLog = (IXMTransLogData)ixm.Data;
+                    var transLog = (IXMTransLogData)ixm.TransLogData;
                     // ToUniversalTime treats a DeviceTime of Unspecified kind as local time, so
                     // the device clock is assumed to share this host's time zone before the value
                     // is expressed as a local offset.
                     DateTimeOffset localTime = new DateTimeOffset(
-                        transLog.DeviceTime
+                        transLog.DateValue()
                             .ToUniversalTime()).ToLocalTime();
                     logger.LogMessage(IR_LogLevel.Warning, $"{nameof(InvixiumIntegrationParent)}.{nameof(ProcessPendingTransactions)} Received heartbeat {ixm} DeviceTime:{localTime}");
                     // Several cache entries may share an interface id; the last match in the
                     // cache's enumeration order is used.
                     var byInterfaceId = deviceCache.Values.Where(x =>
-                            x.interfaceInfo.InterfaceId == ixm.InterfaceId)
+                            MatchesIxm(ixm, x))
                         .LastOrDefault();
                     // A null interfaceInfo on the looked-up entry is the signal that the event
                     // came from a reader not registered in the cache.
-                    if (byInterfaceId.interfaceInfo != null)
+                    if (byInterfaceId.device != null)
                     {
-                        TransactionLogEvent txEvent = transLog.EventType;
+                        TransactionLogEvent txEvent = transLog.EventValue();
 
                         // The two denial branches append EventId and Reason decoded from EventID;
                         // the other branches report only the event and its user fields.
-                        if (txEvent == TransactionLogEvent.Door_Access_Access_Denied)
+                        if (txEvent == TransactionLogEvent.VerifyFail)
                         {
-                            var keyvalue = transLog.EventID.ToString().EventIdWithReason();
-                            SetValueForProperty(logger, byInterfaceId.interfaceInfo, byInterfaceId.interfaceInfo.InterfaceCommonId, transLog.ControllerId.ToString(), $"{txEvent} TransactionId:{transLog.TransactionId} UserId:{transLog.UserId} UserName:{transLog.UserName} AuthenticationMode:{transLog.AuthenticationMode} DeviceTime:{transLog.DeviceTime} EventId:{keyvalue.Item1} Reason:{keyvalue.Item2}", Transitions.AccessDenied, localTime);
+                            var keyvalue = transLog.ErrorCode.ToString().EventIdWithReason();
+                            SetValueForProperty(logger, byInterfaceId.device, byInterfaceId.device.ID, transLog.DeviceSerialNumber.ToString(), $"{txEvent} TransactionId:{transLog.Id} UserId:{transLog.UserId} UserName:{transLog.UserName} AuthenticationMode:{transLog.DeviceMode} DeviceTime:{transLog.DateValue()} EventId:{keyvalue.Item1} Reason:{keyvalue.Item2}", Transitions.AccessDenied, localTime);
                         }
-                        else if (txEvent == TransactionLogEvent.Door_Entered)
+                        else if (txEvent == TransactionLogEvent.VerifySuccess)
                         {
-                            SetValueForProperty(logger, byInterfaceId.interfaceInfo, byInterfaceId.interfaceInfo.InterfaceCommonId, transLog.ControllerId.ToString(), $"{txEvent} TransactionId:{transLog.TransactionId} UserId:{transLog.UserId} UserName:{transLog.UserName} AuthenticationMode:{transLog.AuthenticationMode} DeviceTime:{transLog.DeviceTime}", Transitions.AccessGranted, localTime);
+                            SetValueForProperty(logger, byInterfaceId.device, byInterfaceId.device.ID, transLog.DeviceSerialNumber.ToString(), $"{txEvent} TransactionId:{transLog.Id} UserId:{transLog.UserId} UserName:{transLog.UserName} AuthenticationMode:{transLog.DeviceMode} DeviceTime:{transLog.DateValue()}", Transitions.AccessGranted, localTime);
                         }
-                        else if (txEvent == TransactionLogEvent.Door_Access_Granted_Trigger_Unlock)
+                        else if (txEvent == TransactionLogEvent.IdentifySuccess)
                         {
-                            SetValueForProperty(logger, byInterfaceId.interfaceInfo, byInterfaceId.interfaceInfo.InterfaceCommonId, transLog.ControllerId.ToString(), $"{txEvent} TransactionId:{transLog.TransactionId} UserId:{transLog.UserId} UserName:{transLog.UserName} AuthenticationMode:{transLog.AuthenticationMode} DeviceTime:{transLog.DeviceTime}", Transitions.AccessGranted, localTime);
+                            SetValueForProperty(logger, byInterfaceId.device, byInterfaceId.device.ID, transLog.DeviceSerialNumber.ToString(), $"{txEvent} TransactionId:{transLog.Id} UserId:{transLog.UserId} UserName:{transLog.UserName} AuthenticationMode:{transLog.DeviceMode} DeviceTime:{transLog.DateValue()}", Transitions.AccessGranted, localTime);
                         }
-                        else if (txEvent == TransactionLogEvent.Door_Access_Denied_Has_No_Access_Rights)
+                        else if (txEvent == TransactionLogEvent.IdentifyFail)
                         {
-                            var keyvalue = transLog.EventID.ToString().EventIdWithReason();
-                            SetValueForProperty(logger, byInterfaceId.interfaceInfo, byInterfaceId.interfaceInfo.InterfaceCommonId, transLog.ControllerId.ToString(), $"{txEvent} TransactionId:{transLog.TransactionId} UserId:{transLog.UserId} UserName:{transLog.UserName} AuthenticationMode:{transLog.AuthenticationMode} DeviceTime:{transLog.DeviceTime} EventId:{keyvalue.Item1} Reason:{keyvalue.Item2}", Transitions.AccessDenied, localTime);
+                            var keyvalue = transLog.ErrorCode.ToString().EventIdWithReason();
+                            SetValueForProperty(logger, byInterfaceId.device, byInterfaceId.device.ID, transLog.DeviceSerialNumber.ToString(), $"{txEvent} TransactionId:{transLog.Id} UserId:{transLog.UserId} UserName:{transLog.UserName} AuthenticationMode:{transLog.DeviceMode} DeviceTime:{transLog.DateValue()} EventId:{keyvalue.Item1} Reason:{keyvalue.Item2}", Transitions.AccessDenied, localTime);
                         }
-                        else if (txEvent == TransactionLogEvent.System_IN1_Input_Triggered || txEvent == TransactionLogEvent.System_IN2_Input_Triggered)
+                        else if (txEvent == TransactionLogEvent.SPIOInput0 || txEvent == TransactionLogEvent.SPIOInput1)
                         {
-                            SetValueForProperty(logger, byInterfaceId.interfaceInfo, byInterfaceId.interfaceInfo.InterfaceCommonId, transLog.ControllerId.ToString(), $"{txEvent} TransactionId:{transLog.TransactionId} UserId:{transLog.UserId} UserName:{transLog.UserName} AuthenticationMode:{transLog.AuthenticationMode} DeviceTime:{transLog.DeviceTime}", Transitions.InputActivated, localTime);
+                            SetValueForProperty(logger, byInterfaceId.device, byInterfaceId.device.ID, transLog.DeviceSerialNumber.ToString(), $"{txEvent} TransactionId:{transLog.Id} UserId:{transLog.UserId} UserName:{transLog.UserName} AuthenticationMode:{transLog.DeviceMode} DeviceTime:{transLog.DateValue()}", Transitions.InputActivated, localTime);
                         }
-                        else if (txEvent == TransactionLogEvent.Door_Forced_Open || txEvent == TransactionLogEvent.Door_Held_Open || txEvent == TransactionLogEvent.Door_Tampered || txEvent == TransactionLogEvent.System_Tamper_Alarm)
+                        else if (txEvent == TransactionLogEvent.DoorForceOpen || txEvent == TransactionLogEvent.DoorOpenTimeStart || txEvent == TransactionLogEvent.AlarmDetectedAntishock || txEvent == TransactionLogEvent.AlarmDetectedFire)
                         {
-                            SetValueForProperty(logger, byInterfaceId.interfaceInfo, byInterfaceId.interfaceInfo.InterfaceCommonId, transLog.ControllerId.ToString(), $"{txEvent} TransactionId:{transLog.TransactionId} UserId:{transLog.UserId} UserName:{transLog.UserName} AuthenticationMode:{transLog.AuthenticationMode} DeviceTime:{transLog.DeviceTime}", Transitions.DoorForced, localTime);
+                            SetValueForProperty(logger, byInterfaceId.device, byInterfaceId.device.ID, transLog.DeviceSerialNumber.ToString(), $"{txEvent} TransactionId:{transLog.Id} UserId:{transLog.UserId} UserName:{transLog.UserName} AuthenticationMode:{transLog.DeviceMode} DeviceTime:{transLog.DateValue()}", Transitions.DoorForced, localTime);
                         }
-                        else if (txEvent == TransactionLogEvent.Door_Time_Schedule_FirstCard_Has_Rights || txEvent == TransactionLogEvent.Door_Output_Group_Change || txEvent == TransactionLogEvent.Door_Output_Pulsed || txEvent == TransactionLogEvent.Door_Output_Pulsed_Extend)
+                        else if (txEvent == TransactionLogEvent.DoorStartDOS || txEvent == TransactionLogEvent.DoorOpen || txEvent == TransactionLogEvent.DoorExit || txEvent == TransactionLogEvent.DoorOpenLog)
                         {
-                            SetValueForProperty(logger, byInterfaceId.interfaceInfo, byInterfaceId.interfaceInfo.InterfaceCommonId, transLog.ControllerId.ToString(), $"{txEvent} DeviceTime:{transLog.DeviceTime}", Transitions.DoorUnlocked, localTime);
+                            SetValueForProperty(logger, byInterfaceId.device, byInterfaceId.device.ID, transLog.DeviceSerialNumber.ToString(), $"{txEvent} DeviceTime:{transLog.DateValue()}", Transitions.DoorUnlocked, localTime);
                         }
-                        else if (txEvent == TransactionLogEvent.System_Card_Enroll)
+                        else if (txEvent == TransactionLogEvent.SmartCardStore)
                         {
-                            SetValueForProperty(logger, byInterfaceId.interfaceInfo, byInterfaceId.interfaceInfo.InterfaceCommonId, transLog.ControllerId.ToString(), txEvent.ToString(), Transitions.CardEnrolled, localTime);
+                            SetValueForProperty(logger, byInterfaceId.device, byInterfaceId.device.ID, transLog.DeviceSerialNumber.ToString(), txEvent.ToString(), Transitions.CardEnrolled, localTime);
                         }
-                        else if (txEvent == TransactionLogEvent.System_Switch_To_Biometric_Scanning)
+                        else if (txEvent == TransactionLogEvent.AntishockDisable)
                         {
-                            SetValueForProperty(logger, byInterfaceId.interfaceInfo, byInterfaceId.interfaceInfo.InterfaceCommonId, transLog.ControllerId.ToString(), txEvent.ToString(), Transitions.BiometricScanningSelected, localTime);
+                            SetValueForProperty(logger, byInterfaceId.device, byInterfaceId.device.ID, transLog.DeviceSerialNumber.ToString(), txEvent.ToString(), Transitions.BiometricScanningSelected, localTime);
                         }
-                        else if (txEvent == TransactionLogEvent.System_Switch_To_Card_Scanning)
+                        else if (txEvent == TransactionLogEvent.FireAlarmDisable)
                         {
-                            SetValueForProperty(logger, byInterfaceId.interfaceInfo, byInterfaceId.interfaceInfo.InterfaceCommonId, transLog.ControllerId.ToString(), txEvent.ToString(), Transitions.CardScanningSelected, localTime);
+                            SetValueForProperty(logger, byInterfaceId.device, byInterfaceId.device.ID, transLog.DeviceSerialNumber.ToString(), txEvent.ToString(), Transitions.CardScanningSelected, localTime);
                         }
-                        else if (txEvent == TransactionLogEvent.System_Armed)
+                        else if (txEvent == TransactionLogEvent.AntishockEnable)
                         {
-                            SetValueForProperty(logger, byInterfaceId.interfaceInfo, byInterfaceId.interfaceInfo.InterfaceCommonId, transLog.ControllerId.ToString(), txEvent.ToString(), Transitions.AreaArmed, localTime);
+                            SetValueForProperty(logger, byInterfaceId.device, byInterfaceId.device.ID, transLog.DeviceSerialNumber.ToString(), txEvent.ToString(), Transitions.AreaArmed, localTime);
                         }
                         else
                         {
-                            SetValueForProperty(logger, byInterfaceId.interfaceInfo, byInterfaceId.interfaceInfo.InterfaceCommonId, transLog.ControllerId.ToString(), txEvent.ToString(), Transitions.GenericEvent, localTime); //Generic Event for Device
+                            SetValueForProperty(logger, byInterfaceId.device, byInterfaceId.device.ID, transLog.DeviceSerialNumber.ToString(), txEvent.ToString(), Transitions.GenericEvent, localTime); //Generic Event for Device
                         }
 
                         // An EventID of zero has no reason to decode, so the reason line is logged
                         // only for non-zero ids.
-                        if (transLog.EventID != 0)
+                        if (transLog.ErrorCode != 0)
                         {
-                            var eventReason = transLog.EventID.ToString().EventIdWithReason();
+                            var eventReason = transLog.ErrorCode.ToString().EventIdWithReason();
 
                             logger.LogMessage(IR_LogLevel.Info,
                                 $"Id:{eventReason.Item1} Reason:{eventReason.Item2}");
@@ -126,7 +126,7 @@ namespace InvixiumBiometricPlugin
                     }
                     else
                     {
-                        logger.LogMessage(IR_LogLevel.Debug, $"Device not registered with Integriti : {(ixm?.Data as IXMTransLogData)?.ToString()}");
+                        logger.LogMessage(IR_LogLevel.Debug, $"Device not registered with Integriti : {(ixm?.TransLogData)?.ToString()}");
                         // Lists the cached interface ids so the unknown reader's id can be
                         // compared against them in the log.
                         logger.LogMessage(IR_LogLevel.Debug, $"No biometric devices found by that id. InterfaceIds:{string.Join(",", deviceCache?.Keys)}");

@@ -72,14 +72,14 @@ namespace InvixiumBiometricPlugin
                                 int batteryLevel = int.Parse(biometricsDevice?.DeviceHealth?.BatteryLevel ?? "0");
                                 // This is the minutes between the stored status time and lastSeen.
                                 // For example, a stored 10:05 and a lastSeen of 10:02 give 3.
-                                var since = (existingMessage.dateTime.Subtract(v.Value.lastSeen)).TotalMinutes;
+                                var since = (existingMessage.dateTime.Subtract(v.Value.timestamp)).TotalMinutes;
                                 string messageStr = "";
                                 if (GetDeviceConfiguration(v.Value.device).IsConnectedToServer)
                                 {
                                     messageStr = $" To server: {GetDeviceConfiguration(v.Value.device).ServerAddress}";
                                 }
 
-                                logger.Log(IR.Logging.LogLevel.Debug, $" {GetType().Name}:HandleHeartBeatLogs | Device came across again since={since} | lastSeen={v.Value.lastSeen} | hbCheckRecord.dateTime={existingMessage.dateTime} | seenBefore={existingMessage.seenBefore}. {messageStr}");
+                                logger.Log(IR.Logging.LogLevel.Debug, $" {GetType().Name}:HandleHeartBeatLogs | Device came across again since={since} | lastSeen={v.Value.timestamp} | hbCheckRecord.dateTime={existingMessage.dateTime} | seenBefore={existingMessage.seenBefore}. {messageStr}");
 
                                 // && binds tighter than ||, so this reads (battery present and
                                 // since > 1) or since < 1. A since of exactly 1 logs nothing.
@@ -152,7 +152,7 @@ namespace InvixiumBiometricPlugin
                 {
                     logger.Log(IR.Logging.LogLevel.Debug, $"{GetType().Name}:RefreshConfigurationData = Starting to refresh configuration data for {GetType().Name}");
 
-                    if (parent == null)
+                    if (IntegritiAPI == null)
                     {
                         logger.Log(IR.Logging.LogLevel.Error, $"{GetType().Name}:RefreshConfigurationData = RefreshConfigurationData parent is null");
                         return;
@@ -163,7 +163,7 @@ namespace InvixiumBiometricPlugin
                     var lastHeartbeatCheckResponseItems = deviceCache.Keys.ToList();
 
                     List<Guid> integriDevicesLastHeartbeatsHandled = new List<Guid>();
-                    using (var session = parent.IntegritySdk.SdkSessionClient.CreateSession())
+                    using (var session = ApiSessionFactory.Create(IntegritiAPI))
                     {
                         try
                         {

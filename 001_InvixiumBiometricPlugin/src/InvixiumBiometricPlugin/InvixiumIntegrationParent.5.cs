@@ -82,13 +82,13 @@ namespace InvixiumBiometricPlugin
             {
                 // The query is deferred, so each Count, Any and LastOrDefault below re-reads the
                 // cache and DateTime.Now and may see a different set.
-                var activeUnits = deviceCache.Values.Where(x => DateTime.Now.Subtract(x.LastMessageTime).TotalSeconds <= 60);
-                logger?.Write(LogLevel.Debug, $"{nameof(InvixiumIntegrationParent)}.{nameof(ReportStaleDevices)}: Active units: {activeUnits?.Count()} Available units: {string.Join(", ", activeUnits?.Select(unit => $"{unit.Device}"))}");
+                var activeUnits = deviceCache.Values.Where(x => DateTime.Now.Subtract(x.timestamp).TotalSeconds <= 60);
+                logger?.Write(LogLevel.Debug, $"{nameof(InvixiumIntegrationParent)}.{nameof(ReportStaleDevices)}: Active units: {activeUnits?.Count()} Available units: {string.Join(", ", activeUnits?.Select(unit => $"{unit.device}"))}");
                 if (activeUnits != null)
                 {
-                    if (activeUnits.Count() > 0 && activeUnits.Any(x => x.Device.Id == deviceInfo.Id))
+                    if (activeUnits.Count() > 0 && activeUnits.Any(x => x.device.Id == deviceInfo.Id))
                     {
-                        logger?.Write(LogLevel.Debug, $"{nameof(InvixiumIntegrationParent)}.{nameof(ReportStaleDevices)}: Unit is active due to recent messaging. LastMessage={activeUnits.LastOrDefault(x => x.Device.Id == deviceInfo.Id).LastMessageTime}");
+                        logger?.Write(LogLevel.Debug, $"{nameof(InvixiumIntegrationParent)}.{nameof(ReportStaleDevices)}: Unit is active due to recent messaging. LastMessage={activeUnits.LastOrDefault(x => x.device.Id == deviceInfo.Id).timestamp}");
                         IntegrationUtilities.SetStatus(logger, deviceInfo.Id, DeviceState.Online, "Unit was already active");
                         return true;
                     }

@@ -36,18 +36,18 @@ namespace InvixiumBiometricPlugin
                   StringTable.ReadString(10527),
                   StringTable.ReadString(17777),
                   deviceInfo != null,
-                  !string.IsNullOrEmpty(GetDeviceConfiguration(deviceInfo)?.InvixiumEndPointDeviceNumber)
+                  !string.IsNullOrEmpty(GetDeviceConfiguration(deviceInfo)?.IpAddress)
                 );
 
                 InstanceHolder0402.Write(log, level, message);
                 if (deviceInfo != null
                     &&
-                    !String.IsNullOrEmpty(GetDeviceConfiguration(deviceInfo)?.InvixiumEndPointDeviceNumber)
+                    !String.IsNullOrEmpty(GetDeviceConfiguration(deviceInfo)?.IpAddress)
                    )
                 {
                     // TryAdd returns false when the InstanceId is already tracked. The stored
                     // timestamp is the time of first tracking and is not refreshed by later calls.
-                    bool isAdded = this.deviceCache.TryAdd
+                    bool isAdded = deviceCache.TryAdd
                     (
                         deviceInfo.InstanceId,
                         (
@@ -61,7 +61,7 @@ namespace InvixiumBiometricPlugin
 
                     if (!isAdded)
                     {
-                        bool isFound = this.deviceCache.TryGetValue
+                        bool isFound = deviceCache.TryGetValue
                         (
                             deviceInfo.InstanceId,
                             out (DeviceInfo Item1, DateTime Item2) mappedItem
@@ -81,16 +81,16 @@ namespace InvixiumBiometricPlugin
                                 // difference marks the device as changed.
                                 if
                                 (
-                                    GetDeviceConfiguration(mappedItem.Item1)?.DeviceNumber == GetDeviceConfiguration(deviceInfo)?.DeviceNumber
+                                    GetDeviceConfiguration(mappedItem.Item1)?.OSDPAddress == GetDeviceConfiguration(deviceInfo)?.OSDPAddress
                                     && GetDeviceConfiguration(mappedItem.Item1)?.TeminateEndpointWhenDeviceOffline == GetDeviceConfiguration(deviceInfo)?.TeminateEndpointWhenDeviceOffline
-                                    && this.connectionSettings.IpAddress == def?.ConnectionSettings.IpAddress
-                                    && this.connectionSettings.Port == def?.ConnectionSettings.Port
-                                    && this.endpointSettings.IpAddress == def?.EndpointSettings.IpAddress
-                                    && this.endpointSettings.Port == def.EndpointSettings.Port
-                                    && CurrentLogLevel == def.LogLevel
+                                    && this.connectionSettings.Hostname == def?.WebhooksListenerSettingsInIntegriti.Hostname
+                                    && this.connectionSettings.Port == def?.WebhooksListenerSettingsInIntegriti.Port
+                                    && this.endpointSettings.Hostname == def?.WebhooksHeartbeatListenerSettingsInIntegriti.Hostname
+                                    && this.endpointSettings.Port == def.WebhooksHeartbeatListenerSettingsInIntegriti.Port
+                                    && LogVerbosity == def.LogVerbosity
                                 )
                                 {
-                                    SerializedIntegritiObjectRef<CardTemplate> nonNullRef = CurrentCardTemplate;
+                                    SerializedIntegritiObjectRef<CardTemplate> nonNullRef = QrCodeCardTemplate;
                                     object mappedDefCardOne = null;
                                     if (nonNullRef != null)
                                     {
@@ -99,7 +99,7 @@ namespace InvixiumBiometricPlugin
                                     object defCardOne = null;
                                     if (def != null)
                                     {
-                                        SerializedIntegritiObjectRef<CardTemplate> nonNullRefTwo = def.CardTemplate;
+                                        SerializedIntegritiObjectRef<CardTemplate> nonNullRefTwo = def.QrCodeCardTemplate;
                                         if (nonNullRefTwo != null)
                                         {
                                             defCardOne = nonNullRefTwo.Value;
@@ -144,7 +144,7 @@ namespace InvixiumBiometricPlugin
                             StringTable.ReadString(10527),
                             StringTable.ReadString(17777),
                             deviceInfo != null,
-                            GetDeviceConfiguration(deviceInfo)?.InvixiumEndPointDeviceNumber
+                            GetDeviceConfiguration(deviceInfo)?.IpAddress
                             );
                         array[1] = string.Format(
                             StringTable.ReadString(17986),
@@ -156,31 +156,31 @@ namespace InvixiumBiometricPlugin
                             "- mapped data vs morphed data - existing: [DevNum: {0} AntiDsarm: {1} Domain: {2} HoldDuration {3} DomainName: {4}]",
                             new object[]
                             {
-                                GetDeviceConfiguration(mappedItem.Item1)?.DeviceNumber != GetDeviceConfiguration(deviceInfo)?.DeviceNumber,
-                                def?.ConnectionSettings?.IpAddress,
-                                def?.ConnectionSettings?.Port,
-                                def?.EndpointSettings?.IpAddress,
-                                def?.EndpointSettings?.Port
+                                GetDeviceConfiguration(mappedItem.Item1)?.OSDPAddress != GetDeviceConfiguration(deviceInfo)?.OSDPAddress,
+                                def?.WebhooksListenerSettingsInIntegriti?.Hostname,
+                                def?.WebhooksListenerSettingsInIntegriti?.Port,
+                                def?.WebhooksHeartbeatListenerSettingsInIntegriti?.Hostname,
+                                def?.WebhooksHeartbeatListenerSettingsInIntegriti?.Port
                             });
                         array[3] = string.Format(
                             "- mapped data vs morphed data - morphedDef: [DevNum: {0} CardTemp: {1} InvixCardTemp: {2} IntegrCardTemp {3} InvixCardTemp: {4}]",
                             new object[]
                             {
-                                GetDeviceConfiguration(mappedItem.Item1)?.DeviceNumber != GetDeviceConfiguration(deviceInfo)?.DeviceNumber,
-                                def?.ConnectionSettings?.IpAddress,
-                                def?.ConnectionSettings?.Port,
-                                def?.EndpointSettings?.IpAddress,
-                                def?.EndpointSettings?.Port
+                                GetDeviceConfiguration(mappedItem.Item1)?.OSDPAddress != GetDeviceConfiguration(deviceInfo)?.OSDPAddress,
+                                def?.WebhooksListenerSettingsInIntegriti?.Hostname,
+                                def?.WebhooksListenerSettingsInIntegriti?.Port,
+                                def?.WebhooksHeartbeatListenerSettingsInIntegriti?.Hostname,
+                                def?.WebhooksHeartbeatListenerSettingsInIntegriti?.Port
                             });
                         array[4] = string.Format("- mapped data vs morphed data - existingDateTime: [DateTime: {0}]", existingDefAsDevice.IsConnected);
                         array[5] = "----------------------------------------------------------";
                         array[6] = deviceInfo?.Name;
                         array[7] = StringTable.ReadString(18458);
-                        array[8] = GetDeviceConfiguration(deviceInfo)?.InvixiumDeviceId;
+                        array[8] = GetDeviceConfiguration(deviceInfo)?.ReaderSerial;
                         array[9] = "----------------------------------------------------------";
                         array[10] = mappedItem.Item1?.Name;
                         array[11] = StringTable.ReadString(18458);
-                        array[12] = GetDeviceConfiguration(mappedItem.Item1)?.InvixiumDeviceId;
+                        array[12] = GetDeviceConfiguration(mappedItem.Item1)?.ReaderSerial;
                         InstanceHolder0402.Write(detailLog, detailLevel, string.Concat(array));
                         // Remaps when settings differ, the cached item is null, or the device is
                         // not recorded as connected.
@@ -246,20 +246,20 @@ namespace InvixiumBiometricPlugin
                     // comparison pinned to old settings.
                     if ((isAdded || isMapped) && def != null)
                     {
-                        this.connectionSettings = def.ConnectionSettings;
-                        this.endpointSettings = def.EndpointSettings;
-                        CurrentLogLevel = def.LogLevel;
-                        CurrentCardTemplate = def.CardTemplate;
+                        this.connectionSettings = def.WebhooksListenerSettingsInIntegriti;
+                        this.endpointSettings = def.WebhooksHeartbeatListenerSettingsInIntegriti;
+                        LogVerbosity = def.LogVerbosity;
+                        QrCodeCardTemplate = def.QrCodeCardTemplate;
                         // A new logger is created so def.LogLevel takes effect. It is handed to
                         // both listeners so they log at the same level as this class.
-                        this.logger = new LoggingOracle(StringTable.ReadString(11386), LogFolder, def.LogLevel);
+                        this.logger = new LoggingOracle(StringTable.ReadString(11386), LogFolder, (LogLevel)def.LogVerbosity);
 
-                        InvixiumHttpListener connectionListener = this.ConnectionListener;
+                        InvixiumHttpListener connectionListener = this.InvixiumHttpListener;
                         if (connectionListener != null)
                         {
                             connectionListener.Logger = this.logger;
                         }
-                        InvixiumHttpListener endpointListener = this.EndpointListener;
+                        InvixiumHttpListener endpointListener = this.InvixiumHttpHeartbeatListener;
                         if (endpointListener != null)
                         {
                             endpointListener.Logger = this.logger;
@@ -275,11 +275,11 @@ namespace InvixiumBiometricPlugin
                     // starts with it. A new token source is created only when none exists or the
                     // current one has not been cancelled. A cancelled source is left in place and
                     // processing is not restarted.
-                    if (this.deviceCache != null && this.deviceCache.Count == 1)
+                    if (deviceCache != null && deviceCache.Count == 1)
                     {
-                        if (this.EventProcessingCancellation == null || !this.EventProcessingCancellation.IsCancellationRequested)
+                        if (this.CancellationTokenSource == null || !this.CancellationTokenSource.IsCancellationRequested)
                         {
-                            this.EventProcessingCancellation = new CancellationTokenSource();
+                            this.CancellationTokenSource = new CancellationTokenSource();
                             StartEventProcessing();
                         }
                     }
@@ -295,7 +295,7 @@ namespace InvixiumBiometricPlugin
                     // Users and device identifiers are refreshed only when no child refresh is in
                     // progress. Otherwise the skip is logged and the next update gets another
                     // chance.
-                    if (refreshState == RefreshChildDevicesOperationState.NotStarted || refreshState == RefreshChildDevicesOperationState.Completed)
+                    if (refreshState == RefreshChildDevicesOperationState.None || refreshState == RefreshChildDevicesOperationState.Completed)
                     {
                         CompleteUsersRefresh(deviceInfo);
                         RefreshDeviceIds();
@@ -327,17 +327,17 @@ namespace InvixiumBiometricPlugin
                         // The collection is reported online only when both IP addresses and both
                         // ports parse. address and port are reused, and only the success of each
                         // parse matters. CollectionSystemData is replaced only in that case.
-                        if (IPAddress.TryParse(def.ConnectionSettings?.IpAddress, out IPAddress address)
-                            && int.TryParse(def.ConnectionSettings?.Port, out int port)
-                            && IPAddress.TryParse(def.EndpointSettings?.IpAddress, out address)
-                            && int.TryParse(def.EndpointSettings?.Port, out port))
+                        if (IPAddress.TryParse(def.WebhooksListenerSettingsInIntegriti?.Hostname, out IPAddress address)
+                            && int.TryParse(def.WebhooksListenerSettingsInIntegriti?.Port, out int port)
+                            && IPAddress.TryParse(def.WebhooksHeartbeatListenerSettingsInIntegriti?.Hostname, out address)
+                            && int.TryParse(def.WebhooksHeartbeatListenerSettingsInIntegriti?.Port, out port))
                         {
                             this.CollectionSystemData = def;
-                            UpdateDeviceState(this.logger, deviceInfo.InstanceId, DeviceState.Online, CreateStateMessage(StringTable.ReadString(19000)));
+                            LoggingOracle.UpdateDeviceState(this.logger, deviceInfo.InstanceId, DeviceState.Online, LocalisableMessage.Create(StringTable.ReadString(19000)));
                         }
                         else
                         {
-                            UpdateDeviceState(this.logger, deviceInfo.InstanceId, DeviceState.Offline, CreateStateMessage(StringTable.ReadString(19053)));
+                            LoggingOracle.UpdateDeviceState(this.logger, deviceInfo.InstanceId, DeviceState.Offline, LocalisableMessage.Create(StringTable.ReadString(19053)));
                         }
                         // Card formats reload whenever def is present, whether the settings were
                         // valid or not.
@@ -348,9 +348,9 @@ namespace InvixiumBiometricPlugin
                 {
                     // A reader without an endpoint device number cannot be tracked, so it is
                     // marked offline. A reader that has one is handled by the first branch.
-                    if (string.IsNullOrEmpty(GetDeviceConfiguration(deviceInfo)?.InvixiumEndPointDeviceNumber))
+                    if (string.IsNullOrEmpty(GetDeviceConfiguration(deviceInfo)?.IpAddress))
                     {
-                        UpdateDeviceState(this.logger, deviceInfo.InstanceId, DeviceState.Offline, CreateStateMessage(StringTable.ReadString(19174)));
+                        LoggingOracle.UpdateDeviceState(this.logger, deviceInfo.InstanceId, DeviceState.Offline, LocalisableMessage.Create(StringTable.ReadString(19174)));
                     }
                 }
             } catch (Exception ex)

@@ -3,10 +3,8 @@ using IR.Integriti.DbObjects;
 using static IR.Integriti.Integration.Interface.InterfaceTypes;
 using IR.Logging;
 using IR.ORM;
-using InvixiumBiometricPlugin.JSONParser.Users;
 using InvixiumBiometricPlugin.Models;
 using InvixiumBiometricPlugin.Models.BiometricsSDK;
-using InvixiumBiometricPlugin.Models.RestAPIs;
 using IR.Util;
 using JalviTix.Business.SDK;
 using JalviTix.Business.SDK.Commands;
@@ -16,6 +14,7 @@ using System;
 using System.Collections.Concurrent;
 using System.Globalization;
 using System.Reflection;
+using Invixium.Integration;
 using IR.Integriti.Common;
 
 namespace InvixiumBiometricPlugin
@@ -38,13 +37,13 @@ namespace InvixiumBiometricPlugin
 
                 // A pairing string that does not yield usable system data leaves deviceData null,
                 // and nothing is sent to the device.
-                deviceData = DeviceUtils.SystemDataCheck(SerializeHelper.DeserializeItem<InvixiumSystemData>(deviceInstanceInfo.DevicePairingInfo));
+                deviceData = SerializeHelper.DeserializeItem<InvixiumSystemData>(deviceInstanceInfo.DevicePairingInfo)?.DeviceData;
 
                 if (deviceData != null)
                 {
                     logger.LogMessage(LogLevel.Info, $"Starting {this.GetType().Name}::{MethodBase.GetCurrentMethod().Name}():'{RefreshChildDevicesStatus}'");
 
-                    var deviceSdkConnection = FactoryInvixiumDeviceSdkConnection.GetInvixiumDeviceSdkConnection(logger, deviceData.MacAddress, deviceData.DeviceType.ToString(), SDKOperationNames.PushDataToDeviceViaPersistedConnection);
+                    var deviceSdkConnection = new InvixiumDeviceSdkConnection(logger, deviceData.IpAddress, deviceData.Port.ToString(), SDKOperationNames.PushDataToDeviceViaPersistedConnection);
 
                     // The inner try/finally guarantees the SDK connection is disposed even when
                     // mapping or sending throws. The outer catch still logs that exception.
@@ -53,7 +52,7 @@ namespace InvixiumBiometricPlugin
                         // The configuration must be mapped onto the connection before the command
                         // is sent, because the send uses that connection's state.
                         MapConfigurationToConnection(deviceData, deviceSdkConnection);
-                        DeviceUtils.SendSdkCommandToDevice(logger, deviceSdkConnection, deviceData);
+                        DeviceGroupHandlerFactory.CreateHandler(logger, deviceSdkConnection.DeviceTypeDetails.Item2).ApplyConfiguration(deviceSdkConnection, deviceData);
                     }
                     finally
                     {
@@ -65,7 +64,7 @@ namespace InvixiumBiometricPlugin
             catch (Exception ex)
             {
                 // Log an error if an exception occurs during the data sending process
-                logger.LogMessage(LogLevel.Error, $"Call failed in {this.GetType().Name}::{MethodBase.GetCurrentMethod().Name}() '{deviceData?.MacAddress}','{deviceData?.DeviceType}': {ex}");
+                logger.LogMessage(LogLevel.Error, $"Call failed in {this.GetType().Name}::{MethodBase.GetCurrentMethod().Name}() '{deviceData?.IpAddress}','{deviceData?.Port}': {ex}");
             }
         }
 
@@ -97,18 +96,18 @@ namespace InvixiumBiometricPlugin
             try
             {
                 // Extract the connection settings from updated master configuration settings
-                this.connectionSettings = DeviceUtils.CreateConnectionDataFromRoot(masterConfigSettings);
+                this.connectionSettings = masterConfigSettings.WebhooksListenerSettingsInIntegriti;
 
                 // Restart the HTTP listeners with the new settings
                 this.StartHttpListeners();
 
                 // Extract the endpoint settings from updated master configuration settings
-                this.endpointSettings = DeviceUtils.CreateEndpointDataFromRoot(masterConfigSettings);
+                this.endpointSettings = masterConfigSettings.WebhooksHeartbeatListenerSettingsInIntegriti;
 
                 this.Initialize();
 
                 // Retrieve employee list for user comparison on the SDK
-                this.RefreshChildDevices(MethodBase.GetCurrentMethod().Name);
+                this.StartBiometricEventListeners(MethodBase.GetCurrentMethod().Name);
             }
             catch (Exception ex)
             {
@@ -127,14 +126,14 @@ namespace InvixiumBiometricPlugin
                 // If the configuration is null, this throws and is caught below. The logger is
                 // then not rebuilt.
                 MasterDeviceDataHelper.UpdateMasterDeviceListInformation(masterConfigSettings.Devices);
-                InvixiumCacheHelper.UpdateCustomFields(masterConfigSettings.SystemSettings);
+                InvixiumCacheHelper.UpdateCustomFields(masterConfigSettings);
 
                 // Create a logger
-                logger = LoggingOracle.LoggingFactory(InvixiumBiometricPluginDescription.GUID, Guid.Empty, masterConfigSettings.SystemSettings);
+                logger = LoggingOracle.LoggingFactory(InvixiumBiometricPluginDescription.GUID, Guid.Empty, masterConfigSettings);
 
                 // Hand the new logger to the existing HTTP listeners
                 this.InvixiumHttpListener?.SetLogger(logger);
-                this.HeartbeatHttpListener?.SetLogger(logger);
+                this.InvixiumHttpHeartbeatListener?.SetLogger(logger);
             }
             catch (Exception ex)
             {
@@ -166,7 +165,7 @@ namespace InvixiumBiometricPlugin
                     var removeStatusSuccess = deviceStatusMap.TryRemove(deviceInstance.Guid, out var oldStatusItem);
 
                     // Log that we have removed an item
-                    logger.LogMessage(LogLevel.Debug, $"{this.GetType().Name}::{MethodBase.GetCurrentMethod().Name}(): removalSuccess: {removalSuccess} removeStatusSuccess: {removeStatusSuccess}, DeviceData: {GetDeviceConfiguration(deviceInstance)?.MacAddress}, InstanceGUID = {deviceInstance.Guid}");
+                    logger.LogMessage(LogLevel.Debug, $"{this.GetType().Name}::{MethodBase.GetCurrentMethod().Name}(): removalSuccess: {removalSuccess} removeStatusSuccess: {removeStatusSuccess}, DeviceData: {GetDeviceConfiguration(deviceInstance)?.ReaderMAC}, InstanceGUID = {deviceInstance.Guid}");
 
                     // If the number in the map is = 0 then shut everything down
                     if (deviceCache.Count == 0)
@@ -228,7 +227,7 @@ namespace InvixiumBiometricPlugin
                         NotificationStatus = false,
                         EntryOrder = default(EntryOrder)
                     };
-                    var unsubscribed = connection.SetSystemNotification(emptyNotification);
+                    var unsubscribed = connection.StoreSystemNotification(emptyNotification);
 
                     logger.LogMessage(LogLevel.Debug, $"{this.GetType().Name}::{MethodBase.GetCurrentMethod().Name}(): Un-Subscribed With Result: {unsubscribed}");
 
@@ -236,7 +235,7 @@ namespace InvixiumBiometricPlugin
                     return;
                 }
 
-                var currentNotification = connection.GetSystemNotification(false);
+                var currentNotification = connection.RetrieveSystemNotification(false);
                 // A subscription counts as current only if notifications are enabled and the URL
                 // matches exactly, including the trailing slash. A null reply from the device
                 // forces a resubscribe.
@@ -255,7 +254,7 @@ namespace InvixiumBiometricPlugin
                     };
                     // The result of the set call replaces the match flag, so a refused
                     // subscription leaves it false for the listener check below.
-                    currentNotificationMatches = connection.SetSystemNotification(notification);
+                    currentNotificationMatches = connection.StoreSystemNotification(notification);
 
                     logger.LogMessage(LogLevel.Debug, $"{this.GetType().Name}::{MethodBase.GetCurrentMethod().Name}(): Subscribed from URL: {listenerUrl} subscribed With Result: {currentNotificationMatches}");
                 }
@@ -295,7 +294,7 @@ namespace InvixiumBiometricPlugin
                 {
                     logger.LogMessage(LogLevel.Debug, "Clearing the heartbeat url");
 
-                    var cleared = connection.SetHeartBeatPollUrl(heartbeatUrl);
+                    var cleared = connection.SetIXMWebUrl(heartbeatUrl);
 
                     logger.LogMessage(LogLevel.Debug, $"{this.GetType().Name}::{MethodBase.GetCurrentMethod().Name}(): Heartbeat Url cleared With Result: {cleared}");
                     return;
@@ -303,19 +302,19 @@ namespace InvixiumBiometricPlugin
 
                 // This compares against the URL the connection last holds locally rather than
                 // querying the device, so the device is only written to when that URL differs.
-                bool heartbeatUrlSet = connection.CurrentHeartbeatPollUrl == heartbeatUrl;
+                bool heartbeatUrlSet = connection.RetrieveIXMWebUrl() == heartbeatUrl;
 
                 if (!heartbeatUrlSet)
                 {
                     logger.LogMessage(LogLevel.Debug, $"{this.GetType().Name}::{MethodBase.GetCurrentMethod().Name}(): We need to subscribe to new url: {heartbeatUrl}");
 
-                    heartbeatUrlSet = connection.SetHeartBeatPollUrl(heartbeatUrl);
+                    heartbeatUrlSet = connection.SetIXMWebUrl(heartbeatUrl);
 
                     logger.LogMessage(LogLevel.Debug, $"{this.GetType().Name}::{MethodBase.GetCurrentMethod().Name}(): Subscribed from URL: {heartbeatUrl} subscribed With Result: {heartbeatUrlSet}");
                 }
 
                 // Restart the heartbeat listener unless it already listens on the expected subscription
-                if (this.HeartbeatHttpListener?.Subscription != $"http://+:{endpointSettings}/")
+                if (this.InvixiumHttpHeartbeatListener?.Subscription != $"http://+:{endpointSettings}/")
                 {
                     this.Initialize();
 

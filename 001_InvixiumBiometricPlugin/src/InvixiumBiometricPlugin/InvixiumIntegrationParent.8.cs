@@ -27,8 +27,8 @@ namespace InvixiumBiometricPlugin
 
                 // Cancel must come before Dispose, because cancelling a CancellationTokenSource
                 // that is already disposed throws ObjectDisposedException.
-                _cancelToken?.Cancel();
-                _cancelToken?.Dispose();
+                CancellationTokenSource?.Cancel();
+                CancellationTokenSource?.Dispose();
 
                 _timeSynch_timer = null;
 
@@ -63,8 +63,8 @@ namespace InvixiumBiometricPlugin
             // released.
             isDisposed = true;
 
-            _cancelToken?.Cancel();
-            _cancelToken?.Dispose();
+            CancellationTokenSource?.Cancel();
+            CancellationTokenSource?.Dispose();
 
             _timeSynch_timer = null;
 
@@ -87,21 +87,21 @@ namespace InvixiumBiometricPlugin
         /// </summary>
         private void UnsubscribeIxmEvents()
         {
-            if (MasterIntegration_Devices_IR_Integration_IntegrationMaster_UHFDevice_UHFDeviceSdkConnection != null)
+            if (InvixiumHttpListener != null)
             {
                 //UnSUbcribe to Unassociated UHF Card scan events
                 if (ixmReceived != null)
                 {
-                    MasterIntegration_Devices_IR_Integration_IntegrationMaster_UHFDevice_UHFDeviceSdkConnection.UhfCardScan -= ixmReceived;
+                    InvixiumHttpListener.OnRalronexEventReceived -= ixmReceived;
                     ixmReceived = null;
                 }
 
                 //Unsubscribe event handlers
-                MasterIntegration_Devices_IR_Integration_IntegrationMaster_UHFDevice_UHFDeviceSdkConnection.LogMessage -= GenericSdkConnection_LogMessage;
-                MasterIntegration_Devices_IR_Integration_IntegrationMaster_UHFDevice_UHFDeviceSdkConnection.EventMessage -= GenericSdkConnection_EventMessage;
+                InvixiumHttpListener.LogMessage -= GenericSdkConnection_LogMessage;
+                InvixiumHttpListener.EventMessage -= GenericSdkConnection_EventMessage;
 
                 // Dropping the reference is what makes a repeated call skip this block.
-                MasterIntegration_Devices_IR_Integration_IntegrationMaster_UHFDevice_UHFDeviceSdkConnection = null;
+                InvixiumHttpListener = null;
             }
 
             // The subscription is disposed separately from the connection, so it is released even
@@ -119,20 +119,20 @@ namespace InvixiumBiometricPlugin
         /// </summary>
         private void UnsubscribeHeartBeatEvents()
         {
-            if (MasterIntegration_Devices_IR_Integration_IntegrationMaster_BiometricDevice_BiometricDeviceSDKConnection != null)
+            if (InvixiumHttpHeartbeatListener != null)
             {
                 if (heartBeatHandler != null)
                 {
-                    MasterIntegration_Devices_IR_Integration_IntegrationMaster_BiometricDevice_BiometricDeviceSDKConnection.PushNotification_Heartbeat -= heartBeatHandler;
+                    InvixiumHttpHeartbeatListener.OnRalronexHeartbeatEventReceived -= heartBeatHandler;
                     heartBeatHandler = null;
 
                 }
 
                 //Unsubscribe event handlers
-                MasterIntegration_Devices_IR_Integration_IntegrationMaster_BiometricDevice_BiometricDeviceSDKConnection.LogMessage -= GenericSdkConnection_LogMessage;
-                MasterIntegration_Devices_IR_Integration_IntegrationMaster_BiometricDevice_BiometricDeviceSDKConnection.EventMessage -= GenericSdkConnection_EventMessage;
+                InvixiumHttpHeartbeatListener.LogMessage -= GenericSdkConnection_LogMessage;
+                InvixiumHttpHeartbeatListener.EventMessage -= GenericSdkConnection_EventMessage;
 
-                MasterIntegration_Devices_IR_Integration_IntegrationMaster_BiometricDevice_BiometricDeviceSDKConnection = null;
+                InvixiumHttpHeartbeatListener = null;
             }
 
             // Released whether or not the connection field above was set.
@@ -174,23 +174,23 @@ namespace InvixiumBiometricPlugin
             switch (baud)
             {
                 case IR.Integriti.DbObjects.BaudRate.baud2400:
-                    return JalviTix.Business.SDK.Data.BaudRate.Baud2400;
+                    return JalviTix.Business.SDK.Data.BaudRate.BR2400;
                 case IR.Integriti.DbObjects.BaudRate.baud4800:
-                    return JalviTix.Business.SDK.Data.BaudRate.Baud4800;
+                    return JalviTix.Business.SDK.Data.BaudRate.BR4800;
                 case IR.Integriti.DbObjects.BaudRate.baud9600:
-                    return JalviTix.Business.SDK.Data.BaudRate.Baud9600;
+                    return JalviTix.Business.SDK.Data.BaudRate.BR9600;
                 case IR.Integriti.DbObjects.BaudRate.baud19200:
-                    return JalviTix.Business.SDK.Data.BaudRate.Baud19200;
+                    return JalviTix.Business.SDK.Data.BaudRate.BR19200;
                 case IR.Integriti.DbObjects.BaudRate.baud38400:
-                    return JalviTix.Business.SDK.Data.BaudRate.Baud38400;
+                    return JalviTix.Business.SDK.Data.BaudRate.BR38400;
                 case IR.Integriti.DbObjects.BaudRate.baud57600:
-                    return JalviTix.Business.SDK.Data.BaudRate.Baud57600;
+                    return JalviTix.Business.SDK.Data.BaudRate.BR57600;
                 case IR.Integriti.DbObjects.BaudRate.baud115200:
-                    return JalviTix.Business.SDK.Data.BaudRate.Baud115200;
+                    return JalviTix.Business.SDK.Data.BaudRate.BR115200;
                 case IR.Integriti.DbObjects.BaudRate.baud230400:
-                    return JalviTix.Business.SDK.Data.BaudRate.Baud230400;
+                    return JalviTix.Business.SDK.Data.BaudRate.BR230400;
                 default:
-                    return JalviTix.Business.SDK.Data.BaudRate.Baud115200;
+                    return JalviTix.Business.SDK.Data.BaudRate.BR115200;
             }
         }
 
@@ -201,21 +201,21 @@ namespace InvixiumBiometricPlugin
         {
             switch (baud)
             {
-                case JalviTix.Business.SDK.Data.BaudRate.Baud2400:
+                case JalviTix.Business.SDK.Data.BaudRate.BR2400:
                     return IR.Integriti.DbObjects.BaudRate.baud2400;
-                case JalviTix.Business.SDK.Data.BaudRate.Baud4800:
+                case JalviTix.Business.SDK.Data.BaudRate.BR4800:
                     return IR.Integriti.DbObjects.BaudRate.baud4800;
-                case JalviTix.Business.SDK.Data.BaudRate.Baud9600:
+                case JalviTix.Business.SDK.Data.BaudRate.BR9600:
                     return IR.Integriti.DbObjects.BaudRate.baud9600;
-                case JalviTix.Business.SDK.Data.BaudRate.Baud19200:
+                case JalviTix.Business.SDK.Data.BaudRate.BR19200:
                     return IR.Integriti.DbObjects.BaudRate.baud19200;
-                case JalviTix.Business.SDK.Data.BaudRate.Baud38400:
+                case JalviTix.Business.SDK.Data.BaudRate.BR38400:
                     return IR.Integriti.DbObjects.BaudRate.baud38400;
-                case JalviTix.Business.SDK.Data.BaudRate.Baud57600:
+                case JalviTix.Business.SDK.Data.BaudRate.BR57600:
                     return IR.Integriti.DbObjects.BaudRate.baud57600;
-                case JalviTix.Business.SDK.Data.BaudRate.Baud115200:
+                case JalviTix.Business.SDK.Data.BaudRate.BR115200:
                     return IR.Integriti.DbObjects.BaudRate.baud115200;
-                case JalviTix.Business.SDK.Data.BaudRate.Baud230400:
+                case JalviTix.Business.SDK.Data.BaudRate.BR230400:
                     return IR.Integriti.DbObjects.BaudRate.baud230400;
                 default:
                     return IR.Integriti.DbObjects.BaudRate.baud115200;
@@ -230,11 +230,11 @@ namespace InvixiumBiometricPlugin
             switch (stopBits)
             {
                 case SerialStopBits.StopBits_1:
-                    return JalviTix.Business.SDK.Data.StopBits.One;
+                    return JalviTix.Business.SDK.Data.StopBits.OneBit;
                 case SerialStopBits.StopBits_2:
-                    return JalviTix.Business.SDK.Data.StopBits.Two;
+                    return JalviTix.Business.SDK.Data.StopBits.TwoBits;
                 default:
-                    return JalviTix.Business.SDK.Data.StopBits.One;
+                    return JalviTix.Business.SDK.Data.StopBits.OneBit;
             }
         }
 
@@ -243,9 +243,9 @@ namespace InvixiumBiometricPlugin
         {
             switch (stopBits)
             {
-                case JalviTix.Business.SDK.Data.StopBits.One:
+                case JalviTix.Business.SDK.Data.StopBits.OneBit:
                     return IR.Integriti.DbObjects.SerialStopBits.StopBits_1;
-                case JalviTix.Business.SDK.Data.StopBits.Two:
+                case JalviTix.Business.SDK.Data.StopBits.TwoBits:
                     return IR.Integriti.DbObjects.SerialStopBits.StopBits_2;
                 default:
                     return IR.Integriti.DbObjects.SerialStopBits.StopBits_1;
@@ -434,13 +434,13 @@ namespace InvixiumBiometricPlugin
             // cardTypeNames below.
             int errorStatus = -1;
             //Validate IP address
-            if (string.IsNullOrEmpty(deviceInfo.ipAddress)) //missing address
+            if (string.IsNullOrEmpty(deviceInfo.IpAddress)) //missing address
             {
                 errorStatus = (int)ErrorStatus.Invalid_Port;
             }
             else
             {
-                if (!System.Net.IPAddress.TryParse(deviceInfo.ipAddress, out _))
+                if (!System.Net.IPAddress.TryParse(deviceInfo.IpAddress, out _))
                 {
                     errorStatus = (int)ErrorStatus.Invalid_IP;
                 }
@@ -484,21 +484,21 @@ namespace InvixiumBiometricPlugin
             // A new properties object is built each time and replaces any earlier Associatedixm on
             // the connection. The values are copied as they are, with no conversion or validation.
             BasicDeviceProperties device = new BasicDeviceProperties();
-            device.IXM_PortNumber = deviceConfiguration.port;
-            device.IXM_PassCode = deviceConfiguration.passcode;
+            device.Port = deviceConfiguration.Port;
+            device.IXM_PassCode = deviceConfiguration.EncryptedReaderPassword;
             device.IXM_ComPort = deviceConfiguration.comPort;
-            device.IXM_BaudRate = deviceConfiguration.baudRate;
-            device.IXM_StopBits = deviceConfiguration.stopBits;
-            device.IXM_SerialMode = deviceConfiguration.serialMode;
-            device.IXM_ParityBits = deviceConfiguration.parityBits;
-            device.IXM_EnableOSDP = deviceConfiguration.enableOSDP;
-            device.IXM_EnableWiegand = deviceConfiguration.enableWiegand;
-            device.IXM_IpAddress = deviceConfiguration.ipAddress;
-            device.IXM_SerialNumber = deviceConfiguration.serialNumber;
+            device.IXM_BaudRate = deviceConfiguration.OSDPBaudRate;
+            device.IXM_StopBits = deviceConfiguration.OSDPStopbits;
+            device.IXM_SerialMode = deviceConfiguration.OSDPSerialMode;
+            device.IXM_ParityBits = deviceConfiguration.OSDPSerialParity;
+            device.IXM_EnableOSDP = deviceConfiguration.OSDPStatus;
+            device.IXM_EnableWiegand = deviceConfiguration.EnableWiegandInput;
+            device.IpAddress = deviceConfiguration.IpAddress;
+            device.ReaderSerial = deviceConfiguration.ReaderSerial;
             device.IXM_SdkLicense = deviceConfiguration.sDKLicense;
-            device.IXM_EncryptionKey = deviceConfiguration.encryptionKey;
-            device.IXM_TerminalId = deviceConfiguration.terminalId;
-            connection.Associatedixm = device;
+            device.IXM_EncryptionKey = deviceConfiguration.OSDPSecureKeyString;
+            device.DeviceId = deviceConfiguration.OSDPAddress;
+            connection.DevicePropertyIdentifiers = device;
         }
 
         /// <summary>

@@ -3,15 +3,12 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
-using InvixiumBiometricPlugin.Configuration;
 using InvixiumBiometricPlugin.Models;
 using InvixiumBiometricPlugin.Models.BiometricsSDK;
-using InvixiumBiometricPlugin.Utility;
 using IR.Integration.Util;
 using IR.Integriti.DbObjects;
 using static IR.Integriti.Integration.Interface.InterfaceTypes;
 using IR.Util;
-using JalviTix.Business.SDK.Exceptions;
 using Newtonsoft.Json;
 
 namespace InvixiumBiometricPlugin
@@ -72,6 +69,25 @@ namespace InvixiumBiometricPlugin
 
 
         /// <summary>
+        /// The reverse of DecryptBytes, with the same key and salt.
+        /// </summary>
+        internal byte[] EncryptBytes(byte[] iData, LoggingOracle iLogging)
+        {
+            try
+            {
+                if (iData == null || !iData.Any()) return iData;
+                var crypto = new EasyCrypto(this.cryptoKey);
+                crypto.ReInitialise(true);
+                return System.Convert.FromBase64String(crypto.Encrypt(System.Convert.ToBase64String(iData), "InvixiumEvents"));
+            }
+            catch (Exception ex)
+            {
+                iLogging.LogMessage(IR.Logging.LogLevel.Warning, $"{nameof(EncryptBytes)} {ex}");
+                return null;
+            }
+        }
+
+        /// <summary>
         /// Tries the key in its ReInitialise(true) mode first, then in ReInitialise(false) mode.
         /// Returns null or empty input as given, the decrypted bytes from the first mode that
         /// succeeds, or an empty array when both fail or anything throws.
@@ -110,7 +126,7 @@ namespace InvixiumBiometricPlugin
             {
                 try
                 {
-                    Bitmap lBitmap = iConnection.GetEnrollmentPhoto(iRecord);
+                    Bitmap lBitmap = iConnection.GetImageFromEnrolledData(iRecord);
 
                     MemoryStream lms = new MemoryStream();
                     // The reader's bitmap is stored as JPEG bytes in the photograph record.
@@ -124,7 +140,7 @@ namespace InvixiumBiometricPlugin
 
                     DeviceInfoHelper.DeviceInfoLookup.TryGetValue(iDevice.UniqueId, out _);
 
-                    using (var lApiSession = _proxy.CreateApiSession())
+                    using (var lApiSession = ApiSessionFactory.Create(IntegritiAPI))
                     {
                         // The user, now carrying the new picture, is written through a fresh API
                         // session, which is disposed once the write finishes.
@@ -136,9 +152,9 @@ namespace InvixiumBiometricPlugin
                         string.Format(
                             "Enrolment photo saved to user [DeviceAddress={0}, DeviceName={1}, DeviceGroup={2}, DeviceCategory={3}]",
                             iConnection.DeviceIpAddress,
-                            iConnection.DeviceInfo.Name,
-                            iConnection.GetDeviceGroup().Item1,
-                            iConnection.GetDeviceGroup().Item2
+                            iConnection.GetDeviceDetails().Name,
+                            iConnection.DeviceTypeDetails.Item1,
+                            iConnection.DeviceTypeDetails.Item2
                         )
                     );
                 }
@@ -149,9 +165,9 @@ namespace InvixiumBiometricPlugin
                         string.Format(
                             "Failed to save enrolment photo to user [DeviceAddress={0}, DeviceName={1}, DeviceGroup={2}, DeviceCategory={3}]",
                             iConnection.DeviceIpAddress,
-                            iConnection.DeviceInfo.Name,
-                            iConnection.GetDeviceGroup().Item1,
-                            iConnection.GetDeviceGroup().Item2
+                            iConnection.GetDeviceDetails().Name,
+                            iConnection.DeviceTypeDetails.Item1,
+                            iConnection.DeviceTypeDetails.Item2
                         )
                     );
                 }

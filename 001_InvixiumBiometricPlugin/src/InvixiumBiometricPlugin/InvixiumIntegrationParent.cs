@@ -12,6 +12,7 @@ using IR.Integration.Util;
 using IR.Integriti.Common;
 using IR.Util;
 using IR.Logging;
+using IR.Integriti.Integration.Interface;
 
 namespace InvixiumBiometricPlugin
 {
@@ -108,6 +109,43 @@ namespace InvixiumBiometricPlugin
         private const int DefaultPollSeconds = 60;
         private long lastRefreshTicks;
 
+        private IDisposable _uhfDeviceSdkSubscription;
+        private IDisposable _biometricDeviceSdkSubscription;
+        private InvixiumDeviceCollectionSystemData CollectionSystemData { get; set; }
+        private string LogFolder => logger?.LogFolder;
+
+        private void CompleteUsersRefresh(DeviceInfo deviceInfo)
+        {
+        }
+
+        private void SetInvixiumConnectinonSettingsFromDef(InvixiumDeviceCollectionSystemData def)
+        {
+            connectionSettings = def.WebhooksListenerSettingsInIntegriti;
+            endpointSettings = def.WebhooksHeartbeatListenerSettingsInIntegriti;
+        }
+
+        /// <summary>
+        /// Raises the host event for a reader's transition.
+        /// </summary>
+        private static void SetValueForProperty(LoggingOracle logger, DeviceInfo device, Guid deviceId, string source, string message, Transitions transition, DateTimeOffset time)
+        {
+            logger.RaiseTransition(message, device, source, transition, Levels.Information, time);
+        }
+
+        private Timer _timeSynch_timer;
+        private static readonly string assemblyName = typeof(InvixiumIntegrationParent).Assembly.GetName().Name;
+        private IntegratedDevice ManagedDevice { get; set; }
+        private Dictionary<Guid, string> InvixiumSystem2IntegritiUserIDPairTable { get; } = new Dictionary<Guid, string>();
+
+        private static bool HasValidSystemData(KeyValuePair<Guid, InvixiumSystemData> entry) => entry.Value?.DeviceData != null;
+        private void GenericSdkConnection_LogMessage(object sender, EventArgs e)
+        {
+        }
+
+        private void GenericSdkConnection_EventMessage(object sender, EventArgs e)
+        {
+        }
+
         private readonly object deviceLock = new object();
         private readonly object heartbeatLock = new object();
         private bool isDisposed;
@@ -116,6 +154,25 @@ namespace InvixiumBiometricPlugin
         /// Card formats are loaded when the object is built, so CardFormats holds them before any
         /// terminal is processed.
         /// </summary>
+        private static InvixiumIntegrationParent instance;
+
+        /// <summary>
+        /// The one parent of the process, created on first use with a logger from the host.
+        /// </summary>
+        public static InvixiumIntegrationParent Instance => GetInstance();
+
+        public static InvixiumIntegrationParent GetInstance()
+        {
+            lock (staticLock)
+            {
+                return instance ?? (instance = new InvixiumIntegrationParent());
+            }
+        }
+
+        public InvixiumIntegrationParent() : this(InvixiumBiometricPluginDescription.HostInterface?.CreateLog(InvixiumBiometricPluginDescription.INTEGRATION_NAME, InvixiumBiometricPluginDescription.HostInterface.GetSystemIdentifier()))
+        {
+        }
+
         public InvixiumIntegrationParent(LoggingOracle loggingOracle)
         {
             logger = loggingOracle;
@@ -129,7 +186,7 @@ namespace InvixiumBiometricPlugin
 
         internal InvixiumDeviceConfigurationData GetDeviceConfiguration(DeviceInfo deviceInfo)
         {
-            return DeserializeSystemData(deviceInfo).DeviceConfigurationData;
+            return DeserializeSystemData(deviceInfo).DeviceData;
         }
 
         private void StartEventProcessing()
@@ -147,22 +204,22 @@ namespace InvixiumBiometricPlugin
 
             try
             {
-                deviceData = SerializeHelper.DeserializeItem<InvixiumSystemData>(deviceInfo.SystemData).DeviceConfigurationData;
+                deviceData = SerializeHelper.DeserializeItem<InvixiumSystemData>(deviceInfo.SystemData).DeviceData;
 
                 LoggingOracle.WriteLine(logger, LogLevel.Debug, 
                     String.Format(StringTable.ReadString(10369),
                     new object[]{LogPrefix, 
                         StringTable.ReadString(10582),
-                        deviceData.ChildAddress, 
-                        deviceData.ChildPort}));
+                        deviceData.IpAddress, 
+                        deviceData.Port}));
 
                 // Validation runs before any connection is built, so an invalid address ends in
                 // the outer catch without creating a connection.
                 ValidateDeviceAddress(deviceInfo.Id, deviceData);
 
                 InvixiumDeviceSdkConnection connection = new InvixiumDeviceSdkConnection(logger,
-                                                                          deviceData.ChildAddress,
-                                                                          deviceData.ChildPort.ToString(), SDKOperationNames.StartInvixiumEventListener);
+                                                                          deviceData.IpAddress,
+                                                                          deviceData.Port.ToString(), SDKOperationNames.StartInvixiumEventListener);
 
                 try
                 {
@@ -171,9 +228,12 @@ namespace InvixiumBiometricPlugin
                     // before relay state.
                     MapConfigurationToConnection(deviceData, connection);
 
-                    QueryApprovalModeHandler.Apply(this, deviceInfo, deviceData, connection);
+                    StartInvixiumEventListener(deviceInfo, deviceData, connection);
                     
-                    RelayStateHandler.Apply(this, deviceInfo, deviceData, connection);
+                    StartInvixiumHeartbeatEventListener(deviceInfo, deviceData, connection);
+
+                    // A reader that answered is reported Online while its cache entry is fresh.
+                    ReportStaleDevices(deviceInfo);
                 }
                 finally
                 {
@@ -186,7 +246,7 @@ namespace InvixiumBiometricPlugin
             catch (Exception ex)
             {
                 LoggingOracle.WriteLine(logger, LogLevel.Error, 
-                    String.Format(StringTable.ReadString(10627), LogPrefix, StringTable.ReadString(10582), deviceData?.ChildAddress, deviceData?.ChildPort, ex));
+                    String.Format(StringTable.ReadString(10627), LogPrefix, StringTable.ReadString(10582), deviceData?.IpAddress, deviceData?.Port, ex));
 
                 // Only a timeout marks the device offline; any other failure is logged and the
                 // device state is left as it was.
@@ -197,7 +257,7 @@ namespace InvixiumBiometricPlugin
                     // catch block.
                     Guid deviceId = deviceInfo?.ParentId ?? deviceInfo.Id;
                     LoggingOracle.UpdateDeviceState(logger, deviceId,
-                        DeviceState.Offline, LocalisableMessage.Create(StringTable.ReadString(10765) + deviceInfo.Name + StringTable.ReadString(10915) + deviceData.ChildAddress + StringTable.ReadString(10950)));
+                        DeviceState.Offline, LocalisableMessage.Create(StringTable.ReadString(10765) + deviceInfo.Name + StringTable.ReadString(10915) + deviceData.IpAddress + StringTable.ReadString(10950)));
 
                     (DateTime timestamp, bool isProcessing) status;
                     // TryUpdate succeeds only when the stored entry still equals the value read
@@ -225,16 +285,17 @@ namespace InvixiumBiometricPlugin
                     UnsubscribeIxmEvents();
 
                     // Start Listener
-                    var securityType = connectionSettings.IsSecure ? HttpListenerManager.SecurityTypes.Https : HttpListenerManager.SecurityTypes.Http;
+                    var securityType = !connectionSettings.UseHttp ? HttpListenerManager.SecurityTypes.Https : HttpListenerManager.SecurityTypes.Http;
                     this.InvixiumHttpListener = new InvixiumHttpListener(string.Empty, new[] { string.Format(StringTable.ReadString(10953), connectionSettings) }, securityType, logger, false);
 
                     // The handler is kept in a field so the same delegate instance can be removed
                     // again on unsubscribe.
                     ixmReceived = HandleIxmNotification;
-                    InvixiumHttpListener.IxmReceived += ixmReceived;
+                    InvixiumHttpListener.OnRalronexEventReceived += ixmReceived;
                     // The handler is attached before Start, so no notification arriving right
                     // after start is missed.
                     InvixiumHttpListener?.Start();
+                    _uhfDeviceSdkSubscription = InvixiumHttpListener;
 
                     // A due time of -1 creates the timer without starting it; the next line arms
                     // it.

@@ -1,3 +1,8 @@
+using System;
+using System.Collections.Generic;
+using System.Xml.Serialization;
+using InvixiumBiometricPlugin.Models;
+
 namespace InvixiumBiometricPlugin
 {
     /// <summary>
@@ -18,6 +23,7 @@ namespace InvixiumBiometricPlugin
             // The listener, QR and logging settings start at defaults. The two connection
             // endpoints inside it stay null until they are assigned.
             InvixiumDeviceCollectionSystemData = new InvixiumDeviceCollectionSystemData();
+            Person = new InvixiumPerson();
         }
 
         /// <summary>
@@ -30,5 +36,35 @@ namespace InvixiumBiometricPlugin
         /// </summary>
 
         public InvixiumDeviceConfigurationData DeviceData { get; set; }
+
+        /// <summary>
+        /// The person a record was imported for, and when it was taken.
+        /// </summary>
+        public InvixiumPerson Person { get; set; }
+
+        public DateTime DateTime { get; set; }
+
+        /// <summary>
+        /// Settings by key, beside the typed ones; rebuilt from them on each use, so not stored.
+        /// </summary>
+        [XmlIgnore]
+        public Dictionary<string, object> Values { get; } = new Dictionary<string, object>();
+
+        public void Add(string key, object value) => Values[key] = value;
+
+        public T Parse<T>(string key) =>
+            Values.TryGetValue(key, out var value) && value != null ? (T)Convert.ChangeType(value, typeof(T)) : default(T);
+
+        /// <summary>Hands the keyed settings to the connection that runs with them.</summary>
+        public void CopyToInvixiumDeviceSdkConnection(InvixiumDeviceSdkConnection connection) =>
+            connection.IntegrationConfigDetails = new Dictionary<string, object>(Values);
+    }
+
+    public class InvixiumPerson
+    {
+        public string UniqueId { get; set; }
+        public string Name { get; set; }
+        public string UserId { get; set; }
+        public string ModifiedDate { get; set; }
     }
 }

@@ -17,7 +17,7 @@ namespace InvixiumBiometricPlugin
         {
             if (wiegandValues != null)
             {
-                WiegandType = wiegandValues.WiegandType;
+                WiegandType = (WiegandTypeOptions)wiegandValues.WiegandType;
                 Id = wiegandValues.Id;
                 NoOfBits = wiegandValues.NoOfBits;
 
@@ -41,10 +41,10 @@ namespace InvixiumBiometricPlugin
                 // saved with the settings. A null map stays null instead of becoming an empty
                 // dictionary.
                 BitsForOddParityMaskCalc = wiegandValues.BitsForOddParityMaskCalc == null ? null :
-                    new InvixiumIntegrationParent().ConvertToXmlDictionary(wiegandValues.BitsForOddParityMaskCalc);
+                    InvixiumIntegrationParent.GetInstance().GetWiegandValuesForUI(wiegandValues.BitsForOddParityMaskCalc);
 
                 BitsForEvenParityMaskCalc = wiegandValues.BitsForEvenParityMaskCalc == null ? null :
-                    new InvixiumIntegrationParent().ConvertToXmlDictionary(wiegandValues.BitsForEvenParityMaskCalc);
+                    InvixiumIntegrationParent.GetInstance().GetWiegandValuesForUI(wiegandValues.BitsForEvenParityMaskCalc);
 
 
             }

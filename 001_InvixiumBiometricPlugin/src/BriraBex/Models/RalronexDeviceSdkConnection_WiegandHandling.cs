@@ -20,15 +20,15 @@ namespace InvixiumBiometricPlugin.Models
             {
                 // When disconnected, this returns null without logging, so callers cannot tell
                 // that apart from a device that has no input format.
-                if (IsConnected != true) return null;
-                // The manager is created lazily on first use against the current sdkObject and
+                if (IsDeviceOnline != true) return null;
+                // The manager is created lazily on first use against the current m_connection and
                 // then reused by every Wiegand call in this class.
                 if (wiegandConfigurationManager == null)
-                    wiegandConfigurationManager = new WiegandConfigurationManager(sdkObject);
+                    wiegandConfigurationManager = new WiegandConfigurationManager(m_connection);
                 var inputWiegand = wiegandConfigurationManager.RetrieveInputWiegandFormat();
                 // The SDK result is mapped to the model type, and null from the device is passed
                 // on as null.
-                return inputWiegand == null ? null : inputWiegand.ToInputWiegand();
+                return inputWiegand == null ? null : new InputWiegand(inputWiegand);
             }
             catch (IXMSDKException ex)
             {
@@ -47,11 +47,11 @@ namespace InvixiumBiometricPlugin.Models
             try
             {
                 // As with input, being disconnected and having no output format both return null.
-                if (IsConnected != true) return null;
+                if (IsDeviceOnline != true) return null;
                 if (wiegandConfigurationManager == null)
-                    wiegandConfigurationManager = new WiegandConfigurationManager(sdkObject);
+                    wiegandConfigurationManager = new WiegandConfigurationManager(m_connection);
                 var outputWiegand = wiegandConfigurationManager.RetrieveOutputWiegandFormat();
-                return outputWiegand == null ? null : outputWiegand.ToOutputWiegand();
+                return outputWiegand == null ? null : new OutputWiegand(outputWiegand);
             }
             catch (IXMSDKException ex)
             {
@@ -74,9 +74,9 @@ namespace InvixiumBiometricPlugin.Models
             ConnectionLayerLogger.LogMessage(logger, Logging.LogLevel.DEBUG, string.Format("{0} - {1} - Started...", logBuilder, "RestoreOutputWiegandCardFormats"));
             try
             {
-                if (IsConnected != true) return false;
+                if (IsDeviceOnline != true) return false;
                 if (wiegandConfigurationManager == null)
-                    wiegandConfigurationManager = new WiegandConfigurationManager(sdkObject);
+                    wiegandConfigurationManager = new WiegandConfigurationManager(m_connection);
                 // The SDK's own result is returned as is; false can mean the device refused the
                 // restore as well as that an error occurred.
                 return wiegandConfigurationManager.RestoreOutputWiegandFormat();
@@ -93,9 +93,9 @@ namespace InvixiumBiometricPlugin.Models
             ConnectionLayerLogger.LogMessage(logger, Logging.LogLevel.DEBUG, string.Format("{0} - {1} - Started...", logBuilder, "RestoreInputWiegandCardFormats"));
             try
             {
-                if (IsConnected != true) return false;
+                if (IsDeviceOnline != true) return false;
                 if (wiegandConfigurationManager == null)
-                    wiegandConfigurationManager = new WiegandConfigurationManager(sdkObject);
+                    wiegandConfigurationManager = new WiegandConfigurationManager(m_connection);
                 return wiegandConfigurationManager.RestoreInputWiegandFormat();
             }
             catch (IXMSDKException ex)
@@ -116,14 +116,14 @@ namespace InvixiumBiometricPlugin.Models
             ConnectionLayerLogger.LogMessage(logger, Logging.LogLevel.DEBUG, string.Format("{0} - {1} - Started {2} ", logBuilder, "DeleteWiegandValue", cardName));
             try
             {
-                if (IsConnected != true) return false;
+                if (IsDeviceOnline != true) return false;
                 if (wiegandConfigurationManager == null)
-                    wiegandConfigurationManager = new WiegandConfigurationManager(sdkObject);
+                    wiegandConfigurationManager = new WiegandConfigurationManager(m_connection);
                 // Only the first format whose name matches exactly is deleted. With no match,
                 // false is returned and the device is left unchanged.
                 List<WiegandValues> wiegandValuesList =
                     wiegandConfigurationManager.RetrieveAllWiegandFormats().Where(item => item.Name == cardName)
-                        .Select<IWiegand, WiegandValues>(item => (WiegandValues)item).ToList();
+                        .Select<IWiegand, WiegandValues>(item => new WiegandValues(item)).ToList();
                 bool deleteStatus = false;
                 if (wiegandValuesList != null)
                 {
@@ -219,7 +219,7 @@ namespace InvixiumBiometricPlugin.Models
 
                 // This reads every format on the device so the new Id cannot clash with one
                 // already stored.
-                List<IWiegand> UIWidgandValues = new List<IWiegand>(RetrieveAllWiegandCardFormats());
+                List<IWiegand> UIWidgandValues = new List<IWiegand>(RetrieveAllWiegandCardFormatsInputAndOutput());
                 // The new Id is one more than the highest existing Id, starting from 1. With no
                 // formats on the device it becomes 2, and with Ids 3 and 7 it becomes 8. Because
                 // Id is an sbyte, a highest Id of 127 wraps the new Id to -128.
@@ -264,9 +264,9 @@ namespace InvixiumBiometricPlugin.Models
             ConnectionLayerLogger.LogMessage(logger, Logging.LogLevel.DEBUG, string.Format("{0} - {1} - Started...", logBuilder, "SaveOutputWiegandCardFormat"));
             try
             {
-                if (IsConnected != true) return false;
+                if (IsDeviceOnline != true) return false;
                 if (wiegandConfigurationManager == null)
-                    wiegandConfigurationManager = new WiegandConfigurationManager(sdkObject);
+                    wiegandConfigurationManager = new WiegandConfigurationManager(m_connection);
                 return wiegandConfigurationManager.StoreOutputWiegandFormat(wiegandOutput);
             }
             catch (IXMSDKException ex)
@@ -286,9 +286,9 @@ namespace InvixiumBiometricPlugin.Models
             ConnectionLayerLogger.LogMessage(logger, Logging.LogLevel.DEBUG, string.Format("{0} - {1} - Started...", logBuilder, "StoreInputWiegandCardFormat"));
             try
             {
-                if (IsConnected != true) return false;
+                if (IsDeviceOnline != true) return false;
                 if (wiegandConfigurationManager == null)
-                    wiegandConfigurationManager = new WiegandConfigurationManager(sdkObject);
+                    wiegandConfigurationManager = new WiegandConfigurationManager(m_connection);
                 return wiegandConfigurationManager.StoreInputWiegandFormat(wiegandInput);
             }
             catch (IXMSDKException ex)

@@ -27,6 +27,27 @@ namespace Invixium.Integration
         public bool HasFace { get; set; }
         public uint DeviceId { get; set; }
 
+        public string IXM_PassCode { get; set; }
+        public string IXM_ComPort { get; set; }
+        public IR.Integriti.DbObjects.BaudRate IXM_BaudRate { get; set; }
+        public IR.Integriti.DbObjects.SerialStopBits IXM_StopBits { get; set; }
+        public InvixiumBiometricPlugin.OSDPSerialMode IXM_SerialMode { get; set; }
+        public IR.Integriti.DbObjects.SerialParity IXM_ParityBits { get; set; }
+        public bool IXM_EnableOSDP { get; set; }
+        public bool IXM_EnableWiegand { get; set; }
+        public string IXM_SdkLicense { get; set; }
+        public string IXM_EncryptionKey { get; set; }
+        public string DeviceModel { get; set; }
+        public string CardType { get; set; }
+        public string CommunicationPassword { get; set; }
+        public string DNSAddress { get; set; }
+        public string DNSAlternateAddress { get; set; }
+        public int BioSecurityThreshold { get; set; }
+        public int BioSpoofSetting { get; set; }
+        public int FarNormal { get; set; }
+        public int FarHigh { get; set; }
+        public bool IsDhcp { get; set; }
+
         /// <summary>
         /// The summary labels DeviceId as Device, ModelName as Type and ModelFamilyName as Model.
         /// Lines are separated by a bare \n.

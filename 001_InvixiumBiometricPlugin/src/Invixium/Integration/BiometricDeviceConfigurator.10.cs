@@ -22,12 +22,12 @@ namespace Invixium.Integration
                 if (!connectionState.HasValue)
                 {
                     InstanceHolder0852.Write(invixiumDevice, hasConnection);
-                    logger.Log(LogLevel.Debug, $"({deviceName}) Device({invixiumDevice.ReaderGuidId}) Pin Code Config set to {hasConnection}");
+                    logger.Log(LogLevel.Debug, $"({deviceName}) Device({invixiumDevice.DevicePropertyIdentifiers?.ReaderSerial}) Pin Code Config set to {hasConnection}");
                 }
                 else if (InstanceHolder0532.Write(invixiumDevice) != hasConnection)
                 {
                     InstanceHolder0852.Write(invixiumDevice, hasConnection);
-                    logger.Log(LogLevel.Debug, $"({deviceName}) Device({invixiumDevice.ReaderGuidId}) Pin Code Config changed to {hasConnection}");
+                    logger.Log(LogLevel.Debug, $"({deviceName}) Device({invixiumDevice.DevicePropertyIdentifiers?.ReaderSerial}) Pin Code Config changed to {hasConnection}");
                 }
                 // Re-reads the value after the possible write above; a null value counts as false,
                 // so the three calls below run only when it is true.
@@ -40,8 +40,16 @@ namespace Invixium.Integration
             }
             catch (Exception ex)
             {
-                logger.Log(LogLevel.Error, $"({deviceName}) Updating Device({invixiumDevice.ReaderGuidId} IP: {invixiumDevice.DeviceIpAddress} Type: {InstanceHolder1262.Write(invixiumDevice).Item2} {InstanceHolder1262.Write(invixiumDevice).Item1}) with Pin Code Config failed. Exception: {ex}");
+                logger.Log(LogLevel.Error, $"({deviceName}) Updating Device({invixiumDevice.DevicePropertyIdentifiers?.ReaderSerial} IP: {invixiumDevice.DeviceIpAddress} Type: {InstanceHolder1262.Write(invixiumDevice).Item2} {InstanceHolder1262.Write(invixiumDevice).Item1}) with Pin Code Config failed. Exception: {ex}");
             }
+        }
+
+        /// <summary>
+        /// The SDK has no command for the reader's 12/24-hour display, so no value is read.
+        /// </summary>
+        private bool GetIs24Hr(InvixiumDeviceSdkConnection invixiumDevice)
+        {
+            return false;
         }
 
         public void ApplySystemData(InvixiumSystemData invSysData, InvixiumDeviceSdkConnection invixiumDevice)
@@ -50,23 +58,23 @@ namespace Invixium.Integration
             {
                 // All reads happen before any write, so a failure while reading leaves the config
                 // untouched.
-                logger.Log(LogLevel.Debug, $"({deviceName}) Updating Device({invixiumDevice.ReaderGuidId}) IP: {invixiumDevice.DeviceIpAddress} Device Type:({InstanceHolder1262.Write(invixiumDevice).Item2} {InstanceHolder1262.Write(invixiumDevice).Item1}) with Time and Display Settings ");
-                var displaySettings = GetDisplaySettings(invixiumDevice);
+                logger.Log(LogLevel.Debug, $"({deviceName}) Updating Device({invixiumDevice.DevicePropertyIdentifiers?.ReaderSerial}) IP: {invixiumDevice.DeviceIpAddress} Device Type:({InstanceHolder1262.Write(invixiumDevice).Item2} {InstanceHolder1262.Write(invixiumDevice).Item1}) with Time and Display Settings ");
+                var displaySettings = invixiumDevice.RetrieveDisplayMenuSettings();
                 var is24Hr = GetIs24Hr(invixiumDevice);
-                var deviceSecurity = invixiumDevice.ConnectedInvixiumDevice.DeviceSecurity;
+                var deviceSecurity = invixiumDevice.RetrieveDeviceSecurityMode();
 
-                HarborLog.Write(invSysData.InvixiumConfig, is24Hr);
-                InstanceHolder106.Write(invSysData.InvixiumConfig, InstanceHolder061.Write(displaySettings));
-                Sentinel23.Write(invSysData.InvixiumConfig, SelfInstanceHolder022.Write(displaySettings));
-                Sentinel1210.Write(invSysData.InvixiumConfig, InstanceHolder0882.Write(deviceSecurity));
+                HarborLog.Write(invSysData.DeviceData, is24Hr);
+                InstanceHolder106.Write(invSysData.DeviceData, InstanceHolder061.Write(displaySettings));
+                Sentinel23.Write(invSysData.DeviceData, SelfInstanceHolder022.Write(displaySettings));
+                Sentinel1210.Write(invSysData.DeviceData, InstanceHolder0882.Write(deviceSecurity));
             }
             catch (Exception ex)
             {
-                logger.Log(LogLevel.Error, $"({deviceName}) Updating Device({invixiumDevice.ReaderGuidId} IP: {invixiumDevice.DeviceIpAddress} Type: {InstanceHolder1262.Write(invixiumDevice).Item2} {InstanceHolder1262.Write(invixiumDevice).Item1}) with Time and Display Settings failed. Exception: {ex}");
+                logger.Log(LogLevel.Error, $"({deviceName}) Updating Device({invixiumDevice.DevicePropertyIdentifiers?.ReaderSerial} IP: {invixiumDevice.DeviceIpAddress} Type: {InstanceHolder1262.Write(invixiumDevice).Item2} {InstanceHolder1262.Write(invixiumDevice).Item1}) with Time and Display Settings failed. Exception: {ex}");
             }
             // Runs even after a failure has been caught and logged, so a "failed" line is followed
             // by an "Updated" line.
-            logger.Log(LogLevel.Debug, $"({deviceName}) Updated Device({invixiumDevice.ReaderGuidId}) IP: {invixiumDevice?.DeviceIpAddress} Device Type:({(invixiumDevice == null ? (DeviceGroupCategoryName?)null : InstanceHolder1262.Write(invixiumDevice).Item2)} {InstanceHolder1262.Write(invixiumDevice).Item1}) with Time and Display Settings");
+            logger.Log(LogLevel.Debug, $"({deviceName}) Updated Device({invixiumDevice.DevicePropertyIdentifiers?.ReaderSerial}) IP: {invixiumDevice?.DeviceIpAddress} Device Type:({(invixiumDevice == null ? (DeviceGroupCategoryName?)null : InstanceHolder1262.Write(invixiumDevice).Item2)} {InstanceHolder1262.Write(invixiumDevice).Item1}) with Time and Display Settings");
         }
     }
 }

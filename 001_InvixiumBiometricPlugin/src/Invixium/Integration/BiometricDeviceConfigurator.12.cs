@@ -30,26 +30,26 @@ namespace Invixium.Integration
                     foreach (var value in CESValues)
                     {
                         // Entries with no keypad address are skipped without any output.
-                        if (value.Keypads.Length < 1) { continue; }
+                        if (value.IdBitsMask.Length < 1) { continue; }
                         // One builder is reused, so it must be cleared here or the text of the
                         // previous entry would be repeated.
                         logBuilder.Clear();
                         logBuilder.AppendLine("A WiegandValue is:");
                         // The active and passive probe flags are derived only from whether Tag or
                         // Port is null. An entry with both present reports False for both.
-                        logBuilder.AppendLine("Keypad Address: " + value.Keypads[0] + " Keypad Address 2: " + value.Keypads[1] + " Unknown1: " + value.Unknown1 + " Unknown2: " + value.Unknown2 + " Unknown3: " + value.Unknown3 + " Unknown4: " + value.Unknown4 + " Port: " + (value.Port is null ? "null" : string.Join(",", value.Port)) + " Tag: " + (value.Tag is null ? "null" : string.Join(",", value.Tag)) + " SpecificData: " + (value.SpecificData is null ? "null" : string.Join(",", value.SpecificData)) + " Is Active Probe keypad? " + (value.Tag is null) + " Is Passive Probe keypad? " + (value.Port is null));
-                        if (value.Port != null)
+                        logBuilder.AppendLine("Keypad Address: " + value.IdBitsMask[0] + " Keypad Address 2: " + value.IdBitsMask[1] + " Unknown1: " + value.Id + " Unknown2: " + value.NoOfBits + " Unknown3: " + value.AlternetFacilityCode + " Unknown4: " + value.AlternetFCodeForCustom + " Port: " + (value.BitsForOddParityMaskCalc is null ? "null" : string.Join(",", value.BitsForOddParityMaskCalc)) + " Tag: " + (value.BitsForEvenParityMaskCalc is null ? "null" : string.Join(",", value.BitsForEvenParityMaskCalc)) + " SpecificData: " + (value.WiegandSkeleton is null ? "null" : string.Join(",", value.WiegandSkeleton)) + " Is Active Probe keypad? " + (value.BitsForEvenParityMaskCalc is null) + " Is Passive Probe keypad? " + (value.BitsForOddParityMaskCalc is null));
+                        if (value.BitsForOddParityMaskCalc != null)
                         {
-                            foreach (var kvp in value.Port)
+                            foreach (var kvp in value.BitsForOddParityMaskCalc)
                             {
-                                logBuilder.AppendLine(string.Format("\tKey = {0}; Value = [{1}]", value.Keypads[0], kvp.Key, string.Join(",", kvp.Value)));
+                                logBuilder.AppendLine(string.Format("\tKey = {0}; Value = [{1}]", value.IdBitsMask[0], kvp.Key, string.Join(",", kvp.Value)));
                             }
                         }
-                        if (value.Tag != null)
+                        if (value.BitsForEvenParityMaskCalc != null)
                         {
-                            foreach (var kvp in value.Tag)
+                            foreach (var kvp in value.BitsForEvenParityMaskCalc)
                             {
-                                logBuilder.AppendLine(string.Format("\tKey = {0}; Value = [{1}]", value.Keypads[0], kvp.Key, string.Join(",", kvp.Value)));
+                                logBuilder.AppendLine(string.Format("\tKey = {0}; Value = [{1}]", value.IdBitsMask[0], kvp.Key, string.Join(",", kvp.Value)));
                             }
                         }
                         logBuilder.AppendLine("-------------------------------------------------------------------------------");
@@ -66,23 +66,23 @@ namespace Invixium.Integration
                 {
                     foreach (var value in WiegandValues)
                     {
-                        if (value.Keypads.Length < 1) { continue; }
+                        if (value.IdBitsMask.Length < 1) { continue; }
                         logBuilder.Clear();
                         logBuilder.AppendLine("A WiegandValuesUIStore is:");
-                        logBuilder.AppendLine("Keypad Address: " + value.Keypads[0] + " Keypad Address 2: " + value.Keypads[1] + " Unknown1: " + value.Unknown1 + " Unknown2: " + value.Unknown2 + " Unknown3: " + value.Unknown3 + " Unknown4: " + value.Unknown4 + " Port: " + (value.Port is null ? "null" : string.Join(",", value.Port)) + " Tag: " + (value.Tag is null ? "null" : string.Join(",", value.Tag)) + " SpecificData: " + (value.SpecificData is null ? "null" : string.Join(",", value.SpecificData)) + " Is Active Probe keypad? " + (value.Tag is null) + " Is Passive Probe keypad? " + (value.Port is null));
-                        if (value.Port != null)
+                        logBuilder.AppendLine("Keypad Address: " + value.IdBitsMask[0] + " Keypad Address 2: " + value.IdBitsMask[1] + " Unknown1: " + value.Id + " Unknown2: " + value.NoOfBits + " Unknown3: " + value.AlternetFacilityCode + " Unknown4: " + value.AlternetFCodeForCustom + " Port: " + (value.BitsForOddParityMaskCalc is null ? "null" : string.Join(",", value.BitsForOddParityMaskCalc)) + " Tag: " + (value.BitsForEvenParityMaskCalc is null ? "null" : string.Join(",", value.BitsForEvenParityMaskCalc)) + " SpecificData: " + (value.WiegandSkeleton is null ? "null" : string.Join(",", value.WiegandSkeleton)) + " Is Active Probe keypad? " + (value.BitsForEvenParityMaskCalc is null) + " Is Passive Probe keypad? " + (value.BitsForOddParityMaskCalc is null));
+                        if (value.BitsForOddParityMaskCalc != null)
                         {
-                            foreach (var kvp in value.Port)
+                            foreach (var kvp in value.BitsForOddParityMaskCalc)
                             {
-                                logBuilder.AppendLine(string.Format("\tKey = {0}; Value = [{1}]", value.Keypads[0], kvp.Key, string.Join(",", kvp.Value)));
+                                logBuilder.AppendLine(string.Format("\tKey = {0}; Value = [{1}]", value.IdBitsMask[0], kvp.Key, string.Join(",", kvp.Value)));
 
                             }
                         }
-                        if (value.Tag != null)
+                        if (value.BitsForEvenParityMaskCalc != null)
                         {
-                            foreach (var kvp in value.Tag)
+                            foreach (var kvp in value.BitsForEvenParityMaskCalc)
                             {
-                                logBuilder.AppendLine(string.Format("\tKey = {0}; Value = [{1}]", value.Keypads[0], kvp.Key, string.Join(",", kvp.Value)));
+                                logBuilder.AppendLine(string.Format("\tKey = {0}; Value = [{1}]", value.IdBitsMask[0], kvp.Key, string.Join(",", kvp.Value)));
 
                             }
                         }

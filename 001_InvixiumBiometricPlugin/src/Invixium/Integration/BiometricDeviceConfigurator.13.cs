@@ -26,81 +26,81 @@ namespace Invixium.Integration
 					 // MatchesConfigurationName call, because every default pick and every copied
 					 // setting below reads matcher.Configuration.
 					 var matcher = new BiometricConfigurationMatcher();
-					 this.logger.AddToLog(LogLevel.DEBUG, $"{this.deviceName} - Getting Device System Data for device {deviceSdkConnection.BasicDevicePropertyIdentifiers}{StringTable.ReadString(66026)}{deviceSdkConnection.DeviceIpAddress} (type: {deviceSdkConnection.DeviceGroupCategoryNameWithName.Item2} - group: {deviceSdkConnection.DeviceGroupCategoryNameWithName.Item1})");
+					 this.logger.AddToLog(LogLevel.DEBUG, $"{this.deviceName} - Getting Device System Data for device {deviceSdkConnection.DevicePropertyIdentifiers}{StringTable.ReadString(66026)}{deviceSdkConnection.DeviceIpAddress} (type: {deviceSdkConnection.DeviceTypeDetails.Item2} - group: {deviceSdkConnection.DeviceTypeDetails.Item1})");
 
 					 //Biometric Configuration
-					 matcher.Configuration = deviceSdkConnection.BiometricConfigurationObject;
+					 matcher.Configuration = deviceSdkConnection.RetrieveBiometricConfiguration();
 
 					 //Biometric Rules
-					 var biometricRules = BuildBiometricRules(deviceSdkConnection, deviceSdkConnection.DeviceGroupCategoryNameWithName.Item2, this.logger);
-					 systemData.deviceConfigSchemaSetting.Value.BiometricRuleOptions = biometricRules.Item1;
+					 var biometricRules = BuildBiometricRules(deviceSdkConnection, deviceSdkConnection.DeviceTypeDetails.Item2, this.logger);
+					 systemData.DeviceData.MappedBiometricAccessRuleSettingsOptions = biometricRules.Item1;
 					 // The default is the key of the first pair the matcher accepts. The ?. after
 					 // Where never triggers, since Where returns a sequence. If nothing matches,
 					 // FirstOrDefault yields a default pair and Key?.ToString() gives null rather
 					 // than throwing, provided the key type is a reference type.
-					 systemData.deviceConfigSchemaSetting.Value.BiometricRule = biometricRules.Item2.Where(matcher.MatchesConfigurationName1)?.FirstOrDefault().Key?.ToString();
+					 systemData.DeviceData.FingerBiometricAccessRule = biometricRules.Item2.Where(matcher.MatchesConfigurationName1)?.FirstOrDefault().Key?.ToString();
 
 					 //Card Rules
-					 var cardRules = BuildCardRules(deviceSdkConnection, deviceSdkConnection.DeviceGroupCategoryNameWithName.Item2, this.logger);
-					 systemData.deviceConfigSchemaSetting.Value.CardRuleOptions = cardRules.Item1;
-					 systemData.deviceConfigSchemaSetting.Value.CardRule = cardRules.Item2.Where(matcher.MatchesConfigurationName2)?.FirstOrDefault().Key?.ToString();
+					 var cardRules = BuildCardRules(deviceSdkConnection, deviceSdkConnection.DeviceTypeDetails.Item2, this.logger);
+					 systemData.DeviceData.MappedCardAccessRuleSettingsOptions = cardRules.Item1;
+					 systemData.DeviceData.CardAccessRule = cardRules.Item2.Where(matcher.MatchesConfigurationName2)?.FirstOrDefault().Key?.ToString();
 
 					 //Device Data
-					 var deviceData = BuildDeviceData(deviceSdkConnection, deviceSdkConnection.DeviceGroupCategoryNameWithName.Item2, this.logger);
-					 systemData.deviceConfigSchemaSetting.Value.DeviceDataOptions = deviceData.Item1;
-					 systemData.deviceConfigSchemaSetting.Value.DeviceData = deviceData.Item2.Where(matcher.MatchesConfigurationName3)?.FirstOrDefault().Key?.ToString();
+					 var deviceData = BuildDeviceData(deviceSdkConnection, deviceSdkConnection.DeviceTypeDetails.Item2, this.logger);
+					 systemData.DeviceData.MappedIdAccessRuleSettingsOptions = deviceData.Item1;
+					 systemData.DeviceData.IdAccessRule = deviceData.Item2.Where(matcher.MatchesConfigurationName3)?.FirstOrDefault().Key?.ToString();
 
 					 //Face Access Rules
-					 var faceAccessRuleOptions = BuildFaceAccessRuleOptions(deviceSdkConnection, deviceSdkConnection.DeviceGroupCategoryNameWithName.Item2, this.logger);
-					 systemData.deviceConfigSchemaSetting.Value.FaceAccessRuleOptions = faceAccessRuleOptions.Item1;
-					 systemData.deviceConfigSchemaSetting.Value.FaceAccessRule = faceAccessRuleOptions.Item2.Where(matcher.MatchesConfigurationName4)?.FirstOrDefault().Key?.ToString();
+					 var faceAccessRuleOptions = BuildFaceAccessRuleOptions(deviceSdkConnection, deviceSdkConnection.DeviceTypeDetails.Item2, this.logger);
+					 systemData.DeviceData.MappedFaceAccessRuleSettingsOptions = faceAccessRuleOptions.Item1;
+					 systemData.DeviceData.FaceAccessRule = faceAccessRuleOptions.Item2.Where(matcher.MatchesConfigurationName4)?.FirstOrDefault().Key?.ToString();
 
-					 //Enable Flash Writing
-					 systemData.deviceConfigSchemaSetting.Value.EnableFlashWriting = matcher.Configuration.EnableFlashWriting;
+					 //Private Authentication
+					 systemData.DeviceData.EnablePrivateAuthentication = matcher.Configuration.EnablePrivateAuthentication;
 
-					 //Timeout, kept between 5 and 60
-					 systemData.deviceConfigSchemaSetting.Value.TimeoutSeconds = matcher.Configuration.TimeoutSeconds >= 5 ? (matcher.Configuration.TimeoutSeconds <= 60 ? matcher.Configuration.TimeoutSeconds : 60) : 5;
+					 //Finger wait time, kept between 5 and 60
+					 systemData.DeviceData.BiometricWaitTime = matcher.Configuration.FingerWaitTime >= 5 ? (matcher.Configuration.FingerWaitTime <= 60 ? matcher.Configuration.FingerWaitTime : 60) : 5;
 
 					 //Device Mode
-					 systemData.deviceConfigSchemaSetting.Value.DeviceMode = matcher.Configuration.DeviceMode;
+					 systemData.DeviceData.BiometricDeviceMode = (BiometricDeviceModeOptions)matcher.Configuration.DeviceMode;
 
-					 //Device Threshold Matching Level
-					 systemData.deviceConfigSchemaSetting.Value.DeviceThresholdMatchingLevel = matcher.Configuration.DeviceThresholdMatchingLevel;
+					 //Verify Security Level
+					 systemData.DeviceData.VerifyFingerSecurityLevel = matcher.Configuration.VerifySecurityLevel;
 
-					 //FAR Setting
-					 systemData.deviceConfigSchemaSetting.Value.FarSetting = matcher.Configuration.FarSetting;
+					 //Identify Security Level
+					 systemData.DeviceData.IdentifyFingerSecurityLevel = matcher.Configuration.IdentifySecurityLevel;
 
-					 //Spoof Detection Level
-					 systemData.deviceConfigSchemaSetting.Value.SpoofDetectionLevel = matcher.Configuration.SpoofDetectionLevel;
+					 //Spoof Level
+					 systemData.DeviceData.SpoofLevel = matcher.Configuration.SpoofLevel;
 
-					 //Perform Deduplication
-					 systemData.deviceConfigSchemaSetting.Value.PerformDeduplication = matcher.Configuration.PerformDeduplication;
+					 //Disable Biometric Verification
+					 systemData.DeviceData.DisableBiometricVerification = matcher.Configuration.DisableBiometricVerification;
 
-					 //Use Fail Open On Network
-					 systemData.deviceConfigSchemaSetting.Value.UseFailOpenOnNetwork = matcher.Configuration.UseFailOpenOnNetwork;
+					 //Disable Pin Verification
+					 systemData.DeviceData.DisablePinVerification = matcher.Configuration.DisablePinVerification;
 
-					 //Demo Mode
-					 systemData.deviceConfigSchemaSetting.Value.DemoMode = matcher.Configuration.DemoMode;
+					 //Disable Identification
+					 systemData.DeviceData.DisableIdentification = matcher.Configuration.DisableIdentification;
 
-					 //Face Security Level
-					 systemData.deviceConfigSchemaSetting.Value.FaceSecurityLevel = matcher.Configuration.FaceSecurityLevel;
+					 //Face Verification Level
+					 systemData.DeviceData.FaceVerificationLevel = matcher.Configuration.FaceVerificationLevel;
 
-					 //Inner Face Security Level
-					 systemData.deviceConfigSchemaSetting.Value.InnerFaceSecurityLevel = matcher.Configuration.InnerFaceSecurityLevel;
+					 //Face Identification Level
+					 systemData.DeviceData.FaceIdentificationLevel = matcher.Configuration.FaceIdentificationLevel;
 
 					 //Face Authentication Mode
-					 systemData.deviceConfigSchemaSetting.Value.FaceAuthenticationMode = matcher.Configuration.FaceAuthenticationMode;
+					 systemData.DeviceData.FaceAuthenticationMode = matcher.Configuration.FaceAuthenticationMode;
 				}
 				catch (Exception ex)
 				{
 					 // The whole exception, including its stack trace, goes into the log through
 					 // its ToString form.
-					 this.logger.AddToLog(LogLevel.ERROR, $"{this.deviceName} - An error occured trying to Get System Data for device {deviceSdkConnection.BasicDevicePropertyIdentifiers}{StringTable.ReadString(66026)}{deviceSdkConnection.DeviceIpAddress} (type: {deviceSdkConnection.DeviceGroupCategoryNameWithName.Item2} - group: {deviceSdkConnection.DeviceGroupCategoryNameWithName.Item1}): {ex}");
+					 this.logger.AddToLog(LogLevel.ERROR, $"{this.deviceName} - An error occured trying to Get System Data for device {deviceSdkConnection.DevicePropertyIdentifiers}{StringTable.ReadString(66026)}{deviceSdkConnection.DeviceIpAddress} (type: {deviceSdkConnection.DeviceTypeDetails.Item2} - group: {deviceSdkConnection.DeviceTypeDetails.Item1}): {ex}");
 				}
 
 				// Runs on both success and failure paths, after the catch, so every call ends with
 				// this entry.
-				this.logger.AddToLog(LogLevel.DEBUG, $"{this.deviceName} - Getting Device System Data for device {deviceSdkConnection.BasicDevicePropertyIdentifiers}{StringTable.ReadString(66026)}{deviceSdkConnection.DeviceIpAddress} (type: {deviceSdkConnection.DeviceGroupCategoryNameWithName.Item2} - group: {deviceSdkConnection.DeviceGroupCategoryNameWithName.Item1})");
+				this.logger.AddToLog(LogLevel.DEBUG, $"{this.deviceName} - Getting Device System Data for device {deviceSdkConnection.DevicePropertyIdentifiers}{StringTable.ReadString(66026)}{deviceSdkConnection.DeviceIpAddress} (type: {deviceSdkConnection.DeviceTypeDetails.Item2} - group: {deviceSdkConnection.DeviceTypeDetails.Item1})");
 		  }
 	 }
 }

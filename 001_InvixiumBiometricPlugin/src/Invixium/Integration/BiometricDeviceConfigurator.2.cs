@@ -25,7 +25,7 @@ namespace Invixium.Integration
 				ValueTuple<string, DeviceGroupCategoryName> valueTuple = InstanceHolder1262.Invoke(connection);
 				ValueTuple<XmlDictionary<object, string>, XmlDictionary<object, ValueTuple<string, int>>> biometricRules = BuildBiometricRules(connection, valueTuple.Item2, logger);
 				KeyValuePair<object, ValueTuple<string, int>> biometricRule = biometricRules.Item2
-					.Where(capture.MatchesBiometricRule)
+					.Where(capture.MatchesDeviceKey1)
 					.Select(DelegateCache.Instance.ReturnPairTwo)
 					.FirstOrDefault();
 				// If no rule matches, FirstOrDefault returns a default pair whose Value is null,
@@ -37,7 +37,7 @@ namespace Invixium.Integration
 				ValueTuple<string, DeviceGroupCategoryName> valueTuple2 = InstanceHolder1262.Invoke(connection);
 				ValueTuple<XmlDictionary<object, string>, XmlDictionary<object, ValueTuple<string, int>>> cardRules = BuildCardRules(connection, valueTuple2.Item2, logger);
 				KeyValuePair<object, ValueTuple<string, int>> cardRule = cardRules.Item2
-					.Where(capture.MatchesCardRule)
+					.Where(capture.MatchesDeviceKey2)
 					.Select(DelegateCache.Instance.ReturnPairThree)
 					.FirstOrDefault();
 				CardAccessRule j = (CardAccessRule)cardRule.Value.Item2;
@@ -45,14 +45,14 @@ namespace Invixium.Integration
 				ValueTuple<string, DeviceGroupCategoryName> valueTuple3 = InstanceHolder1262.Invoke(connection);
 				ValueTuple<XmlDictionary<object, string>, XmlDictionary<object, ValueTuple<string, int>>> idRules = BuildDeviceData(connection, valueTuple3.Item2, logger);
 				KeyValuePair<object, ValueTuple<string, int>> idRule = idRules.Item2
-					.Where(capture.MatchesIdRule)
+					.Where(capture.MatchesDeviceKey3)
 					.Select(DelegateCache.Instance.ReturnPairFour)
 					.FirstOrDefault();
 				IdAccessRule k = (IdAccessRule)idRule.Value.Item2;
 
 				ValueTuple<string, DeviceGroupCategoryName> valueTuple4 = InstanceHolder1262.Invoke(connection);
 				KeyValuePair<object, ValueTuple<string, int>> faceRule = BuildFaceAccessRuleOptions(connection, valueTuple4.Item2, logger).Item2
-					.Where(capture.MatchesFaceRule)
+					.Where(capture.MatchesDeviceKey4)
 					.Select(DelegateCache.Instance.ReturnPairFive)
 					.FirstOrDefault();
 				FaceAccessRule l = (FaceAccessRule)faceRule.Value.Item2;

@@ -2,8 +2,6 @@ using Invixium.Integration;
 using IR.Integration.Util;
 using JalviTix.Business.SDK;
 using JalviTix.Business.SDK.Data;
-using JalviTix.Business.SDK.Data.DataArguments;
-using JalviTix.Business.SDK.Service;
 using InvixiumBiometricPlugin.Models.BiometricsSDK;
 using System;
 using System.Collections.Generic;

@@ -22,30 +22,30 @@ namespace Invixium.Integration
         {
             try
             {
-                var wiegands = sdkConnection.GetWiegands();
+                var wiegands = sdkConnection.RetrieveAllWiegandCardFormatsInputAndOutput();
 
                 // A null result from the device yields an empty list, so every field below falls
                 // back to 0 instead of throwing.
-                List<WiegandValues> outputWiegands = wiegands?.Where(x => x.IsOutput)?.ToList() ?? new List<WiegandValues>();
-                // Each byte field takes the ID of the first output entry carrying that flag; IDs
-                // above 255 are truncated by the byte cast, e.g. 300 becomes 44.
+                List<WiegandValues> outputWiegands = wiegands ?? new List<WiegandValues>();
+                // Each byte field takes the ID of the device format named by the matching setting
+                // (the reverse of the read in PushSystemData); a negative ID wraps in the byte cast.
                 OutputWiegand outputWiegand = new OutputWiegand() {
-                    Enabled           = device.IsOutputWiegandEnabled,
-                    OutputWiegandID   = device.OutputWiegandIDEnum,
-                    Format            = (byte)(outputWiegands?.Where(x => x.IsOutput)?.FirstOrDefault()?.ID ?? 0),
-                    ParityPulse       = (byte)(outputWiegands?.Where(x => x.IsParity)?.FirstOrDefault()?.ID ?? 0),
-                    CardPulseDuration = (byte)(outputWiegands?.Where(x => x.IsCardPulse)?.FirstOrDefault()?.ID ?? 0),
-                    CardPulseInterval = (byte)(outputWiegands?.Where(x => x.IsCardPulseInterval)?.FirstOrDefault()?.ID ?? 0)
+                    WiegandOutputStatus  = device.EnableWiegandOutput,
+                    OutputWiegandId      = (JalviTix.Business.SDK.Data.OutputWiegandID)(int)device.SelectWiegandOutputCardFormat,
+                    IdentificationPassId = (byte)(outputWiegands?.Where(x => x.Name == device.SelectIdentificationSuccessWiegandOutputCardFormat)?.FirstOrDefault()?.Id ?? 0),
+                    IdentificationFailId = (byte)(outputWiegands?.Where(x => x.Name == device.SelectIdentificationFailWiegandOutputCardFormat)?.FirstOrDefault()?.Id ?? 0),
+                    VerificationPassId   = (byte)(outputWiegands?.Where(x => x.Name == device.SelectVerificationSuccessWiegandOutputCardFormat)?.FirstOrDefault()?.Id ?? 0),
+                    VerificationFailId   = (byte)(outputWiegands?.Where(x => x.Name == device.SelectVerificationFailWiegandOutputCardFormat)?.FirstOrDefault()?.Id ?? 0)
                 };
-                logger.LogAsync(LogLevel.DEBUG, string.Format("{0} - Sending the output wiegand data for {1} ({2}) to the device. {3}", deviceName, sdkConnection.BiometricsSDKDeviceProperties, nameof(ApplyWiegandConfiguration), outputWiegand));
+                logger.LogAsync(LogLevel.DEBUG, string.Format("{0} - Sending the output wiegand data for {1} ({2}) to the device. {3}", deviceName, sdkConnection.DevicePropertyIdentifiers, nameof(ApplyWiegandConfiguration), outputWiegand));
                 // A false result is only logged, not raised, so the other settings steps still
                 // run.
-                bool result = sdkConnection.SetOutputWiegand(outputWiegand);
-                logger.LogAsync(LogLevel.DEBUG, string.Format("{0} - Sent the output wiegand data for {1} ({2}). Result: {3} Data: {4}", deviceName, sdkConnection.BiometricsSDKDeviceProperties, nameof(ApplyWiegandConfiguration), result, outputWiegand));
+                bool result = sdkConnection.SaveOutputWiegandCardFormat(outputWiegand);
+                logger.LogAsync(LogLevel.DEBUG, string.Format("{0} - Sent the output wiegand data for {1} ({2}). Result: {3} Data: {4}", deviceName, sdkConnection.DevicePropertyIdentifiers, nameof(ApplyWiegandConfiguration), result, outputWiegand));
             }
             catch(Exception ex)
             {
-                logger.LogAsync(LogLevel.ERROR, string.Format("{0} - ({1} ({2})) Failed to set the Wiegand outputs on the device. {3}", deviceName, sdkConnection.BiometricsSDKDeviceProperties, nameof(ApplyWiegandConfiguration), ex));
+                logger.LogAsync(LogLevel.ERROR, string.Format("{0} - ({1} ({2})) Failed to set the Wiegand outputs on the device. {3}", deviceName, sdkConnection.DevicePropertyIdentifiers, nameof(ApplyWiegandConfiguration), ex));
             }
         }
 
@@ -53,12 +53,12 @@ namespace Invixium.Integration
         {
             try
             {
-                List<WiegandValues> wiegands = sdkConnection.GetWiegands();
+                List<WiegandValues> wiegands = sdkConnection.RetrieveAllWiegandCardFormatsInputAndOutput();
 
-                // When the first flag of the VEID result is set, every format on the device is
+                // When the first flag of the cached card formats is set, every format on the device is
                 // removed before any configured format is written; otherwise only configured
                 // formats already present are replaced and others stay untouched.
-                if (VEIDGenerator.Get40BitVEIDsAndMaxFacilityCode().Item1)
+                if (InvixiumIntegrationParent.Instance.CardFormats.Item1)
                 {
                     // A null list from the device throws here and is caught by the outer handler,
                     // skipping all formats for this device.
@@ -68,68 +68,67 @@ namespace Invixium.Integration
                         // from being cleared.
                         try
                         {
-                            sdkConnection.DeleteDeviceWiegandFormats(wiegandValue.ID);
+                            sdkConnection.DeleteWiegandValue(wiegandValue.Name);
                         }
                         catch (Exception ex)
                         {
-                            logger.LogAsync(LogLevel.ERROR, string.Format("Failed to clear device Wiegand format Data: {0} Exception: {1}", wiegandValue.ID, ex));
+                            logger.LogAsync(LogLevel.ERROR, string.Format("Failed to clear device Wiegand format Data: {0} Exception: {1}", wiegandValue.Name, ex));
                         }
                     }
 
-                    // The VEID result is fetched again here rather than reused, so each call
-                    // produces a fresh list.
-                    foreach (CardFormatDetails cardFormatDetails in VEIDGenerator.Get40BitVEIDsAndMaxFacilityCode().Item2)
+                    // The cached card formats are read again here rather than reused.
+                    foreach (CardFormatDetails cardFormatDetails in InvixiumIntegrationParent.Instance.CardFormats.Item2)
                     {
                         try
                         {
-                            if (cardFormatDetails.WiegandParam is WiegandValues wiegandValue && wiegandValue != null)
+                            if (cardFormatDetails.CardFormatDetail is WiegandValues wiegandValue && wiegandValue != null)
                             {
                                 // Only entries marked real are written; the others are skipped
                                 // without deleting or logging.
-                                if (cardFormatDetails.IsReal)
+                                if (cardFormatDetails.IsEnabled)
                                 {
                                     // Formats are sent one per call so a failure affects only that
                                     // entry and is logged with its ID.
-                                    sdkConnection.SetDeviceWiegandFormats(new List<WiegandValues>(1) { wiegandValue});
+                                    sdkConnection.StoreWiegandCardFormats(new List<WiegandValues>(1) { wiegandValue});
                                 }
                             }
                         }
                         catch (Exception ex)
                         {
-                            logger.LogAsync(LogLevel.ERROR, string.Format("Failed to set device Wiegand format Data: {0} Exception: {1}", cardFormatDetails?.WiegandParam?.ID, ex));
+                            logger.LogAsync(LogLevel.ERROR, string.Format("Failed to set device Wiegand format Data: {0} Exception: {1}", cardFormatDetails?.CardFormatDetail?.Id, ex));
                         }
                     }
                     // Returning here keeps the selective-replace loop below from running after a
                     // full clear.
                     return;
                 }
-                foreach (CardFormatDetails cardFormatDetails in VEIDGenerator.Get40BitVEIDsAndMaxFacilityCode().Item2)
+                foreach (CardFormatDetails cardFormatDetails in InvixiumIntegrationParent.Instance.CardFormats.Item2)
                 {
                     try
                     {
                         // The existing format is deleted first only when the device already has
                         // that ID, so the set below does not collide with it.
-                        if (wiegands.FirstOrDefault(x => x.ID == cardFormatDetails.WiegandParam?.ID) != null)
+                        if (wiegands.FirstOrDefault(x => x.Id == cardFormatDetails.CardFormatDetail?.Id) is WiegandValues existing)
                         {
-                            bool deleteResult = sdkConnection.DeleteDeviceWiegandFormats(cardFormatDetails.WiegandParam.ID);
+                            bool deleteResult = sdkConnection.DeleteWiegandValue(existing.Name);
                         }
-                        if (cardFormatDetails.WiegandParam is WiegandValues wiegandValue && wiegandValue != null)
+                        if (cardFormatDetails.CardFormatDetail is WiegandValues wiegandValue && wiegandValue != null)
                         {
-                            if (cardFormatDetails.IsReal)
+                            if (cardFormatDetails.IsEnabled)
                             {
-                                sdkConnection.SetDeviceWiegandFormats(new List<WiegandValues>(1) { wiegandValue });
+                                sdkConnection.StoreWiegandCardFormats(new List<WiegandValues>(1) { wiegandValue });
                             }
                         }
                     }
                     catch (Exception ex)
                     {
-                        logger.LogAsync(LogLevel.ERROR, string.Format("Failed to set device Wiegand format Data: {0} Exception: {1}", cardFormatDetails?.WiegandParam?.ID, ex));
+                        logger.LogAsync(LogLevel.ERROR, string.Format("Failed to set device Wiegand format Data: {0} Exception: {1}", cardFormatDetails?.CardFormatDetail?.Id, ex));
                     }
                 }
             }
             catch (Exception ex)
             {
-                logger.LogAsync(LogLevel.ERROR, string.Format("{0} - ({1} ({2})) Failed to set the Wiegand formats on the device. {3}", deviceName, sdkConnection.BiometricsSDKDeviceProperties, nameof(ApplyCardFormats), ex));
+                logger.LogAsync(LogLevel.ERROR, string.Format("{0} - ({1} ({2})) Failed to set the Wiegand formats on the device. {3}", deviceName, sdkConnection.DevicePropertyIdentifiers, nameof(ApplyCardFormats), ex));
             }
         }
 
@@ -141,12 +140,12 @@ namespace Invixium.Integration
         {
             try
             {
-                bool result = sdkConnection.SetOsdpTiming(device.OsdpTiming);
-                logger.LogAsync(LogLevel.DEBUG, string.Format("{0} - Sending osdp timing for {1} ({2}) to the device Result=[{3}].", deviceName, sdkConnection.BiometricsSDKDeviceProperties, nameof(CheckDeviceConnection), result));
+                bool result = sdkConnection.SetOsdpTiming(device.OSDPTimeout);
+                logger.LogAsync(LogLevel.DEBUG, string.Format("{0} - Sending osdp timing for {1} ({2}) to the device Result=[{3}].", deviceName, sdkConnection.DevicePropertyIdentifiers, nameof(CheckDeviceConnection), result));
             }
             catch (Exception ex)
             {
-                logger.LogAsync(LogLevel.ERROR, string.Format("{0} - ({1} ({2})) Failed to set the osdp timing on the device. {3}", deviceName, sdkConnection.BiometricsSDKDeviceProperties, nameof(CheckDeviceConnection), ex));
+                logger.LogAsync(LogLevel.ERROR, string.Format("{0} - ({1} ({2})) Failed to set the osdp timing on the device. {3}", deviceName, sdkConnection.DevicePropertyIdentifiers, nameof(CheckDeviceConnection), ex));
             }
         }
 
@@ -154,15 +153,13 @@ namespace Invixium.Integration
         {
             try
             {
-                // The enum is sent by its name, so renaming a member changes the string the device
-                // receives.
-                bool result = sdkConnection.SetArmedSensorScanning(device.ArmedSensorScanningEnum.ToString());
+                bool result = sdkConnection.SetArmedSensorScanning();
 
-                logger.LogAsync(LogLevel.DEBUG, string.Format("{0} - Sending norm armed sensor scanning for {1} ({2}) to the device Result=[{3}].", deviceName, sdkConnection.BiometricsSDKDeviceProperties, nameof(CheckDeviceSettings), result));
+                logger.LogAsync(LogLevel.DEBUG, string.Format("{0} - Sending norm armed sensor scanning for {1} ({2}) to the device Result=[{3}].", deviceName, sdkConnection.DevicePropertyIdentifiers, nameof(CheckDeviceSettings), result));
             }
             catch (Exception ex)
             {
-                logger.LogAsync(LogLevel.ERROR, string.Format("{0} - ({1} ({2})) Failed to set the armed sensor scanning on the device. {3}", deviceName, sdkConnection.BiometricsSDKDeviceProperties, nameof(CheckDeviceSettings), ex));
+                logger.LogAsync(LogLevel.ERROR, string.Format("{0} - ({1} ({2})) Failed to set the armed sensor scanning on the device. {3}", deviceName, sdkConnection.DevicePropertyIdentifiers, nameof(CheckDeviceSettings), ex));
             }
         }
         #endregion

@@ -22,21 +22,21 @@ namespace Invixium.Integration
             {
                 if (!isRestart)
                 {
-                    // UInt16.Parse throws for a port that is empty, non-numeric or outside
-                    // 0-65535; that lands in the catch below and no TCP setup is attempted.
-                    var setToTCP = deviceSdkConnection.ConfigureTcpDeviceSDK(deviceConfiguration.DeviceIPAddress, UInt16.Parse(deviceConfiguration.DevicePort));
-                    logger.Log(LogLevel.TRACE, $"{deviceName}: Configured device {deviceSdkConnection.DeviceGroupName} to TCP connection, result {setToTCP}, address ({deviceConfiguration.DeviceIPAddress}) with port ({deviceConfiguration.DevicePort}).");
+                    // Convert.ToUInt16 throws for a port outside 0-65535; that lands in the catch
+                    // below and no TCP setup is attempted.
+                    var setToTCP = deviceSdkConnection.ConfigureTcpDeviceSDK(deviceConfiguration.IpAddress, Convert.ToUInt16(deviceConfiguration.Port));
+                    logger.Log(LogLevel.TRACE, $"{deviceName}: Configured device {deviceSdkConnection.DeviceTypeName} to TCP connection, result {setToTCP}, address ({deviceConfiguration.IpAddress}) with port ({deviceConfiguration.Port}).");
                 }
                 else
                 {
-                    // The restart path ignores DevicePort and passes only the address.
-                    var setToTCP = deviceSdkConnection.StopCurrentConnectionConfigureDeviceAs(deviceConfiguration.DeviceIPAddress);
-                    logger.Log(LogLevel.TRACE, $"{deviceName}: Stopping current communication then restarting device {deviceSdkConnection.DeviceGroupName} to TCP connection, result {setToTCP}.");
+                    // The restart path ignores Port and passes only the address.
+                    var setToTCP = deviceSdkConnection.StopCurrentConnectionConfigureDeviceAs(deviceConfiguration.IpAddress);
+                    logger.Log(LogLevel.TRACE, $"{deviceName}: Stopping current communication then restarting device {deviceSdkConnection.DeviceTypeName} to TCP connection, result {setToTCP}.");
                 }
             }
             catch (Exception ex)
             {
-                logger.Log(LogLevel.ERROR, $"{deviceName}: Device {deviceSdkConnection.DeviceGroupName} failed to configure device to TCP connection, Exception {ex}");
+                logger.Log(LogLevel.ERROR, $"{deviceName}: Device {deviceSdkConnection.DeviceTypeName} failed to configure device to TCP connection, Exception {ex}");
                 return;
             }
         }
@@ -49,12 +49,11 @@ namespace Invixium.Integration
         {
             try
             {
-                // configureDeviceOnly:false asks for the connection as well as the device setup.
-                return deviceSdkConnection.ConfigureConnectionTcpDevice(configureDeviceOnly:false) != null;
+                return deviceSdkConnection.m_connection != null;
             }
             catch (Exception ex)
             {
-                logger.Log(LogLevel.ERROR, $"{deviceName}: Device {deviceSdkConnection.DeviceGroupName} failed to connect as the device reference references in SDK connection is null, Exception: {ex}");
+                logger.Log(LogLevel.ERROR, $"{deviceName}: Device {deviceSdkConnection.DeviceTypeName} failed to connect as the device reference references in SDK connection is null, Exception: {ex}");
                 return false;
             }
         }
@@ -69,19 +68,19 @@ namespace Invixium.Integration
         {
             try 
             {
-                logger.Log(LogLevel.TRACE, $"{deviceName}: Device {deviceSdkConnection.DeviceGroupName} ({deviceSdkConnection.DeviceIpAddress}) setting export file serial port configuration and device name {deviceSdkConnection.DeviceGroup.Item2}.{deviceSdkConnection.DeviceGroup.Item1}");
-                ISerialNetworkSetting serialCommSetting = deviceSdkConnection.SerialCommSetting; 
-                systemData.SystemData.SerialMode = InvixiumIntegrationParent.ToOsdpSerialMode(serialCommSetting.SerialMode);
-                systemData.SystemData.BaudRate = InvixiumIntegrationParent.ToIntegritiBaudRate(serialCommSetting.BaudRate);
-                systemData.SystemData.Parity = InvixiumIntegrationParent.ToIntegritiParity(serialCommSetting.Parity);
-                systemData.SystemData.StopBits = InvixiumIntegrationParent.ToIntegritiStopBits(serialCommSetting.StopBit);
-                logger.Log(LogLevel.TRACE, $"{deviceName}: Device {deviceSdkConnection.DeviceGroupName} ({deviceSdkConnection.DeviceIpAddress}) successfully set export file serial port configuration and device name {deviceSdkConnection.DeviceGroup.Item2}.{deviceSdkConnection.DeviceGroup.Item1}.");
+                logger.Log(LogLevel.TRACE, $"{deviceName}: Device {deviceSdkConnection.DeviceTypeName} ({deviceSdkConnection.DeviceIpAddress}) setting export file serial port configuration and device name {deviceSdkConnection.DeviceTypeDetails.Item2}.{deviceSdkConnection.DeviceTypeDetails.Item1}");
+                ISerialNetworkSetting serialCommSetting = deviceSdkConnection.GetSerialNetworkSettings(); 
+                systemData.DeviceData.OSDPSerialMode = InvixiumIntegrationParent.ToOsdpSerialMode(serialCommSetting.SerialMode);
+                systemData.DeviceData.OSDPBaudRate = InvixiumIntegrationParent.ToIntegritiBaudRate(serialCommSetting.BaudRate);
+                systemData.DeviceData.OSDPSerialParity = InvixiumIntegrationParent.ToIntegritiParity(serialCommSetting.Parity);
+                systemData.DeviceData.OSDPStopbits = InvixiumIntegrationParent.ToIntegritiStopBits(serialCommSetting.StopBit);
+                logger.Log(LogLevel.TRACE, $"{deviceName}: Device {deviceSdkConnection.DeviceTypeName} ({deviceSdkConnection.DeviceIpAddress}) successfully set export file serial port configuration and device name {deviceSdkConnection.DeviceTypeDetails.Item2}.{deviceSdkConnection.DeviceTypeDetails.Item1}.");
             }
             catch (Exception ex)
             {
-                // This message reads DeviceGroup again, so if DeviceGroup was the cause, the
+                // This message reads DeviceTypeDetails again, so if it was the cause, the
                 // logging call itself throws out of the method.
-                logger.Log(LogLevel.ERROR, $"{deviceName}: Device {deviceSdkConnection.DeviceGroupName} ({deviceSdkConnection.DeviceIpAddress}) failed to set export file serial port configuration and device name {deviceSdkConnection.DeviceGroup.Item2}.{deviceSdkConnection.DeviceGroup.Item1}, Exception {ex}");
+                logger.Log(LogLevel.ERROR, $"{deviceName}: Device {deviceSdkConnection.DeviceTypeName} ({deviceSdkConnection.DeviceIpAddress}) failed to set export file serial port configuration and device name {deviceSdkConnection.DeviceTypeDetails.Item2}.{deviceSdkConnection.DeviceTypeDetails.Item1}, Exception {ex}");
             }
         }
     }

@@ -37,13 +37,13 @@ namespace Invixium.Integration
                 {
                     switch (eve.Event)
                     {
-                        case JalviTix.Business.SDK.Data.OSDPEvents.Access:
+                        case JalviTix.Business.SDK.Data.OSDPEvents.AccessGranted:
                             {
                                 Sentinel84.Invoke(Holder94.Invoke(systemData), eve.ONColor);
                                 SelfInstanceHolder066.Invoke(Holder94.Invoke(systemData), eve.OFFColor);
                                 StatusBarToken.Invoke(Holder94.Invoke(systemData), eve.ONTime);
                                 SingletonHolder027.Invoke(Holder94.Invoke(systemData), eve.OFFTime);
-                                AgateSluice.Invoke(Holder94.Invoke(systemData), eve.EnableInvixiumMessage);
+                                AgateSluice.Invoke(Holder94.Invoke(systemData), eve.EnableRalronexMessage);
                                 // Zero on-time and zero off-time together mean no timing was set
                                 // for this event, so defaults replace the values copied above,
                                 // colours included. Only both being zero triggers this; a zero
@@ -60,13 +60,13 @@ namespace Invixium.Integration
                                 break;
                             }
 
-                        case JalviTix.Business.SDK.Data.OSDPEvents.Tamper:
+                        case JalviTix.Business.SDK.Data.OSDPEvents.AccessDenied:
                             {
                                 DumortieriteFlange.Invoke(Holder94.Invoke(systemData), eve.ONColor);
                                 SelfInstanceHolder059.Invoke(Holder94.Invoke(systemData), eve.OFFColor);
                                 Holder56.Invoke(Holder94.Invoke(systemData), eve.ONTime);
                                 InstanceHolder080.Invoke(Holder94.Invoke(systemData), eve.OFFTime);
-                                SingletonHolder033.Invoke(Holder94.Invoke(systemData), eve.EnableInvixiumMessage);
+                                SingletonHolder033.Invoke(Holder94.Invoke(systemData), eve.EnableRalronexMessage);
                                 if (eve.ONTime == 0 && eve.OFFTime == 0)
                                 {
                                     DumortieriteFlange.Invoke(Holder94.Invoke(systemData), OSDPLEDColorOptions.None);
@@ -79,13 +79,13 @@ namespace Invixium.Integration
                                 break;
                             }
 
-                        case JalviTix.Business.SDK.Data.OSDPEvents.DoorOpen:
+                        case JalviTix.Business.SDK.Data.OSDPEvents.EnterPin:
                             {
                                 InstanceHolder078.Invoke(Holder94.Invoke(systemData), eve.ONColor);
                                 InstanceHolder025.Invoke(Holder94.Invoke(systemData), eve.OFFColor);
                                 SharedInstanceHolder32.Invoke(Holder94.Invoke(systemData), eve.ONTime);
                                 SelfInstanceHolder027.Invoke(Holder94.Invoke(systemData), eve.OFFTime);
-                                ZincCradle.Invoke(Holder94.Invoke(systemData), eve.EnableInvixiumMessage);
+                                ZincCradle.Invoke(Holder94.Invoke(systemData), eve.EnableRalronexMessage);
                                 if (eve.ONTime == 0 && eve.OFFTime == 0)
                                 {
                                     // Door-open defaults turn off both colours and set 600 for
@@ -98,13 +98,13 @@ namespace Invixium.Integration
                                 break;
                             }
 
-                        case JalviTix.Business.SDK.Data.OSDPEvents.UnlockSchedule:
+                        case JalviTix.Business.SDK.Data.OSDPEvents.DualAuthentication:
                             {
                                 Holder21.Invoke(Holder94.Invoke(systemData), eve.ONColor);
                                 CalibrationToken.Invoke(Holder94.Invoke(systemData), eve.OFFColor);
                                 SelfInstanceHolder050.Invoke(Holder94.Invoke(systemData), eve.ONTime);
                                 Sentinel41.Invoke(Holder94.Invoke(systemData), eve.OFFTime);
-                                Holder93.Invoke(Holder94.Invoke(systemData), eve.EnableInvixiumMessage);
+                                Holder93.Invoke(Holder94.Invoke(systemData), eve.EnableRalronexMessage);
                                 if (eve.ONTime == 0 && eve.OFFTime == 0)
                                 {
                                     // Unlock-schedule defaults turn off both colours and set 880

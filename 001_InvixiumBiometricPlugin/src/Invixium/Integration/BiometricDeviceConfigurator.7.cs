@@ -9,20 +9,17 @@ namespace Invixium.Integration
     using IR.Logging;
     using InvixiumBiometricPlugin.Models;
     using InvixiumBiometricPlugin.Models.BiometricsSDK;
-    using InvixiumBiometricPlugin.Models.DeviceProperties;
-    using InvixiumBiometricPlugin.Models.Events;
     using IR.Integriti.Common;
     using JalviTix.Business.SDK.Data;
     using Newtonsoft.Json;
     using System.Collections.Concurrent;
-    using InvixiumBiometricPlugin.ExtensionMethods;
     using JalviTix.Business.SDK.Commands;
 
     internal partial class BiometricDeviceConfigurator : IDeviceDataSynchronizer
     {
         /// <summary>
         /// Puts the reader's serial line on fixed defaults: RS485, 115200 baud, no parity and the
-        /// StopBits.None value, each mapped through InvixiumIntegrationParent into the form the
+        /// one stop bit, each mapped through InvixiumIntegrationParent into the form the
         /// control system stores. The four false values are written first, on the same object that
         /// Holder94 returns from systemData. Nothing comes back to the caller, so a failure shows
         /// up only in the log.
@@ -40,9 +37,9 @@ namespace Invixium.Integration
                 // RS485 is the only serial mode this method ever writes, whatever the reader was
                 // set to before.
                 InstanceHolder0352.Invoke(Holder94.Invoke(systemData), InvixiumIntegrationParent.ToOsdpSerialMode(SerialMode.RS485));
-                TulipGrid.Invoke(Holder94.Invoke(systemData), InvixiumIntegrationParent.ToIntegritiBaudRate(JalviTix.Business.SDK.Data.BaudRate._115200));
-                SelfInstanceHolder021.Invoke(Holder94.Invoke(systemData), InvixiumIntegrationParent.ToIntegritiParity(ParityBit.NoParity));
-                RoselitePort.Invoke(Holder94.Invoke(systemData), InvixiumIntegrationParent.ToIntegritiStopBits(StopBits.None));
+                TulipGrid.Invoke(Holder94.Invoke(systemData), InvixiumIntegrationParent.ToIntegritiBaudRate(JalviTix.Business.SDK.Data.BaudRate.BR115200));
+                SelfInstanceHolder021.Invoke(Holder94.Invoke(systemData), InvixiumIntegrationParent.ToIntegritiParity(ParityBit.None));
+                RoselitePort.Invoke(Holder94.Invoke(systemData), InvixiumIntegrationParent.ToIntegritiStopBits(StopBits.OneBit));
 
             }
             catch (Exception ex)
@@ -115,6 +112,16 @@ namespace Invixium.Integration
         }
 
         /// <summary>
+        /// Reads the secure-channel base key from its hex text; characters that are not hex
+        /// digits (quotes, braces) are skipped.
+        /// </summary>
+        internal static byte[] HexKeyToBytes(string key)
+        {
+            string hex = new string(key.Where(Uri.IsHexDigit).ToArray());
+            return Enumerable.Range(0, hex.Length / 2).Select(i => Convert.ToByte(hex.Substring(i * 2, 2), 16)).ToArray();
+        }
+
+        /// <summary>
         /// Sends the reader one RS485 configuration that holds its secure-channel key, general
         /// options, four event behaviours and offline options. Errors are logged and not rethrown,
         /// so the caller cannot tell whether the device accepted the configuration.
@@ -183,7 +190,7 @@ namespace Invixium.Integration
                 var osdpEvents = new List<JalviTix.Business.SDK.Commands.IOSDPEvents>(4);
 
                 var unauthorizedCardEvent = SelfInstanceHolder063.Call();
-                Holder35.Invoke(unauthorizedCardEvent, OSDPEvents._UNAUTHORIZEDCARDIDENTIFIED);
+                Holder35.Invoke(unauthorizedCardEvent, OSDPEvents.AccessDenied);
                 SelfInstanceHolder046.Invoke(unauthorizedCardEvent, InstanceHolder065.Invoke(deviceConfiguration));
                 SharedInstanceHolder05.Invoke(unauthorizedCardEvent, SpruceDial.Invoke(deviceConfiguration));
                 InstanceHolder0622.Invoke(unauthorizedCardEvent, SharedInstanceHolder49.Invoke(deviceConfiguration));
@@ -192,7 +199,7 @@ namespace Invixium.Integration
                 osdpEvents.Add(unauthorizedCardEvent);
 
                 var authorizedCardEvent = SelfInstanceHolder063.Call();
-                Holder35.Invoke(authorizedCardEvent, OSDPEvents._AUTHORIZEDCARDIDENTIFIED);
+                Holder35.Invoke(authorizedCardEvent, OSDPEvents.AccessGranted);
                 SelfInstanceHolder046.Invoke(authorizedCardEvent, SingletonHolder123.Invoke(deviceConfiguration));
                 SharedInstanceHolder05.Invoke(authorizedCardEvent, Holder73.Invoke(deviceConfiguration));
                 InstanceHolder0622.Invoke(authorizedCardEvent, SingletonHolder091.Invoke(deviceConfiguration));
@@ -201,7 +208,7 @@ namespace Invixium.Integration
                 osdpEvents.Add(authorizedCardEvent);
 
                 var deviceSuccessEvent = SelfInstanceHolder063.Call();
-                Holder35.Invoke(deviceSuccessEvent, OSDPEvents._DEVICESUCCESS);
+                Holder35.Invoke(deviceSuccessEvent, OSDPEvents.EnterPin);
                 SelfInstanceHolder046.Invoke(deviceSuccessEvent, SelfInstanceHolder098.Invoke(deviceConfiguration));
                 SharedInstanceHolder05.Invoke(deviceSuccessEvent, InstanceHolder073.Invoke(deviceConfiguration));
                 InstanceHolder0622.Invoke(deviceSuccessEvent, InstanceHolder069.Invoke(deviceConfiguration));
@@ -210,7 +217,7 @@ namespace Invixium.Integration
                 osdpEvents.Add(deviceSuccessEvent);
 
                 var deviceFailureEvent = SelfInstanceHolder063.Call();
-                Holder35.Invoke(deviceFailureEvent, OSDPEvents._DEVICEFAILURE);
+                Holder35.Invoke(deviceFailureEvent, OSDPEvents.DualAuthentication);
                 SelfInstanceHolder046.Invoke(deviceFailureEvent, InstanceHolder130.Invoke(deviceConfiguration));
                 SharedInstanceHolder05.Invoke(deviceFailureEvent, KnotSpindle.Invoke(deviceConfiguration));
                 InstanceHolder0622.Invoke(deviceFailureEvent, SliderToken.Invoke(deviceConfiguration));

@@ -27,24 +27,24 @@ namespace Invixium.Integration
             // configuration steps even if the serial settings were not applied.
             try
             {
-                logger.Write(LogLevel.DEBUG, string.Format(StringTable.ReadString(58204), deviceName, sdkClient.IpAddress, StringTable.ReadString(59444), sdkClient.DeviceIpAddress, sdkClient.Category.Item2, sdkClient.Category.Item1));
+                logger.Write(LogLevel.DEBUG, string.Format(StringTable.ReadString(58204), deviceName, sdkClient.DeviceIpAddress, StringTable.ReadString(59444), sdkClient.DeviceIpAddress, sdkClient.DeviceTypeDetails.Item2, sdkClient.DeviceTypeDetails.Item1));
 
                 // Each configuration value is mapped to its SDK form before the call, so a
                 // conversion error aborts the whole update and no partial serial change is sent.
-                var newSerialMode = InvixiumIntegrationParent.ToSdkSerialMode(newConfigurationData.SerialMode);
-                var newSerialModeBaudRate = InvixiumIntegrationParent.ToSdkBaudRate(newConfigurationData.BaudRate);
-                var newParityBit = InvixiumIntegrationParent.ToSdkParityBit(newConfigurationData.Parity);
-                var newStopBits = InvixiumIntegrationParent.ToSdkStopBits(newConfigurationData.StopBits);
+                var newSerialMode = InvixiumIntegrationParent.ToSdkSerialMode(newConfigurationData.OSDPSerialMode);
+                var newSerialModeBaudRate = InvixiumIntegrationParent.ToSdkBaudRate(newConfigurationData.OSDPBaudRate);
+                var newParityBit = InvixiumIntegrationParent.ToSdkParityBit(newConfigurationData.OSDPSerialParity);
+                var newStopBits = InvixiumIntegrationParent.ToSdkStopBits(newConfigurationData.OSDPStopbits);
                 // The device only takes a true/false RS-232 flag, so any serial mode other than
                 // RS232 is sent as false; the returned result is not checked, and a failure is
                 // only logged if it throws.
-                var updateSerialSettings = sdkClient.UpdateSerialSettings(newSerialModeBaudRate, newParityBit, newStopBits, (newSerialMode == SerialMode.RS232));
+                var updateSerialSettings = sdkClient.UpdateSerialNetworkSettings(newSerialModeBaudRate, newParityBit, newStopBits, (newSerialMode == SerialMode.RS232));
 
-                logger.Write(LogLevel.DEBUG, string.Format(StringTable.ReadString(58430), deviceName, sdkClient.IpAddress, StringTable.ReadString(59444), sdkClient.DeviceIpAddress, sdkClient.Category.Item2, sdkClient.Category.Item1));
+                logger.Write(LogLevel.DEBUG, string.Format(StringTable.ReadString(58430), deviceName, sdkClient.DeviceIpAddress, StringTable.ReadString(59444), sdkClient.DeviceIpAddress, sdkClient.DeviceTypeDetails.Item2, sdkClient.DeviceTypeDetails.Item1));
             }
             catch (Exception exc)
             {
-                logger.Write(LogLevel.ERROR, string.Format(StringTable.ReadString(55470), deviceName, sdkClient.IpAddress, StringTable.ReadString(59444), exc));
+                logger.Write(LogLevel.ERROR, string.Format(StringTable.ReadString(55470), deviceName, sdkClient.DeviceIpAddress, StringTable.ReadString(59444), exc));
             }
         }
         /// <summary>
@@ -60,15 +60,15 @@ namespace Invixium.Integration
                 var intOptions = new XmlDictionary<object, (string, int)>();
 
                 var proximitySensorOptions = new List<ProximitySensorActionOptions>();
-                // Rosto gets every action except Buzzer; Titan and TFace get every action; any
-                // other category gets two empty dictionaries.
+                // Rosto gets every action except the default one; Titan and TFace get every
+                // action; any other category gets two empty dictionaries.
                 if (deviceCategory == DeviceGroupCategoryName.Rosto)
                 {
-                    proximitySensorOptions = ((ProximitySensorActionOptions[])Enum.GetValues(typeof(ProximitySensorActionOptions))).ToList().Where(p => (ProximitySensorActionOptions)p != ProximitySensorActionOptions.Buzzer)?.Select(p => (ProximitySensorActionOptions)p).ToList();
+                    proximitySensorOptions = ((ProximitySensorActionOptions[])Enum.GetValues(typeof(ProximitySensorActionOptions))).ToList().Where(DelegateCache.Instance.IsProximityActionNotDefault)?.Select(DelegateCache.Instance.ReturnProximityActionA).ToList();
                 }
                 else if (deviceCategory == DeviceGroupCategoryName.Titan || deviceCategory == DeviceGroupCategoryName.TFace)
                 {
-                    proximitySensorOptions = ((ProximitySensorActionOptions[])Enum.GetValues(typeof(ProximitySensorActionOptions))).ToList()?.Select(p => (ProximitySensorActionOptions)p).ToList();
+                    proximitySensorOptions = ((ProximitySensorActionOptions[])Enum.GetValues(typeof(ProximitySensorActionOptions))).ToList()?.Select(DelegateCache.Instance.ReturnProximityActionB).ToList();
                 }
                 // The options are added to the description map first and then to the numeric map,
                 // so if Add throws partway, the catch discards both and returns empty ones.
@@ -79,7 +79,7 @@ namespace Invixium.Integration
             }
             catch (Exception exc)
             {
-                loggingOracle.Write(LogLevel.ERROR, string.Format(StringTable.ReadString(58539), deviceName, sdkClient.IpAddress, StringTable.ReadString(59563), sdkClient.DeviceIpAddress, sdkClient.Category.Item2, sdkClient.Category.Item1, exc));
+                loggingOracle.Write(LogLevel.ERROR, string.Format(StringTable.ReadString(58539), deviceName, sdkClient.DeviceIpAddress, StringTable.ReadString(59563), sdkClient.DeviceIpAddress, sdkClient.DeviceTypeDetails.Item2, sdkClient.DeviceTypeDetails.Item1, exc));
             }
             // Reached only after an exception, so callers cannot tell a failure from a category
             // with no options.
@@ -99,26 +99,22 @@ namespace Invixium.Integration
                 var faceAccessRuleSupportedOptions = new List<FaceAccessRuleOptions>();
 
                 // Each category allows a fixed subset of modes. The order of the result follows
-                // the enum declaration, not the order of the conditions. For example, Touch3
-                // yields only CardFace and Face.
-                if (deviceCategory == DeviceGroupCategoryName.DahuaDSKH80)
+                // the enum declaration, not the order of the conditions.
+                if (deviceCategory == DeviceGroupCategoryName.Mycro)
                 {
-                    faceAccessRuleSupportedOptions = ((FaceAccessRuleOptions[])Enum.GetValues(typeof(FaceAccessRuleOptions))).ToList().Where(p => ((FaceAccessRuleOptions)p == FaceAccessRuleOptions.CardFace || (FaceAccessRuleOptions)p == FaceAccessRuleOptions.CardFacePIN || (FaceAccessRuleOptions)p == FaceAccessRuleOptions.Face || (FaceAccessRuleOptions)p == FaceAccessRuleOptions.PINFace || (FaceAccessRuleOptions)p == FaceAccessRuleOptions.PINCardFace))?.Select(p => (FaceAccessRuleOptions)p).ToList();
+                    faceAccessRuleSupportedOptions = ((FaceAccessRuleOptions[])Enum.GetValues(typeof(FaceAccessRuleOptions))).ToList().Where(DelegateCache.Instance.IsFaceRuleFiltered)?.Select(DelegateCache.Instance.ReturnFaceRuleA).ToList();
                 }
                 else if (deviceCategory == DeviceGroupCategoryName.Touch3)
                 {
-                    faceAccessRuleSupportedOptions = ((FaceAccessRuleOptions[])Enum.GetValues(typeof(FaceAccessRuleOptions))).ToList().Where(p => ((FaceAccessRuleOptions)p == FaceAccessRuleOptions.CardFace || (FaceAccessRuleOptions)p == FaceAccessRuleOptions.Face))?.Select(p => (FaceAccessRuleOptions)p).ToList();
+                    faceAccessRuleSupportedOptions = ((FaceAccessRuleOptions[])Enum.GetValues(typeof(FaceAccessRuleOptions))).ToList().Where(DelegateCache.Instance.IsFaceRuleNotMatching)?.Select(DelegateCache.Instance.ReturnFaceRuleB).ToList();
                 }
                 else if (deviceCategory == DeviceGroupCategoryName.Rosto)
                 {
-                    // Rosto uses the face-first orderings (FaceCard, PINFaceCard) where
-                    // DahuaDSKH80 and Titan use the card-first ones, so the two sets are not
-                    // interchangeable.
-                    faceAccessRuleSupportedOptions = ((FaceAccessRuleOptions[])Enum.GetValues(typeof(FaceAccessRuleOptions))).ToList().Where(p => ((FaceAccessRuleOptions)p == FaceAccessRuleOptions.Face || (FaceAccessRuleOptions)p == FaceAccessRuleOptions.FaceCard || (FaceAccessRuleOptions)p == FaceAccessRuleOptions.PINFace || (FaceAccessRuleOptions)p == FaceAccessRuleOptions.PINFaceCard))?.Select(p => (FaceAccessRuleOptions)p).ToList();
+                    faceAccessRuleSupportedOptions = ((FaceAccessRuleOptions[])Enum.GetValues(typeof(FaceAccessRuleOptions))).ToList().Where(DelegateCache.Instance.IsFaceRuleAllowed)?.Select(DelegateCache.Instance.SelectFaceRule).ToList();
                 }
                 else if (deviceCategory == DeviceGroupCategoryName.Titan || deviceCategory == DeviceGroupCategoryName.TFace)
                 {
-                    faceAccessRuleSupportedOptions = ((FaceAccessRuleOptions[])Enum.GetValues(typeof(FaceAccessRuleOptions))).ToList().Where(p => ((FaceAccessRuleOptions)p == FaceAccessRuleOptions.Card || (FaceAccessRuleOptions)p == FaceAccessRuleOptions.CardFace || (FaceAccessRuleOptions)p == FaceAccessRuleOptions.CardFacePIN || (FaceAccessRuleOptions)p == FaceAccessRuleOptions.Face))?.Select(p => (FaceAccessRuleOptions)p).ToList();
+                    faceAccessRuleSupportedOptions = ((FaceAccessRuleOptions[])Enum.GetValues(typeof(FaceAccessRuleOptions))).ToList().Where(DelegateCache.Instance.IsFaceRuleNotExcluded)?.Select(DelegateCache.Instance.SelectFaceRuleAlternate).ToList();
                 }
                 else
                 {
@@ -132,7 +128,7 @@ namespace Invixium.Integration
             }
             catch (Exception exc)
             {
-                loggingOracle.Write(LogLevel.ERROR, string.Format(StringTable.ReadString(58539), deviceName, sdkClient.IpAddress, StringTable.ReadString(59668), sdkClient.DeviceIpAddress, sdkClient.Category.Item2, sdkClient.Category.Item1, exc));
+                loggingOracle.Write(LogLevel.ERROR, string.Format(StringTable.ReadString(58539), deviceName, sdkClient.DeviceIpAddress, StringTable.ReadString(59668), sdkClient.DeviceIpAddress, sdkClient.DeviceTypeDetails.Item2, sdkClient.DeviceTypeDetails.Item1, exc));
             }
             return (new XmlDictionary<object, string>(), new XmlDictionary<object, (string, int)>());
         }

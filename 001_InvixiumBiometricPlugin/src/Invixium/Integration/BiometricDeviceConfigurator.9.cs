@@ -24,7 +24,7 @@ namespace Invixium.Integration
                 registrar.BiometricRuleDetailLookup = Sentinel442.Create();
 
                 List<BiometricAccessRuleOptions> options;
-                if (category == DeviceGroupCategoryName.Default)
+                if (category == DeviceGroupCategoryName.Mycro)
                 {
                     options = AllOptions<BiometricAccessRuleOptions>()
                         .Where(DelegateCache.Instance.IsBiometricRuleAllowed)
@@ -54,7 +54,7 @@ namespace Invixium.Integration
                 }
                 else
                 {
-                    // Categories other than Default, Touch3, Rosto, Titan and TFace get no
+                    // Categories other than Mycro, Touch3, Rosto, Titan and TFace get no
                     // options, so both returned lookups stay empty rather than the call failing.
                     options = new List<BiometricAccessRuleOptions>();
                 }
@@ -98,7 +98,7 @@ namespace Invixium.Integration
                 // Unlike the biometric builder, the list starts empty here, so an unlisted
                 // category falls through with no options and no else branch.
                 List<CardAccessRuleOptions> options = new List<CardAccessRuleOptions>();
-                if (category == DeviceGroupCategoryName.Default)
+                if (category == DeviceGroupCategoryName.Mycro)
                 {
                     options = AllOptions<CardAccessRuleOptions>()
                         .Where(DelegateCache.Instance.IsCardRuleAllowed)

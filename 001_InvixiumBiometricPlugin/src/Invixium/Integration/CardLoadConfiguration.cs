@@ -8,6 +8,10 @@ namespace Invixium.Integration
     /// </summary>
     internal class CardLoadConfiguration
     {
+        /// <summary>
+        /// Separates the bit positions in a format's E1, E2 and Index lists.
+        /// </summary>
+        public const string CardFormatParitySeparator = ",";
 
 
         [JsonProperty(PropertyName = "EraseBeforeLoad", Required = Required.Always)]
@@ -16,6 +20,8 @@ namespace Invixium.Integration
 
         [JsonProperty(PropertyName = "CardFormats", Required = Required.Always)]
         public CardFormat[] CardFormats { get; set; }
+
+        public bool HasCardFormats => CardFormats != null && CardFormats.Length > 0;
 
     }
 }

@@ -263,7 +263,7 @@ namespace Invixium.Integration
 								// field is decrypted when the plain one is empty.
 								if (rawData == null)
 								{
-									rawData = Holder66.Get().Decrypt(Sentinel114.Invoke(credentialRecord), this._loggingOracle);
+									rawData = Holder66.Get().DecryptBytes(Sentinel114.Invoke(credentialRecord), this._loggingOracle);
 								}
 								biometricRecord = JsonConvert.DeserializeObject<BiometricRecordWithMetadata>(Encoding.UTF8.GetString(rawData));
 								credentialType = IR.Integriti.DbObjects.ExternalCredentialType.Face;
@@ -393,7 +393,7 @@ namespace Invixium.Integration
 												byte[] existingData = OverlayToken.Invoke(existingCredential);
 												if (existingData == null)
 												{
-													existingData = Holder66.Get().Decrypt(Sentinel114.Invoke(existingCredential), this._loggingOracle);
+													existingData = Holder66.Get().DecryptBytes(Sentinel114.Invoke(existingCredential), this._loggingOracle);
 												}
 												BiometricRecordWithMetadata existingRecord = JsonConvert.DeserializeObject<BiometricRecordWithMetadata>(Encoding.UTF8.GetString(existingData));
 												if (existingRecord != null)
@@ -419,7 +419,7 @@ namespace Invixium.Integration
 												// The template is encrypted before the credential is
 												// added and the card saved, so stored face data is
 												// held in encrypted form.
-												InstanceHolder0722.Invoke(faceCredential, Holder66.Get().Encrypt(OverlayToken.Invoke(faceCredential), this._loggingOracle));
+												InstanceHolder0722.Invoke(faceCredential, Holder66.Get().EncryptBytes(OverlayToken.Invoke(faceCredential), this._loggingOracle));
 												SharedInstanceHolder30.Invoke(credentialCard).Add(faceCredential);
 												using (IR.Integriti.Common.IApiSession session = SelfInstanceHolder108.Invoke(Holder110.Invoke(Holder66.Get())))
 												{
@@ -513,14 +513,14 @@ namespace Invixium.Integration
 							foreach (IR.Integriti.DbObjects.Card card in SharedInstanceHolder77.Invoke(user))
 							{
 								// Cards built on the configured face card template are added as
-								// biometric-technology cards with their own flag value.
+								// QR-technology cards with their own card type value.
 								if (Sentinel022.Invoke(InstanceHolder0962.Invoke(card)) == Sentinel022.Invoke(cardTemplate))
 								{
 									List<InvixiumCard> userCards = InstanceHolder1232.Invoke(userRecord);
 									InvixiumCard invixiumCard = PanelToken.Get();
 									DensityToken.Invoke(invixiumCard, this.NumberStringToBytes(IvoryHandle.Invoke(card)));
 									InstanceHolder0112.Invoke(invixiumCard, 256);
-									SharedInstanceHolder22.Invoke(invixiumCard, JalviTix.Business.SDK.Data.CardTechnology.Biometric);
+									SharedInstanceHolder22.Invoke(invixiumCard, JalviTix.Business.SDK.Data.CardTechnology.QR);
 									userCards.Add(invixiumCard);
 									InstanceHolder0402.Write(this._loggingOracle, LogLevel.Debug, string.Format(StringTable.ReadString(6920), new object[]
 									{
@@ -546,7 +546,7 @@ namespace Invixium.Integration
 					{
 						// Skips the card already added from the credential card number above, so
 						// it is not sent twice.
-						if (Sentinel022.Invoke(this._faceCardTemplate) != Sentinel022.Invoke(InstanceHolder0962.Invoke(card2)) || !(IvoryHandle.Invoke(card2) == credentialCardNumber))
+						if (this._faceCardTemplate == null || Sentinel022.Invoke(this._faceCardTemplate) != Sentinel022.Invoke(InstanceHolder0962.Invoke(card2)) || !(IvoryHandle.Invoke(card2) == credentialCardNumber))
 						{
 							// Skips cards of the configured template, which the previous block
 							// already added.

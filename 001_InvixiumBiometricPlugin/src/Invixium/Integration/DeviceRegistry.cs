@@ -69,17 +69,17 @@ namespace Invixium.Integration
                     if (deviceInfo.DeviceType == DeviceType.CredentialSystem)
                     {
                         InvixiumSystemData invixiumSystemData = SerializeHelper.DeserializeItem<InvixiumSystemData>(deviceInfo.SerializeToXml());
-                        deviceCollection = invixiumSystemData?.ToInvixiumDeviceCollectionSystemData();
+                        deviceCollection = invixiumSystemData?.InvixiumDeviceCollectionSystemData;
                     }
                     else if (serializedDevice != null && serializedDevice.DeviceType == DeviceType.CredentialSystem)
                     {
                         InvixiumSystemData invixiumSystemData = SerializeHelper.DeserializeItem<InvixiumSystemData>(serializedDevice.SerializeToXml());
-                        deviceCollection = invixiumSystemData?.ToInvixiumDeviceCollectionSystemData();
+                        deviceCollection = invixiumSystemData?.InvixiumDeviceCollectionSystemData;
                     }
 
                     if (deviceCollection != null)
                     {
-                        loggingOracle.WriteToLog(LogLevel.Information, string.Format(StringTable.ReadString(40127), deviceCollection.Name, deviceCollection.Site, deviceCollection.CardTemplate?.Name, deviceCollection.CardReader));
+                        loggingOracle.WriteToLog(LogLevel.Information, string.Format(StringTable.ReadString(40127), deviceCollection.Name, deviceCollection.Site, deviceCollection.QrCodeCardTemplate?.Value?.Name, deviceCollection.CardReader));
                     }
 
                     // Called even when no collection data was found, so the handler must accept a
@@ -108,7 +108,7 @@ namespace Invixium.Integration
                 if (devices.TryRemove(guid, out DeviceInfo deviceInfo))
                 {
                     ExceptionHandlingUtilities.LogDeviceDisconnect(loggingOracle, deviceInfo);
-                    InvixiumIntegrationParent.Instance.DisconnectDevice(deviceInfo);
+                    InvixiumIntegrationParent.Instance.RemoveOrUpdateDeviceMap(deviceInfo);
                 }
             }
             catch (Exception ex)

@@ -9,8 +9,8 @@ using IR.Integriti.Integration.Interface;
 using static IR.Integriti.Integration.Interface.InterfaceTypes;
 using IR.Logging;
 using IR.Util;
+using IntegritiSDK;
 using InvixiumBiometricPlugin;
-using InvixiumBiometricPlugin.Commands.BackupRestore;
 using InvixiumBiometricPlugin.Commands.DeviceCommands;
 using InvixiumBiometricPlugin.Models;
 using InvixiumBiometricPlugin.Models.BiometricsSDK;
@@ -29,11 +29,11 @@ namespace Invixium.Integration
        {
           // Exception logging is set up on every call, using the logger from the integration
           // summary passed in.
-          ExceptionLoggingHelper.Initialise(InvixiumBiometricPluginDescription.IntPluginVersionUID, integrationSummary.Logger, false);
+          ExceptionLoggingHelper.Initialise(InvixiumBiometricPluginDescription.REQUIRED_VERSION_NUMBER, integrationSummary.Logger, false);
           // The configuration is deserialised here up front, so malformed SystemData throws before
           // any command runs.
-          var configurationData = SerializeHelper.DeserializeItem<InvixiumSystemData>(deviceInfo.SystemData).InvixiumDeviceConfigurationData;
-          LoggingOracle logger = new LoggingOracle(integrationSummary.LogWriter, InvixiumBiometricPluginDescription.IntPluginVersionUID, InvixiumBiometricPluginDescription.PluginName);
+          var configurationData = SerializeHelper.DeserializeItem<InvixiumSystemData>(deviceInfo.SystemData).DeviceData;
+          LoggingOracle logger = new LoggingOracle(integrationSummary.LogWriter, InvixiumBiometricPluginDescription.REQUIRED_VERSION_NUMBER, ((IPluginDescription)integrationSummary).PluginName);
 
           switch (commandType)
           {
@@ -48,7 +48,7 @@ namespace Invixium.Integration
                       if (sdkConnection == null)
                          return;
 
-                      sdkConnection.DeleteAllLogs();
+                      sdkConnection.DeleteAllTransactionLogs();
                    }
                    catch (Exception exp)
                    {
@@ -69,7 +69,7 @@ namespace Invixium.Integration
                       if (sdkConnection == null)
                          return;
 
-                      sdkConnection.RebootDevice();
+                      sdkConnection.RebootDeviceGracefully();
                    }
                    catch (Exception exp)
                    {
@@ -117,7 +117,7 @@ namespace Invixium.Integration
                          Clock clock = new Clock();
                          clock.DateTime = commandTime;
                          clock.TimeZone = timeZoneName;
-                         sdkConnection.ConfigureDateTime(clock);
+                         sdkConnection.StoreClockSettings(clock);
                       }
                    }
                    catch (Exception exp)
@@ -162,7 +162,7 @@ namespace Invixium.Integration
                       if (sdkConnection == null)
                          return;
 
-                      sdkConnection.DeleteAllUsers();
+                      sdkConnection.DeleteAllUserFromDevice();
                    }
                    catch (Exception exp)
                    {
@@ -178,13 +178,13 @@ namespace Invixium.Integration
                 {
                    try
                    {
-                      var deviceConfiguration = SerializeHelper.DeserializeItem<InvixiumSystemData>(deviceInfo.SystemData).InvixiumDeviceConfigurationData;
+                      var deviceConfiguration = SerializeHelper.DeserializeItem<InvixiumSystemData>(deviceInfo.SystemData).DeviceData;
                       logger.Write(LogLevel.Debug, string.Format("{0}: {1} - PushConfiguration - {2} push configuration to device.",
                                                                  "Plugin Core",
                                                                  "InvixiumPluginCore",
                                                                  IntegritiSDKHelper.Instance.CurrentIntegritiUsername));
 
-                      SendDeviceConfiguration.SendConfiguration(logger, sdkConnection, deviceConfiguration);
+                      DeviceGroupHandlerFactory.CreateHandler(logger, sdkConnection.DeviceTypeDetails.Item2).ApplyConfiguration(sdkConnection, deviceConfiguration);
                       // The state is refreshed only after the configuration push succeeds. A
                       // failure in SaveDeviceState does not fail the command.
                       SaveDeviceState(deviceInfo, sdkConnection, logger);
@@ -204,8 +204,8 @@ namespace Invixium.Integration
                 {
                    try
                    {
-                      var deviceConfiguration = SerializeHelper.DeserializeItem<InvixiumSystemData>(deviceInfo.SystemData).InvixiumDeviceConfigurationData;
-                      var success = sdkConnection.EnableTelnet(enableTenetCommand.EnableTelnet);
+                      var deviceConfiguration = SerializeHelper.DeserializeItem<InvixiumSystemData>(deviceInfo.SystemData).DeviceData;
+                      var success = sdkConnection.EnableTelnetSettings(enableTenetCommand.EnableTelnet);
                    }
                    catch (Exception exp)
                    {
@@ -222,22 +222,19 @@ namespace Invixium.Integration
                 {
                    try
                    {
-                      var deviceConfiguration = SerializeHelper.DeserializeItem<InvixiumSystemData>(deviceInfo.SystemData).InvixiumDeviceConfigurationData;
+                      var deviceConfiguration = SerializeHelper.DeserializeItem<InvixiumSystemData>(deviceInfo.SystemData).DeviceData;
 
                       // The path given in the command takes priority. Otherwise the configured
-                      // download path is used through the handler for this device group. If
-                      // neither directory exists, only a warning is logged and the command still
-                      // returns true.
+                      // download path is used. If neither directory exists, only a warning is
+                      // logged and the command still returns true.
                       if (Directory.Exists(logCommand.SpecificDownloadFilePath))
                       {
-                         sdkConnection.DownloadDeviceHistoryLogAsTxt(logCommand.SpecificDownloadFilePath,
-                                                                     deviceConfiguration.DeviceName);
+                         sdkConnection.DownloadDeviceLogs(logCommand.SpecificDownloadFilePath,
+                                                         deviceConfiguration.DeviceName);
                       }
-                      else if (Directory.Exists(deviceConfiguration.DownloadFilePath))
+                      else if (Directory.Exists(deviceConfiguration.FolderPathToDownloadDeviceLogs))
                       {
-                         // Item2 of the device group category selects the handler that knows how
-                         // this model's logs are downloaded.
-                         DeviceGroupHandlerFactory.CreateHandler(logger, sdkConnection.GetDeviceGroupCategory().Item2).DownloadDeviceLogs(sdkConnection, deviceConfiguration);
+                         sdkConnection.DownloadDeviceLogs(deviceConfiguration.FolderPathToDownloadDeviceLogs, deviceConfiguration.DeviceName);
                       }
                       else
                       {
@@ -259,7 +256,7 @@ namespace Invixium.Integration
                 // The firmware upgrade goes through the SDK helper rather than
                 // PerformActionOnDevice, so no connection is opened here and the stored device
                 // state is not refreshed afterwards.
-                IntegritiSDKHelper.Instance.PerformFirmwareUpgrade(deviceInfo, iCommand.FirmwareFilePath);
+                InvixiumIntegrationParent.GetInstance().DoCopyFirmwareFiles(configurationData, iCommand.FirmwareFilePath);
 
                 // The fixed 110-second wait blocks the calling thread after the upgrade request,
                 // so ExecuteCommand returns only after the reader has had that long to apply the
@@ -275,21 +272,22 @@ namespace Invixium.Integration
                 {
                    try
                    {
-                      var deviceConfiguration = SerializeHelper.DeserializeItem<InvixiumSystemData>(deviceInfo.SystemData).InvixiumDeviceConfigurationData;
+                      var deviceConfiguration = SerializeHelper.DeserializeItem<InvixiumSystemData>(deviceInfo.SystemData).DeviceData;
 
                       // ResetAll runs every restore call in the same order the individual flags
                       // would, so the result matches setting every flag at once.
                       if (restoreCommand.ResetAll)
                       {
-                         sdkConnection.RestoreNetworkDefaultSettings();
-                         sdkConnection.RestoreDeviceDefaultSetting();
-                         sdkConnection.RestoreSystemDefaultSetting();
+                         sdkConnection.RestoreEthernetNetworkSettings();
+                         sdkConnection.RestoreSerialNetworkSettings();
+                         sdkConnection.FactoryResetExceptNetwork();
+                         sdkConnection.RestoreToFullFactoryDefaults();
                          sdkConnection.RestoreAccessControlDefaultSetting();
-                         sdkConnection.RestoreBioConfigDefaultSetting();
-                         sdkConnection.RestoreWiegandDefaultSetting();
-                         sdkConnection.RestoreWiegandManagementDefaultSetting();
+                         sdkConnection.RestoreBiometricConfiguration();
+                         sdkConnection.RestoreInputWiegandCardFormats();
+                         sdkConnection.RestoreOutputWiegandCardFormats();
                          sdkConnection.RestoreSmartCardDefaultSetting();
-                         sdkConnection.RestoreThemeDefaultSetting();
+                         sdkConnection.RestoreDisplayMenuSettings();
                          sdkConnection.RestoreHolidayDefaultSetting();
                          sdkConnection.RestoreScheduleDefaultSetting();
                          sdkConnection.RestoreTimeZoneDefaultSetting();
@@ -298,9 +296,10 @@ namespace Invixium.Integration
                       {
                          if (restoreCommand.ResetDeviceConfiguration)
                          {
-                            sdkConnection.RestoreNetworkDefaultSettings();
-                            sdkConnection.RestoreDeviceDefaultSetting();
-                            sdkConnection.RestoreSystemDefaultSetting();
+                            sdkConnection.RestoreEthernetNetworkSettings();
+                            sdkConnection.RestoreSerialNetworkSettings();
+                            sdkConnection.FactoryResetExceptNetwork();
+                            sdkConnection.RestoreToFullFactoryDefaults();
                          }
 
                          if (restoreCommand.ResetAccessControl)
@@ -310,17 +309,17 @@ namespace Invixium.Integration
 
                          if (restoreCommand.ResetBioConfigurationData)
                          {
-                            sdkConnection.RestoreBioConfigDefaultSetting();
+                            sdkConnection.RestoreBiometricConfiguration();
                          }
 
                          if (restoreCommand.ResetWiegandData)
                          {
-                            sdkConnection.RestoreWiegandDefaultSetting();
+                            sdkConnection.RestoreInputWiegandCardFormats();
                          }
 
                          if (restoreCommand.ResetWiegandManagementDataSettings)
                          {
-                            sdkConnection.RestoreWiegandManagementDefaultSetting();
+                            sdkConnection.RestoreOutputWiegandCardFormats();
                          }
 
                          if (restoreCommand.ResetSmartCardData)
@@ -330,7 +329,7 @@ namespace Invixium.Integration
 
                          if (restoreCommand.ResetThemeData)
                          {
-                            sdkConnection.RestoreThemeDefaultSetting();
+                            sdkConnection.RestoreDisplayMenuSettings();
                          }
 
                          if (restoreCommand.ResetHolidayData)
@@ -379,12 +378,12 @@ namespace Invixium.Integration
              var systemData = SerializeHelper.DeserializeItem<InvixiumSystemData>(deviceInfo.SystemData);
              // Both timestamps are formatted with PluginLabel as the DateTime format string, so
              // that value decides how they are stored.
-             systemData.InvixiumDeviceConfigurationData.LastSynchronisedTime = DateTime.Now.ToString(InvixiumBiometricPluginDescription.PluginLabel);
-             systemData.InvixiumDeviceConfigurationData.LastModifiedTime = DateTime.Now.ToString(InvixiumBiometricPluginDescription.PluginLabel);
+             systemData.DeviceData.RefreshDeviceDateTimeUpdated = DateTime.Now.ToString(InvixiumBiometricPluginDescription.PluginLabel);
+             systemData.DeviceData.PushDeviceDateTimeUpdated = DateTime.Now.ToString(InvixiumBiometricPluginDescription.PluginLabel);
 
              // The handler for the device group fills in systemData from the device and returns
              // the serialised result, which replaces deviceInfo.SystemData before it is persisted.
-             deviceInfo.SystemData = DeviceGroupHandlerFactory.CreateHandler(logger, sdkConnection.GetDeviceGroupCategory().Item2).ReadDeviceState(sdkConnection, systemData);
+             deviceInfo.SystemData = DeviceGroupHandlerFactory.CreateHandler(logger, sdkConnection.DeviceTypeDetails.Item2).ReadSystemInfo(sdkConnection, systemData);
 
              // The updated SystemData is written to the stored IntegratedDevice in its own
              // session, so the saved record matches what was read from the device.
@@ -410,12 +409,11 @@ namespace Invixium.Integration
        /// </summary>
        private static void PerformActionOnDevice(LoggingOracle logger, DeviceInfo deviceInfo, Action<InvixiumDeviceSdkConnection> action)
        {
-          // Connection details are re-read from the SDK helper for each call, so the action runs
-          // against the current IP address and port rather than the SystemData string passed in.
-          var configData = IntegritiSDKHelper.Instance.GetDeviceConfigurationData(deviceInfo);
+          // Connection details are read from the device's SystemData for each call.
+          var configData = SerializeHelper.DeserializeItem<InvixiumSystemData>(deviceInfo.SystemData).DeviceData;
 
-          var sdkConnection = InvixiumDeviceSdkConnection.GetConnection(logger, configData.IPAddress, configData.Port.ToString(),
-                                                                        SDKOperationNames.ExecuteAction);
+          var sdkConnection = new InvixiumDeviceSdkConnection(logger, configData.IpAddress, configData.Port.ToString(),
+                                                               SDKOperationNames.ExecuteAction);
           try
           {
              // The device properties are filled from the same configuration data before the action
@@ -423,7 +421,7 @@ namespace Invixium.Integration
              // stored values.
              sdkConnection.DeviceProperties = new BasicDeviceProperties
              {
-                DeviceId = configData.DeviceId,
+                DeviceId = configData.OSDPAddress,
                 DeviceModel = configData.DeviceModel,
                 CardType = configData.CardType,
                 CommunicationPassword = configData.CommunicationPassword,
@@ -432,7 +430,7 @@ namespace Invixium.Integration
                 BioSecurityThreshold = configData.BioSecurityThreshold,
                 BioSpoofSetting = configData.BioSpoofSetting,
                 DeviceName = configData.DeviceName,
-                IPAddress = configData.IPAddress,
+                IpAddress = configData.IpAddress,
                 Port = configData.Port,
                 FarNormal = configData.FarNormal,
                 FarHigh = configData.FarHigh,
@@ -449,8 +447,7 @@ namespace Invixium.Integration
           }
           finally
           {
-             // The null check covers a null return from GetConnection; the connection is disposed
-             // whether the action succeeds or throws.
+             // The connection is disposed whether the action succeeds or throws.
              sdkConnection?.Dispose();
           }
 

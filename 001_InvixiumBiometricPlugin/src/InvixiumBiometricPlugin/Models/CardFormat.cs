@@ -46,6 +46,37 @@ namespace InvixiumBiometricPlugin.Models
         [JsonProperty(PropertyName = "OddParityBitDetails", Required = Required.DisallowNull)]
         public OddParityBitDetail[] OddParityBitDetails { get; set; }
 
+        [JsonProperty(PropertyName = "DisplayName", Required = Required.DisallowNull)]
+        public string DisplayName { get; set; }
+
+        /// <summary>
+        /// How many even parity bits lead the format.
+        /// </summary>
+        [JsonProperty(PropertyName = "LeadingE", Required = Required.DisallowNull)]
+        public int LeadingE { get; set; }
+
+        /// <summary>
+        /// Bit positions the first and second even parity are calculated over, comma separated.
+        /// </summary>
+        [JsonProperty(PropertyName = "E1", Required = Required.DisallowNull)]
+        public string E1 { get; set; }
+
+        [JsonProperty(PropertyName = "E2", Required = Required.DisallowNull)]
+        public string E2 { get; set; }
+
+        /// <summary>
+        /// ID bits: each ByteDigit is an ID bit position.
+        /// </summary>
+        [JsonProperty(PropertyName = "IDB", Required = Required.DisallowNull)]
+        public CardFormatBitGroup[] IDB { get; set; }
+
+        /// <summary>
+        /// Odd parity: each ByteDigit is an odd parity bit position and Index the bits it is
+        /// calculated over.
+        /// </summary>
+        [JsonProperty(PropertyName = "ODB", Required = Required.DisallowNull)]
+        public CardFormatBitGroup[] ODB { get; set; }
+
 
     }
 
@@ -61,6 +92,21 @@ namespace InvixiumBiometricPlugin.Models
         [JsonProperty(PropertyName = "ParityBitsCalc", Required = Required.DisallowNull)]
         public string ParityBitsCalc { get; set; }
 
+    }
+
+    /// <summary>
+    /// One bit position of a format and the bit positions that go with it, all kept as strings.
+    /// </summary>
+    public class CardFormatBitGroup
+    {
+        [JsonProperty(PropertyName = "ByteDigit", Required = Required.Always)]
+        public string ByteDigit { get; set; }
+
+        [JsonProperty(PropertyName = "BitDigit", Required = Required.DisallowNull)]
+        public string BitDigit { get; set; }
+
+        [JsonProperty(PropertyName = "Index", Required = Required.Always)]
+        public string Index { get; set; }
     }
 
     public class OddParityBitDetail

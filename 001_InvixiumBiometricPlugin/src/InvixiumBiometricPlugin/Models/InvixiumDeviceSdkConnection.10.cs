@@ -169,7 +169,7 @@ namespace InvixiumBiometricPlugin.Models
 
                 // A null result from the SDK stays null; otherwise it is converted into the
                 // plugin's own BarcodeAuthentication model.
-                return barcodeAuthentication != null ? barcodeAuthentication?.ToBarcodeAuthentication() : null;
+                return barcodeAuthentication != null ? new BarcodeAuthentication(barcodeAuthentication) : null;
             }
             catch (IXMSDKException ixmEx)
             {

@@ -5,8 +5,6 @@ namespace InvixiumBiometricPlugin.Models
 	using global::JalviTix.Business.SDK;
 	using global::JalviTix.Business.SDK.Commands;
 	using global::JalviTix.Business.SDK.Data;
-	using global::JalviTix.Business.SDK.IoMap;
-	using global::JalviTix.Business.SDK.Ipp330;
 	using global::JalviTix.Business.SDK.IXMException;
 	using global::Newtonsoft.Json;
 	using global::System;
@@ -30,26 +28,26 @@ namespace InvixiumBiometricPlugin.Models
 		{
 			try
 			{
-				// Connect() returning anything but true stops the upgrade before any file is sent.
-				if (Connect() != true)
+				// IsDeviceOnline being anything but true stops the upgrade before any file is sent.
+				if (IsDeviceOnline != true)
 					return false;
 				if (ixmFileManager == null)
-					ixmFileManager = new IxmFileManager(_device);
+					ixmFileManager = new IxmFileManager(m_connection);
 				IxmFile ixmFile = new IxmFile();
 				var file = new FileInfo(filePath);
 
-				ixmFile.Name = file.Name;
+				ixmFile.FileName = file.Name;
 				ixmFile.FileType = IxmFileType.Firmware;
 				// The length is narrowed to uint, so a file over 4 GB would wrap around and no
-				// longer match the byte count in Data.
-				ixmFile.FileLength = (uint)file.Length;
-				ixmFile.Data = File.ReadAllBytes(filePath);
+				// longer match the byte count in FileData.
+				ixmFile.FileSize = (uint)file.Length;
+				ixmFile.FileData = File.ReadAllBytes(filePath);
 				// The firmware must be stored on the reader before StartFirmwareUpgrade is called,
 				// since the upgrade works from the stored file.
 				ixmFileManager.StoreFile(ixmFile);
 
 				if (deviceInfoManager == null)
-					deviceInfoManager = new DeviceInfoManager(_device);
+					deviceInfoManager = new DeviceInfoManager(m_connection);
 				// The result is only whether the reader accepted the start request, not whether
 				// the upgrade finished.
 				bool result = deviceInfoManager.StartFirmwareUpgrade();
@@ -94,13 +92,13 @@ namespace InvixiumBiometricPlugin.Models
 		#region Dispose
 		protected virtual void Dispose(bool disposing)
 		{
-			// The disposed flag makes repeat calls do nothing, so Disconnect runs at most once.
+			// The disposed flag makes repeat calls do nothing, so DisconnectFromDevice runs at most once.
 			if (!disposed)
 			{
 				if (disposing)
 				{
 					// for safety we will always disconnect from the device
-					var result = this.Disconnect();
+					var result = this.DisconnectFromDevice();
 				}
 
 				disposed = true;

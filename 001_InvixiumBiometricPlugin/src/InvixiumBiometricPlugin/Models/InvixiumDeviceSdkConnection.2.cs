@@ -1,5 +1,3 @@
-using IDEMIA.IXConnectSdk.Core.Data;
-using IDEMIA.IXConnectSdk.Core.Data.Enums;
 using Invixium.Integration;
 using IR.Integration.Util;
 using IR.Logging;
@@ -26,46 +24,46 @@ namespace InvixiumBiometricPlugin.Models
             logger.Log(LogLevel.MESSAGE, $"Calling SDK method GetDeviceDetails for device {logBuilder}. VID:{DeviceIpAddress} PID:{DeviceNumberText}");
             try
             {
-                deviceInfoManager ??= new DeviceInfoManager(DeviceConnIdentifiers());
-                DeviceInformation = deviceInfoManager.GetDeviceInfoByIP();
+                deviceInfoManager ??= new DeviceInfoManager(m_connection);
+                m_DeviceInfo = deviceInfoManager.GetDeviceInfoByIP();
 
                 // The legacy flag and the identity suffix on logBuilder are set only on the first
                 // successful read. Later calls skip this block, so the suffix is not appended
                 // again.
                 if (!cachedIsLegacyDevice.HasValue)
                 {
-                    if (DeviceInformation != null)
+                    if (m_DeviceInfo != null)
                     {
-                        cachedIsLegacyDevice = CommandCodes.IsDisplayCode(DeviceInformation.ProductEnggCode);
-                        logBuilder.Append(string.Format(" / {0} / {1} / {2}", DeviceInformation.SerialNo, DeviceInformation.Name, DeviceInformation.Id, DeviceInformation.ProductEnggCode.ProductEngCodeMapToDeviceType().GetDescription()));
+                        cachedIsLegacyDevice = CommandCodes.IsDisplayCode(m_DeviceInfo.ProductEnggCode);
+                        logBuilder.Append(string.Format(" / {0} / {1} / {2}", m_DeviceInfo.SerialNo, m_DeviceInfo.Name, m_DeviceInfo.Id, InvixiumSupportedDeviceName.GetDeviceTypeName(m_DeviceInfo.ProductEnggCode).Item1));
                     }
                 }
 
                 // If the SDK returned null, the property reads below throw. That is handled by the
                 // catch, which returns null.
                 var additionalInfo = new BasicDeviceProperties();
-                additionalInfo.FwVersion(DeviceInformation.FwVersion);
-                additionalInfo.SerialNo(DeviceInformation.SerialNo);
-                additionalInfo.MacAddress(DeviceInformation.Mac);
-                additionalInfo.MT(DeviceInformation.ProductEnggCode);
-                additionalInfo.HasFirstSupport(DeviceInformation.UserSupportInIdentification);
-                additionalInfo.HasSecondSupport(DeviceInformation.UserSupportInVerification);
-                additionalInfo.DeviceNickName(DeviceInformation.Name);
-                additionalInfo.DeviceIpAddress(DeviceIpAddress);
+                additionalInfo.ReaderFirmware = m_DeviceInfo.FwVersion;
+                additionalInfo.ReaderSerial = m_DeviceInfo.SerialNo;
+                additionalInfo.ReaderMAC = m_DeviceInfo.Mac;
+                additionalInfo.ProductCode = m_DeviceInfo.ProductEnggCode;
+                additionalInfo.ReaderCapacityInIdentificationMode = m_DeviceInfo.UserSupportInIdentification;
+                additionalInfo.ReaderCapacityInVerficationMode = m_DeviceInfo.UserSupportInVerification;
+                additionalInfo.DeviceName = m_DeviceInfo.Name;
+                additionalInfo.IpAddress = DeviceIpAddress;
                 // int.Parse throws when DeviceNumberText is not a plain integer. The call then
                 // counts as a failed read, even if the reader answered.
-                additionalInfo.DevicePortNumber(int.Parse(DeviceNumberText));
-                additionalInfo.SdkVersion(DeviceInformation.Id);
+                additionalInfo.Port = int.Parse(DeviceNumberText);
+                additionalInfo.DeviceId = m_DeviceInfo.Id;
 
-                DeviceCurrentInformation(additionalInfo);
+                DevicePropertyIdentifiers = additionalInfo;
 
-                IBasicDevicePropertyIdentifiers deviceIdentifier = DeviceIdentifiers();
-                // Two separate identifier objects are fetched: one carries the group tag and the
-                // other the power status. A null power status is stored as an empty string.
-                deviceIdentifier.AssociatedDeviceGroup(string.Format("DeviceGroup:{0}", DeviceCategory.Item2));
-                IBasicDevicePropertyIdentifiers powerStatusIdentifier = DeviceIdentifiers();
-                powerStatusIdentifier.PowerStatus(DeviceCategory.Item1 ?? "");
-                return DeviceInformation;
+                IBasicDevicePropertyIdentifiers deviceIdentifier = DevicePropertyIdentifiers;
+                // The identifiers get the model family and the model name. A null model name is
+                // stored as an empty string.
+                deviceIdentifier.ModelFamilyName = DeviceTypeDetails.Item2.ToString();
+                IBasicDevicePropertyIdentifiers powerStatusIdentifier = DevicePropertyIdentifiers;
+                powerStatusIdentifier.ModelName = DeviceTypeDetails.Item1 ?? "";
+                return m_DeviceInfo;
             }
             catch (Exception ex)
             {
@@ -82,8 +80,8 @@ namespace InvixiumBiometricPlugin.Models
                 {
                     try
                     {
-                        var disconnectSuccessful = Disconnect();
-                        var connectSuccessful = Connect(null, null, false, null);
+                        var disconnectSuccessful = DisconnectFromDevice();
+                        var connectSuccessful = ConnectToDevice(null, null, false, null);
                     } catch (System.Exception connectEx) { logger.Log(LogLevel.ERROR, $"Error in GetDeviceDetails for device {logBuilder} last time log on {lastFailureTime}: {connectEx}, from {ex}");}
                    
                     // The clock is reset even if the reconnect threw. This keeps a dead reader
@@ -102,11 +100,11 @@ namespace InvixiumBiometricPlugin.Models
             {
                 // Every settings call connects first. A null result from Connect counts as a
                 // failed connection.
-                if (!Connect().GetValueOrDefault())
+                if (!IsDeviceOnline.GetValueOrDefault())
                 {
                     return null;
                 }
-                networkConfigurationManager ??= new NetworkConfigurationManager(DeviceConnIdentifiers());
+                networkConfigurationManager ??= new NetworkConfigurationManager(m_connection);
                 return networkConfigurationManager.RetrieveEthernetNetworkSettings();
             }
             catch (IXMSDKException ex)
@@ -125,7 +123,7 @@ namespace InvixiumBiometricPlugin.Models
             logger.Log(LogLevel.MESSAGE, $"Calling SDK method UpdateDeviceId for device {logBuilder}.");
             try
             {
-                if (!Connect().GetValueOrDefault())
+                if (!IsDeviceOnline.GetValueOrDefault())
                 {
                     return false;
                 }
@@ -154,7 +152,7 @@ namespace InvixiumBiometricPlugin.Models
             logger.Log(LogLevel.MESSAGE, $"Calling SDK method UpdateEthernetNetworkSettings for device {logBuilder}.");
             try
             {
-                if (!Connect().GetValueOrDefault())
+                if (!IsDeviceOnline.GetValueOrDefault())
                 {
                     return false;
                 }
@@ -163,7 +161,7 @@ namespace InvixiumBiometricPlugin.Models
                 // with only the supplied fields replaced. A null result here fails at the first
                 // assignment and ends in the generic catch.
                 var ethernetNetworkSetting = GetEthernetNetworkSettings();
-                ethernetNetworkSetting.IPMode = isStaticIpMode == null ? ethernetNetworkSetting.IPMode : ((bool)isStaticIpMode ? IPMode.STATIC : IPMode.DYNAMIC);
+                ethernetNetworkSetting.IPMode = isStaticIpMode == null ? ethernetNetworkSetting.IPMode : ((bool)isStaticIpMode ? IPMode.Static : IPMode.DHCP);
                 // IPAddress.Parse throws FormatException on a malformed address. Nothing has been
                 // stored at that point, so the reader keeps its old settings.
                 ethernetNetworkSetting.IPAddress = !string.IsNullOrEmpty(deviceIpAddress) ? IPAddress.Parse(deviceIpAddress) : ethernetNetworkSetting.IPAddress;
@@ -195,13 +193,13 @@ namespace InvixiumBiometricPlugin.Models
             logger.Log(LogLevel.MESSAGE, $"Calling SDK method RestoreEthernetNetworkSettings for device {logBuilder}.");
             try
             {
-                if (!Connect().GetValueOrDefault())
+                if (!IsDeviceOnline.GetValueOrDefault())
                 {
                     return false;
                 }
                 // The manager is created lazily and kept for later calls, so all settings calls
                 // share one instance.
-                networkConfigurationManager ??= new NetworkConfigurationManager(DeviceConnIdentifiers());
+                networkConfigurationManager ??= new NetworkConfigurationManager(m_connection);
                 return networkConfigurationManager.RestoreEthernetNetworkSettings();
             }
             catch (IXMSDKException ex)
@@ -220,12 +218,12 @@ namespace InvixiumBiometricPlugin.Models
             logger.Log(LogLevel.MESSAGE, $"Calling SDK method GetSerialNetworkSettings for device {logBuilder}.");
             try
             {
-                if (!Connect().GetValueOrDefault())
+                if (!IsDeviceOnline.GetValueOrDefault())
                 {
                     return null;
                 }
 
-                networkConfigurationManager ??= new NetworkConfigurationManager(DeviceConnIdentifiers());
+                networkConfigurationManager ??= new NetworkConfigurationManager(m_connection);
                 var serialNetworkSetting = networkConfigurationManager.RetrieveSerialNetworkSettings();
 
                 LogObject(serialNetworkSetting, nameof(GetSerialNetworkSettings));
@@ -251,7 +249,7 @@ namespace InvixiumBiometricPlugin.Models
             logger.Log(LogLevel.MESSAGE, $"Calling SDK method UpdateSerialNetworkSettings for device {logBuilder}.");
             try
             {
-                if (!Connect().GetValueOrDefault())
+                if (!IsDeviceOnline.GetValueOrDefault())
                 {
                     return false;
                 }
@@ -288,11 +286,11 @@ namespace InvixiumBiometricPlugin.Models
             logger.Log(LogLevel.MESSAGE, $"Calling SDK method RestoreSerialNetworkSettings for device {logBuilder}.");
             try
             {
-                if (!Connect().GetValueOrDefault())
+                if (!IsDeviceOnline.GetValueOrDefault())
                 {
                     return false;
                 }
-                networkConfigurationManager ??= new NetworkConfigurationManager(DeviceConnIdentifiers());
+                networkConfigurationManager ??= new NetworkConfigurationManager(m_connection);
                 return networkConfigurationManager.RestoreSerialNetworkSettings();
             }
             catch (IXMSDKException ex)

@@ -24,7 +24,7 @@ namespace InvixiumBiometricPlugin.Models
             try
             {
                 // if not connected then just return false
-                if (IsConnected() != true)
+                if (IsDeviceOnline != true)
                 {
                     return false;
                 }
@@ -33,7 +33,7 @@ namespace InvixiumBiometricPlugin.Models
                 // moment. Later calls reuse it, so a replaced connection is not picked up here.
                 if( this.userRecordManager == null)
                 {
-                    this.userRecordManager = new UserRecordManager(this.GetDeviceConnection());
+                    this.userRecordManager = new UserRecordManager(this.m_connection);
                 }
 
                 logger?.Log(LogLevel.DEBUG, $"{logBuilder} - AddOrUpdateUserToDevice: Trying to save user {userRecord}");
@@ -73,14 +73,14 @@ namespace InvixiumBiometricPlugin.Models
             logger?.Log(LogLevel.DEBUG, $"{logBuilder} - DeleteUserFromDevice");
             try
             {
-                if (IsConnected() != true)
+                if (IsDeviceOnline != true)
                 {
                     return false;
                 }
 
                 if (this.userRecordManager == null)
                 {
-                    this.userRecordManager = new UserRecordManager(this.GetDeviceConnection());
+                    this.userRecordManager = new UserRecordManager(this.m_connection);
                 }
 
                 // The result of the SDK delete is passed straight back to the caller.
@@ -108,14 +108,14 @@ namespace InvixiumBiometricPlugin.Models
             logger?.Log(LogLevel.DEBUG, $"{logBuilder} - DeleteAllUserFromDevice");
             try
             {
-                if (IsConnected() != true)
+                if (IsDeviceOnline != true)
                 {
                     return false;
                 }
 
                 if (this.userRecordManager == null)
                 {
-                    this.userRecordManager = new UserRecordManager(this.GetDeviceConnection());
+                    this.userRecordManager = new UserRecordManager(this.m_connection);
                 }
 
                 // A null result from DeleteUserList makes the comparison false, so the caller sees
@@ -143,14 +143,14 @@ namespace InvixiumBiometricPlugin.Models
 
             try
             {
-                if (IsConnected() != true)
+                if (IsDeviceOnline != true)
                 {
                     return false;
                 }
 
                 if (this.userRecordManager == null)
                 {
-                    this.userRecordManager = new UserRecordManager(this.GetDeviceConnection());
+                    this.userRecordManager = new UserRecordManager(this.m_connection);
                 }
 
                 // An empty device reports success at once, with no retrieve or delete call.
@@ -174,7 +174,7 @@ namespace InvixiumBiometricPlugin.Models
                     var ret = this.userRecordManager.RetrieveUserRecords(startLimit, endLimit);
                     // The ids of the retrieved records become the delete list. The return value of
                     // DeleteUserList is not checked here.
-                    this.userRecordManager.DeleteUserList(ret.Select(x=> x.Id)?.ToList());
+                    this.userRecordManager.DeleteUserList(ret.Select(x=> x.UserRecordId)?.ToList());
 
                     recordsReceived = ret.Count;
                 }// Stop retrieving if we have an issue, or the end of the device
@@ -206,7 +206,7 @@ namespace InvixiumBiometricPlugin.Models
             {
                 logger?.Log(LogLevel.DEBUG, $"{logBuilder} - RetrieveUserCountFromDevice: Connection Status");
 
-                if (IsConnected() != true)
+                if (IsDeviceOnline != true)
                 {
                     // -1 marks not connected or an error. This keeps it apart from a real count of
                     // zero.
@@ -215,7 +215,7 @@ namespace InvixiumBiometricPlugin.Models
 
                 if (this.userRecordManager == null)
                 {
-                    this.userRecordManager = new UserRecordManager(this.GetDeviceConnection());
+                    this.userRecordManager = new UserRecordManager(this.m_connection);
                 }
                 
                 return this.userRecordManager.RetrieveUserRecordCount();
@@ -245,7 +245,7 @@ namespace InvixiumBiometricPlugin.Models
 
             try
             {
-                if (IsConnected() != true)
+                if (IsDeviceOnline != true)
                 {
                     // Null means not connected or an exception, unlike an empty collection from
                     // the device.
@@ -254,7 +254,7 @@ namespace InvixiumBiometricPlugin.Models
 
                 if (this.userRecordManager == null)
                 {
-                    this.userRecordManager = new UserRecordManager(this.GetDeviceConnection());
+                    this.userRecordManager = new UserRecordManager(this.m_connection);
                 }
 
                 // The indexes go to the SDK unchanged and are not validated here.
@@ -283,14 +283,14 @@ namespace InvixiumBiometricPlugin.Models
 
             try
             {
-                if (IsConnected() != true)
+                if (IsDeviceOnline != true)
                 {
                     return null;
                 }
 
                 if (this.userRecordManager == null)
                 {
-                    this.userRecordManager = new UserRecordManager(this.GetDeviceConnection());
+                    this.userRecordManager = new UserRecordManager(this.m_connection);
                 }
                 
                 // Null can come from the connection check, an exception, or from the SDK itself.
@@ -313,14 +313,14 @@ namespace InvixiumBiometricPlugin.Models
         /// </summary>
         /// <param name="userRecordId">The user record identifier.</param>
         /// <returns>(Enrollment, ErrorMessage)</returns>
-        public (IEnrollment enrollment, string errorMessage) ScanFaceForEnrollment(string userRecordId)
+        public (IEnrollment, string) ScanFaceForEnrollment(string userRecordId)
         {
 
             logger?.Log(LogLevel.DEBUG, $"{logBuilder} - ScanFaceForEnrollment");
 
             try
             {
-                if (IsConnected() != true)
+                if (IsDeviceOnline != true)
                 {
                     // Callers get the "NotConnected" text as the error message instead of an
                     // exception.
@@ -329,7 +329,7 @@ namespace InvixiumBiometricPlugin.Models
 
                 if (this.enrollmentManager == null)
                 {
-                    this.enrollmentManager = new EnrollmentManager(this.GetDeviceConnection());
+                    this.enrollmentManager = new EnrollmentManager(this.m_connection);
                 }
 
                 // An empty error message marks a started enrollment. The enrollment itself may
@@ -367,7 +367,7 @@ namespace InvixiumBiometricPlugin.Models
             {
                 // The lookup is by the user record id. A null result means nothing is deleted and
                 // the method returns false.
-                var device = GetDeviceRecordById(userRecordId);
+                var device = RetrieveUserFromDevice(userRecordId);
                 if (device != null)
                 {
                     // Deletion is attempted only when the record holds at least one biometric
@@ -377,7 +377,7 @@ namespace InvixiumBiometricPlugin.Models
                         // This uses the enrollmentManager field as it stands. It is not created
                         // here the way ScanFaceForEnrollment creates it, so it is only set if an
                         // enrollment was started earlier.
-                        return enrollmentManager.DeleteBiometricRecord(new DeleteBiometricRecordCommand() { DeviceUserRecordId = userRecordId, ImageData = new byte[1] });
+                        return enrollmentManager.DeleteBiometricRecord(new DeleteBiometricRecordCommand() { UserRecordId = userRecordId, BiometricIndex = new byte[1] });
                     }
                 }
             }

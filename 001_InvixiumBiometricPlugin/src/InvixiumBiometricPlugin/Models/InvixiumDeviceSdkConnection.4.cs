@@ -15,7 +15,7 @@ namespace InvixiumBiometricPlugin.Models
         /// Enrolls a face from a supplied image rather than a live scan; the error text is empty on
         /// success, and on failure the enrollment is null with the reason.
         /// </summary>
-        public (IEnrollment EnrollmentData, string exceptionMessage) ScanFaceForEnrollmentUsingImage(string userRecordId, byte[] imageData, int imageTypeStored, 
+        public (IEnrollment, string) ScanFaceForEnrollmentUsingImage(string userRecordId, byte[] imageData, int imageTypeStored, 
             int imageHeight, int imageWidth, DeviceGroupCategoryName deviceGroupCategoryName)
         {
             logger.info($"{logBuilder} Start {nameof(ScanFaceForEnrollmentUsingImage)}.");
@@ -23,7 +23,7 @@ namespace InvixiumBiometricPlugin.Models
             {
                 // Without a live connection no SDK call is made and the caller gets a fixed
                 // message instead.
-                if (IsConnected() != true)
+                if (IsDeviceOnline != true)
                 {
                     return (null, "device not logged in");
                 }
@@ -32,29 +32,27 @@ namespace InvixiumBiometricPlugin.Models
                 // of this class.
                 if (enrollmentManager == null)
                 {
-                    enrollmentManager = new EnrollmentManager(DeviceSdkConnection);
+                    enrollmentManager = new EnrollmentManager(m_connection);
                 }
 
                 ImageEnrollment imageEnrollment = new ImageEnrollment();
-                imageEnrollment.SetEnrollmentUserRecordId(userRecordId);
-                imageEnrollment.SetUserRecordIndex(0);
+                imageEnrollment.UserRecordId = userRecordId;
+                imageEnrollment.UserRecordIndex = 0;
                 // Record index 0 and record type 3 are fixed for every image enrollment made here.
-                imageEnrollment.SetBiometricRecordType(3);
-                imageEnrollment.SetImageData(imageData);
-                imageEnrollment.SetImageType((ImageType)imageTypeStored);
-                imageEnrollment.SetImageHeight(imageHeight);
-                imageEnrollment.SetImageWidth(imageWidth);
+                imageEnrollment.BiometricType = 3;
+                imageEnrollment.Image = imageData;
+                imageEnrollment.ImageType = (ImageType)imageTypeStored;
+                imageEnrollment.ImageHeight = imageHeight;
+                imageEnrollment.ImageWidth = imageWidth;
 
-                // The duplicate query is set only for these three models; for others the
+                // The duplicate query is set only for the TFace group; for others the
                 // enrollment keeps whatever default the request has.
-                if (deviceGroupCategoryName == DeviceGroupCategoryName.TFaceClock ||
-                    deviceGroupCategoryName == DeviceGroupCategoryName.TFaceClock2 ||
-                    deviceGroupCategoryName == DeviceGroupCategoryName.TFace)
+                if (deviceGroupCategoryName == DeviceGroupCategoryName.TFace)
                 {
                     // The flag is true when the user record already exists on the device, not when
                     // a matching face is found.
-                    bool IsDuplicate = GetUserByUserRecordId(userRecordId) == null ? false : true;
-                    imageEnrollment.SetQueryForDuplicate(IsDuplicate);
+                    bool IsDuplicate = RetrieveUserFromDevice(userRecordId) == null ? false : true;
+                    imageEnrollment.IsUserUpdate = IsDuplicate;
                 }
 
                 return (enrollmentManager.StartEnrollmentUsingImage(imageEnrollment), "");
@@ -76,25 +74,25 @@ namespace InvixiumBiometricPlugin.Models
         /// Starts a live finger or finger-vein scan at the given finger index and returns the
         /// captured enrollment, or null with the error text.
         /// </summary>
-        public (IEnrollment EnrollmentData, string exceptionMessage) ScanFingerOrFingerVeinForEnrollment(string userRecordId, UserRecordIndexForBiometricEnrollment fingerIdentifierNumber)
+        public (IEnrollment, string) ScanFingerOrFingerVeinForEnrollment(string userRecordId, UserRecordIndexForBiometricEnrollment fingerIdentifierNumber)
 
         {
             logger.info($"{logBuilder} Start {nameof(ScanFingerOrFingerVeinForEnrollment)}, fingerNumber: {(int)fingerIdentifierNumber}.");
             try
             {
-                var dur = GetUserByUserRecordId(userRecordId);
+                var dur = RetrieveUserFromDevice(userRecordId);
                 // A missing user is only logged; enrollment still goes ahead with the given record
                 // id.
                 if (string.IsNullOrEmpty(userRecordId) || dur == null)
                 {
                     logger.info($"{logBuilder} UserRecordId {userRecordId} doesn't exist on the device.");
                 }
-                var bioRecordType = ModeSelection.Default2;
+                var bioRecordType = ModeSelection.OptionOne;
                 // Supported device types use the alternate record mode, all others the default
                 // one.
-                if (CommandCodes.IsSupportedDevice(ConnectionInfo.DeviceType))
+                if (CommandCodes.IsSessionCode(DevicePropertyIdentifiers.ProductCode))
                 {
-                    bioRecordType = ModeSelection.Alternate;
+                    bioRecordType = ModeSelection.OptionTwo;
                 }
                 // Unlike the face path, the manager is not created here, so this relies on it
                 // already existing; a null manager ends in the general catch with its message.
@@ -126,17 +124,17 @@ namespace InvixiumBiometricPlugin.Models
             logger.info($"{logBuilder} Start {nameof(RemoveFingerBiometricOfUserFromDevice)}.");
             try
             {
-                var user = GetUserByUserRecordId(userRecordId);
+                var user = RetrieveUserFromDevice(userRecordId);
                 if (user != null && user.BiometricRecordCount > 0)
                 {
                     var fingerRecords = user.ListOfBiometricRecords
-                        .Where(x => x.UserRecordIndex == (int)userRecordFingerIndex).ToList();
+                        .Where(x => x.BiometricIndex == (int)userRecordFingerIndex).ToList();
 
                     // Only records whose index equals the requested finger are picked, so a finger
                     // with no stored template returns false without calling the device.
                     if (fingerRecords?.Count > 0)
                     {
-                        int[] userRecordIndexArr = fingerRecords.Select(x => x.UserRecordIndex)
+                        int[] userRecordIndexArr = fingerRecords.Select(x => x.BiometricIndex)
                             .ToArray();
 
                         // Each int index becomes 4 bytes in the machine's byte order, so one index
@@ -147,8 +145,8 @@ namespace InvixiumBiometricPlugin.Models
                         Buffer.BlockCopy(userRecordIndexArr, 0, userRecordIndexArrByte, 0, userRecordIndexArrByte.Length);
 
                         IDeleteBiometricRecord deleteBiometricRecord = new DeleteBiometricRecordCommand();
-                        deleteBiometricRecord.SetUserRecordId(userRecordId);
-                        deleteBiometricRecord.SetUserRecordIndexes(userRecordIndexArrByte);
+                        deleteBiometricRecord.UserRecordId = userRecordId;
+                        deleteBiometricRecord.BiometricIndex = userRecordIndexArrByte;
                         return enrollmentManager.DeleteBiometricRecord(deleteBiometricRecord);
                     }
                 }
@@ -174,21 +172,21 @@ namespace InvixiumBiometricPlugin.Models
             logger.info($"{logBuilder} Start {nameof(RemoveAllFingerBiometricOfUserFromDevice)}.");
             try
             {
-                var user = GetUserByUserRecordId(userRecordId);
+                var user = RetrieveUserFromDevice(userRecordId);
                 if (user != null && user.BiometricRecordCount > 0)
                 {
                     // Only indexes within the range bounded by RigthHandSmallToLeftHandSmall and
                     // RigthHandLittleToLeftHandLittle, both ends included, count as finger
                     // templates here; records outside it, such as face, are kept.
-                    if (user != null && user.ListOfBiometricRecords.Any(x => x.UserRecordIndex >= (int)UserRecordIndexForBiometricEnrollment.RigthHandSmallToLeftHandSmall &&
-                    x.UserRecordIndex <= (int)UserRecordIndexForBiometricEnrollment.RigthHandLittleToLeftHandLittle))
+                    if (user != null && user.ListOfBiometricRecords.Any(x => x.BiometricIndex >= (int)UserRecordIndexForBiometricEnrollment.RigthHandSmallToLeftHandSmall &&
+                    x.BiometricIndex <= (int)UserRecordIndexForBiometricEnrollment.RigthHandLittleToLeftHandLittle))
                     {
                         // This filter must match the check above, or a user with only non-finger
                         // records could send an empty delete command.
                         int[] userRecordIndexArr = user?.ListOfBiometricRecords
-                      .Where(x => x.UserRecordIndex >= (int)UserRecordIndexForBiometricEnrollment.RigthHandSmallToLeftHandSmall &&
-                      x.UserRecordIndex <= (int)UserRecordIndexForBiometricEnrollment.RigthHandLittleToLeftHandLittle)
-                      .Select(x => x.UserRecordIndex).ToArray();
+                      .Where(x => x.BiometricIndex >= (int)UserRecordIndexForBiometricEnrollment.RigthHandSmallToLeftHandSmall &&
+                      x.BiometricIndex <= (int)UserRecordIndexForBiometricEnrollment.RigthHandLittleToLeftHandLittle)
+                      .Select(x => x.BiometricIndex).ToArray();
 
                         // The same int-to-4-byte packing as the single-finger removal, so three
                         // finger records become a 12-byte array.
@@ -196,8 +194,8 @@ namespace InvixiumBiometricPlugin.Models
                         Buffer.BlockCopy(userRecordIndexArr, 0, userRecordIndexArrByte, 0, userRecordIndexArrByte.Length);
 
                         IDeleteBiometricRecord deleteBiometricRecord = new DeleteBiometricRecordCommand();
-                        deleteBiometricRecord.SetUserRecordId(userRecordId);
-                        deleteBiometricRecord.SetUserRecordIndexes(userRecordIndexArrByte);
+                        deleteBiometricRecord.UserRecordId = userRecordId;
+                        deleteBiometricRecord.BiometricIndex = userRecordIndexArrByte;
                         return enrollmentManager.DeleteBiometricRecord(deleteBiometricRecord);
                     }
                     
@@ -224,7 +222,7 @@ namespace InvixiumBiometricPlugin.Models
             logger.info($"{logBuilder} Start {nameof(RemoveAllUserBiometrics)}.");
             try
             {
-                var user = GetUserByUserRecordId(userRecordId);
+                var user = RetrieveUserFromDevice(userRecordId);
                 // A missing user or one with no records sends no command and returns false, the
                 // same result as a failed delete.
                 if (user != null && user.BiometricRecordCount > 0)
@@ -233,14 +231,14 @@ namespace InvixiumBiometricPlugin.Models
                     // Every stored record index of the user is sent, whatever its type, so face
                     // and finger templates are removed together.
                     int[] userRecordIndexArr = user
-                        .ListOfBiometricRecords.Select(x => x.UserRecordIndex).ToArray();
+                        .ListOfBiometricRecords.Select(x => x.BiometricIndex).ToArray();
 
                     var userRecordIndexArrByte = new byte[userRecordIndexArr.Length * 4];
                     Buffer.BlockCopy(userRecordIndexArr, 0, userRecordIndexArrByte, 0, userRecordIndexArrByte.Length);
 
                     IDeleteBiometricRecord deleteBiometricRecord = new DeleteBiometricRecordCommand();
-                    deleteBiometricRecord.SetUserRecordId(userRecordId);
-                    deleteBiometricRecord.SetUserRecordIndexes(userRecordIndexArrByte);
+                    deleteBiometricRecord.UserRecordId = userRecordId;
+                    deleteBiometricRecord.BiometricIndex = userRecordIndexArrByte;
                     return enrollmentManager.DeleteBiometricRecord(deleteBiometricRecord);
                 }
 
@@ -272,9 +270,9 @@ namespace InvixiumBiometricPlugin.Models
                 }
 
                 VerifyBiometricRecordRequest verifyBioRecord = new VerifyBiometricRecordRequest();
-                verifyBioRecord.SetBioDataLength(enrollmentData.Biolength);
-                verifyBioRecord.SetSensorType(enrollmentData.SensorType);
-                verifyBioRecord.SetBioData(enrollmentData.BioData);
+                verifyBioRecord.BiometricRecordLength = enrollmentData.Biolength;
+                verifyBioRecord.SensorType = enrollmentData.SensorType;
+                verifyBioRecord.BiometricRecords = enrollmentData.BioData;
 
                 return enrollmentManager.VerifyBiometricRecord(verifyBioRecord);
             }
@@ -299,14 +297,14 @@ namespace InvixiumBiometricPlugin.Models
             logger.info($"{logBuilder} Start {nameof(EnableSslAuthentication)}.");
             try
             {
-                if (IsConnected() != true)
+                if (IsDeviceOnline != true)
                 {
                     return false;
                 }
 
                 if (networkConfigurationManager == null)
                 {
-                    networkConfigurationManager = new NetworkConfigurationManager(DeviceSdkConnection);
+                    networkConfigurationManager = new NetworkConfigurationManager(m_connection);
                 }
 
                 var result = networkConfigurationManager.EnableSslAuthentication(istoEnable, certificateName, password, useDefaultCert);

@@ -10,10 +10,7 @@ using Invixium.Integration;
 using IXMConst = JalviTix.Business.SDK;
 using IXMSDKException = JalviTix.Business.SDK.IXMException.IXMSDKException;
 using IXMSDKCommands = JalviTix.Business.SDK.Commands;
-using IXMSDKEnums = JalviTix.Business.SDK.Common.Enumerations;
 using BS = InvixiumBiometricPlugin.Models.BiometricsSDK;
-using static InvixiumBiometricPlugin.Models.InvixiumBiometricEntry;
-using static InvixiumBiometricPlugin.Models.InvixiumBiometricEntry.BiometricEventInformation;
 
 namespace InvixiumBiometricPlugin.Models
 {
@@ -31,11 +28,11 @@ namespace InvixiumBiometricPlugin.Models
 
             try
             {
-                if (!IsConnected.GetValueOrDefault()) return false;
+                if (!IsDeviceOnline.GetValueOrDefault()) return false;
                 // The manager is created lazily on first use and then reused. Every network call
                 // in this region goes through this same instance, which is built on the current
                 // _connection.
-                if (networkConfigurationManager == null) networkConfigurationManager = new NetworkConfigurationManager(_connection);
+                if (networkConfigurationManager == null) networkConfigurationManager = new NetworkConfigurationManager(m_connection);
                 networkConfigurationManager.RetrieveSslAuthenticationStatus();
                 return true;
             }
@@ -64,8 +61,8 @@ namespace InvixiumBiometricPlugin.Models
 
             try
             {
-                if (!IsConnected.GetValueOrDefault()) return null;
-                if (networkConfigurationManager == null) networkConfigurationManager = new NetworkConfigurationManager(_connection);
+                if (!IsDeviceOnline.GetValueOrDefault()) return null;
+                if (networkConfigurationManager == null) networkConfigurationManager = new NetworkConfigurationManager(m_connection);
                 return networkConfigurationManager.RetrieveSslCertificateList();
             }
             catch (IXMSDKException ex)
@@ -91,9 +88,9 @@ namespace InvixiumBiometricPlugin.Models
 
             try
             {
-                if (!IsConnected.GetValueOrDefault()) return null;
-                if (networkConfigurationManager == null) networkConfigurationManager = new NetworkConfigurationManager(_connection);
-                return networkConfigurationManager.RetrieveCurrentlyUsedSslCertificate(ref isDefaultCertificate);
+                if (!IsDeviceOnline.GetValueOrDefault()) return null;
+                if (networkConfigurationManager == null) networkConfigurationManager = new NetworkConfigurationManager(m_connection);
+                return networkConfigurationManager.RetrieveCurrentlyUsedSslCertificate(out isDefaultCertificate);
             }
             catch (IXMSDKException ex)
             {
@@ -117,8 +114,8 @@ namespace InvixiumBiometricPlugin.Models
 
             try
             {
-                if (!IsConnected.GetValueOrDefault()) return false;
-                if (networkConfigurationManager == null) networkConfigurationManager = new NetworkConfigurationManager(_connection);
+                if (!IsDeviceOnline.GetValueOrDefault()) return false;
+                if (networkConfigurationManager == null) networkConfigurationManager = new NetworkConfigurationManager(m_connection);
                 return networkConfigurationManager.RestoreDefaultSslCertificate();
             }
             catch (IXMSDKException ex)
@@ -150,8 +147,8 @@ namespace InvixiumBiometricPlugin.Models
                     // IsConnected is nullable, and GetValueOrDefault treats an unknown state as
                     // offline. The bypass flag only lifts this check, so the call that follows can
                     // still throw, and that lands in the catch blocks below.
-                    if (!IsConnected.GetValueOrDefault() && !bypassOnlineCheck) return null;
-                    if (networkConfigurationManager == null) networkConfigurationManager = new NetworkConfigurationManager(_connection);
+                    if (!IsDeviceOnline.GetValueOrDefault() && !bypassOnlineCheck) return null;
+                    if (networkConfigurationManager == null) networkConfigurationManager = new NetworkConfigurationManager(m_connection);
                     IXMSDKCommands.ISystemNotification result = networkConfigurationManager.RetrieveSystemNotification();
                     // The log entry is written inside the lock, so the reader's response is
                     // recorded before another caller holding syncLock can issue its own request.
@@ -177,8 +174,8 @@ namespace InvixiumBiometricPlugin.Models
 
             try
             {
-                if (!IsConnected.GetValueOrDefault()) return false;
-                if (networkConfigurationManager == null) networkConfigurationManager = new NetworkConfigurationManager(_connection);
+                if (!IsDeviceOnline.GetValueOrDefault()) return false;
+                if (networkConfigurationManager == null) networkConfigurationManager = new NetworkConfigurationManager(m_connection);
                 return networkConfigurationManager.RestoreSystemNotification();
             }
             catch (IXMSDKException ex)
@@ -203,8 +200,8 @@ namespace InvixiumBiometricPlugin.Models
 
             try
             {
-                if (!IsConnected.GetValueOrDefault()) return false;
-                if (networkConfigurationManager == null) networkConfigurationManager = new NetworkConfigurationManager(_connection);
+                if (!IsDeviceOnline.GetValueOrDefault()) return false;
+                if (networkConfigurationManager == null) networkConfigurationManager = new NetworkConfigurationManager(m_connection);
                 // This is an implicit conversion from the plugin model to the SDK interface type.
                 // A null notification is not checked here; it goes straight to the SDK, and any
                 // exception it raises is reported as false.
@@ -237,10 +234,10 @@ namespace InvixiumBiometricPlugin.Models
 
             try
             {
-                if (!IsConnected.GetValueOrDefault()) return false;
+                if (!IsDeviceOnline.GetValueOrDefault()) return false;
                 // The biometric manager is created lazily and kept, like the network manager, and
                 // it is shared by every biometric configuration call.
-                if (biometricConfigurationManager == null) biometricConfigurationManager = new BiometricConfigurationManager(_connection);
+                if (biometricConfigurationManager == null) biometricConfigurationManager = new BiometricConfigurationManager(m_connection);
                 biometricConfigurationManager.StoreBiometricConfiguration(biometricConfiguration);
                 return true;
             }
@@ -266,8 +263,8 @@ namespace InvixiumBiometricPlugin.Models
 
             try
             {
-                if (!IsConnected.GetValueOrDefault()) return null;
-                if (biometricConfigurationManager == null) biometricConfigurationManager = new BiometricConfigurationManager(_connection);
+                if (!IsDeviceOnline.GetValueOrDefault()) return null;
+                if (biometricConfigurationManager == null) biometricConfigurationManager = new BiometricConfigurationManager(m_connection);
                 IXMSDKCommands.IBiometricConfiguration result = biometricConfigurationManager.RetrieveBiometricConfiguration();
                 // The wrapper is built here only so it can be logged. The return statement builds
                 // a second, separate instance from the same SDK result, so the logged object and
@@ -294,8 +291,8 @@ namespace InvixiumBiometricPlugin.Models
 
             try
             {
-                if (!IsConnected.GetValueOrDefault()) return false;
-                if (biometricConfigurationManager == null) biometricConfigurationManager = new BiometricConfigurationManager(_connection);
+                if (!IsDeviceOnline.GetValueOrDefault()) return false;
+                if (biometricConfigurationManager == null) biometricConfigurationManager = new BiometricConfigurationManager(m_connection);
                 return biometricConfigurationManager.RestoreBiometricConfiguration();
             }
             catch (IXMSDKException ex)
@@ -321,10 +318,10 @@ namespace InvixiumBiometricPlugin.Models
 
             try
             {
-                if (!IsConnected.GetValueOrDefault()) return false;
+                if (!IsDeviceOnline.GetValueOrDefault()) return false;
                 // DeviceInfoManager is created lazily on the same _connection, and the instance is
                 // kept for later calls.
-                if (deviceInfoManager == null) deviceInfoManager = new DeviceInfoManager(_connection);
+                if (deviceInfoManager == null) deviceInfoManager = new DeviceInfoManager(m_connection);
                 return deviceInfoManager.RestoreToFactoryDefaults();
             }
             catch (IXMSDKException ex)
@@ -336,6 +333,103 @@ namespace InvixiumBiometricPlugin.Models
                 logger.logMessage(LogLevel.Warning, string.Format("[{0}][{1}]Exception: {2}", logBuilder, "RestoreToFullFactoryDefaults", ex));
             }
 
+            return false;
+        }
+
+        public bool RestoreAccessControlDefaultSetting()
+        {
+            logger.logMessage(LogLevel.Trace, string.Format("[{0}][{1}]Entering...", logBuilder, "RestoreAccessControlDefaultSetting"));
+
+            try
+            {
+                if (!IsDeviceOnline.GetValueOrDefault()) return false;
+                if (doorAccessConfigurationManager == null) doorAccessConfigurationManager = new DoorAccessConfigurationManager(m_connection);
+                return doorAccessConfigurationManager.RestoreDefaultDoorAccessConfiguration();
+            }
+            catch (IXMSDKException ex)
+            {
+                logger.logMessage(LogLevel.Warning, string.Format("[{0}][{1}]IXMSDKException: {2}", logBuilder, "RestoreAccessControlDefaultSetting", ex));
+            }
+            catch (Exception ex)
+            {
+                logger.logMessage(LogLevel.Warning, string.Format("[{0}][{1}]Exception: {2}", logBuilder, "RestoreAccessControlDefaultSetting", ex));
+            }
+
+            return false;
+        }
+
+        public bool RestoreSmartCardDefaultSetting()
+        {
+            logger.logMessage(LogLevel.Trace, string.Format("[{0}][{1}]Entering...", logBuilder, "RestoreSmartCardDefaultSetting"));
+
+            try
+            {
+                if (!IsDeviceOnline.GetValueOrDefault()) return false;
+                if (smartCardManager == null) smartCardManager = new SmartCardManager(m_connection);
+                return smartCardManager.RestoreSmartCardKeySettings();
+            }
+            catch (IXMSDKException ex)
+            {
+                logger.logMessage(LogLevel.Warning, string.Format("[{0}][{1}]IXMSDKException: {2}", logBuilder, "RestoreSmartCardDefaultSetting", ex));
+            }
+            catch (Exception ex)
+            {
+                logger.logMessage(LogLevel.Warning, string.Format("[{0}][{1}]Exception: {2}", logBuilder, "RestoreSmartCardDefaultSetting", ex));
+            }
+
+            return false;
+        }
+
+        public bool RestoreHolidayDefaultSetting()
+        {
+            logger.logMessage(LogLevel.Trace, string.Format("[{0}][{1}]Entering...", logBuilder, "RestoreHolidayDefaultSetting"));
+
+            try
+            {
+                if (!IsDeviceOnline.GetValueOrDefault()) return false;
+                if (holidayScheduleManager == null) holidayScheduleManager = new HolidayScheduleManager(m_connection);
+                return holidayScheduleManager.RestoreDefaultHolidaySchedule();
+            }
+            catch (IXMSDKException ex)
+            {
+                logger.logMessage(LogLevel.Warning, string.Format("[{0}][{1}]IXMSDKException: {2}", logBuilder, "RestoreHolidayDefaultSetting", ex));
+            }
+            catch (Exception ex)
+            {
+                logger.logMessage(LogLevel.Warning, string.Format("[{0}][{1}]Exception: {2}", logBuilder, "RestoreHolidayDefaultSetting", ex));
+            }
+
+            return false;
+        }
+
+        public bool RestoreScheduleDefaultSetting()
+        {
+            logger.logMessage(LogLevel.Trace, string.Format("[{0}][{1}]Entering...", logBuilder, "RestoreScheduleDefaultSetting"));
+
+            try
+            {
+                if (!IsDeviceOnline.GetValueOrDefault()) return false;
+                if (accessScheduleManager == null) accessScheduleManager = new AccessScheduleManager(m_connection);
+                return accessScheduleManager.RestoreDefaultAccessSchedule();
+            }
+            catch (IXMSDKException ex)
+            {
+                logger.logMessage(LogLevel.Warning, string.Format("[{0}][{1}]IXMSDKException: {2}", logBuilder, "RestoreScheduleDefaultSetting", ex));
+            }
+            catch (Exception ex)
+            {
+                logger.logMessage(LogLevel.Warning, string.Format("[{0}][{1}]Exception: {2}", logBuilder, "RestoreScheduleDefaultSetting", ex));
+            }
+
+            return false;
+        }
+
+        /// <summary>
+        /// The clock has no restore command, so nothing is sent to the reader and false is returned.
+        /// </summary>
+        public bool RestoreTimeZoneDefaultSetting()
+        {
+            logger.logMessage(LogLevel.Trace, string.Format("[{0}][{1}]Entering...", logBuilder, "RestoreTimeZoneDefaultSetting"));
             return false;
         }
 #endregion

@@ -3,7 +3,6 @@ using JalviTix.Business.SDK;
 using IR.Util;
 using JalviTix.Business.SDK.Commands;
 using JalviTix.Business.SDK.IXMException;
-using JalviTix.Business.SDK.ManagerBase;
 using Invixium.Integration;
 using System;
 using System.Numerics;
@@ -22,12 +21,12 @@ namespace InvixiumBiometricPlugin.Models
             try
             {
                 // A null Enabled counts as disabled, and no reset is attempted.
-                if (!(Enabled ?? false))
+                if (!(IsDeviceOnline ?? false))
                 {
                     return false;
                 }
                 // The manager is created once and reused on later calls.
-                deviceInfoManager ??= new DeviceInfoManager(DeviceConnection);
+                deviceInfoManager ??= new DeviceInfoManager(m_connection);
 
                return  deviceInfoManager.FactoryReset();
       
@@ -49,22 +48,22 @@ namespace InvixiumBiometricPlugin.Models
             logger.Log(LogLevel.DEBUG, $"{logBuilder} : {nameof(FactoryResetExceptNetwork)}");
             try
             {
-                if (!(Enabled ?? false))
+                if (!(IsDeviceOnline ?? false))
                 {
                     return false;
                 }
-                deviceInfoManager ??= new DeviceInfoManager(DeviceConnection);
+                deviceInfoManager ??= new DeviceInfoManager(m_connection);
                 // The user record, enrollment and clock managers are created here but not used by
                 // this reset.
-                userRecordManager ??= new UserRecordManager(DeviceConnection);
-                enrollmentManager ??= new EnrollmentManager(DeviceConnection);
+                userRecordManager ??= new UserRecordManager(m_connection);
+                enrollmentManager ??= new EnrollmentManager(m_connection);
 
-                biometricConfigurationManager ??= new BiometricConfigurationManager(DeviceConnection);
-                wiegandConfigurationManager ??= new WiegandConfigurationManager(DeviceConnection);
-                doorAccessConfigurationManager ??= new DoorAccessConfigurationManager(DeviceConnection);
-                transactionLogManager ??= new TransactionLogManager(DeviceConnection);
-                osdpManager ??= new OSDPManager(DeviceConnection);
-                clockManager ??= new ClockManager(DeviceConnection); 
+                biometricConfigurationManager ??= new BiometricConfigurationManager(m_connection);
+                wiegandConfigurationManager ??= new WiegandConfigurationManager(m_connection);
+                doorAccessConfigurationManager ??= new DoorAccessConfigurationManager(m_connection);
+                transactionLogManager ??= new TransactionLogManager(m_connection);
+                osdpManager ??= new OSDPManager(m_connection);
+                clockManager ??= new ClockManager(m_connection); 
                 // Each step restores one area to its defaults while the network configuration is
                 // left untouched. An SDK exception at any step stops the remaining steps and
                 // returns false.
@@ -101,37 +100,37 @@ namespace InvixiumBiometricPlugin.Models
             logger.Log(LogLevel.DEBUG, $"{logBuilder} : {nameof(GetDeviceCapabilities)}");
             try
 {
-                bool hasTNAKeys = CommandCodes.IsSessionCode(ConnectionInfo.DeviceTypeId);
-                bool isAES = CommandCodes.IsDeviceSettingCode(ConnectionInfo.DeviceTypeId);
-                bool hasSCAuth = CommandCodes.IsDisplayCode(ConnectionInfo.DeviceTypeId);
-                var type = GetDeviceTypeDetails(ConnectionInfo.DeviceTypeId);
+                bool hasTNAKeys = CommandCodes.IsSessionCode(DevicePropertyIdentifiers.ProductCode);
+                bool isAES = CommandCodes.IsDeviceSettingCode(DevicePropertyIdentifiers.ProductCode);
+                bool hasSCAuth = CommandCodes.IsDisplayCode(DevicePropertyIdentifiers.ProductCode);
+                var type = InvixiumSupportedDeviceName.GetDeviceTypeName(DevicePropertyIdentifiers.ProductCode);
                 DeviceCapabilities capabilities = DeviceCapabilities.None;
                 // Capabilities depend on the ordering of DeviceGroupCategoryName. Every group up
-                // to Touch is treated as having fingerprint, and Rosto through Titan as having
+                // to Touch3 is treated as having fingerprint, and Titan through TFace as having
                 // face, so reordering the enum changes the result.
-                if (type.Item2 <= DeviceGroupCategoryName.Touch)
+                if (type.Item2 <= DeviceGroupCategoryName.Touch3)
                 {
                     capabilities |= DeviceCapabilities.Fingerprint;
-                    m_HasFinger = ConnectionInfo.HasFinger = true;
+                    m_HasFinger = DevicePropertyIdentifiers.HasFinger = true;
                 }
-                if (type.Item2 >= DeviceGroupCategoryName.Rosto && type.Item2 <= DeviceGroupCategoryName.Titan)
+                if (type.Item2 >= DeviceGroupCategoryName.Titan && type.Item2 <= DeviceGroupCategoryName.TFace)
                 {
                     capabilities |= DeviceCapabilities.Face;
-                    m_HasFace = ConnectionInfo.HasFace = true;
+                    m_HasFace = DevicePropertyIdentifiers.HasFace = true;
                 }
                 // A true session code marks a finger-vein device. Both this and fingerprint set
                 // HasFinger.
                 if (hasTNAKeys)
                 {
                     capabilities |= DeviceCapabilities.FingerVein;
-                    m_HasFinger = ConnectionInfo.HasFinger = true;
+                    m_HasFinger = DevicePropertyIdentifiers.HasFinger = true;
                 }
                 // Titan and TFace add fingerprint only when the device is not finger-vein.
                 if (!hasTNAKeys && (type.Item2 == DeviceGroupCategoryName.Titan ||
                     type.Item2 == DeviceGroupCategoryName.TFace))
                 {
                     capabilities |= DeviceCapabilities.Fingerprint;
-                    m_HasFinger = ConnectionInfo.HasFinger = true;
+                    m_HasFinger = DevicePropertyIdentifiers.HasFinger = true;
                 }
 
                 // Card is always reported, even when no biometric is detected.
@@ -191,7 +190,7 @@ namespace InvixiumBiometricPlugin.Models
         {
             get
             {
-                var type = GetDeviceTypeDetails(ConnectionInfo.DeviceTypeId);
+                var type = InvixiumSupportedDeviceName.GetDeviceTypeName(DevicePropertyIdentifiers.ProductCode);
                 return type.Item1;
             }
         }
@@ -199,14 +198,14 @@ namespace InvixiumBiometricPlugin.Models
         {
             get
             {
-                // A null ConnectionInfo returns an unknown type instead of throwing.
+                // A null DevicePropertyIdentifiers returns an unknown type instead of throwing.
                 // DeviceTypeName has no such check.
-                if (ConnectionInfo == null)
+                if (DevicePropertyIdentifiers == null)
                 {
                     logger.Log(LogLevel.ERROR, $"{logBuilder} : {nameof(DeviceTypeDetails)} DeviceType is null");
                     return (null, DeviceGroupCategoryName.Unkown);
                 }
-                return GetDeviceTypeDetails(ConnectionInfo.DeviceTypeId);
+                return InvixiumSupportedDeviceName.GetDeviceTypeName(DevicePropertyIdentifiers.ProductCode);
             }
         }
 
@@ -370,23 +369,23 @@ namespace InvixiumBiometricPlugin.Models
         /// </summary>
         private (int HostWidth, int HostHeight) GetPreviewSize()
         {
-            if (CommandCodes.IsUpdateCode(ConnectionInfo.DeviceTypeId))
+            if (CommandCodes.IsUpdateCode(DevicePropertyIdentifiers.ProductCode))
             {
                 return (280, 352);
             }
-            else if (CommandCodes.IsTemplateCode(ConnectionInfo.DeviceTypeId))
+            else if (CommandCodes.IsTemplateCode(DevicePropertyIdentifiers.ProductCode))
             {
                 return (256, 360);
             }
-            else if (CommandCodes.IsSmallCommandCode(ConnectionInfo.DeviceTypeId))
+            else if (CommandCodes.IsSmallCommandCode(DevicePropertyIdentifiers.ProductCode))
             {
                 return (180, 256);
             }
-            else if (CommandCodes.IsSyncCode(ConnectionInfo.DeviceTypeId))
+            else if (CommandCodes.IsSyncCode(DevicePropertyIdentifiers.ProductCode))
             {
                 return (300, 400);
             }
-            else if (CommandCodes.IsSpecialAckCode(ConnectionInfo.DeviceTypeId))
+            else if (CommandCodes.IsSpecialAckCode(DevicePropertyIdentifiers.ProductCode))
             {
                 return (272, 400);
             }
@@ -397,7 +396,7 @@ namespace InvixiumBiometricPlugin.Models
         {
             // Legacy devices and the Rosto group send 3-byte RGB pixels. All others send one gray
             // byte per pixel. A null cachedIsLegacyDevice counts as not legacy.
-            if ((cachedIsLegacyDevice ?? false) || DeviceType.Item2 == DeviceGroupCategoryName.Rosto)
+            if ((cachedIsLegacyDevice ?? false) || DeviceTypeDetails.Item2 == DeviceGroupCategoryName.Rosto)
             {
                 return BuildRgbBitmap(enrollmentData.Image, enrollmentData.ImageWidth, enrollmentData.ImageHeight);
             }

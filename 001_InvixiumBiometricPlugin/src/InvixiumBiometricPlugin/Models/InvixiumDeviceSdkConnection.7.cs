@@ -286,7 +286,7 @@ namespace InvixiumBiometricPlugin.Models
                 var iwiegandList = wiegandConfigurationManager.RetrieveAllWiegandFormats();
                 // The result has one entry per format the SDK reported; a null SDK list becomes an
                 // empty list, not null.
-                return iwiegandList != null ? iwiegandList.Select(x => new WiegandValues()).ToList() : new List<WiegandValues>();
+                return iwiegandList != null ? iwiegandList.Select(x => new WiegandValues(x)).ToList() : new List<WiegandValues>();
 
             }
             catch (IXMSDKException ex)

@@ -4,7 +4,6 @@ using IR.Integration.Util;
 using JalviTix.Business.SDK;
 using JalviTix.Business.SDK.Commands;
 using JalviTix.Business.SDK.IXMException;
-using JalviTix.Data;
 using Logging = IR.Logging;
 
 namespace InvixiumBiometricPlugin.Models
@@ -20,15 +19,15 @@ namespace InvixiumBiometricPlugin.Models
             logger.LogMessage(Logging.LogLevel.Debug, $"[{logBuilder}]{Constants.SdkConnectionComponentLoggingType} : StoreInputWiegandFormatConfig(wiegandInputConfig)");
             try
             {
-                // Every method checks for a live socket before touching the SDK. A null or
-                // disconnected socket gives false, or null for the retrieve calls, without logging
+                // Every method checks IsDeviceOnline before touching the SDK. An offline or
+                // unknown state gives false, or null for the retrieve calls, without logging
                 // an error.
-                if (clientSocket?.Connected != true)
+                if (IsDeviceOnline != true)
                     return false;
 
-                // The manager is created once on first use and bound to the current clientSocket.
-                // If that socket is later replaced, the cached manager keeps the old one.
-                if (wiegandConfigurationManager == null) wiegandConfigurationManager = new WiegandConfigurationManager(clientSocket);
+                // The manager is created once on first use and bound to the current m_connection.
+                // If that connection is later replaced, the cached manager keeps the old one.
+                if (wiegandConfigurationManager == null) wiegandConfigurationManager = new WiegandConfigurationManager(m_connection);
                 // The configuration is cast to the SDK interface. If the object does not implement
                 // it, the cast throws and the general catch turns that into false.
                 return wiegandConfigurationManager.StoreInputWiegandFormatConfig((IInputWiegandConfiguration)wiegandInputConfig);
@@ -57,12 +56,12 @@ namespace InvixiumBiometricPlugin.Models
             logger.LogMessage(Logging.LogLevel.Debug, $"[{logBuilder}]{Constants.SdkConnectionComponentLoggingType} : ChangeDisplayMenuSettings(bool enableLockMenu, int displayTimeout, string wallpaperFileName)");
             try
             {
-                if (clientSocket?.Connected != true)
+                if (IsDeviceOnline != true)
                     return false;
 
                 // The display manager is cached across all display calls, so every overload talks
-                // through the socket that existed when it was first created.
-                if (displayManager == null) displayManager = new DisplayManager(clientSocket);
+                // through the connection that existed when it was first created.
+                if (displayManager == null) displayManager = new DisplayManager(m_connection);
                 // The current settings are read before the new object is built, because the
                 // timeout rule below may need the device's existing value. A failed read throws
                 // and is reported as false, so nothing is stored.
@@ -70,7 +69,7 @@ namespace InvixiumBiometricPlugin.Models
                 // A fresh settings object is sent rather than the one just read. Fields not set
                 // here go out with their default values instead of the device's current ones.
                 BiometricsSDK.DisplaySettings displaySettings = new BiometricsSDK.DisplaySettings();
-                displaySettings.LockMenu = enableLockMenu;
+                displaySettings.LockMenuSetting = enableLockMenu;
                 // A timeout of exactly 600 keeps whatever timeout the device already has, read
                 // just above; any other value, including 0 or negatives, is sent as given. For
                 // example, 600 with a device at 30 stores 30, while 45 stores 45.
@@ -106,15 +105,15 @@ namespace InvixiumBiometricPlugin.Models
             logger.LogMessage(Logging.LogLevel.Debug, $"[{logBuilder}]{Constants.SdkConnectionComponentLoggingType} : ChangeDisplayMenuSettings(bool enableLockMenu)");
             try
             {
-                if (clientSocket?.Connected != true)
+                if (IsDeviceOnline != true)
                     return false;
 
-                if (displayManager == null) displayManager = new DisplayManager(clientSocket);
+                if (displayManager == null) displayManager = new DisplayManager(m_connection);
                 JalviTix.Business.SDK.Commands.IDisplaySettings displaySettingsBefore = displayManager.RetrieveDisplaySettings();
-                // Only LockMenu is set on the new object, so the stored timeout and wallpaper are
+                // Only LockMenuSetting is set on the new object, so the stored timeout and wallpaper are
                 // whatever a new BiometricsSDK.DisplaySettings holds by default.
                 BiometricsSDK.DisplaySettings displaySettings = new BiometricsSDK.DisplaySettings();
-                displaySettings.LockMenu = enableLockMenu;
+                displaySettings.LockMenuSetting = enableLockMenu;
 
                 JalviTix.Business.SDK.Commands.IDisplaySettings displaySettingsToStore = displaySettings;
                 displayManager.StoreDisplaySettings(displaySettingsToStore);
@@ -144,13 +143,13 @@ namespace InvixiumBiometricPlugin.Models
             logger.LogMessage(Logging.LogLevel.Debug, $"[{logBuilder}]{Constants.SdkConnectionComponentLoggingType} : ChangeDisplayMenuSettings(bool enableLockMenu)");
             try
             {
-                if (clientSocket?.Connected != true)
+                if (IsDeviceOnline != true)
                     return false;
 
-                if (displayManager == null) displayManager = new DisplayManager(clientSocket);
+                if (displayManager == null) displayManager = new DisplayManager(m_connection);
                 JalviTix.Business.SDK.Commands.IDisplaySettings displaySettingsBefore = displayManager.RetrieveDisplaySettings();
                 BiometricsSDK.DisplaySettings displaySettings = new BiometricsSDK.DisplaySettings();
-                displaySettings.LockMenu = enableLockMenu;
+                displaySettings.LockMenuSetting = enableLockMenu;
                 // Same rule as the three-argument overload: exactly 600 keeps the device's current
                 // timeout, and any other value replaces it.
                 displaySettings.DisplayTimeOut = displayTimeout == 600 ? displaySettingsBefore.DisplayTimeOut : displayTimeout;
@@ -182,10 +181,10 @@ namespace InvixiumBiometricPlugin.Models
             logger.LogMessage(Logging.LogLevel.Debug, $"[{logBuilder}]{Constants.SdkConnectionComponentLoggingType} : RetrieveDisplayMenuSettings()");
             try
             {
-                if (clientSocket?.Connected != true)
+                if (IsDeviceOnline != true)
                     return null;
 
-                if (displayManager == null) displayManager = new DisplayManager(clientSocket);
+                if (displayManager == null) displayManager = new DisplayManager(m_connection);
                 JalviTix.Business.SDK.Commands.IDisplaySettings displaySettings = displayManager.RetrieveDisplaySettings();
                 // The raw device reply is logged before conversion, so the log shows what the
                 // device sent even if wrapping it fails.
@@ -216,10 +215,10 @@ namespace InvixiumBiometricPlugin.Models
             logger.LogMessage(Logging.LogLevel.Debug, $"[{logBuilder}]{Constants.SdkConnectionComponentLoggingType} : RestoreDisplayMenuSettings()");
             try
             {
-                if (clientSocket?.Connected != true)
+                if (IsDeviceOnline != true)
                     return false;
 
-                if (displayManager == null) displayManager = new DisplayManager(clientSocket);
+                if (displayManager == null) displayManager = new DisplayManager(m_connection);
                 // The success flag comes straight from the SDK restore call, so a false here may
                 // mean either a device refusal or a caught exception.
                 return displayManager.RestoreDisplaySettings();
@@ -245,12 +244,12 @@ namespace InvixiumBiometricPlugin.Models
             logger.LogMessage(Logging.LogLevel.Debug, $"[{logBuilder}]{Constants.SdkConnectionComponentLoggingType} : RestoreTelnetSettings()");
             try
             {
-                if (clientSocket?.Connected != true)
+                if (IsDeviceOnline != true)
                     return false;
 
                 // Telnet calls share this cached device-info manager, built lazily on the first
                 // telnet call.
-                if (deviceInfoManager == null) deviceInfoManager = new DeviceInfoManager(clientSocket);
+                if (deviceInfoManager == null) deviceInfoManager = new DeviceInfoManager(m_connection);
                 // Returns the SDK's own result. Exceptions are logged and mapped to false like
                 // every other method here.
                 return deviceInfoManager.RestoreTelnetSettings();
@@ -277,10 +276,10 @@ namespace InvixiumBiometricPlugin.Models
             logger.LogMessage(Logging.LogLevel.Debug, $"[{logBuilder}]{Constants.SdkConnectionComponentLoggingType} : EnableTelnetSettings(bool enableTelnet)");
             try
             {
-                if (clientSocket?.Connected != true)
+                if (IsDeviceOnline != true)
                     return false;
 
-                if (deviceInfoManager == null) deviceInfoManager = new DeviceInfoManager(clientSocket);
+                if (deviceInfoManager == null) deviceInfoManager = new DeviceInfoManager(m_connection);
                 JalviTix.Business.SDK.DeviceInfoManager xmInfoMngr = deviceInfoManager;
                 Invixium.Integration.TelnetSettings telnetSettings = new Invixium.Integration.TelnetSettings();
                 // The device expects the telnet flag as a byte: 1 means on and 0 means off.
@@ -310,10 +309,10 @@ namespace InvixiumBiometricPlugin.Models
             logger.LogMessage(Logging.LogLevel.Debug, $"[{logBuilder}]{Constants.SdkConnectionComponentLoggingType} : RetrieveTelnetSettings()");
             try
             {
-                if (clientSocket?.Connected != true)
+                if (IsDeviceOnline != true)
                     return false;
 
-                if (deviceInfoManager == null) deviceInfoManager = new DeviceInfoManager(clientSocket);
+                if (deviceInfoManager == null) deviceInfoManager = new DeviceInfoManager(m_connection);
                 JalviTix.Business.SDK.Commands.ITelnetSettings telnetSettings = deviceInfoManager.RetrieveTelnetSettings();
                 // Only a status of exactly 1 counts as enabled. A null reply, any other byte, a
                 // lost connection and an error all read as false, so false alone does not mean

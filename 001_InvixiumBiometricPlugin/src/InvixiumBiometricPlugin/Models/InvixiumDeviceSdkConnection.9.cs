@@ -30,7 +30,7 @@ namespace InvixiumBiometricPlugin.Models
 
                 // A missing connection state (null) counts as disconnected, so the method returns
                 // false without touching the device.
-                if (!IsConnected.GetValueOrDefault()) { return false; }
+                if (!IsDeviceOnline.GetValueOrDefault()) { return false; }
 
                 if (ixmFileManager == null)
                 {
@@ -45,7 +45,7 @@ namespace InvixiumBiometricPlugin.Models
                 //Calling the RetrieveFile method
                 ixmFile = ixmFileManager.RetrieveFile(new BiometricFileRecord()
                 {
-                    FileType = IxmFileType.Logs,
+                    FileType = IxmFileType.DeviceDebugLog,
                     FileName = $"{this.GetType().Name}Logs_{fileNamePrefix}.txt"
                 }
                 );
@@ -101,7 +101,7 @@ namespace InvixiumBiometricPlugin.Models
 
             try
             {
-                if (!IsConnected.GetValueOrDefault()) { return null; }
+                if (!IsDeviceOnline.GetValueOrDefault()) { return null; }
 
                 if (deviceInfoManager == null)
                 {
@@ -138,7 +138,7 @@ namespace InvixiumBiometricPlugin.Models
 
             try
             {
-                if (!IsConnected.GetValueOrDefault()) { return false; }
+                if (!IsDeviceOnline.GetValueOrDefault()) { return false; }
 
                 if (deviceInfoManager == null)
                 {
@@ -152,7 +152,7 @@ namespace InvixiumBiometricPlugin.Models
 
                 BiometricsSDK.DeviceSecurity deviceSecurityMode = new BiometricsSDK.DeviceSecurity();
                 deviceSecurityMode.DeviceSecurityMode = currentSecurityMode.DeviceSecurityMode;
-                deviceSecurityMode.NewPassword = newPassword;
+                deviceSecurityMode.Password = newPassword;
                 deviceSecurityMode.TimeOut = currentSecurityMode.TimeOut;
 
                 // Success is assumed once this call returns without throwing; no result from the
@@ -184,7 +184,7 @@ namespace InvixiumBiometricPlugin.Models
 
             try
             {
-                if (!IsConnected.GetValueOrDefault()) { return false; }
+                if (!IsDeviceOnline.GetValueOrDefault()) { return false; }
 
                 if (deviceInfoManager == null)
                 {
@@ -218,7 +218,7 @@ namespace InvixiumBiometricPlugin.Models
 
             try
             {
-                if (!IsConnected.GetValueOrDefault()) { return false; }
+                if (!IsDeviceOnline.GetValueOrDefault()) { return false; }
 
                 if (cameraManager == null)
                 {
@@ -248,7 +248,7 @@ namespace InvixiumBiometricPlugin.Models
 
             try
             {
-                if (!IsConnected.GetValueOrDefault()) { return null; }
+                if (!IsDeviceOnline.GetValueOrDefault()) { return null; }
 
                 if (cameraManager == null)
                 {
@@ -286,7 +286,7 @@ namespace InvixiumBiometricPlugin.Models
 
             try
             {
-                if (!IsConnected.GetValueOrDefault()) { return false; }
+                if (!IsDeviceOnline.GetValueOrDefault()) { return false; }
 
                 if (cameraManager == null)
                 {
@@ -323,7 +323,7 @@ namespace InvixiumBiometricPlugin.Models
 
             try
             {
-                if (!IsConnected.GetValueOrDefault()) { return false; }
+                if (!IsDeviceOnline.GetValueOrDefault()) { return false; }
 
                 if (sensorConfigurationManager == null)
                 {
@@ -353,7 +353,7 @@ namespace InvixiumBiometricPlugin.Models
 
             try
             {
-                if (!IsConnected.GetValueOrDefault()) { return null; }
+                if (!IsDeviceOnline.GetValueOrDefault()) { return null; }
 
                 if (sensorConfigurationManager == null)
                 {

@@ -40,6 +40,7 @@ namespace InvixiumBiometricPlugin.Models
             logger = loggingOracle;
             DeviceIpAddress = ipAddress;
             DeviceNumberText = port;
+            SDKOperationName = operationName;
             // The counter gives each instance its own operation number, so log lines from
             // concurrent sessions can be told apart.
             connectionLabel = $"OpDateTime : {DateTime.Now}, Op No : {++instanceCounter}, operation name : {operationName}";
@@ -49,7 +50,7 @@ namespace InvixiumBiometricPlugin.Models
             try
             {
                 this.ConnectToDevice();
-                var deviceinfo = this.GetDeviceInfo(true);
+                var deviceinfo = this.GetDeviceDetails(true);
                 // Online means the device answered with info. This is set only when both calls
                 // finish without throwing, and a false result from ConnectToDevice does not stop
                 // the info request.
@@ -87,8 +88,18 @@ namespace InvixiumBiometricPlugin.Models
         internal int ProductEnggCode { get => productEnggCode; set => productEnggCode = value; }
         public bool? IsDeviceOnline { get => deviceOnline; set => deviceOnline = value; }
         public IBasicDevicePropertyIdentifiers DevicePropertyIdentifiers { get => propertyIdentifiers; set => propertyIdentifiers = value; }
-        private JalviTix.Business.SDK.NetworkConnection m_connection { get => networkConnection; set => networkConnection = value; }
+        internal JalviTix.Business.SDK.NetworkConnection m_connection { get => networkConnection; set => networkConnection = value; }
         private Device m_ethernetDevice { get => ethernetDevice; set => ethernetDevice = value; }
+        /// <summary>The operation this connection was opened for.</summary>
+        public SDKOperationNames SDKOperationName { get; private set; }
+        /// <summary>How the terminal is reached; null before the first connect.</summary>
+        public JalviTix.Business.SDK.Data.DeviceConnectionType? ConnectionTypes => m_ethernetDevice?.ConnectionType;
+        /// <summary>Operation names of another reader family; nothing here fills the list.</summary>
+        public List<string> SdkOperationNameListClientFriendly { get; set; }
+        /// <summary>The stored settings a command runs with, beside the identity read from the reader.</summary>
+        internal BasicDeviceProperties DeviceProperties { get; set; }
+        /// <summary>The integration's settings by key, as the description copies them in.</summary>
+        public Dictionary<string, object> IntegrationConfigDetails { get; set; }
         #endregion
 
         #region Internal Implmentation
@@ -126,6 +137,9 @@ namespace InvixiumBiometricPlugin.Models
         private JalviTix.Business.SDK.SensorConfigurationManager sensorConfigurationManager;
         private JalviTix.Business.SDK.BarcodeAuthenticationManager barcodeAuthenticationManager;
         private JalviTix.Business.SDK.WebURLManager webUrlManager;
+        private JalviTix.Business.SDK.SmartCardManager smartCardManager;
+        private JalviTix.Business.SDK.HolidayScheduleManager holidayScheduleManager;
+        private JalviTix.Business.SDK.AccessScheduleManager accessScheduleManager;
         /// <summary>
         /// A capability that was never determined (null) reads as false.
         /// </summary>
@@ -149,9 +163,9 @@ namespace InvixiumBiometricPlugin.Models
                     this.m_ethernetDevice = new Device();
                     // A null argument falls back to the address and port given to the constructor,
                     // so a reconnect with no arguments targets the same terminal.
-                    this.m_ethernetDevice.IPAddress = ipAddress ?? DeviceIpAddress;
+                    this.m_ethernetDevice.IPaddress = ipAddress ?? DeviceIpAddress;
                     this.m_ethernetDevice.Port = port ?? DeviceNumberText;
-                    this.m_ethernetDevice.DeviceConnectionType = JalviTix.Business.SDK.Data.DeviceConnectionType.Ip;
+                    this.m_ethernetDevice.ConnectionType = JalviTix.Business.SDK.Data.DeviceConnectionType.Ethernet;
                 }
                 logger.LogMessage(LogLevel.TRACE, $"During -  {logBuilder}  {connectionLabel}");
                
@@ -252,6 +266,19 @@ namespace InvixiumBiometricPlugin.Models
             {
                 logger.LogMessage(LogLevel.ERROR, $"Exception -  {logBuilder}  {connectionLabel}, additional Info : {ex }");
             }
+            return false;
+        }
+
+        // Set-up steps of another reader family (OSDP timing, armed-sensor scanning, TCP set-up):
+        // the SDK has no command for them, so nothing is sent and false is returned.
+        public bool SetOsdpTiming(int osdpTiming) => LogNotSupported($"{nameof(SetOsdpTiming)} {osdpTiming}");
+        public bool SetArmedSensorScanning() => LogNotSupported(nameof(SetArmedSensorScanning));
+        public bool ConfigureTcpDeviceSDK(string ipAddress, ushort port) => LogNotSupported($"{nameof(ConfigureTcpDeviceSDK)} {ipAddress}:{port}");
+        public bool StopCurrentConnectionConfigureDeviceAs(string ipAddress) => LogNotSupported($"{nameof(StopCurrentConnectionConfigureDeviceAs)} {ipAddress}");
+
+        private bool LogNotSupported(string step)
+        {
+            logger.LogMessage(LogLevel.DEBUG, $"{step} not sent, the SDK has no command for it -  {logBuilder}  {connectionLabel}");
             return false;
         }
 

@@ -2,6 +2,7 @@ using IR.Integration.Util;
 using InvixiumBiometricPlugin;
 using InvixiumBiometricPlugin.Models;
 using JalviTix.Business.SDK.Commands;
+using BiometricsSDK = InvixiumBiometricPlugin.Models.BiometricsSDK;
 using System;
 using System.Collections.Generic;
 using System.Linq;

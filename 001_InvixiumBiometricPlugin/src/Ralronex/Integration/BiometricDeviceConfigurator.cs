@@ -12,6 +12,7 @@ using IR.Integriti.DbObjects;
 using IR.Logging;
 using InvixiumBiometricPlugin;
 using InvixiumBiometricPlugin.Models;
+using InvixiumBiometricPlugin.Codes;
 
 namespace Invixium.Integration
 {
@@ -38,17 +39,17 @@ namespace Invixium.Integration
 
         #region RuleOptions
                 // This is the default ID Access rules for controller
-                if (categoryName == DeviceGroupCategoryName.OpenDevice)
-                    idAccessRules = Enum.GetValues(typeof(IdAccessRuleOptions)).Cast<IdAccessRuleOptions>().ToList().Where(r => r != IdAccessRuleOptions.DualVerification && r != IdAccessRuleOptions.MixedMode).Select(o => o).ToList();
+                if (categoryName == DeviceGroupCategoryName.Mycro)
+                    idAccessRules = Enum.GetValues(typeof(IdAccessRuleOptions)).Cast<IdAccessRuleOptions>().ToList().Where(DelegateCache.Instance.IsIdRuleAllowed).Select(DelegateCache.Instance.SelectIdRule).ToList();
 
                 // TouchClaim - CLAIM3 specifc rules
                 else if (categoryName == DeviceGroupCategoryName.Touch3)
-                    idAccessRules = Enum.GetValues(typeof(IdAccessRuleOptions)).Cast<IdAccessRuleOptions>().ToList().Where(r => r != IdAccessRuleOptions.MixedMode).Select(o => o).ToList();
+                    idAccessRules = Enum.GetValues(typeof(IdAccessRuleOptions)).Cast<IdAccessRuleOptions>().ToList().Where(DelegateCache.Instance.IsIdRuleNotExcluded).Select(DelegateCache.Instance.SelectIdRuleAlternate).ToList();
 
                 else if (categoryName == DeviceGroupCategoryName.Rosto)
-                    idAccessRules = Enum.GetValues(typeof(IdAccessRuleOptions)).Cast<IdAccessRuleOptions>().ToList().Where(r => r != IdAccessRuleOptions.MixedMode && r != IdAccessRuleOptions.DualVerification).Select(o => o).ToList();
+                    idAccessRules = Enum.GetValues(typeof(IdAccessRuleOptions)).Cast<IdAccessRuleOptions>().ToList().Where(DelegateCache.Instance.IsIdRuleNotDisabled).Select(DelegateCache.Instance.SelectIdRuleSecond).ToList();
                 else if (categoryName == DeviceGroupCategoryName.Titan || categoryName == DeviceGroupCategoryName.TFace)
-                    idAccessRules = Enum.GetValues(typeof(IdAccessRuleOptions)).Cast<IdAccessRuleOptions>().ToList().Select(o => o).ToList();
+                    idAccessRules = Enum.GetValues(typeof(IdAccessRuleOptions)).Cast<IdAccessRuleOptions>().ToList().Select(DelegateCache.Instance.SelectIdRuleThird).ToList();
                 else
                     idAccessRules = new List<IdAccessRuleOptions>();
 
@@ -73,9 +74,8 @@ namespace Invixium.Integration
             }
             catch (Exception e)
             {
-                // The log uses the category's localised name pair, so a null DeviceGroup here
-                // throws out of the catch block.
-                LogProcessor.Log(loggingOracle, LogLevel.ERROR, string.Format(Code.Message.FunctionError__, deviceName, deviceSdkConnection.DriverType, Code.Message.GetConfigData, deviceSdkConnection.DeviceIpAddress, deviceSdkConnection.DeviceGroup.DeviceGroupCategoryNameLocalised.Item2, deviceSdkConnection.DeviceGroup.DeviceGroupCategoryNameLocalised.Item1, e));
+                // The log uses the device type name pair.
+                LogProcessor.Log(loggingOracle, LogLevel.ERROR, string.Format(Code.Message.FunctionError__, deviceName, deviceSdkConnection.DeviceTypeName, Code.Message.GetConfigData, $"{deviceSdkConnection.DeviceIpAddress} {deviceSdkConnection.DeviceTypeDetails.Item2} {deviceSdkConnection.DeviceTypeDetails.Item1} {e}"));
             }
             return (new XmlDictionary<object, string>(), new XmlDictionary<object, (string, int)>());
         }
@@ -101,7 +101,7 @@ namespace Invixium.Integration
             }
             catch (Exception e)
             {
-                LogProcessor.Log(logger, LogLevel.ERROR, string.Format(Code.Message.FunctionError__, deviceName, deviceSdkConnection.DriverType, Code.Message.SetDeviceOffline, e));
+                LogProcessor.Log(logger, LogLevel.ERROR, string.Format(Code.Message.FunctionError__, deviceName, deviceSdkConnection.DeviceTypeName, Code.Message.SetDeviceOffline, e));
             }
         }
 
@@ -114,7 +114,7 @@ namespace Invixium.Integration
                 // missing or empty path does nothing.
                 if (Directory.Exists(deviceConfiguration.MediaFileFullPath))
                 {
-                    switch (deviceSdkConnection.DeviceGroupCategoryName)
+                    switch (deviceSdkConnection.DeviceTypeDetails.Item2)
                     {
                         // @formatter:off
                         default:
@@ -126,7 +126,7 @@ namespace Invixium.Integration
             }
             catch (Exception e)
             {
-                LogProcessor.Log(logger, LogLevel.ERROR, string.Format(Code.Message.FunctionError__, deviceName, deviceSdkConnection.DriverType, Code.Message.SetCardMediaMsg, e));
+                LogProcessor.Log(logger, LogLevel.ERROR, string.Format(Code.Message.FunctionError__, deviceName, deviceSdkConnection.DeviceTypeName, Code.Message.SetCardMediaMsg, e));
             }
         }
 
@@ -141,11 +141,28 @@ namespace Invixium.Integration
             }
             catch (Exception e)
             {
-                LogProcessor.Log(logger, LogLevel.ERROR, string.Format(Code.Message.FunctionError__, deviceName, deviceSdkConnection.DriverType, Code.Message.SetTemplate, e));
+                LogProcessor.Log(logger, LogLevel.ERROR, string.Format(Code.Message.FunctionError__, deviceName, deviceSdkConnection.DeviceTypeName, Code.Message.SetTemplate, e));
             }
         }
         
         
+        /// <summary>
+        /// The SDK has no command for uploading media files or a banner, so nothing is sent.
+        /// </summary>
+        private void UploadMediaFiles(InvixiumBiometricPlugin.Models.InvixiumDeviceSdkConnection deviceSdkConnection, string mediaFolder, string bannerMessage)
+        {
+            LogProcessor.Log(logger, LogLevel.DEBUG, $"{deviceName}: Device {deviceSdkConnection.DeviceTypeName} ({deviceSdkConnection.DeviceIpAddress}) media in {mediaFolder} not sent, the SDK has no command for it.");
+        }
+
+        /// <summary>
+        /// The SDK has no command for sending a template, so nothing is sent and false is returned.
+        /// </summary>
+        private bool SendTemplateToDevice(InvixiumBiometricPlugin.Models.InvixiumDeviceSdkConnection deviceSdkConnection, string template)
+        {
+            LogProcessor.Log(logger, LogLevel.DEBUG, $"{deviceName}: Device {deviceSdkConnection.DeviceTypeName} ({deviceSdkConnection.DeviceIpAddress}) template not sent, the SDK has no command for it.");
+            return false;
+        }
+
         /// <summary>
         /// Registration with the service comes before registration with the controller; if the
         /// first throws, the second is not attempted.
@@ -162,14 +179,14 @@ namespace Invixium.Integration
             }
             catch (Exception e)
             {
-                LogProcessor.Log(logger, LogLevel.ERROR, string.Format(Code.Message.FunctionError__, deviceName, deviceSdkConnection.DriverType, Code.Message.Register, e));
+                LogProcessor.Log(logger, LogLevel.ERROR, string.Format(Code.Message.FunctionError__, deviceName, deviceSdkConnection.DeviceTypeName, Code.Message.Register, e));
             }
         }
 
         /// <summary>
-        /// Refreshing child devices ends after logging. Otherwise, with both child lists non-empty,
-        /// secure channel mode follows the parent controller; with either list empty, the OSDP
-        /// device is configured with no key.
+        /// Refreshing child devices ends after logging. Otherwise, with associated doors, secure
+        /// channel mode follows the parent controller; with none, the OSDP device is configured
+        /// with no key.
         /// </summary>
         public void ResetDeviceConfiguration(InvixiumBiometricPlugin.Models.InvixiumDeviceSdkConnection deviceSdkConnection, InvixiumDeviceConfigurationData deviceConfiguration)
         {
@@ -180,23 +197,23 @@ namespace Invixium.Integration
                     string.Format(
                         Code.Message.FunctionError__,
                         deviceName,
-                        deviceSdkConnection.DriverType,
+                        deviceSdkConnection.DeviceTypeName,
                         Code.Message.OperationName,
                         deviceSdkConnection.ConnectionTypes,
-                        deviceSdkConnection.SDKOperationName.GetDescription<DescriptionAttribute>().Description,
+                        deviceSdkConnection.SDKOperationName.GetDescription(),
                         deviceSdkConnection.SdkOperationNameListClientFriendly.IsAny() ? deviceSdkConnection.SdkOperationNameListClientFriendly.Count : 0,
-                        string.Join(",", deviceConfiguration.ChildDeviceList).GetDescription(), deviceSdkConnection.SelectedDeviceGroup.DeviceGroupCategoryNameLocalised));
+                        string.Join(",", deviceConfiguration.AssociatedEntityIds).GetDescription(), deviceSdkConnection.DeviceTypeDetails));
 
                 // Return as soon as we have refreshed the child devices attached to the controllers OSDP bus - nothing else to process
                 if (SDKOperationNames.RefreshChildDevices == deviceSdkConnection.SDKOperationName)
                     return;
 
                 // Set OSDP (SC) Secure Channel Mode Based On Child Devices
-                if (deviceConfiguration.ChildDeviceList.IsAny() && deviceConfiguration.ChildDeviceOsdpList.IsAny())
+                if (deviceConfiguration.AssociatedEntityIds.IsAny())
                 {
                     // A null result falls back to reading the door and its controller through a
                     // new API session.
-                    ControlModule controlModule = FindControlModuleForDoor(deviceConfiguration.ChildDeviceOsdpList);
+                    ControlModule controlModule = FindControlModuleForDoor(deviceConfiguration.AssociatedEntityIds);
 
                     // Get device from integriti access it's parent controller
                     if (controlModule == null)
@@ -210,7 +227,7 @@ namespace Invixium.Integration
                             // from the first OSDP child door's ModuleAddress, cast to ushort, as a
                             // ControlModule entity with index 1; only that first door decides
                             // which controller's key is used.
-                            var controlModuleId = Transform.BuildObjectId((ushort)apiSession.GetObject<Door>(deviceConfiguration.ChildDeviceOsdpList.First()).ModuleAddress, EntityType.ControlModule, 1u);
+                            var controlModuleId = Transform.BuildObjectId((ushort)apiSession.GetObject<Door>(deviceConfiguration.AssociatedEntityIds.First()).ModuleAddress, EntityType.ControlModule, 1u);
                             controlModule = apiSession.GetObject<ControlModule>(controlModuleId);
                         }
                     }
@@ -221,13 +238,13 @@ namespace Invixium.Integration
                         string.Format(
                            Code.Message.FunctionError__,
                             deviceName,
-                            deviceSdkConnection.DriverType,
+                            deviceSdkConnection.DeviceTypeName,
                             Code.Message.OperationName,
                             deviceSdkConnection.ConnectionTypes,
-                            deviceSdkConnection.SDKOperationName.GetDescription<DescriptionAttribute>().Description,
+                            deviceSdkConnection.SDKOperationName.GetDescription(),
                             deviceSdkConnection.SdkOperationNameListClientFriendly.IsAny() ? deviceSdkConnection.SdkOperationNameListClientFriendly.Count : 0,
-                            string.Join(",", deviceConfiguration.ChildDeviceList).GetDescription(),
-                            deviceSdkConnection.DeviceGroup.DeviceGroupCategoryNameLocalised,
+                            string.Join(",", deviceConfiguration.AssociatedEntityIds).GetDescription(),
+                            deviceSdkConnection.DeviceTypeDetails,
                             controlModule?.EncryptionMode,
                             string.IsNullOrEmpty(controlModule?.EncryptionProtocolKey)));
 
@@ -254,7 +271,7 @@ namespace Invixium.Integration
             }
             catch (Exception e)
             {
-                LogProcessor.Log(logger, LogLevel.ERROR, string.Format(Code.Message.FunctionError__, deviceName, deviceSdkConnection.DriverType, Code.Message.OperationName, e));
+                LogProcessor.Log(logger, LogLevel.ERROR, string.Format(Code.Message.FunctionError__, deviceName, deviceSdkConnection.DeviceTypeName, Code.Message.OperationName, e));
             }
         }
         

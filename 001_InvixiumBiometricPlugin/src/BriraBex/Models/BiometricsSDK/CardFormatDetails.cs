@@ -29,5 +29,10 @@ namespace InvixiumBiometricPlugin.Models.BiometricsSDK
 			get { return this.cardFormatDetail; }
 			set { this.cardFormatDetail = value; }
 		}
+
+		/// <summary>
+		/// The name the format is shown under.
+		/// </summary>
+		public string CardFormatName { get; set; }
 	}
 }

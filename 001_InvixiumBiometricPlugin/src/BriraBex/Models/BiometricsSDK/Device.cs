@@ -61,7 +61,7 @@ namespace InvixiumBiometricPlugin.Models.BiometricsSDK
         public int BaudRate { get; set; }
         public int DataBitsPerByte { get; set; }
         public Parity Parity { get; set; }
-        public StopBits StopBit { get; set; }
+        public System.IO.Ports.StopBits StopBit { get; set; }
         /// <summary>
         /// Encoding is a shared reference too; only the reference is copied.
         /// </summary>

@@ -15,7 +15,7 @@ namespace InvixiumBiometricPlugin.Models.BiometricsSDK
 
         public DeviceSecurity(IDeviceSecurity deviceSecurity) : this()
         {
-            DeviceSecurityMode = deviceSecurity?.DeviceSecurityMode ?? DeviceSecurityMode.NoSecurity;
+            DeviceSecurityMode = deviceSecurity?.DeviceSecurityMode ?? default(DeviceSecurityMode);
             Password = deviceSecurity?.Password;
             TimeOut = deviceSecurity?.TimeOut ?? 0;
             // The collection reference is shared with the source, not its items copied.

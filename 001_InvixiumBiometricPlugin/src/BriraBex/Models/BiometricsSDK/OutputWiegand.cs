@@ -29,8 +29,8 @@ namespace InvixiumBiometricPlugin.Models.BiometricsSDK
 		/// <summary>
 		/// The heartbeat and anti-shock bit values start at One rather than the enum's zero value.
 		/// </summary>
-		WiegandIdBitValue heartBeatIdValue = WiegandIdBitValue.One;
-		WiegandIdBitValue antiShockIdValue = WiegandIdBitValue.One;
+		WiegandIdBitValue heartBeatIdValue = WiegandIdBitValue.DeviceId;
+		WiegandIdBitValue antiShockIdValue = WiegandIdBitValue.DeviceId;
 		byte cardNotFoundIdValue;
 		/// <summary>
 		/// Thermal authentication and vitals codes are nullable, so null can mean "not set", which

@@ -24,6 +24,9 @@ namespace InvixiumBiometricPlugin.Models.BiometricsSDK
         public byte[] WiegandSkeleton { get; set; }
         public System.Collections.Generic.Dictionary<int, byte[]> BitsForOddParityMaskCalc { get; set; }
         public System.Collections.Generic.Dictionary<int, byte[]> BitsForEvenParityMaskCalc { get; set; }
+        // Read from the card format file; the reader has no field for them, so they stay here.
+        public sbyte LeadingParityBitCount { get; set; }
+        public System.Collections.Generic.Dictionary<int, byte[]> IdValuesByteArr { get; set; }
 
 		public WiegandValues() { }
         /// <summary>
@@ -76,10 +79,10 @@ namespace InvixiumBiometricPlugin.Models.BiometricsSDK
                 UserFieldsMask = wiegandValues.UserFieldsMask;
                 WiegandSkeleton = wiegandValues.WiegandSkeleton;
 
-                BitsForOddParityMaskCalc = (wiegandValues.BitsForOddParityMaskCalc == null) ? null : WiegandValuesUIStore.ConvertXmlDictionaryToDictionary(InvixiumIntegrationParent.Instance, wiegandValues.BitsForOddParityMaskCalc);
+                BitsForOddParityMaskCalc = (wiegandValues.BitsForOddParityMaskCalc == null) ? null : InvixiumIntegrationParent.Instance.GetWiegandValuesForSendingToDevice(wiegandValues.BitsForOddParityMaskCalc);
                 // Each parity dictionary is converted only when present, so a null in the store
                 // stays null here rather than becoming an empty dictionary.
-                BitsForEvenParityMaskCalc = (wiegandValues.BitsForEvenParityMaskCalc == null) ? null : WiegandValuesUIStore.ConvertXmlDictionaryToDictionary(InvixiumIntegrationParent.Instance, wiegandValues.BitsForEvenParityMaskCalc);
+                BitsForEvenParityMaskCalc = (wiegandValues.BitsForEvenParityMaskCalc == null) ? null : InvixiumIntegrationParent.Instance.GetWiegandValuesForSendingToDevice(wiegandValues.BitsForEvenParityMaskCalc);
             }
         }
     }

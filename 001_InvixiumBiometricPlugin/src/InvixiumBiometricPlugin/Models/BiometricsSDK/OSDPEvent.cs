@@ -15,5 +15,6 @@ namespace InvixiumBiometricPlugin.Models.BiometricsSDK
         public int ONTime { get; set; }
         public int OFFTime { get; set; }
         public bool EnableInvixiumMessage { get; set; }
+        bool IOSDPEvents.EnableRalronexMessage { get => EnableInvixiumMessage; set => EnableInvixiumMessage = value; }
     }
 }

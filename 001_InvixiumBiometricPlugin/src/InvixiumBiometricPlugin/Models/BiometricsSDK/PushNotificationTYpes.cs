@@ -29,5 +29,6 @@ namespace InvixiumBiometricPlugin.Models.BiometricsSDK
         public string TotalUser { get; set; }
         public string TotalBioTemplate { get; set; }
         public string TotalFaceTemplate { get; set; }
+        public string BatteryLevel { get; set; }
     }
 }
