@@ -16,3 +16,6 @@ using System.Reflection;
 // and "{Major}.{Minor}.{Build}.*" will update just the revision.
 
 [assembly: AssemblyVersion("1.0.*")]
+
+// The plug-in's tests reach its internal classes.
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("InvixiumBiometricPlugin.Tests")]
