@@ -29,6 +29,8 @@ namespace IR.Util
 
         public static T DeserializeItem<T>(this string xml)
         {
+            // A device with no stored settings yet has none to read.
+            if (string.IsNullOrEmpty(xml)) return default(T);
             using (var reader = XmlReader.Create(new StringReader(xml)))
             {
                 reader.MoveToContent();

@@ -39,6 +39,10 @@ namespace Reader
         public string Mac = "00:00:00:00:00:01";
         public byte[] Finger, Face, Card;
         public List<ReaderLog> Logs = new List<ReaderLog>();
+        /// <summary>The device's own debug log, handed back for any file of type DeviceDebugLog (4) asked for.</summary>
+        public byte[] DebugLog;
+        /// <summary>How often the device was told to reboot gracefully (0x83).</summary>
+        public int Reboots;
         public int Port { get; private set; }
 
         readonly Dictionary<uint, List<byte[]>> kept = new Dictionary<uint, List<byte[]>>();
@@ -118,12 +122,20 @@ namespace Reader
                 case 0xC9: reply = DeviceInfo(); return 0;
                 case 0x78: return File(high, req, ref reply);
                 case 8: reply = Tlv.Make(26, BitConverter.GetBytes(Get(7).Count)); return 0;
+                case 0x83: Reboots++; return 0;
+                case 0xD3: kept.Clear(); files.Clear(); Logs.Clear(); return 0; // factory reset: all data gone
                 case 0x01: case 0x12: return Enroll(req, ref reply);
                 case 0x03: case 0x04: return Verify(tag, req, ref reply);
                 case 0x0A: reply = Groups(high, req, payload); return 0;
                 case 0x7E when high == 2 && !kept.ContainsKey(tag):
                     // A reader whose clock was never set reports its own time: date (tag 1) and time (tag 2).
                     reply = Concat(Tlv.Make(1, DateBytes(DateTime.Now)), Tlv.Make(2, TimeBytes(DateTime.Now))); return 0;
+                case 0x2BD when high == 1:
+                    // A Wiegand format is kept by its Id (tag 3), replacing one with the same Id; 0x2BE lists them all, each under tag 1.
+                    var formatId = req.FirstOrDefault(t => t.Tag == 3)?.Value ?? new byte[0];
+                    Get(0x2BD).RemoveAll(f => (Parse(f) ?? new List<Tlv>()).Any(t => t.Tag == 3 && t.Value.SequenceEqual(formatId)));
+                    Get(0x2BD).Add(payload); return 0;
+                case 0x2BE: reply = Get(0x2BD).SelectMany(f => Tlv.Make(1, f)).ToArray(); return 0;
                 case 0x2BF: case 0x3A0:
                     if (Card == null) return CardNotFound;
                     reply = Tlv.Make(2, Card); return 0;
@@ -210,6 +222,7 @@ namespace Reader
                     files[open] = files[open].Concat(data).ToArray();
                     return 0;
                 case 5:
+                    if (name != null && type.Int == 4 && DebugLog != null) files[name] = DebugLog;
                     if (name == null || !files.TryGetValue(name, out var file)) return FileNameError;
                     sessions[++lastSession] = name;
                     reply = Concat(Tlv.Make(1, BitConverter.GetBytes(lastSession)), Tlv.Make(2, BitConverter.GetBytes((uint)FileChunk)),

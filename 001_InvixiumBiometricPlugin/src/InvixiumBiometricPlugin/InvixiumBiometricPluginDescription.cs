@@ -528,7 +528,8 @@ namespace InvixiumBiometricPlugin
 
         public List<PluginCommand> GetCommands(DeviceInfo device)
         {
-            return DataEditorHelper.CreateCommandList(typeof(InvixiumCommandType), device.DeviceType);
+            // The commands name the reader type; an Invixium device is this plug-in's reader.
+            return DataEditorHelper.CreateCommandList(typeof(InvixiumCommandType), device.DeviceType == InterfaceTypes.DeviceType.Invixium ? InterfaceTypes.DeviceType.BiometricReader : device.DeviceType);
         }
 
         public object GetCommand(long commandId, string serializedCommandData)

@@ -1,0 +1,44 @@
+using System;
+using System.Collections.Generic;
+using IR.Util;
+using Xunit;
+using static IR.Integriti.Integration.Interface.InterfaceTypes;
+
+namespace InvixiumBiometricPlugin.Tests
+{
+    public class DescriptionTests : PluginTest
+    {
+        [Fact]
+        public void DescriptorListsDeviceTypesAndTransitions()
+        {
+            Assert.Equal(new Guid("4F8734D8-0136-4301-A788-821A78B081F7"), Description.PluginId);
+            Assert.Equal(new List<DeviceType> { DeviceType.Integration, DeviceType.Invixium }, Description.GetCreatableDeviceTypes());
+            Assert.Equal(DeviceType.Invixium, Description.RetrieveNewDeviceType());
+            Assert.True(Description.CanRefreshDevice(DeviceType.Invixium));
+            Assert.False(Description.CanRefreshDevice(DeviceType.Integration));
+            Assert.NotEmpty(Description.GetSupportedTransitions());
+            Assert.Equal(new[] { 57 }, Description.RequiredFeatureLicenses);
+        }
+
+        [Fact]
+        public void SettingsGoThroughTheEditorAndBackUnchanged()
+        {
+            var device = ReaderDevice(configure: d => { d.DeviceName = "Front door"; d.ReaderSerial = "S-1"; });
+            var attributes = Description.RetrieveAttributesForDefaultEditor(device);
+            var data = Assert.IsType<InvixiumDeviceConfigurationData>(attributes);
+            Assert.Equal(("Front door", Reader.Port), (data.DeviceName, data.Port));
+            Assert.Equal(device.SerializedConfigurationData, Description.SerializeDeviceAttributes(device, attributes));
+        }
+
+        [Fact]
+        public void RefreshFillsTheDeviceFromTheReader()
+        {
+            var device = (ExternalReaderDeviceInfo)ReaderDevice();
+            Description.RefreshDevice(device);
+            var read = Assert.IsType<string>(device.DeviceData).DeserializeItem<InvixiumSystemData>().DeviceData;
+            Assert.Equal(Reader.SerialNumber, read.ReaderSerial);
+            Assert.Equal(Reader.Mac, read.ReaderMAC);
+            Assert.True(device.CanInsertTemplateOnReader);
+        }
+    }
+}
