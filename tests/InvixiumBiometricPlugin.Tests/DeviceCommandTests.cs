@@ -80,12 +80,11 @@ namespace InvixiumBiometricPlugin.Tests
         [Fact]
         public void DeleteAllUsersEmptiesTheReader()
         {
+            // More users than the command reads in one page of 100.
             var users = new UserRecordManager(Sdk());
-            users.SaveUserRecordListOnDevice(new List<IDeviceUserRecord>
-            {
-                new DeviceUserRecord { UserRecordId = "U1", FirstName = "Ada" }, new DeviceUserRecord { UserRecordId = "U2", FirstName = "Bo" }
-            });
-            Assert.Equal(2, users.RetrieveUserRecordCount());
+            users.SaveUserRecordListOnDevice(Enumerable.Range(1, 150)
+                .Select(i => (IDeviceUserRecord)new DeviceUserRecord { UserRecordId = "U" + i, FirstName = "N" + i }).ToList());
+            Assert.Equal(150, users.RetrieveUserRecordCount());
             Assert.True(Invoke(InvixiumCommandType.DeleteAllUsers));
             Assert.Equal(0, users.RetrieveUserRecordCount());
         }

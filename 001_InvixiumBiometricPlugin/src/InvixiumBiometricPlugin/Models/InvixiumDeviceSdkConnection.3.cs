@@ -159,7 +159,7 @@ namespace InvixiumBiometricPlugin.Models
                     return true;
                 }
 
-                // These bounds are the range passed to RetrieveUserRecords for the one pass below.
+                // These bounds are the range passed to RetrieveUserRecords on each pass below.
                 int startLimit = 0;
                 int endLimit = 99;
                 int userCount = -1;
@@ -168,15 +168,15 @@ namespace InvixiumBiometricPlugin.Models
                 // While we are getting records from the Hardware, then retrieve them
                 do
                 {
-                    // A single pass fetches and deletes only the records in the range 0 to 99.
-                    // userCount is never changed from -1, so the loop condition is false after the
-                    // first pass.
+                    // Each pass fetches and deletes the first records (0 to 99) still on the device,
+                    // until the device reports none left.
                     var ret = this.userRecordManager.RetrieveUserRecords(startLimit, endLimit);
                     // The ids of the retrieved records become the delete list. The return value of
                     // DeleteUserList is not checked here.
                     this.userRecordManager.DeleteUserList(ret.Select(x=> x.UserRecordId)?.ToList());
 
                     recordsReceived = ret.Count;
+                    userCount = this.userRecordManager.RetrieveUserRecordCount();
                 }// Stop retrieving if we have an issue, or the end of the device
                 while (recordsReceived != 0 && userCount > 0);
 
