@@ -12,7 +12,7 @@ namespace Reader
     public static class Program
     {
         const string Usage = "Reader [--port N (9734)] [--device-id N] [--serial S] [--product-code N] [--firmware S] [--model S] [--mac S]\n" +
-            "       [--finger FILE] [--face FILE] [--card HEX] [--logs FILE]   (logs: one 'yyyy-MM-dd HH:mm:ss EVENT USERID [NAME]' a line)\n" +
+            "       [--finger FILE] [--face FILE] [--card HEX] [--logs FILE] [--debug-log FILE]   (logs: one 'yyyy-MM-dd HH:mm:ss EVENT USERID [NAME]' a line)\n" +
             "       [--event-url URL --event FILE|JSON] [--heartbeat-url URL --heartbeat FILE|JSON [--heartbeat-every SECONDS]]";
 
         public static int Main(string[] args)
@@ -39,6 +39,7 @@ namespace Reader
                         case "--face": reader.Face = File.ReadAllBytes(v); break;
                         case "--card": reader.Card = Hex(v); break;
                         case "--logs": LoadLogs(reader, v); break;
+                        case "--debug-log": reader.DebugLog = File.ReadAllBytes(v); break;
                         case "--event-url": eventUrl = v; break;
                         case "--event": eventBody = FileOrText(v); break;
                         case "--heartbeat-url": beatUrl = v; break;
