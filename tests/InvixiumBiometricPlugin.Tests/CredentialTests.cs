@@ -47,16 +47,11 @@ namespace InvixiumBiometricPlugin.Tests
             return Description.SyncEntityChanges(device, new[] { pending }, new Dictionary<long, string>()).Single();
         }
 
-        static IDeviceUserRecord OnReader(ReaderStandIn reader, long userId)
+        IDeviceUserRecord OnReader(ReaderStandIn reader, long userId)
         {
-            using (var connection = new NetworkConnection(new Device { IPaddress = "127.0.0.1", Port = reader.Port.ToString(), DeviceId = reader.DeviceId,
-                ConnectionType = JalviTix.Business.SDK.Data.DeviceConnectionType.Ethernet }, 5000, 5000))
-            {
-                connection.OpenConnection();
-                // The SDK gives an empty record for a user the reader does not hold.
-                var user = new UserRecordManager(connection).RetrieveUserRecordById(userId.ToString());
-                return string.IsNullOrEmpty(user.UserRecordId) ? null : user;
-            }
+            // The SDK gives an empty record for a user the reader does not hold.
+            var user = new UserRecordManager(Sdk(reader)).RetrieveUserRecordById(userId.ToString());
+            return string.IsNullOrEmpty(user.UserRecordId) ? null : user;
         }
 
         ExternalCredentialData Enrol(User user)

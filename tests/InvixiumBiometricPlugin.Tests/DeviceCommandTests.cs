@@ -18,28 +18,9 @@ namespace InvixiumBiometricPlugin.Tests
 {
     public class DeviceCommandTests : PluginTest
     {
-        readonly List<NetworkConnection> opened = new List<NetworkConnection>();
-
-        /// <summary>An SDK connection of the test's own to the stand-in, to read back what the reader holds.</summary>
-        NetworkConnection Sdk()
-        {
-            var c = new NetworkConnection(new Device
-            {
-                IPaddress = "127.0.0.1", Port = Reader.Port.ToString(), DeviceId = Reader.DeviceId, ConnectionType = DeviceConnectionType.Ethernet
-            }, 5000, 5000);
-            c.OpenConnection();
-            opened.Add(c);
-            return c;
-        }
-
         bool Invoke(InvixiumCommandType id, BaseCommand data = null, DeviceInfo device = null) =>
             Description.InvokeCommand(device ?? ReaderDevice(), (long)id, SerializeHelper.SerializeItem(data ?? new BaseCommand()));
 
-        public override void Dispose()
-        {
-            opened.ForEach(c => c.Dispose());
-            base.Dispose();
-        }
 
         [Fact]
         public void CommandsAreListedForAReaderWithTheirData()

@@ -25,13 +25,6 @@ namespace InvixiumBiometricPlugin.Tests
             reader.Start(0);
         }
 
-        NetworkConnection Sdk()
-        {
-            var c = new NetworkConnection(new Models.BiometricsSDK.Device { IPaddress = "127.0.0.1", Port = reader.Port.ToString(), DeviceId = reader.DeviceId, ConnectionType = DeviceConnectionType.Ethernet }, 5000, 5000);
-            c.OpenConnection();
-            return c;
-        }
-
         (IDeviceConfigurator, InvixiumDeviceSdkConnection) Handler()
         {
             var conn = new InvixiumDeviceSdkConnection(log, "127.0.0.1", reader.Port.ToString(), SDKOperationNames.RefreshDeviceOnActualDevice);
@@ -41,7 +34,7 @@ namespace InvixiumBiometricPlugin.Tests
         /// <summary>What a reader holds before the plug-in reads it: its settings and one 26-bit Wiegand format.</summary>
         void Hold()
         {
-            using (var c = Sdk())
+            using (var c = Sdk(reader))
             {
                 new DisplayManager(c).StoreDisplaySettings(new DisplaySettings { DisplayTimeOut = 45, LockMenuSetting = true });
                 new DeviceInfoManager(c).StoreDeviceSecurityMode(new DeviceSecurity { DeviceSecurityMode = (DeviceSecurityMode)2, Password = "1234" });
@@ -96,7 +89,7 @@ namespace InvixiumBiometricPlugin.Tests
             d.CameraSettingsFlash = CameraFlashOptions.On; d.ProximityLevelOptions = ProximityLevelOptions.Low; d.QrCodeStatus = false;
             handler.ApplyConfiguration(conn, d);
 
-            using (var c = Sdk())
+            using (var c = Sdk(reader))
             {
                 Assert.Equal(35, new BiometricConfigurationManager(c).RetrieveBiometricConfiguration().FingerWaitTime);
                 Assert.Equal(0, new WiegandConfigurationManager(c).RetrieveInputWiegandFormatConfiguration().IsWiegandEnabled);

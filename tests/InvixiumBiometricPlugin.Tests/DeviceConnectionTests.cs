@@ -25,17 +25,6 @@ namespace InvixiumBiometricPlugin.Tests
             return c;
         }
 
-        NetworkConnection Sdk()
-        {
-            var c = new NetworkConnection(new Device
-            {
-                IPaddress = "127.0.0.1", Port = Reader.Port.ToString(), DeviceId = Reader.DeviceId, ConnectionType = DeviceConnectionType.Ethernet
-            }, 5000, 5000);
-            c.OpenConnection();
-            opened.Add(c);
-            return c;
-        }
-
         static string TempFolder() => Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName;
 
         public override void Dispose()

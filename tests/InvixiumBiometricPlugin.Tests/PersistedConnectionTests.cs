@@ -96,12 +96,7 @@ namespace InvixiumBiometricPlugin.Tests
             device.ParentId = id;
             Description.AssignDeviceIntegritiAPI(device, MemoryApiSession.Shared);
             begun.Add(device.ID);
-            using (var sdk = new NetworkConnection(new Device { IPaddress = "127.0.0.1", Port = Reader.Port.ToString(), DeviceId = Reader.DeviceId,
-                ConnectionType = DeviceConnectionType.Ethernet }, 5000, 5000))
-            {
-                sdk.OpenConnection();
-                new DeviceInfoManager(sdk).StoreDeviceSecurityMode(new DeviceSecurity { DeviceSecurityMode = DeviceSecurityMode.PasswordOnly });
-            }
+            new DeviceInfoManager(Sdk()).StoreDeviceSecurityMode(new DeviceSecurity { DeviceSecurityMode = DeviceSecurityMode.PasswordOnly });
 
             var hostLog = new StringWriter();
             var console = Console.Out;

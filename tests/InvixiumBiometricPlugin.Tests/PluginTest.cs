@@ -1,10 +1,13 @@
 // Test helper: each test gets its own reader stand-in on a free 127.0.0.1 port, and the plug-in's
 // description as the host gets it (found through IPluginHost, initialised with a host interface).
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using IR.Integration.Util;
 using IR.Integriti.Integration.Interface;
 using IR.Util;
+using JalviTix.Business.SDK;
+using JalviTix.Business.SDK.Data;
 using Reader;
 using Xunit;
 using static IR.Integriti.Integration.Interface.InterfaceTypes;
@@ -45,7 +48,27 @@ namespace InvixiumBiometricPlugin.Tests
             };
         }
 
-        public virtual void Dispose() => Reader.Stop();
+        readonly List<NetworkConnection> opened = new List<NetworkConnection>();
+
+        /// <summary>An SDK connection of the test's own to a reader stand-in (the test's one by default), to
+        /// read back what the reader holds; closed when the test ends.</summary>
+        protected NetworkConnection Sdk(ReaderStandIn reader = null)
+        {
+            reader = reader ?? Reader;
+            var c = new NetworkConnection(new Models.BiometricsSDK.Device
+            {
+                IPaddress = "127.0.0.1", Port = reader.Port.ToString(), DeviceId = reader.DeviceId, ConnectionType = DeviceConnectionType.Ethernet
+            }, 5000, 5000);
+            c.OpenConnection();
+            opened.Add(c);
+            return c;
+        }
+
+        public virtual void Dispose()
+        {
+            opened.ForEach(c => c.Dispose());
+            Reader.Stop();
+        }
 
         protected class TestHost : IHostInterface
         {
