@@ -151,6 +151,23 @@ namespace InvixiumBiometricPlugin.Tests
             Assert.Equal(new[] { DeviceState.Offline }, StatesOf(device).Skip(seen).Select(s => s.State).ToArray());
         }
 
+        [Fact]
+        public void ASilentReaderIsReportedNoData()
+        {
+            // A connection begun and stopped first: monitoring must start again for the next one.
+            var earlier = Begin();
+            Description.StopPersistedConnection(earlier.ID);
+            begun.Remove(earlier.ID);
+            var device = Begin();
+
+            // The monitor looks once a minute and reports a reader with no heartbeat for 35 s.
+            var deadline = DateTime.Now.AddSeconds(100);
+            while (DateTime.Now < deadline && !StatesOf(device).Any(s => s.State == DeviceState.No_Data))
+                System.Threading.Thread.Sleep(500);
+
+            Assert.Contains(StatesOf(device), s => s.State == DeviceState.No_Data);
+        }
+
         public override void Dispose()
         {
             begun.ForEach(Description.StopPersistedConnection);

@@ -50,8 +50,11 @@ namespace InvixiumBiometricPlugin
         {
             try
             {
+                // The loop follows the token source it was started under, so a monitor started
+                // again after a shutdown does not leave the earlier one running.
+                var cancellation = this.CancellationTokenSource.Token;
 
-                while (this.CancellationTokenSource?.IsCancellationRequested == false)
+                while (!cancellation.IsCancellationRequested)
                 {
 
                     // Enumerating a ConcurrentDictionary does not throw while heartbeats update
@@ -88,9 +91,9 @@ namespace InvixiumBiometricPlugin
                         logger.Log(LogLevel.LOG_LEVEL_TRACE, $"{assemblyName} - BackgroundWorker connected:{string.Join(",", deviceCache?.Keys)}:{string.Join(",", deviceCache?.Values)}:{deviceCache?.Count} activeMonitor:{deviceStatusMap.Count}");
 
                     // Only one pass runs per minute, so a reader that falls silent is reported
-                    // between 35 and about 95 seconds after its last heartbeat. The wait blocks
-                    // this thread and is not cut short by cancellation.
-                    Task.Delay(TimeSpan.FromSeconds(60)).Wait();
+                    // between 35 and about 95 seconds after its last heartbeat. The wait ends
+                    // early when monitoring is cancelled.
+                    cancellation.WaitHandle.WaitOne(TimeSpan.FromSeconds(60));
                 }
             }
             catch (Exception ex)

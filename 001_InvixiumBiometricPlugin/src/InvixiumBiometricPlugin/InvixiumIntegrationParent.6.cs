@@ -273,11 +273,11 @@ namespace InvixiumBiometricPlugin
 
                     // A count of one means this is the first tracked device, so event processing
                     // starts with it. A new token source is created only when none exists or the
-                    // current one has not been cancelled. A cancelled source is left in place and
-                    // processing is not restarted.
+                    // current one was cancelled (all devices stopped), so processing restarts then
+                    // and a running monitor is not started twice.
                     if (deviceCache != null && deviceCache.Count == 1)
                     {
-                        if (this.CancellationTokenSource == null || !this.CancellationTokenSource.IsCancellationRequested)
+                        if (this.CancellationTokenSource == null || this.CancellationTokenSource.IsCancellationRequested)
                         {
                             this.CancellationTokenSource = new CancellationTokenSource();
                             StartEventProcessing();
