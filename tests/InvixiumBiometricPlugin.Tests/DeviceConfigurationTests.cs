@@ -18,17 +18,19 @@ namespace InvixiumBiometricPlugin.Tests
         ReaderStandIn reader;
         readonly LoggingOracle log = new LoggingOracle("DeviceConfigurationTests") { MinimumLevel = IR.Logging.LogLevel.Error };
 
-        /// <summary>A reader stand-in of the family the product code names (50 Mycro, 90 Touch3, 80 Rosto, 700 TFace, 500 Titan, 560 TitanV).</summary>
-        void Family(int productCode)
+        /// <summary>A reader stand-in of the family the product code names (50 Mycro, 90 Touch3, 80 Rosto, 700 TFace,
+        /// 500 Titan, 560 TitanV), holding its settings; the family's handler and connection, and the device data the
+        /// handler reads from it.</summary>
+        (IDeviceConfigurator, InvixiumDeviceSdkConnection, InvixiumDeviceConfigurationData) ReadFamily(int productCode)
         {
             reader = new ReaderStandIn { ProductCode = productCode, SerialNumber = "SN-" + productCode, Firmware = "4.5.6", Mac = "00:11:22:33:44:55" };
             reader.Start(0);
-        }
-
-        (IDeviceConfigurator, InvixiumDeviceSdkConnection) Handler()
-        {
+            Hold();
             var conn = new InvixiumDeviceSdkConnection(log, "127.0.0.1", reader.Port.ToString(), SDKOperationNames.RefreshDeviceOnActualDevice);
-            return (DeviceGroupHandlerFactory.CreateHandler(log, conn.DeviceTypeDetails.Item2), conn);
+            var handler = DeviceGroupHandlerFactory.CreateHandler(log, conn.DeviceTypeDetails.Item2);
+            var systemData = new InvixiumSystemData();
+            handler.ReadSystemInfo(conn, systemData);
+            return (handler, conn, systemData.DeviceData);
         }
 
         /// <summary>What a reader holds before the plug-in reads it: its settings and one 26-bit Wiegand format.</summary>
@@ -56,12 +58,7 @@ namespace InvixiumBiometricPlugin.Tests
         [InlineData(50)] [InlineData(90)] [InlineData(80)] [InlineData(700)] [InlineData(500)] [InlineData(560)]
         public void ReadSystemInfoCarriesWhatTheReaderHolds(int productCode)
         {
-            Family(productCode);
-            Hold();
-            var (handler, conn) = Handler();
-            var systemData = new InvixiumSystemData();
-            handler.ReadSystemInfo(conn, systemData);
-            var d = systemData.DeviceData;
+            var (handler, conn, d) = ReadFamily(productCode);
 
             Assert.Equal(("SN-" + productCode, "4.5.6", "00:11:22:33:44:55", productCode), (d.ReaderSerial, d.ReaderFirmware, d.ReaderMAC, d.ProductCode));
             Assert.Equal((20, true, (GlobalSecurityLevel)2), (d.BiometricWaitTime, d.EnablePrivateAuthentication, d.VerifyFingerSecurityLevel));
@@ -79,12 +76,7 @@ namespace InvixiumBiometricPlugin.Tests
         [InlineData(50)] [InlineData(90)] [InlineData(80)] [InlineData(700)] [InlineData(500)] [InlineData(560)]
         public void ApplyConfigurationLeavesTheNewValuesOnTheReader(int productCode)
         {
-            Family(productCode);
-            Hold();
-            var (handler, conn) = Handler();
-            var systemData = new InvixiumSystemData();
-            handler.ReadSystemInfo(conn, systemData);
-            var d = systemData.DeviceData;
+            var (handler, conn, d) = ReadFamily(productCode);
             d.BiometricWaitTime = 35; d.EnableWiegandInput = false; d.OSDPTimeout = 40;
             d.CameraSettingsFlash = CameraFlashOptions.On; d.ProximityLevelOptions = ProximityLevelOptions.Low; d.QrCodeStatus = false;
             handler.ApplyConfiguration(conn, d);
