@@ -52,6 +52,52 @@ namespace Reader
         uint lastSession;
         TcpListener listener;
 
+        /// <summary>A reader starts in its factory state.</summary>
+        public ReaderStandIn() => FactoryState();
+
+        // What a reader holds from the factory, by command code, each the TLV record the SDK reads back. A factory
+        // reset (0xD3) or restore (0x7A), or a setting's own restore, brings these back; a store replaces them.
+        static readonly Dictionary<uint, byte[]> Factory = new Dictionary<uint, byte[]>
+        {
+            [0x95] = Concat(Int(1, 30), Byte(5, 0)),                                    // display: timeout 30 s, menu not locked
+            [0x80] = Concat(Int(1, 1), Int(3, 30)),                                     // security mode: password only, 30 s
+            [0xA8] = Concat(Int(1, 2), Byte(2, 1), Byte(3, 0), Byte(4, 1), Byte(5, 0), Int(6, 1), Int(7, 5), Byte(8, 0), Byte(9, 1),
+                Int(10, 0), Byte(11, 1), Byte(12, 0), Byte(13, 0), Int(14, 0), Byte(15, 0), Byte(17, 0), Int(18, 0), Int(19, 5),
+                Int(20, 3), Byte(21, 0)),                                               // camera: flash auto, face detection on, volume 5
+            [0x130] = Concat(Int(4, 2), Int(5, 1), Int(8, 2), Int(9, 10)),              // proximity sensor: on, identifies, medium
+            [0x12F] = Int(1, 0),                                                        // live finger scanner off
+            [0x132] = Concat(Byte(1, 0), Int(2, 0), Int(3, 1), Int(4, 0), Byte(5, 0), Int(8, 10), Int(9, 1), Int(10, 1), Int(11, 1),
+                Int(12, 0), Byte(13, 0), Byte(14, 0), Byte(15, 0), Int(16, 1), Int(17, 1), Int(18, 1), Int(20, 1)), // biometrics only, identify, 10 s
+            [0xDF] = Concat(Byte(1, 0), Byte(2, 0), Byte(6, 0), Int(3, 0), Int(4, 30)), // QR codes off
+            [0x2BD] = Concat(Byte(2, 0), Byte(3, 1), Tlv.Make(4, "Standard 26 bits"), Byte(5, 0)), // Wiegand format 1: standard 26 bits
+            [0xA5] = Concat(Int(32, 1), Byte(33, 0), Byte(34, 0), Tlv.Make(31, Concat(Byte(3, 1), Byte(9, 1), Int(29, 0), Byte(1, 0)))), // Wiegand input: format 1
+            [0x7C] = Concat(Byte(10, 1), Byte(11, 1), Byte(12, 0), Byte(13, 1), Byte(14, 1), Byte(15, 1), Byte(16, 1), Byte(17, 1),
+                Byte(18, 1), Int(26, 0)),                                               // Wiegand output: on, sends the user id
+            [0xC3] = Concat(Byte(1, 0), Byte(2, 0), Int(3, 0), Byte(12, 0), Byte(13, 0), Byte(15, 0), Byte(16, 0), Int(17, 30), Byte(19, 0),
+                OsdpEvent(1, 2, 0, 200, 500), OsdpEvent(2, 1, 0, 200, 200), OsdpEvent(3, 3, 0, 200, 200), OsdpEvent(4, 4, 0, 200, 200)), // OSDP off
+            [0x66] = Concat(Int(1, 0), Int(2, 3), Int(3, 0), Int(4, 0)),                // serial: RS232, 9600, no parity, one stop bit
+            [0x67] = Int(1, 0),                                                         // USB aux off
+        };
+
+        static byte[] Int(byte tag, int value) => Tlv.Make(tag, BitConverter.GetBytes(value));
+
+        static byte[] Byte(byte tag, int value) => Tlv.Make(tag, new[] { (byte)value });
+
+        // An OSDP event's LED rule: event, on and off colours, on and off times (ms).
+        static byte[] OsdpEvent(int e, int on, int off, int onTime, int offTime) =>
+            Tlv.Make(5, Concat(Int(6, e), Int(8, on), Int(9, off), Int(10, onTime), Int(11, offTime), Int(14, 0)));
+
+        void FactoryState()
+        {
+            foreach (var setting in Factory) kept[setting.Key] = new List<byte[]> { setting.Value };
+        }
+
+        void Restore(uint tag)
+        {
+            if (Factory.TryGetValue(tag, out var record)) kept[tag] = new List<byte[]> { record };
+            else kept.Remove(tag);
+        }
+
         /// <summary>Listens on 127.0.0.1:port (0 picks a free port, see Port) and serves each connection on its own thread.</summary>
         public void Start(int port)
         {
@@ -123,7 +169,12 @@ namespace Reader
                 case 0x78: return File(high, req, ref reply);
                 case 8: reply = Tlv.Make(26, BitConverter.GetBytes(Get(7).Count)); return 0;
                 case 0x83: Reboots++; return 0;
-                case 0xD3: kept.Clear(); files.Clear(); Logs.Clear(); return 0; // factory reset: all data gone
+                case 0xD3: kept.Clear(); files.Clear(); Logs.Clear(); FactoryState(); return 0; // factory reset: all data gone
+                case 0x7A: FactoryState(); return 0; // factory defaults: settings only
+                case 0x0B: reply = Tlv.Make(1, BitConverter.GetBytes(Get(0x0A).Count)); return 0; // group count
+                case 0xCA: reply = Concat(Int(1, 0), Tlv.Make(2, SerialNumber)); return 0; // device status: no flag raised
+                case 0x38F: reply = Tlv.Make(18, BitConverter.GetBytes(Get(0x38E).Count)); return 0; // revoked smart cards
+                case 0x39D: reply = Tlv.Make(1, (Card ?? new byte[0]).Concat(new byte[8]).Take(8).ToArray()); return 0; // QR code read: the card presented, else 0
                 case 0x01: case 0x12: return Enroll(req, ref reply);
                 case 0x03: case 0x04: return Verify(tag, req, ref reply);
                 case 0x0A: reply = Groups(high, req, payload); return 0;
@@ -164,7 +215,7 @@ namespace Reader
                     break;
                 case 3:
                     if (list && req.Count > 0) Get(tag).RemoveAll(r => req.Any(t => Contains(r, t)));
-                    else kept.Remove(tag);
+                    else Restore(tag);
                     break;
             }
             return 0;

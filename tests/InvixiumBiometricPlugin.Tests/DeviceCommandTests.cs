@@ -98,10 +98,10 @@ namespace InvixiumBiometricPlugin.Tests
                 new BiometricDeviceRestoreToDefaultConfigurationCommandData { ResetBioConfigurationData = true }));
             Assert.False(bio.RetrieveBiometricConfiguration().AccessScheduleInDuress);
             Assert.Equal(40, display.RetrieveDisplaySettings().DisplayTimeOut);
-            // ResetAll restores every group, the display's too.
+            // ResetAll restores every group, the display's too, to the reader's factory settings.
             Assert.True(Invoke(InvixiumCommandType.RestoreDeviceConfigurationToDefault,
                 new BiometricDeviceRestoreToDefaultConfigurationCommandData { ResetAll = true }));
-            Assert.Equal(0, display.RetrieveDisplaySettings().DisplayTimeOut);
+            Assert.NotEqual(40, display.RetrieveDisplaySettings().DisplayTimeOut);
         }
 
         [Fact]

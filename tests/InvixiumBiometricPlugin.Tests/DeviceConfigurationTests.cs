@@ -19,13 +19,13 @@ namespace InvixiumBiometricPlugin.Tests
         readonly LoggingOracle log = new LoggingOracle("DeviceConfigurationTests") { MinimumLevel = IR.Logging.LogLevel.Error };
 
         /// <summary>A reader stand-in of the family the product code names (50 Mycro, 90 Touch3, 80 Rosto, 700 TFace,
-        /// 500 Titan, 560 TitanV), holding its settings; the family's handler and connection, and the device data the
-        /// handler reads from it.</summary>
-        (IDeviceConfigurator, InvixiumDeviceSdkConnection, InvixiumDeviceConfigurationData) ReadFamily(int productCode)
+        /// 500 Titan, 560 TitanV), holding its factory settings or, with hold, the settings below; the family's handler
+        /// and connection, and the device data the handler reads from it.</summary>
+        (IDeviceConfigurator, InvixiumDeviceSdkConnection, InvixiumDeviceConfigurationData) ReadFamily(int productCode, bool hold = false)
         {
             reader = new ReaderStandIn { ProductCode = productCode, SerialNumber = "SN-" + productCode, Firmware = "4.5.6", Mac = "00:11:22:33:44:55" };
             reader.Start(0);
-            Hold();
+            if (hold) Hold();
             var conn = new InvixiumDeviceSdkConnection(log, "127.0.0.1", reader.Port.ToString(), SDKOperationNames.RefreshDeviceOnActualDevice);
             var handler = DeviceGroupHandlerFactory.CreateHandler(log, conn.DeviceTypeDetails.Item2);
             var systemData = new InvixiumSystemData();
@@ -33,7 +33,7 @@ namespace InvixiumBiometricPlugin.Tests
             return (handler, conn, systemData.DeviceData);
         }
 
-        /// <summary>What a reader holds before the plug-in reads it: its settings and one 26-bit Wiegand format.</summary>
+        /// <summary>Settings other than the reader's factory ones, and a Wiegand format of its own, for the read to carry.</summary>
         void Hold()
         {
             using (var c = Sdk(reader))
@@ -50,7 +50,6 @@ namespace InvixiumBiometricPlugin.Tests
                 w.StoreOutputWiegandFormat(new OutputWiegand { OutputWiegandId = (OutputWiegandID)2 });
                 new OSDPManager(c).StoredOSDPSettings(new OSDP { Status = true, SecureChannelEnabled = true, SecureKey = new byte[] { 1, 2, 3 }, Timeout = 25,
                     Events = new IOSDPEvents[] { new OSDPEvent { Event = OSDPEvents.AccessGranted, ONColor = (OSDPLEDColor)2, OFFColor = (OSDPLEDColor)1, ONTime = 300, OFFTime = 400 } } });
-                new NetworkConfigurationManager(c).StoreSerialNetworkSettings(new SerialNetworkSettings { SerialMode = SerialMode.RS232, BaudRate = BaudRate.BR9600 });
             }
         }
 
@@ -58,7 +57,7 @@ namespace InvixiumBiometricPlugin.Tests
         [InlineData(50)] [InlineData(90)] [InlineData(80)] [InlineData(700)] [InlineData(500)] [InlineData(560)]
         public void ReadSystemInfoCarriesWhatTheReaderHolds(int productCode)
         {
-            var (handler, conn, d) = ReadFamily(productCode);
+            var (handler, conn, d) = ReadFamily(productCode, hold: true);
 
             Assert.Equal(("SN-" + productCode, "4.5.6", "00:11:22:33:44:55", productCode), (d.ReaderSerial, d.ReaderFirmware, d.ReaderMAC, d.ProductCode));
             Assert.Equal((20, true, (GlobalSecurityLevel)2), (d.BiometricWaitTime, d.EnablePrivateAuthentication, d.VerifyFingerSecurityLevel));

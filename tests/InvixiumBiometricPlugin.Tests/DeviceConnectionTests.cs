@@ -83,7 +83,7 @@ namespace InvixiumBiometricPlugin.Tests
             {
                 WiegandType = WiegandType.Passthru, Id = 5, NoOfBits = 34, Name = "Site34", IdBitsMask = new byte[] { 0x7F, 0xFF, 0xFF, 0xFE }
             });
-            var format = Assert.Single(Connect().RetrieveAllWiegandCardFormatsInputAndOutput());
+            var format = Assert.Single(Connect().RetrieveAllWiegandCardFormatsInputAndOutput(), f => f.Id == 5);
             Assert.Equal((WiegandType.Passthru, (sbyte)5, (ushort)34, "Site34"), (format.WiegandType, format.Id, format.NoOfBits, format.Name));
         }
 
