@@ -718,7 +718,7 @@ internal static partial class Sentinel442 { public static XmlDictionary<object, 
 internal static partial class InstanceHolder0852 { public static void Write(Conn c, bool v) => c.IsDeviceOnline = v; }
 internal static partial class InstanceHolder093 { public static DeviceCapabilities Write(Conn c) => c.GetDeviceCapabilities(); }
 internal static partial class SelfInstanceHolder093 { public static bool Write(Conn c) => c.RetrieveSslAuthenticationStatus(); }
-internal static partial class WeightToken { public static bool Write(Conn c) => c.DisconnectFromDevice(); }
+internal static partial class WeightToken { public static bool Write(Conn c) => c.RetrieveTelnetSettings(); }
 // The device data holds no 24-hour clock setting, so there is nothing to copy the value into.
 internal static partial class HarborLog { public static void Write(Cfg cfg, bool is24Hr) { } }
 internal static partial class InstanceHolder061 { public static bool Write(DisplaySettings ds) => ds.LockMenuSetting; }

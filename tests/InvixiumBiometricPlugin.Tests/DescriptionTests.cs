@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
+using InvixiumBiometricPlugin.Models.BiometricsSDK;
 using IR.Util;
+using JalviTix.Business.SDK;
 using Xunit;
 using static IR.Integriti.Integration.Interface.InterfaceTypes;
 
@@ -34,10 +36,13 @@ namespace InvixiumBiometricPlugin.Tests
         public void RefreshFillsTheDeviceFromTheReader()
         {
             var device = (ExternalReaderDeviceInfo)ReaderDevice();
+            new DisplayManager(Sdk()).StoreDisplaySettings(new DisplaySettings { DisplayTimeOut = 45 });
             Description.RefreshDevice(device);
             var read = Assert.IsType<string>(device.DeviceData).DeserializeItem<InvixiumSystemData>().DeviceData;
             Assert.Equal(Reader.SerialNumber, read.ReaderSerial);
             Assert.Equal(Reader.Mac, read.ReaderMAC);
+            // Read after the pin code step, on the same connection.
+            Assert.Equal(45, read.DisplayTimeout);
             Assert.True(device.CanInsertTemplateOnReader);
         }
     }
