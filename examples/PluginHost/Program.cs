@@ -8,6 +8,7 @@ using System.Linq;
 using System.Reflection;
 using System.Text;
 using System.Threading;
+using System.Xml.Linq;
 using IR.Integration.Util;
 using IR.Integriti.Common;
 using IR.Integriti.DbObjects;
@@ -26,6 +27,7 @@ namespace PluginHost
             "  refresh                                    refresh the reader\n" +
             "  command <name|id> [Name=Value ...]         run a device command with its data\n" +
             "  persist <seconds>                          persisted connection: print host events and device states\n" +
+            "  children [Name=Value ...]                  refresh the child devices of an Integration holding the reader\n" +
             "  sync <id> <first> <last> <card> <pin> [photo=FILE] [finger=FILE] [face=FILE]   sync a host user\n" +
             "  delete <id>                                delete a host user from the reader\n" +
             "  enrol <finger|face> <id> [FILE]            enrol at the reader, print (and save) the credential\n" +
@@ -110,14 +112,28 @@ namespace PluginHost
                     break;
                 case "persist":
                     int seconds = int.Parse(Arg(v, 0, "seconds"));
-                    // The host's record of the reader: in its database, with the settings its last refresh returned.
+                    // The reader as the host keeps it, with the settings its last refresh returned.
                     As<IRefreshDevice>().RefreshDevice(device);
                     if (device.DeviceData is string refreshed) device.SerializedConfigurationData = device.SystemData = refreshed;
-                    MemoryApiSession.Shared.Save(new IntegratedDevice { ID = device.ID, InstanceID = device.InstanceId, Name = device.Name });
                     As<IPersistedConnection>().BeginPersistedConnection(device);
                     for (var end = DateTime.Now.AddSeconds(seconds); DateTime.Now < end; Thread.Sleep(200)) Reported();
                     As<IPersistedConnection>().StopPersistedConnection(device.Guid);
                     Console.WriteLine("Stopped");
+                    break;
+                case "children":
+                    var parentId = Guid.NewGuid();
+                    var integration = Held(new DeviceInfo
+                    {
+                        ID = parentId, Id = parentId, Guid = parentId, InstanceId = parentId, TerminalUID = parentId, Name = "Integration", DeviceType = DeviceType.Integration
+                    }, v);
+                    As<IIntegritiPluginDescription>().AssignDeviceIntegritiAPI(integration, MemoryApiSession.Shared);
+                    // The reader under the Integration, imported for a person as the plug-in imports its readers.
+                    device.ParentId = parentId;
+                    var systemData = XDocument.Parse(device.SystemData);
+                    systemData.Root.Element("Person").SetElementValue("UniqueId", device.Name);
+                    device.SerializedConfigurationData = device.SystemData = systemData.ToString();
+                    var children = As<IHasChildDevices>().RefreshChildDevices(integration);
+                    Console.WriteLine($"RefreshChildDevices: {children.Count} devices" + string.Concat(children.Select(c => ", " + c.Name)));
                     break;
                 case "sync":
                     var user = User(v);
@@ -165,18 +181,24 @@ namespace PluginHost
             while (LoggingOracle.TransitionEvents.TryDequeue(out var e)) Console.WriteLine($"EVENT {e.Transition} {e.Level} {e.Device?.Name} {e.Time:o}: {e.Message}");
         }
 
-        /// <summary>A reader record as the host keeps it: settings made through the plug-in's editor, pointing at address:port.</summary>
+        /// <summary>A reader record as the host keeps it, pointing at address:port.</summary>
         static DeviceInfo ReaderDevice(string address, int port)
         {
             var id = Guid.NewGuid();
-            var device = new ExternalReaderDeviceInfo
+            return Held(new ExternalReaderDeviceInfo
             {
                 ID = id, Id = id, Guid = id, InstanceId = id, TerminalUID = id, Name = $"Reader {address}:{port}", DeviceType = DeviceType.Invixium
-            };
+            }, "IpAddress=" + address, "Port=" + port);
+        }
+
+        /// <summary>A device as the host holds it: settings made through the plug-in's editor, and its record in the host's database.</summary>
+        static DeviceInfo Held(DeviceInfo device, params string[] values)
+        {
             var editor = As<IUseDefaultConfigurationEditor>();
             var settings = editor.RetrieveAttributesForDefaultEditor(device);
-            SetValues(settings, new[] { "IpAddress=" + address, "Port=" + port });
+            SetValues(settings, values);
             device.SerializedConfigurationData = device.SystemData = editor.SerializeDeviceAttributes(device, settings);
+            MemoryApiSession.Shared.Save(new IntegratedDevice { ID = device.ID, InstanceID = device.InstanceId, Name = device.Name });
             return device;
         }
 

@@ -85,33 +85,28 @@ namespace InvixiumBiometricPlugin.Tests
         [Fact]
         public void RefreshingTheIntegrationsChildrenRegistersItsReaders()
         {
-            var id = Guid.NewGuid();
-            var integration = new DeviceInfo { ID = id, Id = id, Guid = id, InstanceId = id, TerminalUID = id, Name = "Integration",
-                DeviceType = DeviceType.Integration, SerializedConfigurationData = SerializeHelper.SerializeItem(new InvixiumSystemData()) };
-            // A reader under the integration, imported for a person, that holds a security mode as a reader does.
-            var device = ReaderDevice(configure: d => d.DeviceName = "Reader " + Reader.Port);
-            var data = SerializeHelper.DeserializeItem<InvixiumSystemData>(device.SystemData);
-            data.Person.UniqueId = "P1";
-            device.SystemData = SerializeHelper.SerializeItem(data);
-            device.ParentId = id;
-            Description.AssignDeviceIntegritiAPI(device, MemoryApiSession.Shared);
-            begun.Add(device.ID);
-            new DeviceInfoManager(Sdk()).StoreDeviceSecurityMode(new DeviceSecurity { DeviceSecurityMode = DeviceSecurityMode.PasswordOnly });
+            var (integration, device, hostLog) = RefreshChildren();
 
-            var hostLog = new StringWriter();
-            var console = Console.Out;
-            Console.SetOut(hostLog);
-            try
-            {
-                Description.RefreshChildDevices(integration);
-            }
-            finally
-            {
-                Console.SetOut(console);
-            }
+            Assert.Matches($@"AddConnectedDevice - device added\? .*:127\.0\.0\.1:{Reader.Port}:{device.ID}:True", hostLog);
+            Assert.Equal((DeviceState.Offline, "Refresh Done"), LoggingOracle.DeviceStates.Where(s => s.DeviceId == integration.ID).Select(s => (s.State, s.Message)).Last());
+        }
 
-            Assert.Matches($@"AddConnectedDevice - device added\? .*:127\.0\.0\.1:{Reader.Port}:{device.ID}:True", hostLog.ToString());
-            Assert.Equal((DeviceState.Offline, "Refresh Done"), LoggingOracle.DeviceStates.Where(s => s.DeviceId == id).Select(s => (s.State, s.Message)).Last());
+        // The UpgradeFirmware command waits a fixed 110 s after the upload; this runs the upload and record update it rests on.
+        [Fact]
+        public void AFirmwareUpgradeAfterAChildRefreshRefreshesTheReadersRecord()
+        {
+            var (integration, device, _) = RefreshChildren();
+            // The host's record of the reader names the integration's instance, by which the upgrade finds it.
+            device.externalId = integration.InstanceId.ToString();
+            var seen = StatesOf(device).Count;
+            var path = Path.GetTempFileName();
+            File.WriteAllBytes(path, new byte[] { 9, 8, 7 });
+
+            var hostLog = HostLog(() => InvixiumIntegrationParent.GetInstance().DoCopyFirmwareFiles(device.SystemData.DeserializeItem<InvixiumSystemData>().DeviceData, path));
+            File.Delete(path);
+
+            Assert.DoesNotContain("Error DoCopyFirmwareFiles", hostLog);
+            Assert.Equal(new[] { DeviceState.Online }, StatesOf(device).Skip(seen).Select(s => s.State).ToArray());
         }
 
         [Fact]
@@ -175,6 +170,40 @@ namespace InvixiumBiometricPlugin.Tests
         }
 
         private string Serial => "SN" + Reader.Port;
+
+        /// <summary>The host's RefreshChildDevices on an integration it holds, with the test's reader under it, imported for
+        /// a person. Returns what the plug-in logged to the host.</summary>
+        private (DeviceInfo, DeviceInfo, string) RefreshChildren()
+        {
+            var id = Guid.NewGuid();
+            var integration = new DeviceInfo { ID = id, Id = id, Guid = id, InstanceId = id, TerminalUID = id, Name = "Integration",
+                DeviceType = DeviceType.Integration, SerializedConfigurationData = SerializeHelper.SerializeItem(new InvixiumSystemData()) };
+            MemoryApiSession.Shared.Save(new IntegratedDevice { ID = id, InstanceID = id, Name = integration.Name });
+            var device = ReaderDevice(configure: d => d.DeviceName = "Reader " + Reader.Port);
+            var data = SerializeHelper.DeserializeItem<InvixiumSystemData>(device.SystemData);
+            data.Person.UniqueId = "P1";
+            device.SystemData = SerializeHelper.SerializeItem(data);
+            device.ParentId = id;
+            Description.AssignDeviceIntegritiAPI(device, MemoryApiSession.Shared);
+            begun.Add(device.ID);
+            return (integration, device, HostLog(() => Description.RefreshChildDevices(integration)));
+        }
+
+        private static string HostLog(Action action)
+        {
+            var hostLog = new StringWriter();
+            var console = Console.Out;
+            Console.SetOut(hostLog);
+            try
+            {
+                action();
+            }
+            finally
+            {
+                Console.SetOut(console);
+            }
+            return hostLog.ToString();
+        }
 
         /// <summary>The reader as the host holds it (also among its integrated devices), its API assigned and its
         /// persisted connection begun.</summary>

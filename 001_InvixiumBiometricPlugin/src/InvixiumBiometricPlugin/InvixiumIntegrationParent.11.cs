@@ -32,6 +32,11 @@ namespace InvixiumBiometricPlugin
                     SDKOperationName = SDKOperationNames.RefreshChildDevices;
                     RefreshChildDevicesStatus = RefreshChildDevicesOperationState.Running;
                 }
+                // The device refreshed is the plug-in's own: the host's record of it is ManagedDevice.
+                using (IApiSession session = ApiSessionFactory.Create(IntegritiAPI))
+                {
+                    ManagedDevice = session.GetObject<IntegratedDevice>(device.ID);
+                }
                 logger.SDKCallback(device.ID, DeviceState.Processing, "Importing Devices from Invixium");
                 logger.Log(LogLevel.DEBUG, "Running RefreshChildDevices...");
 
