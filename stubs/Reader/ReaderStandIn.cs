@@ -89,7 +89,7 @@ namespace Reader
 
         void FactoryState()
         {
-            foreach (var setting in Factory) kept[setting.Key] = new List<byte[]> { setting.Value };
+            foreach (var tag in Factory.Keys) Restore(tag);
         }
 
         void Restore(uint tag)
@@ -167,13 +167,13 @@ namespace Reader
             {
                 case 0xC9: reply = DeviceInfo(); return 0;
                 case 0x78: return File(high, req, ref reply);
-                case 8: reply = Tlv.Make(26, BitConverter.GetBytes(Get(7).Count)); return 0;
+                case 8: reply = Int(26, Get(7).Count); return 0;
                 case 0x83: Reboots++; return 0;
                 case 0xD3: kept.Clear(); files.Clear(); Logs.Clear(); FactoryState(); return 0; // factory reset: all data gone
                 case 0x7A: FactoryState(); return 0; // factory defaults: settings only
-                case 0x0B: reply = Tlv.Make(1, BitConverter.GetBytes(Get(0x0A).Count)); return 0; // group count
+                case 0x0B: reply = Int(1, Get(0x0A).Count); return 0; // group count
                 case 0xCA: reply = Concat(Int(1, 0), Tlv.Make(2, SerialNumber)); return 0; // device status: no flag raised
-                case 0x38F: reply = Tlv.Make(18, BitConverter.GetBytes(Get(0x38E).Count)); return 0; // revoked smart cards
+                case 0x38F: reply = Int(18, Get(0x38E).Count); return 0; // revoked smart cards
                 case 0x39D: reply = Tlv.Make(1, (Card ?? new byte[0]).Concat(new byte[8]).Take(8).ToArray()); return 0; // QR code read: the card presented, else 0
                 case 0x01: case 0x12: return Enroll(req, ref reply);
                 case 0x03: case 0x04: return Verify(tag, req, ref reply);
