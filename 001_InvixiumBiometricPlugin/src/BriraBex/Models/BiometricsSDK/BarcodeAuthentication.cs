@@ -33,7 +33,7 @@ namespace InvixiumBiometricPlugin.Models.BiometricsSDK
         }
         public override string ToString()
         {
-            // Key fields are written out verbatim, so this string exposes both keys wherever it is
+            // Key fields are masked, so this string does not expose either key wherever it is
             // logged.
             return $"BarcodeAuthentication: " +
                 $"Status={Status}, " +
@@ -41,9 +41,9 @@ namespace InvixiumBiometricPlugin.Models.BiometricsSDK
                 $"OnlyQRScan={OnlyQRScan}, " +
                 $"ScanningType={ScanningType}, " +
                 $"DynamicQRCodeTimeout={DynamicQRCodeTimeout}, " +
-                $"DynamicQREncryptionKey={DynamicQREncryptionKey}, " +
+                $"DynamicQREncryptionKey={(string.IsNullOrEmpty(DynamicQREncryptionKey) ? string.Empty : "***")}, " +
                 $"isOnlyQRScanSupport={isOnlyQRScanSupport}, " +
-                $"IDCKey={IDCKey}";
+                $"IDCKey={(string.IsNullOrEmpty(IDCKey) ? string.Empty : "***")}";
         }
     }
 }
