@@ -163,6 +163,8 @@ namespace InvixiumBiometricPlugin.Models
                 try
                 {
                     ConnectionLayerLogger.LogMessage(logger, Logging.LogLevel.INFO, string.Format("{0} - {1} - Wiegand card format is going to be stored in device ({2} - {3} - {4})", logBuilder, "StoreWiegandCardFormats", wiegandValue.Name, wiegandValue.Id, wiegandValue.NoOfBits));
+                    if (wiegandConfigurationManager == null)
+                        wiegandConfigurationManager = new WiegandConfigurationManager(m_connection);
                     // Entries with an Id of zero or less are skipped, yet still count as success,
                     // so the result only turns false when a store call throws.
                     if (wiegandValue.Id > 0)
