@@ -96,9 +96,11 @@ namespace Invixium.Integration
                 InstanceHolder081.Invoke(settings, InstanceHolder0172.Invoke(configuration));
                 // The scanning type is always reset to the enum's default value.
                 HintToken.Invoke(settings, default(QRCodeScanningTypeEnum));
-                // Unlike the neighbouring reads of current, this one has no null check, so a
-                // reader that returns no barcode settings lands in the catch.
-                InstanceHolder114.Invoke(settings, SelfInstanceHolder047.Invoke(current));
+                // When the reader returns no barcode settings, this value is left unset.
+                if (current != null)
+                {
+                    InstanceHolder114.Invoke(settings, SelfInstanceHolder047.Invoke(current));
+                }
                 // The same configuration value feeds two separate settings.
                 SingletonHolder066.Invoke(settings, SingletonHolder005.Invoke(configuration));
                 EmberSpill.Invoke(settings, SingletonHolder005.Invoke(configuration));
@@ -159,9 +161,8 @@ namespace Invixium.Integration
                     StringTable.ReadString(33750)
                 }, StringSplitOptions.RemoveEmptyEntries)?.ToList();
                 logContext.WiegandIds = new List<sbyte>();
-                // If the configuration yields no id string, idList is null and this loop throws;
-                // the catch below then logs the failure and no Wiegand settings are sent.
-                foreach (string id in idList)
+                // If the configuration yields no id string, idList is null and no ids are added.
+                foreach (string id in idList ?? new List<string>())
                 {
                     BiometricDeviceConfigurator.WiegandMatcher matcher = new BiometricDeviceConfigurator.WiegandMatcher();
                     matcher.ExpectedValue = id;
