@@ -58,6 +58,7 @@ namespace Invixium.Integration
 
                 if (connectedDevice != null)
                 {
+                    devices.TryUpdate(deviceInfo.Guid, deviceInfo, connectedDevice);
                     ExceptionHandlingUtilities.LogDeviceRefresh(loggingOracle, deviceInfo);
 
                     DeviceInfo serializedDevice = deviceInfo.ParentDevice;
