@@ -27,7 +27,7 @@ namespace InvixiumBiometricPlugin
             /// </summary>
             internal bool IsConfigMatching(ValueTuple<DeviceInfo, DateTime> entry)
             {
-                if (Owner.GetDeviceConfiguration(entry.Item1) != null)
+                if (Owner.GetDeviceConfiguration(entry.Item1) != null && Owner.GetDeviceConfiguration(DeviceInfo) != null)
                 {
                     return Owner.GetDeviceConfiguration(entry.Item1)?.ReaderMAC == Owner.GetDeviceConfiguration(DeviceInfo).ReaderMAC;
                 }
