@@ -289,8 +289,8 @@ namespace InvixiumBiometricPlugin.Models
         }
 
         /// <summary>
-        /// Returns true whenever the SDK call completes without throwing; the value it returns is
-        /// not checked.
+        /// Returns the value reported by the SDK call; false when not connected or on any
+        /// exception.
         /// </summary>
         public bool EnableSslAuthentication(bool istoEnable, string certificateName, string password, bool useDefaultCert)
         {
@@ -309,7 +309,7 @@ namespace InvixiumBiometricPlugin.Models
 
                 var result = networkConfigurationManager.EnableSslAuthentication(istoEnable, certificateName, password, useDefaultCert);
 
-                return true;
+                return result;
             }
             catch (Exception ex)
             {
