@@ -6,6 +6,7 @@ using JalviTix.Business.SDK.IXMException;
 using Invixium.Integration;
 using System;
 using System.Numerics;
+using System.Globalization;
 using System.Data.Common;
 using System.Drawing;
 using System.Drawing.Imaging;
@@ -151,11 +152,11 @@ namespace InvixiumBiometricPlugin.Models
             byte[] serialBytes = new byte[64];
             try
             {
-                // The "0x" prefix is added before parsing. BigInteger.TryParse with default styles
-                // does not accept a hex prefix.
-                serial = "0x"+serial;
+                // The serial is parsed as hex. A leading "0" is added so the value is read as
+                // non-negative.
+                serial = "0"+serial;
                 BigInteger bi;
-                bool canparse = BigInteger.TryParse(serial, out bi);
+                bool canparse = BigInteger.TryParse(serial, NumberStyles.HexNumber, CultureInfo.InvariantCulture, out bi);
                 // This path runs only when the value fits in fewer than 64 bytes. A larger value,
                 // or a failed parse that leaves bi at zero, leads to a return of all zeros (or
                 // only the bytes of zero). canparse is not consulted.
