@@ -40,14 +40,12 @@ namespace JalviTix.Business.SDK.Commands
                         switch ((DeviceDateTimeInfoPropertyTag)Enum.Parse(typeof(DeviceDateTimeInfoPropertyTag), srcProp.Name, false))
                         {
                             case DeviceDateTimeInfoPropertyTag.Date:
-                                // The tag byte written here is DataTypes.DateTime, not the
-                                // property tag, so the reader's switch on
-                                // DeviceDateTimeInfoPropertyTag only matches when those enum
-                                // values line up.
-                                TLVSerializer.WriteTLV(writer, (byte)DataTypes.DateTime, obj.Date);
+                                // The tag byte written here is the property tag, which the
+                                // reader's switch on DeviceDateTimeInfoPropertyTag matches.
+                                TLVSerializer.WriteTLV(writer, (byte)DeviceDateTimeInfoPropertyTag.Date, obj.Date);
                                 break;
                             case DeviceDateTimeInfoPropertyTag.Time:
-                                TLVSerializer.WriteTLV(writer, (byte)DataTypes.DateTime, obj.Time);
+                                TLVSerializer.WriteTLV(writer, (byte)DeviceDateTimeInfoPropertyTag.Time, obj.Time);
                                 break;
                             default:
                                 break;
