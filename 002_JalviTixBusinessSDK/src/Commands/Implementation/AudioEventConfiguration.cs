@@ -25,9 +25,8 @@ namespace JalviTix.Business.SDK.Commands.Implementation
             {
                 using (BinaryWriter bw = new BinaryWriter(ms))
                 {
-                    // The voice flag is always sent as true regardless of the Voice property, so
-                    // this property has no effect on what is written.
-                    TLVSerializer.WriteTLV(bw, (byte)AudioTag.Voice, Convert.ToBoolean(true));
+                    // The voice flag is written from the Voice property.
+                    TLVSerializer.WriteTLV(bw, (byte)AudioTag.Voice, obj.Voice);
                     // Each prompt becomes its own nested Audios record; an empty list writes only
                     // the voice flag.
                     if (obj.AudioList != null && obj.AudioList.Count > 0)
