@@ -19,8 +19,8 @@ namespace JalviTix.Business.SDK.Commands.Implementation
         public int UploadFreeSpace { get; set; }
 
         /// <summary>
-        /// Each tag 9 adds one file name, in the order they arrive. Other tags read their length
-        /// only inside a case, so an unlisted tag leaves its length and payload unread.
+        /// Each tag 9 adds one file name, in the order they arrive. An unlisted tag has its length
+        /// and payload read and discarded.
         /// </summary>
         internal static IAudioFileConfiguration DeserializeAudioFileList(byte[] buffer)
         {
@@ -64,7 +64,11 @@ namespace JalviTix.Business.SDK.Commands.Implementation
                                     break;
                                 }
                             default:
-                                break;
+                                {
+                                    int length = TLVSerializer.ReadPayLoadLength(reader);
+                                    TLVSerializer.ReadPayLoad(reader, length);
+                                    break;
+                                }
                         }
                     }
                 }
