@@ -145,16 +145,14 @@ namespace JalviTix.Business.SDK.Commands.Implementation
         {
             DeviceInfo obj = new DeviceInfo();
 
-            // The property list only caps how many records are read: the loop runs at most once
-            // per public property, so a reply with more records than DeviceInfo has properties
-            // stops early and the rest is ignored. Adding or removing a property changes that cap.
-            var properties = obj.GetType().GetProperties();
+            // The loop runs until the buffer ends, so a reply with more records than DeviceInfo
+            // has properties is read in full.
 
             using (MemoryStream ms = new MemoryStream(buffer))
             {
                 using (BinaryReader reader = new BinaryReader(ms))
                 {
-                    foreach (var info in properties)
+                    while (true)
                     {
                         // Stops cleanly at the end of the buffer. A record cut short partway
                         // through its tag, length or payload is still read and can throw.
