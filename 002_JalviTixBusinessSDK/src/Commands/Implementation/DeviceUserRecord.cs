@@ -420,7 +420,7 @@ namespace JalviTix.Business.SDK.Commands.Implementation
                 break;
 
               case CardPropertyTag.CardType:
-                obj.CardType = 256;
+                obj.CardType = data[0];
                 break;
 
               case CardPropertyTag.CardStatus:
@@ -851,7 +851,7 @@ namespace JalviTix.Business.SDK.Commands.Implementation
             var data = TLVSerializer.ReadPayLoad(reader, length);
             if (tag == 0x23)
             {
-              obj.GroupId = data[0];
+              obj.GroupId = BitConverter.ToInt32(data, 0);
             }
           }
         }
