@@ -64,46 +64,45 @@ namespace JalviTix.Business.SDK.Commands.Implementation
                                 gsmSettings.GSMCellularSimStatus = Convert.ToBoolean(BitConverter.ToBoolean(data, 0));
                                 break;
                             case GSMSettingsPropertyTag.GSMCellularAPN:
-                                // BitConverter.ToString gives dash-separated hex pairs, not
-                                // decoded text. Payload bytes 0x41 0x42 become "41-42". Every APN
+                                // The payload bytes are decoded as UTF-8 text. Every APN
                                 // field below is read the same way.
-                                gsmSettings.GSMCellularAPN = BitConverter.ToString(data, 0);
+                                gsmSettings.GSMCellularAPN = System.Text.Encoding.UTF8.GetString(data, 0, data.Length);
                                 break;
                             case GSMSettingsPropertyTag.GSMCellularAPNName:
-                                gsmSettings.GSMCellularAPNName= BitConverter.ToString(data, 0);
+                                gsmSettings.GSMCellularAPNName= System.Text.Encoding.UTF8.GetString(data, 0, data.Length);
                                 break;
                             case GSMSettingsPropertyTag.GSMCellularAPNMCC:
-                                gsmSettings.GSMCellularAPNMCC = BitConverter.ToString(data, 0);
+                                gsmSettings.GSMCellularAPNMCC = System.Text.Encoding.UTF8.GetString(data, 0, data.Length);
                                 break;
                             case GSMSettingsPropertyTag.GSMCellularAPNMNC:
-                                gsmSettings.GSMCellularAPNMNC = BitConverter.ToString(data, 0);
+                                gsmSettings.GSMCellularAPNMNC = System.Text.Encoding.UTF8.GetString(data, 0, data.Length);
                                 break;
                             case GSMSettingsPropertyTag.GSMCellularAPNUser:
-                                gsmSettings.GSMCellularAPNUser = BitConverter.ToString(data, 0);
+                                gsmSettings.GSMCellularAPNUser = System.Text.Encoding.UTF8.GetString(data, 0, data.Length);
                                 break;
                             case GSMSettingsPropertyTag.GSMCellularAPNServer:
-                                gsmSettings.GSMCellularAPNServer = BitConverter.ToString(data, 0);
+                                gsmSettings.GSMCellularAPNServer = System.Text.Encoding.UTF8.GetString(data, 0, data.Length);
                                 break;
                             case GSMSettingsPropertyTag.GSMCellularAPNPassword:
-                                gsmSettings.GSMCellularAPNPassword = BitConverter.ToString(data, 0);
+                                gsmSettings.GSMCellularAPNPassword = System.Text.Encoding.UTF8.GetString(data, 0, data.Length);
                                 break;
                             case GSMSettingsPropertyTag.GSMCellularAPNProxy:
-                                gsmSettings.GSMCellularAPNProxy = BitConverter.ToString(data, 0);
+                                gsmSettings.GSMCellularAPNProxy = System.Text.Encoding.UTF8.GetString(data, 0, data.Length);
                                 break;
                             case GSMSettingsPropertyTag.GSMCellularAPNPort:
-                                gsmSettings.GSMCellularAPNPort = BitConverter.ToString(data, 0);
+                                gsmSettings.GSMCellularAPNPort = System.Text.Encoding.UTF8.GetString(data, 0, data.Length);
                                 break;
                             case GSMSettingsPropertyTag.GSMCellularAPNMMSProxy:
-                                gsmSettings.GSMCellularAPNMMSProxy = BitConverter.ToString(data, 0);
+                                gsmSettings.GSMCellularAPNMMSProxy = System.Text.Encoding.UTF8.GetString(data, 0, data.Length);
                                 break;
                             case GSMSettingsPropertyTag.GSMCellularAPNMMSProxyPort:
-                                gsmSettings.GSMCellularAPNMMSProxyPort = BitConverter.ToString(data, 0);
+                                gsmSettings.GSMCellularAPNMMSProxyPort = System.Text.Encoding.UTF8.GetString(data, 0, data.Length);
                                 break;
                             case GSMSettingsPropertyTag.GSMCellularAPNPortMMSC:
-                                gsmSettings.GSMCellularAPNPortMMSC = BitConverter.ToString(data, 0);
+                                gsmSettings.GSMCellularAPNPortMMSC = System.Text.Encoding.UTF8.GetString(data, 0, data.Length);
                                 break;
                             case GSMSettingsPropertyTag.GSMCellularAPNType:
-                                gsmSettings.GSMCellularAPNType = BitConverter.ToString(data, 0);
+                                gsmSettings.GSMCellularAPNType = System.Text.Encoding.UTF8.GetString(data, 0, data.Length);
                                 break;
                         }                        
                     }
