@@ -54,12 +54,12 @@ namespace JalviTix.Business.SDK.Commands.Implementation
                         switch (tag)
                         {
                             case (byte)MergeDeviceSensorPropertyTag.Next_ImageMode:
-                                // Reads four bytes from the payload, so this entry must carry at
-                                // least four bytes or BitConverter throws.
-                                setting.Next_ImageMode = (ImageMode)(System.BitConverter.ToInt32(value, 0));
+                                // Only the first payload byte is read, matching the byte written
+                                // by the serializer.
+                                setting.Next_ImageMode = (ImageMode)(value[0]);
                                 break;
                             case (byte)MergeDeviceSensorPropertyTag.Next_SensorSensitivity:
-                                setting.Next_SensorSensitivity = (FingerSensitivity)(System.BitConverter.ToInt32(value, 0));
+                                setting.Next_SensorSensitivity = (FingerSensitivity)(value[0]);
                                 break;
                             case (byte)MergeDeviceSensorPropertyTag.U10_SmartCapture:
                                 // Only the first payload byte is read; any nonzero byte gives
