@@ -127,6 +127,11 @@ namespace JalviTix.Business.SDK.Commands.Implementation
                                 br.BaseStream.Position += length;
                             }
                         }
+                        else
+                        {
+                            int length = TLVSerializer.ReadPayLoadLength(br);
+                            br.BaseStream.Position += length;
+                        }
                     }
                 }
             return networkSettings;
