@@ -192,9 +192,11 @@ namespace JalviTix.Business.SDK.Commands.Implementation
                         switch (tag)
                         {
                             case (byte)SchedulePropertyTag.ScheduleId:
-                                // Only the low byte is read, so an id above 255 written as a wider
-                                // value comes back truncated; for example, 300 reads back as 44.
-                                Schedule.ScheduleId = value[0];
+                                // The payload is read low byte first across its full length, up to
+                                // four bytes, so an id above 255 written as a wider value comes back whole.
+                                int scheduleId = 0;
+                                for (int i = 0; i < value.Length && i < 4; i++) scheduleId |= value[i] << (8 * i);
+                                Schedule.ScheduleId = scheduleId;
                                 break;
                             case (byte)SchedulePropertyTag.ScheduleName:
                                 Schedule.ScheduleName = System.Text.Encoding.UTF8.GetString(value);
