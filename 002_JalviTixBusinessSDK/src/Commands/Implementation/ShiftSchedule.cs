@@ -76,9 +76,13 @@ namespace JalviTix.Business.SDK.Commands.Implementation
                         switch (tag)
                         {
                             case (byte)ShiftSchedulePropertyTag.ShiftId:
-                                // Only the low byte of the id is kept; for example, id 258 reads
-                                // back as 2.
-                                shiftSchedule.ShiftId = value[0];
+                                // The id is stored low byte first; all of its bytes are read back.
+                                int shiftId = 0;
+                                for (int i = value.Length - 1; i >= 0; i--)
+                                {
+                                    shiftId = (shiftId << 8) | value[i];
+                                }
+                                shiftSchedule.ShiftId = shiftId;
                                 break;
 
                             case (byte)ShiftSchedulePropertyTag.Rotation:
