@@ -590,8 +590,8 @@ namespace JalviTix.Business.SDK.Commands.Implementation
                         int len = br.ReadPayLoadLength();
                         byte[] payload = br.ReadPayLoad(len);
 
-                        // Tags with no case here, including SmartCardBiometricDataForTouch2, are
-                        // read and discarded, so that field is not restored on a round trip.
+                        // Tags with no case here are read and discarded, so those fields are not
+                        // restored on a round trip.
                         switch ((UserRecordDevicePropertyTag)tag)
                         {
                             case UserRecordDevicePropertyTag.BiometricIndex:
@@ -625,6 +625,10 @@ namespace JalviTix.Business.SDK.Commands.Implementation
                             case UserRecordDevicePropertyTag.FaceTemplateVersion:
                                 obj.FaceTemplateVersion = Encoding.UTF8.GetString(payload);
                                 break;
+
+                            case UserRecordDevicePropertyTag.SmartCardBiometricDataForTouch2:
+                                obj.SmartCardBiometricDataForTouch2 = payload;
+                                break;
                         }
                     }
                 }
@@ -633,8 +637,7 @@ namespace JalviTix.Business.SDK.Commands.Implementation
         }
 
         /// <summary>
-        /// Only the GroupId tag is used, and only its first byte, so group ids above 255 do not
-        /// round-trip: SerializeGroup writes the full int, but 256 reads back as 0.
+        /// Only the GroupId tag is used, read as the full int that SerializeGroup writes.
         /// </summary>
         internal static Group DeSerialzeGroup(byte[] buffer)
         {            
@@ -651,7 +654,7 @@ namespace JalviTix.Business.SDK.Commands.Implementation
 
                         if (tag == (byte)UserRecordDevicePropertyTag.GroupId)
                         {
-                            obj.GroupId = payload[0];
+                            obj.GroupId = BitConverter.ToInt32(payload, 0);
                         }
                     }
                 }
