@@ -509,13 +509,13 @@ namespace JalviTix.Business.SDK.Commands.Implementation
                     TLVSerializer.WriteTLV<int>(writer, (byte)TransactionLogPropertyTag.ShiftId, obj.ShiftId);
                     TLVSerializer.WriteTLV<int>(writer, (byte)TransactionLogPropertyTag.ScheduleId, obj.ScheduleId);                    
                     TLVSerializer.WriteTLV<int>(writer, (byte)TransactionLogPropertyTag.MaskStatus, (int)obj.MaskStatus);
-                    // HeartRate through SDNN must hold values here. Casting a null int? to uint
-                    // throws InvalidOperationException.
-                    TLVSerializer.WriteTLV<uint>(writer, (byte)TransactionLogPropertyTag.HeartRate, (uint)obj.HeartRate);                    
-                    TLVSerializer.WriteTLV<uint>(writer, (byte)TransactionLogPropertyTag.Oxygen, (uint)obj.Oxygen);
-                    TLVSerializer.WriteTLV<uint>(writer, (byte)TransactionLogPropertyTag.Respiration, (uint)obj.Respiration);
-                    TLVSerializer.WriteTLV<uint>(writer, (byte)TransactionLogPropertyTag.StressLevel, (uint)obj.StressLevel);
-                    TLVSerializer.WriteTLV<uint>(writer, (byte)TransactionLogPropertyTag.SDNN, (uint)obj.SDNN);
+                    // HeartRate through SDNN are written only when they hold values, so a missing
+                    // vital leaves its tag out and reads back as null.
+                    if (obj.HeartRate.HasValue) TLVSerializer.WriteTLV<uint>(writer, (byte)TransactionLogPropertyTag.HeartRate, (uint)obj.HeartRate.Value);
+                    if (obj.Oxygen.HasValue) TLVSerializer.WriteTLV<uint>(writer, (byte)TransactionLogPropertyTag.Oxygen, (uint)obj.Oxygen.Value);
+                    if (obj.Respiration.HasValue) TLVSerializer.WriteTLV<uint>(writer, (byte)TransactionLogPropertyTag.Respiration, (uint)obj.Respiration.Value);
+                    if (obj.StressLevel.HasValue) TLVSerializer.WriteTLV<uint>(writer, (byte)TransactionLogPropertyTag.StressLevel, (uint)obj.StressLevel.Value);
+                    if (obj.SDNN.HasValue) TLVSerializer.WriteTLV<uint>(writer, (byte)TransactionLogPropertyTag.SDNN, (uint)obj.SDNN.Value);
                     TLVSerializer.WriteTLV<int>(writer, (byte)TransactionLogPropertyTag.VitalStatus, (int)obj.VitalStatus);
                     TLVSerializer.WriteTLV<int>(writer, (byte)TransactionLogPropertyTag.AttestationStatus, (int)obj.AttestationStatus);
                     // The offset is written as an 8-byte long, in minutes.
