@@ -345,14 +345,18 @@ namespace JalviTix.Business.SDK.Commands.Implementation
                             tr.BaseStream.Position = tr.BaseStream.Position + unknownLength;
                             continue;
                         }
-                        // A defined tag other than VPNCACertificates leaves its length and payload
-                        // unread, so the next entry would be read from inside them.
+                        // A defined tag other than VPNCACertificates has its payload skipped by
+                        // length, so the next entry is read at the right position.
                         switch ((VPNSettingPropertyTag)tag)
                         {
                             case VPNSettingPropertyTag.CertificateListMainTag:
                                 int payloadLength = TLVSerializer.ReadPayLoadLength(tr);
                                 var cacertificates = DeserializeCACertificate(TLVSerializer.ReadPayLoad(tr, payloadLength));
                                 result.Add(cacertificates);
+                                break;
+                            default:
+                                int skipLength = TLVSerializer.ReadPayLoadLength(tr);
+                                tr.BaseStream.Position = tr.BaseStream.Position + skipLength;
                                 break;
                         }
                     }
@@ -387,6 +391,10 @@ namespace JalviTix.Business.SDK.Commands.Implementation
                                 int payloadLength = TLVSerializer.ReadPayLoadLength(tr);
                                 var cacertificates = DeserializeUserCertificate(TLVSerializer.ReadPayLoad(tr, payloadLength));
                                 result.Add(cacertificates);
+                                break;
+                            default:
+                                int skipLength = TLVSerializer.ReadPayLoadLength(tr);
+                                tr.BaseStream.Position = tr.BaseStream.Position + skipLength;
                                 break;
                         }
                     }
