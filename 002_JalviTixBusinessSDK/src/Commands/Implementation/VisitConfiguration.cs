@@ -107,9 +107,9 @@ namespace JalviTix.Business.SDK.Commands.Implementation
                                 }
                                 visitconfiguration.VisitDays.Add(DeserializeVisitDays(payLoad));
                                 break;
-                            // The VisitType payload is read and ignored, so VisitType always comes
-                            // back as false.
+                            // The VisitType payload is read as a boolean from its first byte.
                             case VisitConfigPropertyTag.VisitType:
+                                visitconfiguration.VisitType = BitConverter.ToBoolean(payLoad, 0);
                                 break;
                         }
                     }
