@@ -167,6 +167,8 @@ namespace JalviTix.Business.SDK.Commands.Implementation
                             var wifiObj = DeserializeWiFi(value);
                             wifiList.Add(wifiObj);
                         }
+                        if (wifiObject.WifiNetworkSetting == null && wifiTag != WiFiCommunicationPropertyTag.ConnectedSSID)
+                            continue;
                         switch (wifiTag)
                         {
                             
