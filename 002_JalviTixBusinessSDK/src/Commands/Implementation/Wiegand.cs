@@ -100,12 +100,12 @@ namespace JalviTix.Business.SDK.Commands.Implementation
             if (obj.BitsForEvenParityMaskCalc != null)
                 if (obj.BitsForEvenParityMaskCalc.Count > 3)
                 {
-                    new IXMSDKException("Even parity bits must be lessthan or equal to 4");
+                    throw new IXMSDKException("Even parity bits must be lessthan or equal to 4");
                 }
             if (obj.BitsForOddParityMaskCalc != null)
                 if (obj.BitsForOddParityMaskCalc.Count > 3)
                 {
-                    new IXMSDKException("Odd parity bits must be lessthan or equal to 4");
+                    throw new IXMSDKException("Odd parity bits must be lessthan or equal to 4");
                 }
             TLVSerializer.WriteTLV<byte>(writer, (byte)WiegandPropertyTag.WiegandType, (byte)obj.WiegandType);
             TLVSerializer.WriteTLV<sbyte>(writer, (byte)WiegandPropertyTag.Id, obj.Id);
@@ -192,6 +192,9 @@ namespace JalviTix.Business.SDK.Commands.Implementation
                                 break;
                             case WiegandPropertyTag.Name:
                                 obj.Name = Encoding.UTF8.GetString(payload);
+                                break;
+                            case WiegandPropertyTag.NoOfBits:
+                                obj.NoOfBits = BitConverter.ToUInt16(payload, 0);
                                 break;
                             case WiegandPropertyTag.IdBitsMask:
                                 obj.IdBitsMask = payload;
