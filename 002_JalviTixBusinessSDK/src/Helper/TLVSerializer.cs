@@ -90,7 +90,7 @@ namespace JalviTix.Business.SDK.Helper
 
             else if (value is decimal)
             {
-                WritePayLoadLength(writer, sizeof(decimal));
+                WritePayLoadLength(writer, sizeof(double));
                 double num = Convert.ToDouble(value);
                 writer.Write(BitConverter.GetBytes(num));
             }
