@@ -92,9 +92,8 @@ namespace JalviTix.Business.SDK
 				var inputPacket = DataPacket.PrepareDataPacket(this.NetworkConnection.DeviceId, new byte[] { }, (uint)Commands.Command.LED, (uint)Commands.ApplicationLayerCommnunicationControlByteCommand.Restore);
 				this.NetworkConnection.SendData(inputPacket);
 				var data = this.NetworkConnection.ReceiveData();
-				// Here success means any reply with a non-null payload, even a non-empty one,
-				// which is looser than the empty-payload test used elsewhere.
-				return data != null && data.Payload != null;
+				// Success means a reply with an empty payload, as with the other restore methods.
+				return data != null && data.Payload != null && data.Payload.Length == 0;
 			}
 			catch (IXMSDKException)
 			{
