@@ -100,9 +100,8 @@ namespace JalviTix.Business.SDK
                         {
                             byte messageTag = TLVSerializer.ReadTag(bw);
 
-                            // Only tags matching CACertificateTagID are read in full; for any
-                            // other tag the length and value are not consumed, so the next loop
-                            // pass reads a length byte as if it were a tag.
+                            // Only tags matching CACertificateTagID are kept; for any other tag
+                            // the length and value are read and discarded.
                             switch (messageTag)
                             {
                                 case VPNConfigurationManager.CACertificateTagID:
@@ -113,6 +112,9 @@ namespace JalviTix.Business.SDK
                                     string certificateFile = System.Text.Encoding.UTF8.GetString(payloadData);
 
                                     certificateFiles.Add(certificateFile);
+                                    break;
+                                default:
+                                    TLVSerializer.ReadPayLoad(bw, TLVSerializer.ReadPayLoadLength(bw));
                                     break;
                             }
                         }
@@ -167,6 +169,9 @@ namespace JalviTix.Business.SDK
 
                                     certificateFiles.Add(certificateFile);
                                     break;
+                                default:
+                                    TLVSerializer.ReadPayLoad(bw, TLVSerializer.ReadPayLoadLength(bw));
+                                    break;
                             }
                         }
                     }
@@ -217,6 +222,9 @@ namespace JalviTix.Business.SDK
                                     string certificateFile = System.Text.Encoding.UTF8.GetString(payloadData);
 
                                     certificateFiles.Add(certificateFile);
+                                    break;
+                                default:
+                                    TLVSerializer.ReadPayLoad(bw, TLVSerializer.ReadPayLoadLength(bw));
                                     break;
                             }
                         }
@@ -271,9 +279,7 @@ namespace JalviTix.Business.SDK
             }
             catch (IXMSDKException)
             {
-                // Unlike the other methods, an SDK error here is swallowed and a default profile
-                // is returned, so callers cannot tell a failure from an empty profile.
-                return new VPNProfileSetting();
+                throw;
             }
             catch (Exception ex)
             {
