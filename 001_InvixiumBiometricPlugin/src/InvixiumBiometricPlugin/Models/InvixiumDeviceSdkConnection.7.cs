@@ -180,8 +180,8 @@ namespace InvixiumBiometricPlugin.Models
 
         public bool DisableAppMenu(bool disableAppMenuOnDevice)
         {
-            // Stores the app menu lock flag on the reader. True means the store call returned
-            // without throwing, whatever value it reported.
+            // Stores the app menu lock flag on the reader and returns the value the store call
+            // reported.
             InstanceHolder0402.Write(logger, LogLevel.DEBUG, string.Format("{0} in component {1}", logBuilder, "called DisableAppMenu"));
             try
             {
@@ -192,7 +192,7 @@ namespace InvixiumBiometricPlugin.Models
                 if (deviceInfoManager == null)
                     deviceInfoManager = new JalviTix.Business.SDK.DeviceInfoManager(LicenseToken.GetContext(this));
                 bool getAppMenuStatus = deviceInfoManager.StoreAppMenuStatus(disableAppMenuOnDevice);
-                return true;
+                return getAppMenuStatus;
             }
             catch (IXMSDKException ex)
             {
