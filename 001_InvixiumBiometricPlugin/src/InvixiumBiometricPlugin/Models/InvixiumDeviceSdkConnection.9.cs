@@ -155,11 +155,8 @@ namespace InvixiumBiometricPlugin.Models
                 deviceSecurityMode.Password = newPassword;
                 deviceSecurityMode.TimeOut = currentSecurityMode.TimeOut;
 
-                // Success is assumed once this call returns without throwing; no result from the
-                // device is checked.
-                deviceInfoManager?.StoreDeviceSecurityMode(deviceSecurityMode);
-
-                return true;
+                // The result is the value the store call reported.
+                return deviceInfoManager?.StoreDeviceSecurityMode(deviceSecurityMode) == true;
 
             }
             catch (IXMSDKException ixmSdkException)
