@@ -88,8 +88,7 @@ namespace JalviTix.Business.SDK
             }
         }
         /// <summary>
-        /// Unlike the anti-passback and barcode restores, any non-null payload counts as success
-        /// here, including a non-empty one.
+        /// As with the anti-passback and barcode restores, only an empty payload counts as success.
         /// </summary>
         public bool RestoreAudioConfiguration()
         {
@@ -97,7 +96,7 @@ namespace JalviTix.Business.SDK
                 IDataPacket dataPacket = DataPacket.PrepareDataPacket( NetworkConnection.DeviceId, new byte[0], Constants.ConfigurationDataAudioConfiguration, Constants.ORW_Restore );
                 NetworkConnection.SendData( dataPacket );
                 IDataPacket datapacket = NetworkConnection.ReceiveData();
-                return datapacket!=null && datapacket.Payload != null ;
+                return datapacket!=null && datapacket.Payload.Length == 0;
             }
             catch ( IXMSDKException ) {
                 throw;
