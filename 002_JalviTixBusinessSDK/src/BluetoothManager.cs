@@ -213,8 +213,8 @@ namespace JalviTix.Business.SDK
                 IDataPacket packet = DataPacket.PrepareDataPacket( NetworkConnection.DeviceId, new byte[0], Constants.ConfigurationBluetoothIdentification, Constants.ORW_Restore );
                 NetworkConnection.SendData( packet );
                 IDataPacket datapacket = NetworkConnection.ReceiveData();
-                // Any non-null payload counts as success.
-                return datapacket!=null && datapacket.Payload != null;
+                // Only an empty payload counts as success.
+                return datapacket!=null && datapacket.Payload.Length == 0;
 
             }
             catch ( IXMSDKException ) {
