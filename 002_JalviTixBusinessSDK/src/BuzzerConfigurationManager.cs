@@ -55,8 +55,8 @@ namespace JalviTix.Business.SDK
                 IDataPacket dataPacket = DataPacket.PrepareDataPacket( NetworkConnection.DeviceId, new byte[0], Constants.ConfigurationDataBuzzer, Constants.ORW_Restore );
                 NetworkConnection.SendData( dataPacket );
                 IDataPacket datapacket = NetworkConnection.ReceiveData();
-                // Success is a non-null reply and payload of any length.
-                return datapacket!=null && datapacket.Payload != null; 
+                // Success is a non-null reply with an empty payload.
+                return datapacket!=null && datapacket.Payload.Length == 0;
             }
             catch ( IXMSDKException ) {
                 throw;
