@@ -142,9 +142,8 @@ namespace JalviTix.Business.SDK.Commands.Implementation
                     while (br.BaseStream.Length != br.BaseStream.Position)
                     {
                         byte tag = TLVSerializer.ReadTag(br);
-                        // Tags outside AudioTag are neither length-read nor skipped here, so the
-                        // next byte is treated as a new tag; valid input must only carry defined
-                        // tags.
+                        // Tags outside AudioTag are skipped by their length, so the next byte read
+                        // is a new tag.
                         if (typeof(AudioTag).IsEnumDefined((int)tag))
                         {
                             switch (tag)
@@ -162,6 +161,11 @@ namespace JalviTix.Business.SDK.Commands.Implementation
                                     br.BaseStream.Position += length1;
                                     break;
                             }
+                        }
+                        else
+                        {
+                            int length = TLVSerializer.ReadPayLoadLength(br);
+                            br.BaseStream.Position += length;
                         }
                     }
                     return list;
