@@ -58,8 +58,8 @@ namespace JalviTix.Business.SDK.Commands.Implementation
                     while (br.BaseStream.Length != br.BaseStream.Position)
                     {
                         byte tag = TLVSerializer.ReadTag(br);
-                        // As in the collection reader, tags not defined in AudioTag are not
-                        // length-read, so the stream only stays aligned when every tag is defined.
+                        // As in the collection reader, tags not defined in AudioTag and defined tags
+                        // with no case are skipped by their length, so the stream stays aligned.
                         if (typeof(AudioTag).IsEnumDefined((int)tag))
                         {
                             if (typeof(AudioTag).IsEnumDefined((int)tag))
@@ -78,9 +78,16 @@ namespace JalviTix.Business.SDK.Commands.Implementation
                                         Audio audio = Audio.DeserializeAudio(payload);
                                         obj.AudioList.Add(audio);
                                         break;
+                                    default:
+                                        TLVSerializer.ReadPayLoad(br, TLVSerializer.ReadPayLoadLength(br));
+                                        break;
                                 }
 
                             }
+                        }
+                        else
+                        {
+                            TLVSerializer.ReadPayLoad(br, TLVSerializer.ReadPayLoadLength(br));
                         }
                     }//end while
                     return obj;
