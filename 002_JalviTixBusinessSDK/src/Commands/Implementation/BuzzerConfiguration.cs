@@ -164,15 +164,19 @@ namespace JalviTix.Business.SDK.Commands.Implementation
                         byte tag = TLVSerializer.ReadTag(reader);
                         if (Enum.IsDefined(typeof(BuzzerPropertyTag), (int)tag))
                         {
-                            // A defined tag other than BuzzerConfiguration has neither its length
-                            // nor its payload consumed, so the next tag read lands inside that
-                            // record.
+                            // A defined tag other than BuzzerConfiguration is skipped by its
+                            // length, so the next tag read starts a new record.
                             if (tag == (byte)BuzzerPropertyTag.BuzzerTag)
                             {
                                 int length = TLVSerializer.ReadPayLoadLength(reader);
                                 var payload = TLVSerializer.ReadPayLoad(reader, length);
                                 var dto = Deserialize(payload);
                                 list.Add(dto);
+                            }
+                            else
+                            {
+                                int length = TLVSerializer.ReadPayLoadLength(reader);
+                                reader.BaseStream.Position = reader.BaseStream.Position + length;
                             }
                         }
                         else
