@@ -66,8 +66,7 @@ namespace JalviTix.Business.SDK.Commands.Implementation
                         var payloadLength = TLVSerializer.ReadPayLoadLength(reader);
                         var buf = TLVSerializer.ReadPayLoad(reader, payloadLength);
 
-                        // The CertificatePassword tag has no case here, so a password record is
-                        // read and then discarded.
+                        // The CertificatePassword record is read back like the other strings.
                         switch ((CloudSettingsTag)tag)
                         {
                             case CloudSettingsTag.CloudStatus:
@@ -87,6 +86,9 @@ namespace JalviTix.Business.SDK.Commands.Implementation
                                 break;
                             case CloudSettingsTag.SelectedCertificate:
                                 cloudSettings.SelectedCertificate = Encoding.UTF8.GetString(buf);
+                                break;
+                            case CloudSettingsTag.CertificatePassword:
+                                cloudSettings.CertificatePassword = Encoding.UTF8.GetString(buf);
                                 break;
                         }
                     }
