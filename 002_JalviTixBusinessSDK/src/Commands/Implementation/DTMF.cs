@@ -108,19 +108,18 @@ namespace JalviTix.Business.SDK.Commands.Implementation
         }
 
         /// <summary>
-        /// Reads at most two records, one per property of DTMFEvents; an inner stream with extra
-        /// records leaves the rest unread.
+        /// Reads records until the inner stream ends, so an inner stream with extra records is
+        /// read in full.
         /// </summary>
         internal static IDTMFEvents DeSerialzeDTMFEvents(byte[] buffer)
         {
             var result = new Commands.Implementation.DTMFEvents();
 
-            var properties = result.GetType().GetProperties();
             using (var ms = new MemoryStream(buffer))
             {
                 using (var br = new BinaryReader(ms))
                 {
-                    foreach (var item in properties)
+                    while (true)
                     {
                         if (br.BaseStream.Length == br.BaseStream.Position)
                         {
