@@ -66,14 +66,13 @@ namespace JalviTix.Business.SDK.Commands.Implementation
         public static IDeviceAppList DeserializeAppList(byte[] buffer)
         {
             DeviceAppList target = new DeviceAppList();
-            var props = target.GetType().GetProperties();
             using (var stream = new MemoryStream(buffer))
             {
                 using (var reader = new BinaryReader(stream))
                 {
-                    // At most one record is read per property, so an app entry holds at most two
-                    // fields, and a third would be ignored.
-                    foreach (var prop in props)
+                    // Records are read until the buffer ends, so a third record does not push a
+                    // later field out.
+                    while (true)
                     {
                         if (reader.BaseStream.Length == reader.BaseStream.Position) break;
                         byte tag = TLVSerializer.ReadTag(reader);
@@ -83,9 +82,9 @@ namespace JalviTix.Business.SDK.Commands.Implementation
                         switch ((DeviceAppListPropertyTag)tag)
                         {
                             case DeviceAppListPropertyTag.AppId:
-                                // Only the first payload byte is used, so AppId is limited to 0 to
-                                // 255 even though it is an int.
-                                target.AppId = payload[0];
+                                // The full four-byte id is read, matching the uint that
+                                // DeviceSecurity.SerializeAppList writes.
+                                target.AppId = BitConverter.ToInt32(payload, 0);
                                 break;
                             case DeviceAppListPropertyTag.AppName:
                                 target.AppName = Encoding.UTF8.GetString(payload);
