@@ -43,15 +43,13 @@ namespace JalviTix.Business.SDK.Commands.Implementation
         {
             DeviceProductInfo dto = new DeviceProductInfo();
 
-            // The property list only sets a limit on how many records are read: three, one per
-            // property. Records after the third are ignored.
-            PropertyInfo[] properties = dto.GetType().GetProperties();
+            // Records are read until the buffer ends, so records after the third are read too.
 
             using (MemoryStream stream = new MemoryStream(buffer))
             {
                 using (BinaryReader reader = new BinaryReader(stream))
                 {
-                    foreach (var subProperty in properties)
+                    while (true)
                     {
                         if (reader.BaseStream.Length == reader.BaseStream.Position)
                         {
@@ -67,7 +65,7 @@ namespace JalviTix.Business.SDK.Commands.Implementation
                             case DeviceProductInfoPropertyTag.DeviceId:
                                 dto.DeviceId = BitConverter.ToUInt32(payload, 0);
                                 // continue here moves on to the next iteration of the enclosing
-                                // foreach, since switch cases cannot fall through.
+                                // loop, since switch cases cannot fall through.
                                 continue;
                             case DeviceProductInfoPropertyTag.DeviceName:
                                 dto.DeviceName = System.Text.Encoding.UTF8.GetString(payload);
