@@ -188,9 +188,9 @@ namespace JalviTix.Business.SDK.Commands.Implementation
                         switch ((PropertyTag.DeviceSecurityPropertyTag)tag)
                         {
                             case PropertyTag.DeviceSecurityPropertyTag.SettingNo:
-                                // Only the first payload byte is used, so the number comes out in
-                                // the range 0 to 255.
-                                obj.SettingNo = payLoad[0] ;
+                                // The full four-byte number is read, matching the uint written by
+                                // SerializeUserBasedAccess.
+                                obj.SettingNo = BitConverter.ToInt32(payLoad, 0);
                                 break;
                             case PropertyTag.DeviceSecurityPropertyTag.UserId:
                                 obj.UserId = Encoding.UTF8.GetString(payLoad);
@@ -199,9 +199,9 @@ namespace JalviTix.Business.SDK.Commands.Implementation
                                 obj.PIN = Encoding.UTF8.GetString(payLoad);
                                 break;
                             case PropertyTag.DeviceSecurityPropertyTag.UserGroupId:
-                                // Only the first payload byte is used, so the group ID comes out
-                                // in the range 0 to 255.
-                                obj.UserGroupId = payLoad[0];
+                                // The full four-byte group ID is read, matching the int written
+                                // by SerializeUserBasedAccess.
+                                obj.UserGroupId = BitConverter.ToInt32(payLoad, 0);
                                 break;
 
                             case PropertyTag.DeviceSecurityPropertyTag.AppList:
