@@ -553,21 +553,18 @@ namespace JalviTix.Business.SDK.Commands.Implementation
       return collection;
     }
     /// <summary>
-    /// Reads one biometric record. The loop runs at most once per property of BiometricRecord and
-    /// stops early at the end of the buffer, so a payload with more TLVs than that has its tail
-    /// left unread.
+    /// Reads one biometric record. The loop runs until the end of the buffer, so a payload with
+    /// more TLVs than BiometricRecord has properties is read in full.
     /// </summary>
     internal static BiometricRecord DeSerialzeUserRecordForUser(byte[] buffer)
     {
       BiometricRecord obj = new BiometricRecord();
 
-      var propInfos = obj.GetType().GetProperties();
-
       using (var stream = new MemoryStream(buffer))
       {
         using (var reader = new BinaryReader(stream))
         {
-          foreach (var propInfo in propInfos)
+          while (true)
           {
             if (reader.BaseStream.Length == reader.BaseStream.Position)
               break;
@@ -604,6 +601,9 @@ namespace JalviTix.Business.SDK.Commands.Implementation
                 break;
               case UserRecordDevicePropertyTag.FaceTemplateVersion:
                 obj.FaceTemplateVersion = Encoding.UTF8.GetString(data);
+                break;
+              case UserRecordDevicePropertyTag.SmartCardBiometricDataForTouch2:
+                obj.SmartCardBiometricDataForTouch2 = data;
                 break;
             }
 
@@ -866,18 +866,16 @@ namespace JalviTix.Business.SDK.Commands.Implementation
     public bool IsThreatLevel { get; set; }
 
     /// <summary>
-    /// Reads a prox card read. The number of TLVs read is capped by the property count of
-    /// DeviceUserRecord, and reading stops at the end of the buffer.
+    /// Reads a prox card read. TLVs are read until the end of the buffer.
     /// </summary>
     internal static IDeviceUserRecord DeserialzeProxCardRead(byte[] buffer)
     {
       DeviceUserRecord obj = new DeviceUserRecord();
-      var propInfos = obj.GetType().GetProperties();
       using (var stream = new MemoryStream(buffer))
       {
         using (var reader = new BinaryReader(stream))
         {
-          foreach (var propInfo in propInfos)
+          while (true)
           {
             if (reader.BaseStream.Length == reader.BaseStream.Position)
               break;
@@ -910,12 +908,11 @@ namespace JalviTix.Business.SDK.Commands.Implementation
     internal static IDeviceUserRecord DeserialzeCardRead(byte[] buffer)
     {
       DeviceUserRecord obj = new DeviceUserRecord();
-      var propInfos = obj.GetType().GetProperties();
       using (var stream = new MemoryStream(buffer))
       {
         using (var reader = new BinaryReader(stream))
         {
-          foreach (var propInfo in propInfos)
+          while (true)
           {
             if (reader.BaseStream.Length == reader.BaseStream.Position)
               break;
