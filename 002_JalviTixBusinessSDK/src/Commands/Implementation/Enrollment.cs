@@ -45,19 +45,17 @@ namespace JalviTix.Business.SDK.Commands.Implementation
         public ImageType ImageType { get; set; }
 
         /// <summary>
-        /// Reads a TLV reply into a new Enrollment. The property list only bounds the loop: at most
-        /// one record is read per public property, and the loop stops early once the buffer ends,
-        /// so records beyond that count are never read. Unknown tags are read and dropped.
+        /// Reads a TLV reply into a new Enrollment. Records are read until the buffer ends, however
+        /// many there are. Unknown tags are read and dropped.
         /// </summary>
         internal static Enrollment DeSerialzeBiometricRecord(byte[] buffer)
         {
             var enrollment = new Enrollment();
-            PropertyInfo[] enrollmentProperties = enrollment.GetType().GetProperties();
             using (var memoryStream = new MemoryStream(buffer))
             {
                 using (BinaryReader reader = new BinaryReader(memoryStream))
                 {
-                    foreach (var p in enrollmentProperties)
+                    while (true)
                     {
                         // An empty buffer returns an Enrollment with default values, and
                         // BioFaceLiveness stays NotAvailable.
