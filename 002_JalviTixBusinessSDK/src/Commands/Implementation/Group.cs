@@ -120,19 +120,17 @@ namespace JalviTix.Business.SDK.Commands.Implementation
         }
 
         /// <summary>
-        /// As with enrollment, the number of records read is capped at the count of Group
-        /// properties. Only GroupId, GroupName and UsersCountInGroup are filled, and the other
-        /// fields keep their defaults.
+        /// Records are read until the buffer ends. Only GroupId, GroupName and UsersCountInGroup
+        /// are filled, and the other fields keep their defaults.
         /// </summary>
         internal static Group DeSerialzeGroup(byte[] buffer)
         {
             var group = new Group();
-            PropertyInfo[] groupProperties = group.GetType().GetProperties();
             using (var memoryStream = new MemoryStream(buffer))
             {
                 using (BinaryReader reader = new BinaryReader(memoryStream))
                 {
-                    foreach (var p in groupProperties)
+                    while (true)
                     {
                         if (reader.BaseStream.Length == reader.BaseStream.Position)
                         {
