@@ -94,9 +94,8 @@ namespace JalviTix.Business.SDK.Commands.Implementation
                     {
                         //Read the tag
                         byte tag = TLVSerializer.ReadTag(br);
-                        // The length is read only after the tag passes this check, so a tag's
-                        // length and payload are consumed only when the tag is a
-                        // NetworkSecurityPropertyTag member.
+                        // Tags that are not NetworkSecurityPropertyTag members are skipped by
+                        // their length.
                         if (Enum.IsDefined(typeof(NetworkSecurityPropertyTag), (int)tag))
                         {
                             if (tag == (byte)NetworkSecurityPropertyTag.MainIPAddressTag)
@@ -119,6 +118,11 @@ namespace JalviTix.Business.SDK.Commands.Implementation
                                 int length = TLVSerializer.ReadPayLoadLength(br);
                                 br.BaseStream.Position += length;
                             }
+                        }
+                        else
+                        {
+                            int length = TLVSerializer.ReadPayLoadLength(br);
+                            br.BaseStream.Position += length;
                         }
                     }
                 }
