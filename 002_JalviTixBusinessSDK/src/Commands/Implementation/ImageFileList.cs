@@ -19,8 +19,7 @@ namespace JalviTix.Business.SDK.Commands.Implementation
 
         /// <summary>
         /// The tags are raw numbers: 1 is the uploaded size, 2 is the free space and 3 is one file
-        /// name per record. A tag other than these has neither its length nor its payload read, so
-        /// the reader goes out of step with the records that follow.
+        /// name per record. A tag other than these has its length and payload read and discarded.
         /// </summary>
         internal static IImageFileList DeserializeImageFiles(byte[] buffer)
         {
@@ -53,6 +52,10 @@ namespace JalviTix.Business.SDK.Commands.Implementation
                             // The list stays null when no file-name record is present, so callers
                             // see null rather than an empty list.
                             obj.ListOfImageFiles = imageFiles;
+                        }
+                        if (tag != 0x01 && tag != 0x02 && tag != 0x03)
+                        {
+                            TLVSerializer.ReadPayLoad(reader, TLVSerializer.ReadPayLoadLength(reader));
                         }
                     }
                 }
