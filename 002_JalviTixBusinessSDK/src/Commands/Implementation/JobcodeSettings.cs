@@ -35,9 +35,8 @@ namespace JalviTix.Business.SDK.Commands.Implementation
 
         /// <summary>
         /// The tag is checked against JobCodePropertyTag but then parsed as
-        /// JobcodeSettingsPropertyTag from its decimal string. A tag defined in the first enum that
-        /// maps to no named member of the second never reaches the switch, and its length and
-        /// payload are left unread.
+        /// JobcodeSettingsPropertyTag from its decimal string. A defined tag other than
+        /// JobCodeMainTag has its length and payload read and discarded.
         /// </summary>
         internal static IJobcodeSettings DesirializeJobcodeSettings(byte[] buffer)
         {
@@ -60,6 +59,9 @@ namespace JalviTix.Business.SDK.Commands.Implementation
                                         var payLoadLength = TLVSerializer.ReadPayLoadLength(reader);
                                         var jobcode = JobCode.DeserializeJobCode(TLVSerializer.ReadPayLoad(reader, payLoadLength));
                                         tmp.JobCodeList.Add(jobcode);
+                                        break;
+                                    default:
+                                        TLVSerializer.ReadPayLoad(reader, TLVSerializer.ReadPayLoadLength(reader));
                                         break;
                                 }
                             }
