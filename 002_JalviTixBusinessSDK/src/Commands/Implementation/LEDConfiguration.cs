@@ -269,6 +269,10 @@ namespace JalviTix.Business.SDK.Commands.Implementation
                                 // Entries keep the order in which they appear in the buffer.
                                 collection.Add(obj);
                             }
+                            else
+                            {
+                                TLVSerializer.ReadPayLoad(reader, TLVSerializer.ReadPayLoadLength(reader));
+                            }
                         }
                         else
                         {
