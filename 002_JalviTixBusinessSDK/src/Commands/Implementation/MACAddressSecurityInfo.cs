@@ -95,8 +95,8 @@ namespace JalviTix.Business.SDK.Commands.Implementation
                         //Read the tag
                         byte tag = TLVSerializer.ReadTag(br);
 
-                        // The length and payload are consumed only for tags that are
-                        // NetworkSecurityPropertyTag members.
+                        // Tags that are not NetworkSecurityPropertyTag members are skipped by
+                        // their length.
                         if (Enum.IsDefined(typeof(NetworkSecurityPropertyTag), (int)tag))
                         {
                             if (tag == (byte)NetworkSecurityPropertyTag.MainMacAddressTag)
@@ -120,6 +120,11 @@ namespace JalviTix.Business.SDK.Commands.Implementation
                                 int length = TLVSerializer.ReadPayLoadLength(br);
                                 br.BaseStream.Position += length;
                             }
+                        }
+                        else
+                        {
+                            int length = TLVSerializer.ReadPayLoadLength(br);
+                            br.BaseStream.Position += length;
                         }
                     }
                 }
