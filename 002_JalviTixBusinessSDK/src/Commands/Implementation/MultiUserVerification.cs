@@ -56,9 +56,8 @@ namespace JalviTix.Business.SDK.Commands.Implementation
                     {
                         var _tag = TLVSerializer.ReadTag(binReader);
                         // Tags that the enum does not define are skipped by advancing past their
-                        // length. A defined tag with no case here also has no case to read its
-                        // length and payload, which leaves the stream position on the length
-                        // field.
+                        // length. A defined tag with no case here has its length and payload read
+                        // and discarded.
                         if (Enum.IsDefined(typeof(MultiUserPropertyTag), (int)_tag))
                         {
                             switch (_tag)
@@ -87,6 +86,9 @@ namespace JalviTix.Business.SDK.Commands.Implementation
                                         obj.MultiUserVerificationInfo.Add(multi);
                                         break;
                                     }
+                                default:
+                                    TLVSerializer.ReadPayLoad(binReader, TLVSerializer.ReadPayLoadLength(binReader));
+                                    break;
                             }
                         }
                         else
