@@ -119,6 +119,9 @@ namespace JalviTix.Business.SDK.Commands.Implementation
                                             networkSettings.MACAddressList.Add(macADress);
                                             break;
                                         }
+                                    default:
+                                        TLVSerializer.ReadPayLoad(br, TLVSerializer.ReadPayLoadLength(br));
+                                        break;
                                 }
                             }
                             else
