@@ -80,18 +80,17 @@ namespace JalviTix.Business.SDK.Commands.Implementation
         }
 
         /// <summary>
-        /// Reads at most one record per property of OSDPEvents, so a rule with more records than
-        /// that count has its extra records ignored.
+        /// Reads records until the buffer ends, so a rule with more records than OSDPEvents has
+        /// properties is read in full.
         /// </summary>
         internal static IOSDPEvents DeserializeOSDPEvents(byte[] buffer)
         {
             OSDPEvents obj = new OSDPEvents();
-            PropertyInfo[] propertyList = obj.GetType().GetProperties();
             using (MemoryStream mem = new MemoryStream(buffer))
             {
                 using (BinaryReader reader = new BinaryReader(mem))
                 {
-                    foreach (PropertyInfo property in propertyList)
+                    while (true)
                     {
                         if (reader.BaseStream.Length == reader.BaseStream.Position)
                             break;
