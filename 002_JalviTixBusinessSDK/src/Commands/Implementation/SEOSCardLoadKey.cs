@@ -67,18 +67,16 @@ namespace JalviTix.Business.SDK.Commands.Implementation
         }
 
         /// <summary>
-        /// Reads at most one record per public property, so with three key properties only the
-        /// first three records are taken.
+        /// Reads records until the buffer ends; a repeated key tag keeps the last value.
         /// </summary>
         internal static ISEOSCardLoadKey DeserializeSEOSCardLoadKey(byte[] buffer)
         {
             SEOSCardLoadKey seosKeys = new SEOSCardLoadKey();
-            PropertyInfo[] propertyList = seosKeys.GetType().GetProperties();
             using (MemoryStream mem = new MemoryStream(buffer))
             {
                 using (BinaryReader reader = new BinaryReader(mem))
                 {
-                    foreach (PropertyInfo property in propertyList)
+                    while (true)
                     {
                         if (reader.BaseStream.Length == reader.BaseStream.Position)
                             break;
@@ -89,7 +87,7 @@ namespace JalviTix.Business.SDK.Commands.Implementation
                         {
                             case SEOSCardLoadKeyPropertyTag.EncKey:
                                 // The key arrays are kept as returned by the reader; unknown tags
-                                // still use up one of the property-count slots.
+                                // are read and ignored.
                                 seosKeys.EncKey = data;
                                 break;
                             case SEOSCardLoadKeyPropertyTag.MacKey:
