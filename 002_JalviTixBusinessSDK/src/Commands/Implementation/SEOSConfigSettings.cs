@@ -53,20 +53,18 @@ namespace JalviTix.Business.SDK.Commands.Implementation
             }
         }
         /// <summary>
-        /// Reads at most one record per property of SEOSConfigSettings, so with three properties a
-        /// buffer holding a fourth record leaves it unread.
+        /// Reads records until the buffer ends, so a buffer holding more records than
+        /// SEOSConfigSettings has properties is read in full.
         /// </summary>
         internal static ISEOSConfigSettings DeserializeSEOSConfigSettings(byte[] buffer)
         {
             var result = new SEOSConfigSettings();
-            var properties = result.GetType().GetProperties();
             using (var ms = new MemoryStream(buffer))
             {
                 using (var br = new BinaryReader(ms))
                 {
-                    // The property list only bounds the loop count; the tag read from the buffer,
-                    // not the property, decides which field is set.
-                    foreach (var item in properties)
+                    // The tag read from the buffer decides which field is set.
+                    while (true)
                     {
                         // An empty or fully consumed buffer stops early and leaves the remaining
                         // fields null.
@@ -93,8 +91,7 @@ namespace JalviTix.Business.SDK.Commands.Implementation
                             case SEOSConfigSettingsPropertyTag.Tag:
                                 result.Tag = payload;
                                 break;
-                            // Unknown tags are consumed and ignored, but still use up one of the
-                            // loop passes.
+                            // Unknown tags are consumed and ignored.
                             default:
                                 break;
                         }
