@@ -50,20 +50,18 @@ namespace JalviTix.Business.SDK.Commands.Implementation
         }
 
         /// <summary>
-        /// The loop reads at most one entry per public property, four in all, so any entries past
-        /// the fourth are ignored. It also stops early once the buffer ends.
+        /// The loop reads entries until the buffer ends, however many there are.
         /// </summary>
         internal static IShiftSchedule DeSerialzeShiftSchedule(byte[] buffer)
         {
             ShiftSchedule shiftSchedule = new ShiftSchedule();
-            PropertyInfo[] properties = shiftSchedule.GetType().GetProperties();
             using (MemoryStream ms = new MemoryStream(buffer))
 
             {
                 using (BinaryReader reader = new BinaryReader(ms))
 
                 {
-                    foreach (var prop in properties)
+                    while (true)
                     {
                         if (reader.BaseStream.Length == reader.BaseStream.Position)
                         {
