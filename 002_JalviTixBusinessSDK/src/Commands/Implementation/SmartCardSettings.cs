@@ -190,14 +190,11 @@ namespace JalviTix.Business.SDK.Commands.Implementation
         internal static ISmartCardSettings DeSerialzeCSNByteOrder(byte[] buffer)
         {
             SmartCardSettings obj = new SmartCardSettings();
-            PropertyInfo[] properties = obj.GetType().GetProperties();
             using (var stream = new MemoryStream(buffer))
             using (var reader = new BinaryReader(stream))
             {
-                // The property list is used only as a loop limit. At most one record is read per
-                // public property, so a reply with more records than that has the extra records
-                // ignored.
-                foreach (PropertyInfo info in properties)
+                // Records are read until the buffer ends, however many the reply holds.
+                while (true)
                 {
                     if (reader.BaseStream.Length == reader.BaseStream.Position)
                         break;
@@ -229,11 +226,10 @@ namespace JalviTix.Business.SDK.Commands.Implementation
         internal static ISmartCardSettings DeserializeSmartcardKey(byte[] buffer)
         {
             SmartCardSettings obj = new SmartCardSettings();
-            PropertyInfo[] properties = obj.GetType().GetProperties();
             using (var stream = new MemoryStream(buffer))
             using (var reader = new BinaryReader(stream))
             {
-                foreach (PropertyInfo info in properties)
+                while (true)
                 {
                     if (reader.BaseStream.Length == reader.BaseStream.Position)
                         break;
@@ -355,11 +351,10 @@ namespace JalviTix.Business.SDK.Commands.Implementation
         internal static ISmartCardSettings DeserializeSmartCardLayout(byte[] buffer)
         {
             SmartCardSettings obj = new SmartCardSettings();
-            PropertyInfo[] properties = obj.GetType().GetProperties();
             using (var stream = new MemoryStream(buffer))
             using (var reader = new BinaryReader(stream))
             {
-                foreach (PropertyInfo info in properties)
+                while (true)
                 {
                     if (reader.BaseStream.Length == reader.BaseStream.Position)
                         break;
@@ -408,11 +403,10 @@ namespace JalviTix.Business.SDK.Commands.Implementation
         internal static ISmartCardSettings DeSerialzeSmartcardSerialNumberRead(byte[] buffer)
         {
             SmartCardSettings obj = new SmartCardSettings();
-            PropertyInfo[] properties = obj.GetType().GetProperties();
             using (var stream = new MemoryStream(buffer))
             using (var reader = new BinaryReader(stream))
             {
-                foreach (PropertyInfo info in properties)
+                while (true)
                 {
                     if (reader.BaseStream.Length == reader.BaseStream.Position)
                         break;
@@ -445,11 +439,10 @@ namespace JalviTix.Business.SDK.Commands.Implementation
         internal static ISmartCardSettings DeSerialzeSmartcardRead(byte[] buffer)
         {
             SmartCardSettings obj = new SmartCardSettings();
-            PropertyInfo[] properties = obj.GetType().GetProperties();
             using (var stream = new MemoryStream(buffer))
             using (var reader = new BinaryReader(stream))
             {
-                foreach (PropertyInfo info in properties)
+                while (true)
                 {
                     if (reader.BaseStream.Length == reader.BaseStream.Position)
                         break;
@@ -510,11 +503,10 @@ namespace JalviTix.Business.SDK.Commands.Implementation
         internal static ISmartCardSettings DeserializeDESFireSmartCard(byte[] buffer)
         {
             SmartCardSettings obj = new SmartCardSettings();
-            PropertyInfo[] properties = obj.GetType().GetProperties();
             using (var stream = new MemoryStream(buffer))
             using (var reader = new BinaryReader(stream))
             {
-                foreach (PropertyInfo info in properties)
+                while (true)
                 {
                     if (reader.BaseStream.Length == reader.BaseStream.Position)
                         break;
@@ -527,10 +519,8 @@ namespace JalviTix.Business.SDK.Commands.Implementation
                             obj.ApplicationID = BitConverter.ToInt32(payLoad, 0);
                             break;
                         case SmartcardSettingsPropertyTag.FileID:
-                            // Only the first payload byte becomes FileID, even though FileID was
-                            // written as a uint. For example, a FileID of 0x0102 that is sent out
-                            // and read back comes back as whichever byte is stored first.
-                            obj.FileID = payLoad[0];
+                            // FileID is read as the full uint that was written.
+                            obj.FileID = BitConverter.ToUInt32(payLoad, 0);
                             break;
                         case SmartcardSettingsPropertyTag.FileSize:
                             obj.FileSize = BitConverter.ToInt32(payLoad, 0);
@@ -594,11 +584,10 @@ namespace JalviTix.Business.SDK.Commands.Implementation
         internal static ISmartCardSettings DeserializeIClassSmartCard(byte[] buffer)
         {
             SmartCardSettings obj = new SmartCardSettings();
-            PropertyInfo[] properties = obj.GetType().GetProperties();
             using (var stream = new MemoryStream(buffer))
             using (var reader = new BinaryReader(stream))
             {
-                foreach (PropertyInfo info in properties)
+                while (true)
                 {
                     if (reader.BaseStream.Length == reader.BaseStream.Position)
                         break;
@@ -668,11 +657,10 @@ namespace JalviTix.Business.SDK.Commands.Implementation
         internal static ISmartCardSettings DeserializeSmartCardKeySettings(byte[] buffer)
         {
             SmartCardSettings obj = new SmartCardSettings();
-            PropertyInfo[] properties = obj.GetType().GetProperties();
             using (var stream = new MemoryStream(buffer))
             using (var reader = new BinaryReader(stream))
             {
-                foreach (PropertyInfo info in properties)
+                while (true)
                 {
                     if (reader.BaseStream.Length == reader.BaseStream.Position)
                         break;
@@ -734,11 +722,10 @@ namespace JalviTix.Business.SDK.Commands.Implementation
         internal static ISmartCardSettings DeserializeSmartCardPreferences(byte[] buffer)
         {
             SmartCardSettings obj = new SmartCardSettings();
-            PropertyInfo[] properties = obj.GetType().GetProperties();
             using (var stream = new MemoryStream(buffer))
             using (var reader = new BinaryReader(stream))
             {
-                foreach (PropertyInfo info in properties)
+                while (true)
                 {
                     if (reader.BaseStream.Length == reader.BaseStream.Position)
                         break;
@@ -786,11 +773,10 @@ namespace JalviTix.Business.SDK.Commands.Implementation
         internal static ISmartCardSettings DeserializeSmartCardPACS(byte[] buffer)
         {
             SmartCardSettings obj = new SmartCardSettings();
-            PropertyInfo[] properties = obj.GetType().GetProperties();
             using (var stream = new MemoryStream(buffer))
             using (var reader = new BinaryReader(stream))
             {
-                foreach (PropertyInfo info in properties)
+                while (true)
                 {
                     if (reader.BaseStream.Length == reader.BaseStream.Position)
                         break;
@@ -825,8 +811,8 @@ namespace JalviTix.Business.SDK.Commands.Implementation
         }
 
         /// <summary>
-        /// Unlike the other readers, this one loops until the buffer is used up, not once per
-        /// property. Every record is read, and the last HIDDisabled record wins.
+        /// Loops until the buffer is used up. Every record is read, and the last HIDDisabled record
+        /// wins.
         /// </summary>
         internal static ISmartCardSettings DeserializeHIDDisabled(byte[] buffer)
         {
