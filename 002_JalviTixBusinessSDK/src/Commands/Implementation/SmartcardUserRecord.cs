@@ -568,24 +568,17 @@ namespace JalviTix.Business.SDK.Commands.Implementation
         }
 
         /// <summary>
-        /// Reads at most one TLV per public property of BiometricRecord. A buffer holding more TLVs
-        /// than that has its tail ignored, and the method returns early once the stream is used up.
+        /// Reads TLVs until the stream is used up, however many the buffer holds.
         /// </summary>
         internal static BiometricRecord DeSerialzeUserRecordForUser(byte[] buffer)
         {
             BiometricRecord obj = new BiometricRecord();
-            PropertyInfo[] pinfos = obj.GetType().GetProperties();
             using (MemoryStream ms = new MemoryStream(buffer))
             {
                 using (BinaryReader br = new BinaryReader(ms))
                 {
-                    foreach (PropertyInfo pinfo in pinfos)
+                    while (br.BaseStream.Length != br.BaseStream.Position)
                     {
-                        if (br.BaseStream.Length == br.BaseStream.Position)
-                        {
-                            return obj;
-                        }
-                        
                         byte tag = br.ReadTag();
                         int len = br.ReadPayLoadLength();
                         byte[] payload = br.ReadPayLoad(len);
