@@ -246,6 +246,7 @@ namespace JalviTix.Business.SDK.Commands.Implementation
                                         break;
                                     }
                                 default:
+                                    TLVSerializer.ReadPayLoad(reader, TLVSerializer.ReadPayLoadLength(reader));
                                     break;
                             }
                         }
