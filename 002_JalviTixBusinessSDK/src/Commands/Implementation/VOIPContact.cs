@@ -127,13 +127,18 @@ namespace JalviTix.Business.SDK.Commands.Implementation
                             tr.BaseStream.Position = tr.BaseStream.Position + unknownLength;
                             continue;
                         }
-                        // A defined tag other than ContactEntryTag leaves its length and payload
-                        // unread, so the next entry would be read from inside them.
+                        // A defined tag other than ContactEntryTag has its payload skipped by
+                        // length, so the next entry is read at the right position.
                         if (tag == ContactEntryTag)
                         {
                             int payloadLength = TLVSerializer.ReadPayLoadLength(tr);
                             var contacts = Deserialize(TLVSerializer.ReadPayLoad(tr, payloadLength));
                             result.Add(contacts);
+                        }
+                        else
+                        {
+                            int skipLength = TLVSerializer.ReadPayLoadLength(tr);
+                            tr.BaseStream.Position = tr.BaseStream.Position + skipLength;
                         }
                     }
                 }
