@@ -38,14 +38,19 @@ namespace JalviTix.Business.SDK.Commands.Implementation
 
                     if (Enum.IsDefined(typeof(WiFiCommunicationPropertyTag), (int)tag))
                     {
-                        // A known tag other than WiFiStatus leaves its length and payload unread,
-                        // so the next loop pass starts inside that data.
+                        // A known tag other than WiFiStatus has its payload skipped by length,
+                        // so the next loop pass starts at the next tag.
                         if (tag == (byte)WiFiCommunicationPropertyTag.WiFiStatus)
                         {
                             var len = TLVSerializer.ReadPayLoadLength(reader);
                             var value = TLVSerializer.ReadPayLoad(reader, len);
                             // Any nonzero first byte reads as true.
                             wifiObject.WiFiStatus = BitConverter.ToBoolean(value, 0);
+                        }
+                        else
+                        {
+                            int len = TLVSerializer.ReadPayLoadLength(reader);
+                            reader.BaseStream.Position += len;
                         }
                     }
                     else
