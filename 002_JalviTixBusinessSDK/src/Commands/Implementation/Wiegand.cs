@@ -345,9 +345,8 @@ namespace JalviTix.Business.SDK.Commands.Implementation
                                 obj.Name = Encoding.UTF8.GetString(payload);
                                 break;
                             case WiegandPropertyTag.WiegandType:
-                                // Unlike the other readers, the type here is read as a 4-byte
-                                // value, so a 1-byte payload throws.
-                                obj.WiegandType = (WiegandType)(int)BitConverter.ToUInt32(payload, 0);
+                                // The type is read from the single byte the serializers write.
+                                obj.WiegandType = (WiegandType)payload[0];
                                 break;
                         }
                     }
