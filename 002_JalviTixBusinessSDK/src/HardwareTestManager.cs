@@ -447,19 +447,16 @@ namespace JalviTix.Business.SDK
         {
             var deviceInfo = new DeviceInfo();
 
-            // The property list is used only to set a maximum number of entries read, one per
-            // property of DeviceInfo, not to map tags to properties.
-            var props = deviceInfo.GetType().GetProperties();
+            // Entries are read until the buffer ends, however many there are.
             using (MemoryStream ms = new MemoryStream(buffer))
             {
                 using (BinaryReader br = new BinaryReader(ms))
                 {
                     // Each pass consumes one full TLV entry (tag, length, value), so the stream
                     // position moves past every entry whether or not its tag is used.
-                    foreach (var prop in props)
+                    while (true)
                     {
-                        // Stops at the end of the buffer so a reply with fewer entries than
-                        // properties does not read past the end.
+                        // Stops at the end of the buffer.
                         if (br.BaseStream.Position >= br.BaseStream.Length)
                         {
                             break;
