@@ -667,9 +667,8 @@ namespace JalviTix.Business.SDK
                 IDataPacket packet = DataPacket.PrepareDataPacket(NetworkConnection.DeviceId, new byte[0], (int)RequestClasses.IXM_CLASS_SMARTSTOREQR_SETTING, (int)RequestOperations.IXM_RESTORE);
                 NetworkConnection.SendData(packet);
                 var res = NetworkConnection.ReceiveData();
-                // This restore returns true for any non-null payload, including an empty one. That
-                // is the opposite test from RestoreExternalServerFeedbackSettings.
-                return res != null && res.Payload != null;
+                // As in RestoreExternalServerFeedbackSettings, only an empty payload means success.
+                return res != null && res.Payload.Length == 0;
             }
             catch (IXMException.IXMSDKException) { throw; }
             catch (Exception ex)
