@@ -88,8 +88,8 @@ namespace JalviTix.Business.SDK
 				this.NetworkConnection.SendData(inputDataPacket);
 				var data = this.NetworkConnection.ReceiveData();
 
-				// Success means any non-null payload, not specifically an empty one.
-				return data != null && data.Payload != null;
+				// Success means an empty payload, as with the other restore methods.
+				return data != null && data.Payload.Length == 0;
 			}
 			catch (IXMSDKException)
 			{
