@@ -96,9 +96,8 @@ namespace JalviTix.Business.SDK
                 IDataPacket inputPacket = DataPacket.PrepareDataPacket(this.NetworkConnection.DeviceId, dataPacketPayload, (uint)Commands.Command.MUV, (uint)Commands.ApplicationLayerCommnunicationControlByteCommand.Restore);
                 this.NetworkConnection.SendData(inputPacket);
                 var data = this.NetworkConnection.ReceiveData();
-                // Success means any non-null payload, a looser test than the empty-payload check
-                // used by other managers.
-                return data != null && data.Payload != null;
+                // Success means an empty payload, as checked by the other managers.
+                return data != null && data.Payload.Length == 0;
             }
             catch (IXMSDKException)
             {
