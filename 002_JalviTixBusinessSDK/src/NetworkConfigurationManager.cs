@@ -421,9 +421,8 @@ namespace JalviTix.Business.SDK
                         // empty payload gives an empty list.
                         while (binaryReader.BaseStream.Position != binaryReader.BaseStream.Length)
                         {
-                            // The tag is read on every pass, but length and value are read only
-                            // for certificate-name tags. Any other tag would leave its length and
-                            // value unread, and the next pass would treat those bytes as a tag.
+                            // The tag is read on every pass; certificate-name tags are kept, and
+                            // any other tag has its length and value read and discarded.
                             if (TLVSerializer.ReadTag(binaryReader) == CurrentSslCertificateStoreRetriveTagId)
                             {
                                 var length = TLVSerializer.ReadPayLoadLength(binaryReader);
@@ -433,6 +432,8 @@ namespace JalviTix.Business.SDK
                                 var certificateName = System.Text.Encoding.UTF8.GetString(value);
                                 certList.Add(certificateName);
                             }
+                            else
+                                TLVSerializer.ReadPayLoad(binaryReader, TLVSerializer.ReadPayLoadLength(binaryReader));
                         }
                     }
                 }
