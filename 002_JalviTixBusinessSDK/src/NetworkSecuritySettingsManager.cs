@@ -93,9 +93,9 @@ namespace JalviTix.Business.SDK
 																(uint)ResponseType.NetworkSecurity, (uint)CommandCode.RestoreNetworkSecurity);
 				NetworkConnection.SendData(dataPacket);
 				IDataPacket responseDataPacket = NetworkConnection.ReceiveData();
-				// A reply with a payload counts as success, and a missing packet or a null payload
-				// counts as failure; errors reported by the device surface as exceptions instead.
-				return (responseDataPacket != null && responseDataPacket.Payload != null);
+				// A reply with an empty payload counts as success, and a missing packet or returned
+				// data counts as failure; errors reported by the device surface as exceptions instead.
+				return (responseDataPacket != null && responseDataPacket.Payload.Length == 0);
 			}
 			catch (IXMSDKException)
 			{
