@@ -45,8 +45,8 @@ namespace JalviTix.Business.SDK
                     RestoreCommand);
                 this.NetworkConnection.SendData(dataPacket);
                 IDataPacket responcePkt = NetworkConnection.ReceiveData();
-                // Any non-null payload counts as success, including a zero-length one.
-                return responcePkt != null && responcePkt.Payload != null;
+                // Only a zero-length payload counts as success.
+                return responcePkt != null && responcePkt.Payload.Length == 0;
             }
             catch (IXMSDKException ixmSDKException)
             {
@@ -125,7 +125,7 @@ namespace JalviTix.Business.SDK
                     new byte[0], VoipContactPacketType, RestoreCommand);
                 this.NetworkConnection.SendData(dataPacket);
                 IDataPacket responcePkt = NetworkConnection.ReceiveData();
-                return responcePkt != null && responcePkt.Payload != null;
+                return responcePkt != null && responcePkt.Payload.Length == 0;
             }
             catch (IXMSDKException ixmSDKException)
             {
@@ -283,7 +283,7 @@ namespace JalviTix.Business.SDK
                     RestoreCommand);
                 this.NetworkConnection.SendData(dataPacket);
                 IDataPacket responcePkt = NetworkConnection.ReceiveData();
-                // Success here requires an empty payload, the opposite of the other restore calls.
+                // Success here requires an empty payload, as in the other restore calls.
                 // A null payload throws, and the exception is wrapped.
                 return responcePkt != null && responcePkt.Payload.Length == 0;
             }
