@@ -73,9 +73,8 @@ namespace JalviTix.Business.SDK
                     VoiceSettingPacketType, RestoreCommand);
                 connection.SendData(dataPacket);
                 IDataPacket responcePkt = connection.ReceiveData();
-                // Counts as restored when any reply with a payload arrives, even an empty one. The
-                // contents are not inspected.
-                return responcePkt != null && responcePkt.Payload != null;
+                // Counts as restored only when the reply payload is empty.
+                return responcePkt != null && responcePkt.Payload.Length == 0;
             }
             catch (IXMSDKException exception)
             {
