@@ -55,10 +55,12 @@ namespace JalviTix.Business.SDK.Tests
         public void UserRecords()
         {
             var m = new UserRecordManager(Connection);
-            var user = new DeviceUserRecord { UserRecordId = "U42", FirstName = "Ada", LastName = "Byron", UserType = 1, PinNumber = "4711", AccessSchedule = 2 };
+            var user = new DeviceUserRecord { UserRecordId = "U42", FirstName = "Ada", LastName = "Byron", UserType = 1, PinNumber = "4711", AccessSchedule = 2,
+                ListOfUserGroup = new List<IGroup> { new Group { GroupId = 300 } }, Cards = new List<ICard> { new Card { CardId = new byte[] { 9, 8 }, CardType = 2 } } };
             Assert.Empty(m.SaveUserRecordListOnDevice(new List<IDeviceUserRecord> { user }));
             var r = m.RetrieveUserRecordById("U42");
             Assert.Equal(("U42", "Ada", "Byron", 1, "4711", 2), (r.UserRecordId, r.FirstName, r.LastName, r.UserType, r.PinNumber, r.AccessSchedule));
+            Assert.Equal((300, 2), (r.ListOfUserGroup.Single().GroupId, r.Cards.Single().CardType));
         }
 
         [Fact]
