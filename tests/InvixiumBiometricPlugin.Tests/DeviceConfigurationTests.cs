@@ -93,6 +93,17 @@ namespace InvixiumBiometricPlugin.Tests
             }
         }
 
+        [Fact]
+        public void ApplyConfigurationWithNoWiegandInputFormatChosenStillSendsTheWiegandInputSwitch()
+        {
+            var (handler, conn, d) = ReadFamily(500);
+            d.EnableWiegandInput = false; d.SelectWiegandInputCardFormat = null;
+            handler.ApplyConfiguration(conn, d);
+
+            using (var c = Sdk(reader))
+                Assert.Equal(0, new WiegandConfigurationManager(c).RetrieveInputWiegandFormatConfiguration().IsWiegandEnabled);
+        }
+
         public override void Dispose()
         {
             reader?.Stop();
