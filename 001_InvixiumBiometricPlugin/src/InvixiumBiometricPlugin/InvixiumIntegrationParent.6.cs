@@ -39,7 +39,7 @@ namespace InvixiumBiometricPlugin
                   !string.IsNullOrEmpty(GetDeviceConfiguration(deviceInfo)?.IpAddress)
                 );
 
-                InstanceHolder0402.Write(log, level, message);
+                log.Log(level, message);
                 if (deviceInfo != null
                     &&
                     !String.IsNullOrEmpty(GetDeviceConfiguration(deviceInfo)?.IpAddress)
@@ -181,7 +181,7 @@ namespace InvixiumBiometricPlugin
                         array[10] = mappedItem.Item1?.Name;
                         array[11] = StringTable.ReadString(18458);
                         array[12] = GetDeviceConfiguration(mappedItem.Item1)?.ReaderSerial;
-                        InstanceHolder0402.Write(detailLog, detailLevel, string.Concat(array));
+                        detailLog.Log(detailLevel, string.Concat(array));
                         // Remaps when settings differ, the cached item is null, or the device is
                         // not recorded as connected.
                         if (hasChanged || mappedItem.Item1 == null || !existingDefAsDevice.IsConnected)
@@ -226,11 +226,7 @@ namespace InvixiumBiometricPlugin
                         }
                     }
 
-                    InstanceHolder0402.Write
-                    (
-                        this.logger,
-                        LogLevel.Info,
-                        string.Format
+                    this.logger.Log(LogLevel.Info, string.Format
                             (
                                 "{0} {1} mapping devices -> Is Mapped => {2}  || hasChanged => {3} MapOrMorphLogic => {4}",
                                 StringTable.ReadString(10527),
@@ -238,8 +234,7 @@ namespace InvixiumBiometricPlugin
                                 isAdded,
                                 isMapped,
                                 def != null
-                            )
-                        );
+                            ));
 
                     // Settings are taken from def only on add or remap. These stored values are
                     // what the next call compares against, so skipping this step leaves the
@@ -269,7 +264,7 @@ namespace InvixiumBiometricPlugin
                     // Runs for every device with an endpoint number, whether or not it was
                     // remapped.
                     ProcessDeviceConnection(deviceInfo);
-                    InstanceHolder0402.Write(this.logger, LogLevel.Debug, StringTable.ReadString(18640));
+                    this.logger.Log(LogLevel.Debug, StringTable.ReadString(18640));
 
                     // A count of one means this is the first tracked device, so event processing
                     // starts with it. A new token source is created only when none exists or the
@@ -301,11 +296,7 @@ namespace InvixiumBiometricPlugin
                         RefreshDeviceIds();
                     } else
                     {
-                        InstanceHolder0402.Write
-                        (
-                            this.logger,
-                            LogLevel.Info,
-                            string.Format
+                        this.logger.Log(LogLevel.Info, string.Format
                                 (
                                     "{0} {1} mapping devices -> NOT REFRESH USERS => try again {2}: {3} ",
                                     StringTable.ReadString(10527),
@@ -313,8 +304,7 @@ namespace InvixiumBiometricPlugin
                                     StringTable.ReadString(18923),
                                     StringTable.ReadString(15425),
                                     refreshState
-                                )
-                        );
+                                ));
                     }
                 }
                 else if (deviceInfo != null && deviceInfo.DeviceType == DeviceType.DeviceCollection)
@@ -357,12 +347,8 @@ namespace InvixiumBiometricPlugin
             {
                 // Every failure is logged as an error and swallowed. Any cache or status change
                 // made before the exception stays in place.
-                InstanceHolder0402.Write
-                    (
-                        this.logger, LogLevel.Error,
-                        string.Format("{0} {1} MapDeviceAndDef HSNADefinesFATAL > {2}",
-                        StringTable.ReadString(10527), StringTable.ReadString(17777), ex)
-                    );
+                this.logger.Log(LogLevel.Error, string.Format("{0} {1} MapDeviceAndDef HSNADefinesFATAL > {2}",
+                        StringTable.ReadString(10527), StringTable.ReadString(17777), ex));
             }
         }
     }

@@ -321,8 +321,7 @@ namespace InvixiumBiometricPlugin
                 // partial fill leaves no visible trace. The exception object is passed as a format
                 // argument, so its ToString text, including the stack trace, goes into the
                 // message.
-                InstanceHolder0402.Write(logger, LogLevel.TRACE,
-                    string.Format(StringTable.Get(33334),
+                logger.Log(LogLevel.TRACE, string.Format(StringTable.Get(33334),
                         StringTable.Get(10527), StringTable.Get(33484), ex));
             }
 

@@ -45,23 +45,23 @@ namespace Invixium.Integration
 		/// </summary>
 		public string ReadSystemInfo(InvixiumDeviceSdkConnection connection, InvixiumSystemData systemData)
 		{
-			InstanceHolder0402.Write(_loggingOracle, LogLevel.INFORMATION, $"{className} started for device model: {connection.DeviceIpAddress} ({InstanceHolder1262.Invoke(connection).Item2}{InstanceHolder1262.Invoke(connection).Item1})...");
+			_loggingOracle.Log(LogLevel.INFORMATION, $"{className} started for device model: {connection.DeviceIpAddress} ({connection.DeviceTypeDetails.Item2}{connection.DeviceTypeDetails.Item1})...");
 			try
 			{
 				// One value per line is read from the connection and copied into the record before
 				// the whole-record steps below run.
-				SharedInstanceHolder36.Invoke(Holder94.Invoke(systemData), InstanceHolder1112.Invoke(Sentinel21.Invoke(connection)));
-				InstanceHolder1192.Invoke(Holder94.Invoke(systemData), Sanbornite.Invoke(Sentinel21.Invoke(connection)));
-				Holder50.Invoke(Holder94.Invoke(systemData), Sentinel130.Invoke(Sentinel21.Invoke(connection)));
-				InstanceHolder086.Invoke(Holder94.Invoke(systemData), SelfInstanceHolder087.Invoke(Sentinel21.Invoke(connection)));
-				InstanceHolder0792.Invoke(Holder94.Invoke(systemData), Holder40.Invoke(Sentinel21.Invoke(connection)));
-				InstanceHolder0272.Invoke(Holder94.Invoke(systemData), InstanceHolder117.Invoke(Sentinel21.Invoke(connection)));
-				InstanceHolder0262.Invoke(Holder94.Invoke(systemData), SingletonHolder092.Invoke(Sentinel21.Invoke(connection)));
-				BasaltTrough.Invoke(Holder94.Invoke(systemData), SingletonHolder046.Invoke(Sentinel21.Invoke(connection)));
-				InstanceHolder082.Invoke(Holder94.Invoke(systemData), SelfInstanceHolder043.GetDeviceType(Sentinel21.Invoke(connection)));
-				Sentinel73.Invoke(Holder94.Invoke(systemData), XanthiteSpar.Invoke(Sentinel21.Invoke(connection)));
-				LeucositeStud.Invoke(Holder94.Invoke(systemData), InstanceHolder019.Invoke(Sentinel21.Invoke(connection)));
-				SharedInstanceHolder15.Invoke(Holder94.Invoke(systemData), SelfInstanceHolder007.Invoke(connection));
+				systemData.DeviceData.DeviceName = connection.DevicePropertyIdentifiers.DeviceName;
+				systemData.DeviceData.ModelFamilyName = connection.DevicePropertyIdentifiers.ModelFamilyName;
+				systemData.DeviceData.ReaderSerial = connection.DevicePropertyIdentifiers.ReaderSerial;
+				systemData.DeviceData.ReaderFirmware = connection.DevicePropertyIdentifiers.ReaderFirmware;
+				systemData.DeviceData.ReaderMAC = connection.DevicePropertyIdentifiers.ReaderMAC;
+				systemData.DeviceData.ProductCode = connection.DevicePropertyIdentifiers.ProductCode;
+				systemData.DeviceData.Port = connection.DevicePropertyIdentifiers.Port;
+				systemData.DeviceData.ReaderCapacityInIdentificationMode = connection.DevicePropertyIdentifiers.ReaderCapacityInIdentificationMode;
+				systemData.DeviceData.ModelName = connection.DevicePropertyIdentifiers.ModelName;
+				systemData.DeviceData.HasFinger = connection.DevicePropertyIdentifiers.HasFinger;
+				systemData.DeviceData.HasFace = connection.DevicePropertyIdentifiers.HasFace;
+				systemData.DeviceData.IpAddress = connection.DeviceIpAddress;
 				// Serialization happens only after every one of these steps completes without an
 				// exception.
 				ApplySystemData(systemData, connection);
@@ -77,7 +77,7 @@ namespace Invixium.Integration
 			{
 				// Unlike the start message, this joins Item2 and Item1 with a slash; the exception
 				// is logged, then rethrown unchanged.
-				InstanceHolder0402.Write(_loggingOracle, LogLevel.ERROR, $"{className} failed for device model: {connection.DeviceIpAddress} ({InstanceHolder1262.Invoke(connection).Item2}/{InstanceHolder1262.Invoke(connection).Item1})...{ex}");
+				_loggingOracle.Log(LogLevel.ERROR, $"{className} failed for device model: {connection.DeviceIpAddress} ({connection.DeviceTypeDetails.Item2}/{connection.DeviceTypeDetails.Item1})...{ex}");
 				throw;
 			}
 		}

@@ -18,29 +18,29 @@ namespace Invixium.Integration
                 var hasConnection = HasConnection(invixiumDevice, true);
                 // A null result means the config has never been set, so it is written
                 // unconditionally and logged as "set" rather than "changed".
-                var connectionState = InstanceHolder0532.Write(invixiumDevice);
+                var connectionState = invixiumDevice.IsDeviceOnline;
                 if (!connectionState.HasValue)
                 {
-                    InstanceHolder0852.Write(invixiumDevice, hasConnection);
+                    invixiumDevice.IsDeviceOnline = hasConnection;
                     logger.Log(LogLevel.Debug, $"({deviceName}) Device({invixiumDevice.DevicePropertyIdentifiers?.ReaderSerial}) Pin Code Config set to {hasConnection}");
                 }
-                else if (InstanceHolder0532.Write(invixiumDevice) != hasConnection)
+                else if (invixiumDevice.IsDeviceOnline != hasConnection)
                 {
-                    InstanceHolder0852.Write(invixiumDevice, hasConnection);
+                    invixiumDevice.IsDeviceOnline = hasConnection;
                     logger.Log(LogLevel.Debug, $"({deviceName}) Device({invixiumDevice.DevicePropertyIdentifiers?.ReaderSerial}) Pin Code Config changed to {hasConnection}");
                 }
                 // Re-reads the value after the possible write above; a null value counts as false,
                 // so the three calls below run only when it is true.
-                if (InstanceHolder0532.Write(invixiumDevice).GetValueOrDefault())
+                if (invixiumDevice.IsDeviceOnline.GetValueOrDefault())
                 {
-                    var capabilities = InstanceHolder093.Write(invixiumDevice);
-                    var isSupported = SelfInstanceHolder093.Write(invixiumDevice);
-                    WeightToken.Write(invixiumDevice);
+                    var capabilities = invixiumDevice.GetDeviceCapabilities();
+                    var isSupported = invixiumDevice.RetrieveSslAuthenticationStatus();
+                    invixiumDevice.RetrieveTelnetSettings();
                 }
             }
             catch (Exception ex)
             {
-                logger.Log(LogLevel.Error, $"({deviceName}) Updating Device({invixiumDevice.DevicePropertyIdentifiers?.ReaderSerial} IP: {invixiumDevice.DeviceIpAddress} Type: {InstanceHolder1262.Write(invixiumDevice).Item2} {InstanceHolder1262.Write(invixiumDevice).Item1}) with Pin Code Config failed. Exception: {ex}");
+                logger.Log(LogLevel.Error, $"({deviceName}) Updating Device({invixiumDevice.DevicePropertyIdentifiers?.ReaderSerial} IP: {invixiumDevice.DeviceIpAddress} Type: {invixiumDevice.DeviceTypeDetails.Item2} {invixiumDevice.DeviceTypeDetails.Item1}) with Pin Code Config failed. Exception: {ex}");
             }
         }
 
@@ -58,23 +58,23 @@ namespace Invixium.Integration
             {
                 // All reads happen before any write, so a failure while reading leaves the config
                 // untouched.
-                logger.Log(LogLevel.Debug, $"({deviceName}) Updating Device({invixiumDevice.DevicePropertyIdentifiers?.ReaderSerial}) IP: {invixiumDevice.DeviceIpAddress} Device Type:({InstanceHolder1262.Write(invixiumDevice).Item2} {InstanceHolder1262.Write(invixiumDevice).Item1}) with Time and Display Settings ");
+                logger.Log(LogLevel.Debug, $"({deviceName}) Updating Device({invixiumDevice.DevicePropertyIdentifiers?.ReaderSerial}) IP: {invixiumDevice.DeviceIpAddress} Device Type:({invixiumDevice.DeviceTypeDetails.Item2} {invixiumDevice.DeviceTypeDetails.Item1}) with Time and Display Settings ");
                 var displaySettings = invixiumDevice.RetrieveDisplayMenuSettings();
                 var is24Hr = GetIs24Hr(invixiumDevice);
                 var deviceSecurity = invixiumDevice.RetrieveDeviceSecurityMode();
 
                 HarborLog.Write(invSysData.DeviceData, is24Hr);
-                InstanceHolder106.Write(invSysData.DeviceData, InstanceHolder061.Write(displaySettings));
-                Sentinel23.Write(invSysData.DeviceData, SelfInstanceHolder022.Write(displaySettings));
-                Sentinel1210.Write(invSysData.DeviceData, InstanceHolder0882.Write(deviceSecurity));
+                invSysData.DeviceData.LockMenu = displaySettings.LockMenuSetting;
+                invSysData.DeviceData.DisplayTimeout = displaySettings.DisplayTimeOut;
+                invSysData.DeviceData.DeviceSecurityMode = (DeviceSecurityModeOptions)deviceSecurity.DeviceSecurityMode;
             }
             catch (Exception ex)
             {
-                logger.Log(LogLevel.Error, $"({deviceName}) Updating Device({invixiumDevice.DevicePropertyIdentifiers?.ReaderSerial} IP: {invixiumDevice.DeviceIpAddress} Type: {InstanceHolder1262.Write(invixiumDevice).Item2} {InstanceHolder1262.Write(invixiumDevice).Item1}) with Time and Display Settings failed. Exception: {ex}");
+                logger.Log(LogLevel.Error, $"({deviceName}) Updating Device({invixiumDevice.DevicePropertyIdentifiers?.ReaderSerial} IP: {invixiumDevice.DeviceIpAddress} Type: {invixiumDevice.DeviceTypeDetails.Item2} {invixiumDevice.DeviceTypeDetails.Item1}) with Time and Display Settings failed. Exception: {ex}");
             }
             // Runs even after a failure has been caught and logged, so a "failed" line is followed
             // by an "Updated" line.
-            logger.Log(LogLevel.Debug, $"({deviceName}) Updated Device({invixiumDevice.DevicePropertyIdentifiers?.ReaderSerial}) IP: {invixiumDevice?.DeviceIpAddress} Device Type:({(invixiumDevice == null ? (DeviceGroupCategoryName?)null : InstanceHolder1262.Write(invixiumDevice).Item2)} {InstanceHolder1262.Write(invixiumDevice).Item1}) with Time and Display Settings");
+            logger.Log(LogLevel.Debug, $"({deviceName}) Updated Device({invixiumDevice.DevicePropertyIdentifiers?.ReaderSerial}) IP: {invixiumDevice?.DeviceIpAddress} Device Type:({(invixiumDevice == null ? (DeviceGroupCategoryName?)null : invixiumDevice.DeviceTypeDetails.Item2)} {invixiumDevice.DeviceTypeDetails.Item1}) with Time and Display Settings");
         }
     }
 }

@@ -1,3 +1,4 @@
+using IR.Integration.Util;
 using System;
 using System.Collections.Generic;
 using System.Numerics;
@@ -13,27 +14,27 @@ namespace Invixium.Integration
                 // Each sync step logs the device name, connection, step label, IP address and both
                 // items of the connection tuple. Item2 is passed before Item1, and the format
                 // strings in the table rely on that order.
-                InstanceHolder0402.Write(logger, IR.Logging.LogLevel.Information, string.Format(StringTable.ReadString(58204), deviceName, Sentinel21.Get(connection), StringTable.ReadString(66133), connection.DeviceIpAddress, InstanceHolder1262.Get(connection).Item2, InstanceHolder1262.Get(connection).Item1));
+                logger.Log(IR.Logging.LogLevel.Information, string.Format(StringTable.ReadString(58204), deviceName, connection.DevicePropertyIdentifiers, StringTable.ReadString(66133), connection.DeviceIpAddress, connection.DeviceTypeDetails.Item2, connection.DeviceTypeDetails.Item1));
                 // The barcode settings are read once and reused for all five copies below, so
                 // every stored field comes from the same read.
-                InvixiumBiometricPlugin.Models.BiometricsSDK.BarcodeAuthentication barcodeAuthentication = TransitionToken.Get(connection);
+                InvixiumBiometricPlugin.Models.BiometricsSDK.BarcodeAuthentication barcodeAuthentication = connection.RetrieveQRCodeAuthentication();
                 // These five copies have no rollback. If one throws, the fields already written
                 // stay in the stored configuration and the rest keep their old values.
-                SingletonHolder012.Set(Holder94.Get(systemData), ElevationToken.Get(barcodeAuthentication));
-                InstanceHolder0052.Set(Holder94.Get(systemData), Sentinel062.Get(barcodeAuthentication));
-                InstanceHolder0212.Set(Holder94.Get(systemData), Sentinel86.Get(barcodeAuthentication));
-                SelfInstanceHolder031.Set(Holder94.Get(systemData), InstanceHolder0832.Get(barcodeAuthentication));
-                InstanceHolder064.Set(Holder94.Get(systemData), SelfInstanceHolder047.Get(barcodeAuthentication));
+                systemData.DeviceData.QrCodeStatus = barcodeAuthentication.Status;
+                systemData.DeviceData.QrCodeAutoOn = barcodeAuthentication.AutoOn;
+                systemData.DeviceData.QrCodeOnlyQRScan = barcodeAuthentication.OnlyQRScan;
+                systemData.DeviceData.QrCodeScanningType = (InvixiumBiometricPlugin.QRCodeScanningTypeEnumOptions)barcodeAuthentication.ScanningType;
+                systemData.DeviceData.QrCodeDynamicQRCodeTimeout = barcodeAuthentication.DynamicQRCodeTimeout;
             }
             catch (System.Exception ex)
             {
                 // The exception is logged and swallowed, so callers never see a failure from this
                 // method.
-                InstanceHolder0402.Write(logger, IR.Logging.LogLevel.Error, string.Format(StringTable.ReadString(58539), deviceName, Sentinel21.Get(connection), StringTable.ReadString(66133), connection.DeviceIpAddress, InstanceHolder1262.Get(connection).Item2, InstanceHolder1262.Get(connection).Item1, ex));
+                logger.Log(IR.Logging.LogLevel.Error, string.Format(StringTable.ReadString(58539), deviceName, connection.DevicePropertyIdentifiers, StringTable.ReadString(66133), connection.DeviceIpAddress, connection.DeviceTypeDetails.Item2, connection.DeviceTypeDetails.Item1, ex));
             }
             // This runs on both the success path and the error path, so a completion entry always
             // follows an error entry.
-            InstanceHolder0402.Write(logger, IR.Logging.LogLevel.Information, string.Format(StringTable.ReadString(58430), deviceName, Sentinel21.Get(connection), StringTable.ReadString(66133), connection.DeviceIpAddress, InstanceHolder1262.Get(connection).Item2, InstanceHolder1262.Get(connection).Item1));
+            logger.Log(IR.Logging.LogLevel.Information, string.Format(StringTable.ReadString(58430), deviceName, connection.DevicePropertyIdentifiers, StringTable.ReadString(66133), connection.DeviceIpAddress, connection.DeviceTypeDetails.Item2, connection.DeviceTypeDetails.Item1));
         }
 
         public void SyncSystemData(InvixiumBiometricPlugin.InvixiumSystemData systemData, InvixiumBiometricPlugin.Models.InvixiumDeviceSdkConnection connection)
@@ -42,21 +43,21 @@ namespace Invixium.Integration
             {
                 // The step label from table entry 66216 separates this sync's log entries from the
                 // barcode save, which uses 66133.
-                InstanceHolder0402.Write(logger, IR.Logging.LogLevel.Information, string.Format(StringTable.ReadString(58204), deviceName, Sentinel21.Get(connection), StringTable.ReadString(66216), connection.DeviceIpAddress, InstanceHolder1262.Get(connection).Item2, InstanceHolder1262.Get(connection).Item1));
+                logger.Log(IR.Logging.LogLevel.Information, string.Format(StringTable.ReadString(58204), deviceName, connection.DevicePropertyIdentifiers, StringTable.ReadString(66216), connection.DeviceIpAddress, connection.DeviceTypeDetails.Item2, connection.DeviceTypeDetails.Item1));
                 // These three steps run in this order inside one try block. An exception in one
                 // step skips the steps after it, and the catch below only logs it.
                 ApplyConnectionSettings(systemData, connection);
                 LogSerialSettings(systemData, connection);
                 ConfigureSerialSettings(systemData, connection);
-                InstanceHolder0402.Write(logger, IR.Logging.LogLevel.Information, string.Format(StringTable.ReadString(58430), deviceName, Sentinel21.Get(connection), StringTable.ReadString(66216), connection.DeviceIpAddress, InstanceHolder1262.Get(connection).Item2, InstanceHolder1262.Get(connection).Item1));
+                logger.Log(IR.Logging.LogLevel.Information, string.Format(StringTable.ReadString(58430), deviceName, connection.DevicePropertyIdentifiers, StringTable.ReadString(66216), connection.DeviceIpAddress, connection.DeviceTypeDetails.Item2, connection.DeviceTypeDetails.Item1));
             }
             catch (System.Exception ex)
             {
                 // The exception is logged and not rethrown, so a failed sync returns normally to
                 // the caller.
-                InstanceHolder0402.Write(logger, IR.Logging.LogLevel.Error, string.Format(StringTable.ReadString(58539), deviceName, Sentinel21.Get(connection), StringTable.ReadString(66216), connection.DeviceIpAddress, InstanceHolder1262.Get(connection).Item2, InstanceHolder1262.Get(connection).Item1, ex));
+                logger.Log(IR.Logging.LogLevel.Error, string.Format(StringTable.ReadString(58539), deviceName, connection.DevicePropertyIdentifiers, StringTable.ReadString(66216), connection.DeviceIpAddress, connection.DeviceTypeDetails.Item2, connection.DeviceTypeDetails.Item1, ex));
             }
-            InstanceHolder0402.Write(logger, IR.Logging.LogLevel.Information, string.Format(StringTable.ReadString(58430), deviceName, Sentinel21.Get(connection), StringTable.ReadString(66216), connection.DeviceIpAddress, InstanceHolder1262.Get(connection).Item2, InstanceHolder1262.Get(connection).Item1));
+            logger.Log(IR.Logging.LogLevel.Information, string.Format(StringTable.ReadString(58430), deviceName, connection.DevicePropertyIdentifiers, StringTable.ReadString(66216), connection.DeviceIpAddress, connection.DeviceTypeDetails.Item2, connection.DeviceTypeDetails.Item1));
         }
 
         [Serializable]
@@ -168,7 +169,7 @@ namespace Invixium.Integration
             /// This instance is created once when the type is initialised, and all the static
             /// delegates share it as their target.
             /// </summary>
-            public static readonly DelegateCache Instance = InstanceHolder1102.Create();
+            public static readonly DelegateCache Instance = new Invixium.Integration.BiometricDeviceConfigurator.DelegateCache();
 
             public DelegateCache()
             {
@@ -207,14 +208,14 @@ namespace Invixium.Integration
             {
                 // Bit counts are sbyte, so zero and negative counts both give false. Only a
                 // strictly positive count passes.
-                return Holder33.Get(value) > 0;
+                return value.Id > 0;
             }
 
             internal sbyte GetWiegandBitCount(InvixiumBiometricPlugin.Models.BiometricsSDK.WiegandValues values)
             {
                 // This returns the raw count with no range check, so a negative sbyte passes
                 // through unchanged.
-                return Holder33.Get(values);
+                return values.Id;
             }
 
             internal bool IsProximityActionNotDefault(InvixiumBiometricPlugin.ProximitySensorActionOptions value)
@@ -222,7 +223,7 @@ namespace Invixium.Integration
                 // This is an exact, case-sensitive comparison with no lowercasing, unlike the
                 // face-rule checks. A value that differs only in letter case counts as not
                 // default.
-                return GateToken.Format(value) != StringTable.ReadString(94337);
+                return value.GetDescription() != StringTable.ReadString(94337);
             }
 
             internal InvixiumBiometricPlugin.ProximitySensorActionOptions ReturnProximityActionA(InvixiumBiometricPlugin.ProximitySensorActionOptions value)
@@ -240,9 +241,9 @@ namespace Invixium.Integration
                 // The text is lowercased first, so the two table strings can only match if they
                 // are themselves lowercase. This returns true only when the text contains neither
                 // string; containing either one gives false.
-                if (!GateToken.Format(value).ToLower().Contains(StringTable.ReadString(94346)))
+                if (!value.GetDescription().ToLower().Contains(StringTable.ReadString(94346)))
                 {
-                    return !GateToken.Format(value).ToLower().Contains(StringTable.ReadString(94355));
+                    return !value.GetDescription().ToLower().Contains(StringTable.ReadString(94355));
                 }
 
                 return false;
@@ -257,7 +258,7 @@ namespace Invixium.Integration
             {
                 // This checks only the first of the two strings used by IsFaceRuleFiltered, so a
                 // value containing just the second string still counts as not matching here.
-                return !GateToken.Format(value).ToLower().Contains(StringTable.ReadString(94346));
+                return !value.GetDescription().ToLower().Contains(StringTable.ReadString(94346));
             }
 
             internal InvixiumBiometricPlugin.FaceAccessRuleOptions ReturnFaceRuleB(InvixiumBiometricPlugin.FaceAccessRuleOptions value)

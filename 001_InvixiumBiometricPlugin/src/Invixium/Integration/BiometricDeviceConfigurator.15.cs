@@ -1,4 +1,5 @@
 using InvixiumBiometricPlugin;
+using IR.Integration.Util;
 using System;
 using System.Collections.Generic;
 using InvixiumBiometricPlugin.Models;
@@ -17,7 +18,7 @@ namespace Invixium.Integration
 
             internal void RegisterBiometricRuleName(BiometricAccessRuleOptions value)
             {
-                ((Dictionary<object, string>)BiometricRuleNameLookup).Add((object)GateToken.Get((global::System.Enum)value), GateToken.Get((global::System.Enum)value));
+                ((Dictionary<object, string>)BiometricRuleNameLookup).Add((object)value.GetDescription(), value.GetDescription());
             }
         }
 
@@ -29,12 +30,12 @@ namespace Invixium.Integration
 
             internal void RegisterFaceRuleName(FaceAccessRuleOptions value)
             {
-                ((Dictionary<object, string>)FaceRuleNameLookup).Add((object)GateToken.Get((global::System.Enum)value), GateToken.Get((global::System.Enum)value));
+                ((Dictionary<object, string>)FaceRuleNameLookup).Add((object)value.GetDescription(), value.GetDescription());
             }
 
             internal void RegisterFaceRuleDetail(FaceAccessRuleOptions value)
             {
-                ((Dictionary<object, ValueTuple<string, int>>)FaceRuleDetailLookup).Add((object)GateToken.Get((global::System.Enum)value), new ValueTuple<string, int>(((object)value).ToString(), (int)value));
+                ((Dictionary<object, ValueTuple<string, int>>)FaceRuleDetailLookup).Add((object)value.GetDescription(), new ValueTuple<string, int>(((object)value).ToString(), (int)value));
             }
         }
 
@@ -46,12 +47,12 @@ namespace Invixium.Integration
 
             internal void RegisterActionName(ProximitySensorActionOptions value)
             {
-                ((Dictionary<object, string>)ActionNameLookup).Add((object)GateToken.Get((global::System.Enum)value), GateToken.Get((global::System.Enum)value));
+                ((Dictionary<object, string>)ActionNameLookup).Add((object)value.GetDescription(), value.GetDescription());
             }
 
             internal void RegisterActionDetail(ProximitySensorActionOptions value)
             {
-                ((Dictionary<object, ValueTuple<string, int>>)ActionDetailLookup).Add((object)GateToken.Get((global::System.Enum)value), new ValueTuple<string, int>(((object)value).ToString(), (int)value));
+                ((Dictionary<object, ValueTuple<string, int>>)ActionDetailLookup).Add((object)value.GetDescription(), new ValueTuple<string, int>(((object)value).ToString(), (int)value));
             }
         }
 
@@ -61,9 +62,9 @@ namespace Invixium.Integration
             {
                 // Excludes a face rule whose lower-cased name contains either of two marker
                 // strings; the test for the first marker runs first and short-circuits the second.
-                if (!GateToken.Get((global::System.Enum)value).ToLower().Contains(StringTable.ReadString(94362)))
+                if (!value.GetDescription().ToLower().Contains(StringTable.ReadString(94362)))
                 {
-                    return !GateToken.Get((global::System.Enum)value).ToLower().Contains(StringTable.ReadString(94393));
+                    return !value.GetDescription().ToLower().Contains(StringTable.ReadString(94393));
                 }
                 return false;
             }
@@ -78,7 +79,7 @@ namespace Invixium.Integration
             {
                 // Keeps a face rule unless its lower-cased name contains the first face marker;
                 // this is a weaker form of IsFaceRuleAllowed.
-                return !GateToken.Get((global::System.Enum)value).ToLower().Contains(StringTable.ReadString(94362));
+                return !value.GetDescription().ToLower().Contains(StringTable.ReadString(94362));
             }
 
             internal FaceAccessRuleOptions SelectFaceRuleAlternate(FaceAccessRuleOptions value)
@@ -90,11 +91,11 @@ namespace Invixium.Integration
             {
                 // Rejects a biometric rule if its lower-cased name contains any of three marker
                 // strings, checked in turn.
-                if (!GateToken.Get((global::System.Enum)value).ToLower().Contains(StringTable.ReadString(94346)))
+                if (!value.GetDescription().ToLower().Contains(StringTable.ReadString(94346)))
                 {
-                    if (!GateToken.Get((global::System.Enum)value).ToLower().Contains(StringTable.ReadString(94355)))
+                    if (!value.GetDescription().ToLower().Contains(StringTable.ReadString(94355)))
                     {
-                        return !GateToken.Get((global::System.Enum)value).ToLower().Contains(StringTable.ReadString(94362));
+                        return !value.GetDescription().ToLower().Contains(StringTable.ReadString(94362));
                     }
                 }
                 return false;
@@ -109,9 +110,9 @@ namespace Invixium.Integration
             {
                 // Same as IsBiometricRuleAllowed without the second marker, so it admits a
                 // superset of that filter's results.
-                if (!GateToken.Get((global::System.Enum)value).ToLower().Contains(StringTable.ReadString(94346)))
+                if (!value.GetDescription().ToLower().Contains(StringTable.ReadString(94346)))
                 {
-                    return !GateToken.Get((global::System.Enum)value).ToLower().Contains(StringTable.ReadString(94362));
+                    return !value.GetDescription().ToLower().Contains(StringTable.ReadString(94362));
                 }
                 return false;
             }
@@ -123,7 +124,7 @@ namespace Invixium.Integration
 
             internal bool IsBiometricRuleNotDisabled(BiometricAccessRuleOptions value)
             {
-                return !GateToken.Get((global::System.Enum)value).ToLower().Contains(StringTable.ReadString(94393));
+                return !value.GetDescription().ToLower().Contains(StringTable.ReadString(94393));
             }
 
             internal BiometricAccessRuleOptions SelectBiometricRuleSecond(BiometricAccessRuleOptions value)
@@ -133,7 +134,7 @@ namespace Invixium.Integration
 
             internal bool IsBiometricRuleNotExcluded(BiometricAccessRuleOptions value)
             {
-                return !GateToken.Get((global::System.Enum)value).ToLower().Contains(StringTable.ReadString(94362));
+                return !value.GetDescription().ToLower().Contains(StringTable.ReadString(94362));
             }
 
             internal BiometricAccessRuleOptions SelectBiometricRuleThird(BiometricAccessRuleOptions value)
@@ -145,11 +146,11 @@ namespace Invixium.Integration
             {
                 // Card rules use the same three-marker test as biometric rules, so the two
                 // families stay filtered alike.
-                if (!GateToken.Get((global::System.Enum)value).ToLower().Contains(StringTable.ReadString(94346)))
+                if (!value.GetDescription().ToLower().Contains(StringTable.ReadString(94346)))
                 {
-                    if (!GateToken.Get((global::System.Enum)value).ToLower().Contains(StringTable.ReadString(94355)))
+                    if (!value.GetDescription().ToLower().Contains(StringTable.ReadString(94355)))
                     {
-                        return !GateToken.Get((global::System.Enum)value).ToLower().Contains(StringTable.ReadString(94362));
+                        return !value.GetDescription().ToLower().Contains(StringTable.ReadString(94362));
                     }
                 }
                 return false;
@@ -162,9 +163,9 @@ namespace Invixium.Integration
 
             internal bool IsCardRuleEnabled(CardAccessRuleOptions value)
             {
-                if (!GateToken.Get((global::System.Enum)value).ToLower().Contains(StringTable.ReadString(94346)))
+                if (!value.GetDescription().ToLower().Contains(StringTable.ReadString(94346)))
                 {
-                    return !GateToken.Get((global::System.Enum)value).ToLower().Contains(StringTable.ReadString(94362));
+                    return !value.GetDescription().ToLower().Contains(StringTable.ReadString(94362));
                 }
                 return false;
             }
@@ -178,9 +179,9 @@ namespace Invixium.Integration
             {
                 // Rejects a card rule holding either of two markers; this pair differs from the
                 // pair used by IsCardRuleEnabled.
-                if (!GateToken.Get((global::System.Enum)value).ToLower().Contains(StringTable.ReadString(94393)))
+                if (!value.GetDescription().ToLower().Contains(StringTable.ReadString(94393)))
                 {
-                    return !GateToken.Get((global::System.Enum)value).ToLower().Contains(StringTable.ReadString(94362));
+                    return !value.GetDescription().ToLower().Contains(StringTable.ReadString(94362));
                 }
                 return false;
             }
@@ -192,7 +193,7 @@ namespace Invixium.Integration
 
             internal bool IsCardRuleNotExcluded(CardAccessRuleOptions value)
             {
-                return !GateToken.Get((global::System.Enum)value).ToLower().Contains(StringTable.ReadString(94362));
+                return !value.GetDescription().ToLower().Contains(StringTable.ReadString(94362));
             }
 
             internal CardAccessRuleOptions SelectCardRuleThird(CardAccessRuleOptions value)
@@ -204,9 +205,9 @@ namespace Invixium.Integration
             {
                 // ID rules are tested against only two markers; the marker that every other family
                 // excludes is not checked here.
-                if (!GateToken.Get((global::System.Enum)value).ToLower().Contains(StringTable.ReadString(94346)))
+                if (!value.GetDescription().ToLower().Contains(StringTable.ReadString(94346)))
                 {
-                    return !GateToken.Get((global::System.Enum)value).ToLower().Contains(StringTable.ReadString(94355));
+                    return !value.GetDescription().ToLower().Contains(StringTable.ReadString(94355));
                 }
                 return false;
             }
@@ -218,7 +219,7 @@ namespace Invixium.Integration
 
             internal bool IsIdRuleNotExcluded(IdAccessRuleOptions value)
             {
-                return !GateToken.Get((global::System.Enum)value).ToLower().Contains(StringTable.ReadString(94346));
+                return !value.GetDescription().ToLower().Contains(StringTable.ReadString(94346));
             }
 
             internal IdAccessRuleOptions SelectIdRuleAlternate(IdAccessRuleOptions value)
@@ -228,7 +229,7 @@ namespace Invixium.Integration
 
             internal bool IsIdRuleNotDisabled(IdAccessRuleOptions value)
             {
-                return !GateToken.Get((global::System.Enum)value).ToLower().Contains(StringTable.ReadString(94393));
+                return !value.GetDescription().ToLower().Contains(StringTable.ReadString(94393));
             }
 
             internal IdAccessRuleOptions SelectIdRuleSecond(IdAccessRuleOptions value)
@@ -243,12 +244,12 @@ namespace Invixium.Integration
 
             internal WiegandValuesUIStore ToWiegandUiStore(WiegandValues value)
             {
-                return InstanceHolder132.Get(value);
+                return new WiegandValuesUIStore(value);
             }
 
             internal WiegandValues ToWiegandValues(WiegandValuesUIStore value)
             {
-                return InstanceHolder045.Get(value);
+                return new WiegandValues(value);
             }
 
             internal bool IsWiegandInputActive(IInputWiegand value)
@@ -260,7 +261,7 @@ namespace Invixium.Integration
 
             internal string GetWiegandValueText(WiegandValues value)
             {
-                return SharedInstanceHolder14.Invoke(value);
+                return value.Name;
             }
         }
 
@@ -277,10 +278,10 @@ namespace Invixium.Integration
                 // The steps only fill fields on a new object, so their order carries no dependency
                 // visible in this code; the id passed in is applied between two values taken from
                 // the device configuration.
-                InputWiegand inputWiegand = InstanceHolder048.Get();
-                HazelCounter.Invoke(inputWiegand, UnionVault.Invoke(DeviceConfiguration));
-                Sentinel04.Invoke(inputWiegand, value);
-                IolitePanel.Invoke(inputWiegand, Holder67.Invoke(DeviceConfiguration));
+                InputWiegand inputWiegand = new InputWiegand();
+                inputWiegand.VerifyFacilityCode = DeviceConfiguration.EnableWiegandInputVerifyFacilityCode;
+                inputWiegand.WiegandId = value;
+                inputWiegand.WiegandInputStatus = DeviceConfiguration.EnableWiegandInput;
                 return inputWiegand;
             }
         }
@@ -292,22 +293,22 @@ namespace Invixium.Integration
             internal bool MatchesReaderModelKey(WiegandValues value)
             {
                 // Exact, case-sensitive comparison with no trimming, unlike WiegandMatcher.
-                return SharedInstanceHolder14.Invoke(value) == Holder83.Invoke(DeviceConfiguration);
+                return value.Name == DeviceConfiguration.SelectIdentificationSuccessWiegandOutputCardFormat;
             }
 
             internal bool MatchesReaderTypeKey(WiegandValues value)
             {
-                return SharedInstanceHolder14.Invoke(value) == InstanceHolder0552.Invoke(DeviceConfiguration);
+                return value.Name == DeviceConfiguration.SelectIdentificationFailWiegandOutputCardFormat;
             }
 
             internal bool MatchesReaderFamilyKey(WiegandValues value)
             {
-                return SharedInstanceHolder14.Invoke(value) == SingletonHolder002.Invoke(DeviceConfiguration);
+                return value.Name == DeviceConfiguration.SelectVerificationSuccessWiegandOutputCardFormat;
             }
 
             internal bool MatchesReaderVariantKey(WiegandValues value)
             {
-                return SharedInstanceHolder14.Invoke(value) == Holder46.Invoke(DeviceConfiguration);
+                return value.Name == DeviceConfiguration.SelectVerificationFailWiegandOutputCardFormat;
             }
         }
 
@@ -321,7 +322,7 @@ namespace Invixium.Integration
             {
                 // Null-conditional reads let a null input still log its device and id list, with
                 // the per-input fields left blank.
-                InstanceHolder0402.Write(Context.Mapper.logger, global::IR.Logging.LogLevel.Debug, string.Format(StringTable.ReadString(94406), Context.Mapper.deviceName, Sentinel21.Invoke(Context.Connection), StringTable.ReadString(56489), string.Join(StringTable.ReadString(12881), (IEnumerable<sbyte>)WiegandIds), value?.WiegandId, value?.WiegandInputStatus, value?.WiegandId, value?.VerifyFacilityCode, value?.ProxCardMode));
+                Context.Mapper.logger.Log(global::IR.Logging.LogLevel.Debug, string.Format(StringTable.ReadString(94406), Context.Mapper.deviceName, Context.Connection.DevicePropertyIdentifiers, StringTable.ReadString(56489), string.Join(StringTable.ReadString(12881), (IEnumerable<sbyte>)WiegandIds), value?.WiegandId, value?.WiegandInputStatus, value?.WiegandId, value?.VerifyFacilityCode, value?.ProxCardMode));
             }
         }
 
@@ -333,7 +334,7 @@ namespace Invixium.Integration
             {
                 // The Wiegand value is lowered before trimming and the expected value is trimmed
                 // before lowering; both end up trimmed and lower-case, so "  Abc " matches "abc".
-                string text = SharedInstanceHolder14.Invoke(value).ToLower().Trim();
+                string text = value.Name.ToLower().Trim();
                 string text2 = ExpectedValue;
                 // A null ExpectedValue compares against null, so it never matches, because the
                 // left side is never null once ToLower has run on it.
@@ -349,12 +350,12 @@ namespace Invixium.Integration
             {
                 // Only trimming is applied here, so this comparison stays case-sensitive, unlike
                 // MatchesExpectedValue.
-                string text = SharedInstanceHolder14.Invoke(values).Trim();
+                string text = values.Name.Trim();
                 // With no card format set, the right side is null and no Wiegand value can match.
-                WiegandValues formatValues = (CardFormat == null) ? null : InstanceHolder030.Get(CardFormat);
+                WiegandValues formatValues = (CardFormat == null) ? null : CardFormat.CardFormatDetail;
                 // The null-conditional Trim keeps a missing text from throwing and turns it into a
                 // null that compares unequal to any trimmed string.
-                return text == ((formatValues == null) ? null : SharedInstanceHolder14.Get(formatValues)?.Trim());
+                return text == ((formatValues == null) ? null : formatValues.Name?.Trim());
             }
         }
     }

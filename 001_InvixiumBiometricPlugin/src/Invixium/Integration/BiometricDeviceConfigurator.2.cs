@@ -22,7 +22,7 @@ namespace Invixium.Integration
 			capture.DeviceConfiguration = deviceConfiguration;
 			try
 			{
-				ValueTuple<string, DeviceGroupCategoryName> valueTuple = InstanceHolder1262.Invoke(connection);
+				ValueTuple<string, DeviceGroupCategoryName> valueTuple = connection.DeviceTypeDetails;
 				ValueTuple<XmlDictionary<object, string>, XmlDictionary<object, ValueTuple<string, int>>> biometricRules = BuildBiometricRules(connection, valueTuple.Item2, logger);
 				KeyValuePair<object, ValueTuple<string, int>> biometricRule = biometricRules.Item2
 					.Where(capture.MatchesDeviceKey1)
@@ -34,7 +34,7 @@ namespace Invixium.Integration
 
 				// The connection is read again for each rule type; each lookup uses its own
 				// result.
-				ValueTuple<string, DeviceGroupCategoryName> valueTuple2 = InstanceHolder1262.Invoke(connection);
+				ValueTuple<string, DeviceGroupCategoryName> valueTuple2 = connection.DeviceTypeDetails;
 				ValueTuple<XmlDictionary<object, string>, XmlDictionary<object, ValueTuple<string, int>>> cardRules = BuildCardRules(connection, valueTuple2.Item2, logger);
 				KeyValuePair<object, ValueTuple<string, int>> cardRule = cardRules.Item2
 					.Where(capture.MatchesDeviceKey2)
@@ -42,7 +42,7 @@ namespace Invixium.Integration
 					.FirstOrDefault();
 				CardAccessRule j = (CardAccessRule)cardRule.Value.Item2;
 
-				ValueTuple<string, DeviceGroupCategoryName> valueTuple3 = InstanceHolder1262.Invoke(connection);
+				ValueTuple<string, DeviceGroupCategoryName> valueTuple3 = connection.DeviceTypeDetails;
 				ValueTuple<XmlDictionary<object, string>, XmlDictionary<object, ValueTuple<string, int>>> idRules = BuildDeviceData(connection, valueTuple3.Item2, logger);
 				KeyValuePair<object, ValueTuple<string, int>> idRule = idRules.Item2
 					.Where(capture.MatchesDeviceKey3)
@@ -50,7 +50,7 @@ namespace Invixium.Integration
 					.FirstOrDefault();
 				IdAccessRule k = (IdAccessRule)idRule.Value.Item2;
 
-				ValueTuple<string, DeviceGroupCategoryName> valueTuple4 = InstanceHolder1262.Invoke(connection);
+				ValueTuple<string, DeviceGroupCategoryName> valueTuple4 = connection.DeviceTypeDetails;
 				KeyValuePair<object, ValueTuple<string, int>> faceRule = BuildFaceAccessRuleOptions(connection, valueTuple4.Item2, logger).Item2
 					.Where(capture.MatchesDeviceKey4)
 					.Select(DelegateCache.Instance.ReturnPairFive)
@@ -59,54 +59,54 @@ namespace Invixium.Integration
 
 				// Every setter below writes into the same configuration object, so all four rules
 				// and the device settings are in place before it is logged or sent.
-				BiometricConfiguration m = Sentinel101.Create();
-				Holder14.Invoke(m, true);
-				SingletonHolder074.Invoke(m, k);
-				BorateSpool.Invoke(m, i);
-				InstanceHolder1022.Invoke(m, j);
-				InstanceHolder1132.Invoke(m, l);
+				BiometricConfiguration m = new BiometricConfiguration();
+				m.AccessScheduleInDuress = true;
+				m.IdAccessRule = k;
+				m.BiometricAccessRule = i;
+				m.CardAccessRule = j;
+				m.FaceAccessRule = l;
 				// The remaining settings come from the stored device configuration, not from the
 				// terminal's rule lists.
-				PalmToken.Invoke(m, SingletonHolder052.Invoke(capture.DeviceConfiguration));
-				InstanceHolder0682.Invoke(m, SelfInstanceHolder094.Invoke(capture.DeviceConfiguration));
-				Sentinel131.Invoke(m, Holder102.Invoke(capture.DeviceConfiguration));
-				SelfInstanceHolder132.Invoke(m, Sentinel52.Invoke(capture.DeviceConfiguration));
-				InstanceHolder113.Invoke(m, Sentinel202.Invoke(capture.DeviceConfiguration));
-				LindenPort.Invoke(m, Holder06.Invoke(capture.DeviceConfiguration));
-				AnnealerDock.Invoke(m, InstanceHolder0332.Invoke(capture.DeviceConfiguration));
-				SelfInstanceHolder060.Invoke(m, InstanceHolder023.Invoke(capture.DeviceConfiguration));
-				Sentinel042.Invoke(m, SelfInstanceHolder123.Invoke(capture.DeviceConfiguration));
-				ShadowToken.Invoke(m, InstanceHolder0822.Invoke(capture.DeviceConfiguration));
-				SharedInstanceHolder19.Invoke(m, Sentinel36.Invoke(capture.DeviceConfiguration));
-				SelfInstanceHolder003.Invoke(m, IconBuffer.Invoke(capture.DeviceConfiguration));
+				m.EnablePrivateAuthentication = capture.DeviceConfiguration.EnablePrivateAuthentication;
+				m.FingerWaitTime = capture.DeviceConfiguration.BiometricWaitTime;
+				m.DeviceMode = (DeviceMode)capture.DeviceConfiguration.BiometricDeviceMode;
+				m.VerifySecurityLevel = capture.DeviceConfiguration.VerifyFingerSecurityLevel;
+				m.IdentifySecurityLevel = capture.DeviceConfiguration.IdentifyFingerSecurityLevel;
+				m.SpoofLevel = capture.DeviceConfiguration.SpoofLevel;
+				m.DisableBiometricVerification = capture.DeviceConfiguration.DisableBiometricVerification;
+				m.DisablePinVerification = capture.DeviceConfiguration.DisablePinVerification;
+				m.DisableIdentification = capture.DeviceConfiguration.DisableIdentification;
+				m.FaceVerificationLevel = capture.DeviceConfiguration.FaceVerificationLevel;
+				m.FaceIdentificationLevel = capture.DeviceConfiguration.FaceIdentificationLevel;
+				m.FaceAuthenticationMode = capture.DeviceConfiguration.FaceAuthenticationMode;
 				LoggingOracle loggingOracle = logger;
 				LogLevel info = LogLevel.Info;
 				string message = StringTable.ReadString(55579);
 				object[] args = new object[4]
 				{
 					deviceName,
-					Sentinel21.Invoke(connection),
+					connection.DevicePropertyIdentifiers,
 					StringTable.ReadString(55648),
 					m
 				};
 				// The configuration is logged before sending, so the log shows what was attempted
 				// even if the send throws.
-				InstanceHolder0402.Write(loggingOracle, info, string.Format(message, args));
+				loggingOracle.Log(info, string.Format(message, args));
 				// The send's result is only logged; a false result does not raise an error or
 				// change what the method does.
-				bool flag = InstanceHolder1182.Invoke(connection, m);
+				bool flag = connection.StoreBiometricConfiguration(m);
 				LoggingOracle loggingOracle2 = logger;
 				LogLevel info2 = LogLevel.Info;
 				string message2 = StringTable.ReadString(55755);
 				object[] args2 = new object[5]
 				{
 					deviceName,
-					Sentinel21.Invoke(connection),
+					connection.DevicePropertyIdentifiers,
 					StringTable.ReadString(55648),
 					flag,
 					m
 				};
-				InstanceHolder0402.Write(loggingOracle2, info2, string.Format(message2, args2));
+				loggingOracle2.Log(info2, string.Format(message2, args2));
 			}
 			catch (Exception ex)
 			{
@@ -116,11 +116,11 @@ namespace Invixium.Integration
 				object[] args3 = new object[4]
 				{
 					deviceName,
-					Sentinel21.Invoke(connection),
+					connection.DevicePropertyIdentifiers,
 					StringTable.ReadString(55648),
 					ex
 				};
-				InstanceHolder0402.Write(loggingOracle3, warn, string.Format(message3, args3));
+				loggingOracle3.Log(warn, string.Format(message3, args3));
 			}
 		}
 	}

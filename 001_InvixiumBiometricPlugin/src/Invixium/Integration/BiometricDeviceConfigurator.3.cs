@@ -22,49 +22,49 @@ namespace Invixium.Integration
             try
             {
                 // Read before building so reader-owned values survive the push.
-                CameraSettings current = SharedInstanceHolder24.Invoke(connection);
-                CameraSettings settings = NickelBasin.Call();
-                SelfInstanceHolder058.Invoke(settings, new int?((int)Sentinel392.Invoke(configuration)));
-                SingletonHolder122.Invoke(settings, new bool?(SingletonHolder024.Invoke(configuration)));
+                CameraSettings current = connection.RetrieveCameraSettings();
+                CameraSettings settings = new CameraSettings();
+                settings.FlashStatus = new int?((int)configuration.CameraSettingsFlash);
+                settings.FaceDetection = new bool?(configuration.CameraSettingsEnableFaceDetection);
                 // Fields fed from current keep the reader's own value; when the reader returned
                 // nothing they are left null rather than defaulted.
-                InstanceHolder0092.Invoke(settings, current == null ? default(bool?) : KyanitePress.Call(current));
-                VanthoffiteAxle.Invoke(settings, new bool?(SingletonHolder045.Invoke(configuration)));
-                SelfInstanceHolder016.Invoke(settings, new bool?(Holder72.Invoke(configuration)));
-                SingletonHolder130.Invoke(settings, current == null ? default(int?) : Holder31.Call(current));
-                SingletonHolder041.Invoke(settings, new int?(Sentinel58.Invoke(configuration)));
-                SelfInstanceHolder133.Invoke(settings, new bool?(Sentinel212.Invoke(configuration)));
-                OlivineKey.Invoke(settings, new bool?(SharedInstanceHolder55.Invoke(configuration)));
+                settings.PushNotificationImage = current == null ? default(bool?) : current.PushNotificationImage;
+                settings.FaceIdentification = new bool?(configuration.CameraSettingsEnableFaceIdentification);
+                settings.LiveFace = new bool?(configuration.CameraSettingsEnabledLiveFaceDetection);
+                settings.LivenessLevel = current == null ? default(int?) : current.LivenessLevel;
+                settings.ShutterVolume = new int?(configuration.CameraSettingsShutterVolume);
+                settings.MultipleFaceDetection = new bool?(configuration.CameraSettingsEnabledMultipleFaceDetection);
+                settings.AutoExposure = new bool?(configuration.CameraSettingsAutoExposure);
                 // This flag is always sent as false, whatever the site or the reader holds.
-                Holder18.Invoke(settings, new bool?(false));
-                SharedInstanceHolder70.Invoke(settings, new bool?(SingletonHolder051.Invoke(configuration)));
-                Sentinel27.Invoke(settings, current == null ? default(bool?) : InstanceHolder100.Call(current));
-                SelfInstanceHolder020.Invoke(settings, new bool?(SelfInstanceHolder105.Invoke(configuration)));
-                BannerToken.Invoke(settings, current == null ? default(bool?) : SelfInstanceHolder061.Call(current));
-                InstanceHolder0572.Invoke(settings, current == null ? default(LivenessAlgorithm?) : SelfInstanceHolder096.Call(current));
-                Sentinel262.Invoke(settings, current == null ? default(FaceDetectionAlgorithm?) : SharedInstanceHolder78.Call(current));
-                FaceDetectionMode? faceDetectionMode = current == null ? default(FaceDetectionMode?) : Sentinel59.Call(current);
-                Holder17.Invoke(settings, faceDetectionMode);
-                SingletonHolder071.Invoke(settings, SingletonHolder089.Invoke(configuration));
-                SharedInstanceHolder48.Invoke(settings, current == null ? default(CaptureRequest?) : CinnabarHub.Call(current));
+                settings.ShortcutIcons = new bool?(false);
+                settings.CaptureOnTouch = new bool?(configuration.CameraSettingsCaptureOnTouch);
+                settings.FaceDetectionOnAccessDenied = current == null ? default(bool?) : current.FaceDetectionOnAccessDenied;
+                settings.FusionLiveness = new bool?(configuration.CameraSettingsAutoFocusWithPresenceDetect);
+                settings.AutoFocusWithPresenceDetect = current == null ? default(bool?) : current.AutoFocusWithPresenceDetect;
+                settings.LivenessAlgorithm = current == null ? default(LivenessAlgorithm?) : current.LivenessAlgorithm;
+                settings.FaceDetectionAlgorithm = current == null ? default(FaceDetectionAlgorithm?) : current.FaceDetectionAlgorithm;
+                FaceDetectionMode? faceDetectionMode = current == null ? default(FaceDetectionMode?) : current.FaceDetectionMode;
+                settings.FaceDetectionMode = faceDetectionMode;
+                settings.CameraReopenTime = configuration.CameraSettingsPreviewResumeTime;
+                settings.CaptureRequest = current == null ? default(CaptureRequest?) : current.CaptureRequest;
                 // Unlike the other configuration reads, this one is guarded against a null
                 // configuration and sends null instead of throwing.
-                Sentinel452.Invoke(settings, configuration == null ? default(int?) : Sentinel98.Call(configuration));
+                settings.CameraContinuousAuthDelay = configuration == null ? default(int?) : configuration.CameraSettingsCaptureRequestWaitTime;
                 // Logged before the push so the intended values are on record even if the call
                 // throws.
-                InstanceHolder0402.Write(logger, IR.Logging.LogLevel.Info, string.Format(StringTable.ReadString(55168), new object[]
+                logger.Log(IR.Logging.LogLevel.Info, string.Format(StringTable.ReadString(55168), new object[]
                 {
                     deviceName,
-                    Sentinel21.Invoke(connection),
+                    connection.DevicePropertyIdentifiers,
                     StringTable.ReadString(55909),
                     settings
                 }));
                 // A false result is only logged, not treated as an error.
-                bool applied = DockToken.Invoke(connection, settings);
-                InstanceHolder0402.Write(logger, IR.Logging.LogLevel.Info, string.Format(StringTable.ReadString(55984), new object[]
+                bool applied = connection.StoreCameraSettings(settings);
+                logger.Log(IR.Logging.LogLevel.Info, string.Format(StringTable.ReadString(55984), new object[]
                 {
                     deviceName,
-                    Sentinel21.Invoke(connection),
+                    connection.DevicePropertyIdentifiers,
                     StringTable.ReadString(55909),
                     applied,
                     settings
@@ -72,10 +72,10 @@ namespace Invixium.Integration
             }
             catch (Exception ex)
             {
-                InstanceHolder0402.Write(logger, IR.Logging.LogLevel.Error, string.Format(StringTable.ReadString(55470), new object[]
+                logger.Log(IR.Logging.LogLevel.Error, string.Format(StringTable.ReadString(55470), new object[]
                 {
                     deviceName,
-                    Sentinel21.Invoke(connection),
+                    connection.DevicePropertyIdentifiers,
                     StringTable.ReadString(55909),
                     ex
                 }));
@@ -90,34 +90,34 @@ namespace Invixium.Integration
         {
             try
             {
-                BarcodeAuthentication current = TransitionToken.Invoke(connection);
-                BarcodeAuthentication settings = InstanceHolder0492.Call();
-                ToolbarToken.Invoke(settings, Sentinel88.Invoke(configuration));
-                InstanceHolder081.Invoke(settings, InstanceHolder0172.Invoke(configuration));
+                BarcodeAuthentication current = connection.RetrieveQRCodeAuthentication();
+                BarcodeAuthentication settings = new BarcodeAuthentication();
+                settings.Status = configuration.QrCodeStatus;
+                settings.AutoOn = configuration.QrCodeAutoOn;
                 // The scanning type is always reset to the enum's default value.
-                HintToken.Invoke(settings, default(QRCodeScanningTypeEnum));
+                settings.ScanningType = default(QRCodeScanningTypeEnum);
                 // When the reader returns no barcode settings, this value is left unset.
                 if (current != null)
                 {
-                    InstanceHolder114.Invoke(settings, SelfInstanceHolder047.Invoke(current));
+                    settings.DynamicQRCodeTimeout = current.DynamicQRCodeTimeout;
                 }
                 // The same configuration value feeds two separate settings.
-                SingletonHolder066.Invoke(settings, SingletonHolder005.Invoke(configuration));
-                EmberSpill.Invoke(settings, SingletonHolder005.Invoke(configuration));
-                QuarrySlot.Invoke(settings, current == null ? null : SharedInstanceHolder79.Call(current));
-                InstanceHolder0042.Invoke(settings, current != null ? InstanceHolder0362.Call(current) : null);
-                InstanceHolder0402.Write(logger, IR.Logging.LogLevel.Info, string.Format(StringTable.ReadString(55579), new object[]
+                settings.OnlyQRScan = configuration.QrCodeOnlyQRScan;
+                settings.isOnlyQRScanSupport = configuration.QrCodeOnlyQRScan;
+                settings.DynamicQREncryptionKey = current == null ? null : current.DynamicQREncryptionKey;
+                settings.IDCKey = current != null ? current.IDCKey : null;
+                logger.Log(IR.Logging.LogLevel.Info, string.Format(StringTable.ReadString(55579), new object[]
                 {
                     deviceName,
-                    Sentinel21.Invoke(connection),
+                    connection.DevicePropertyIdentifiers,
                     StringTable.ReadString(56120),
                     settings
                 }));
-                bool applied = Sentinel74.Invoke(connection, settings);
-                InstanceHolder0402.Write(logger, IR.Logging.LogLevel.Info, string.Format(StringTable.ReadString(56195), new object[]
+                bool applied = connection.EnableQRCodeAuthentication(settings);
+                logger.Log(IR.Logging.LogLevel.Info, string.Format(StringTable.ReadString(56195), new object[]
                 {
                     deviceName,
-                    Sentinel21.Invoke(connection),
+                    connection.DevicePropertyIdentifiers,
                     StringTable.ReadString(56120),
                     applied,
                     settings
@@ -125,10 +125,10 @@ namespace Invixium.Integration
             }
             catch (Exception ex)
             {
-                InstanceHolder0402.Write(logger, IR.Logging.LogLevel.Error, string.Format(StringTable.ReadString(55470), new object[]
+                logger.Log(IR.Logging.LogLevel.Error, string.Format(StringTable.ReadString(55470), new object[]
                 {
                     deviceName,
-                    Sentinel21.Invoke(connection),
+                    connection.DevicePropertyIdentifiers,
                     StringTable.ReadString(56120),
                     ex
                 }));
@@ -151,9 +151,9 @@ namespace Invixium.Integration
             {
                 BiometricDeviceConfigurator.WiegandLogContext logContext = new BiometricDeviceConfigurator.WiegandLogContext();
                 logContext.Context = context;
-                List<WiegandValues> available = SingletonHolder060.Invoke(context.Connection);
-                SingletonHolder102.Invoke(context.DeviceConfiguration);
-                string ids = SelfInstanceHolder111.Invoke(context.DeviceConfiguration);
+                List<WiegandValues> available = context.Connection.RetrieveAllWiegandCardFormatsInputAndOutput();
+                _ = context.DeviceConfiguration.EnableWiegandInput;
+                string ids = context.DeviceConfiguration.SelectWiegandInputCardFormat;
                 // Empty entries are removed, so doubled or trailing separators add no ids.
                 // Duplicate ids are not removed and would add the same input twice.
                 List<string> idList = ids?.Split(new string[]
@@ -172,24 +172,24 @@ namespace Invixium.Integration
                     WiegandValues match = available?.Where(new Func<WiegandValues, bool>(matcher.MatchesExpectedValue))?.FirstOrDefault();
                     if (match != null)
                     {
-                        logContext.WiegandIds.Add(Holder33.Invoke(match));
+                        logContext.WiegandIds.Add(match.Id);
                     }
                 }
                 // Inputs are built from matched reader ids only, in configuration order.
                 List<JalviTix.Business.SDK.Commands.IInputWiegand> inputs = logContext.WiegandIds?.Select(new Func<sbyte, JalviTix.Business.SDK.Commands.IInputWiegand>(context.CreateInputWiegand))?.ToList();
                 inputs?.ForEach(new Action<JalviTix.Business.SDK.Commands.IInputWiegand>(logContext.LogWiegandValues));
-                InputWiegandConfiguration wiegandConfiguration = Holder29.Call();
-                SortToken.Invoke(wiegandConfiguration, Holder67.Invoke(context.DeviceConfiguration) ? 1 : 0);
+                InputWiegandConfiguration wiegandConfiguration = new InputWiegandConfiguration();
+                wiegandConfiguration.IsWiegandEnabled = context.DeviceConfiguration.EnableWiegandInput ? 1 : 0;
                 // Card pass-through and Wiegand pass-through come from one enum value, so at most
                 // one of the two flags is ever true.
-                InstanceHolder0222.Invoke(wiegandConfiguration, CardToken.Invoke(context.DeviceConfiguration) == InvixiumBiometricPlugin.WiegandInputPassThruType.CardPassThru);
-                Holder47.Invoke(wiegandConfiguration, CardToken.Invoke(context.DeviceConfiguration) == InvixiumBiometricPlugin.WiegandInputPassThruType.WiegandPassThru);
-                SelfInstanceHolder080.Invoke(wiegandConfiguration, inputs);
-                bool applied = Sentinel37.Invoke(context.Connection, wiegandConfiguration);
-                InstanceHolder0402.Write(logger, IR.Logging.LogLevel.Info, string.Format(StringTable.ReadString(56333), new object[]
+                wiegandConfiguration.CardPassthruStatus = context.DeviceConfiguration.SelectWiegandInputPassthruStatus == InvixiumBiometricPlugin.WiegandInputPassThruType.CardPassThru;
+                wiegandConfiguration.WiegandPassthruStatus = context.DeviceConfiguration.SelectWiegandInputPassthruStatus == InvixiumBiometricPlugin.WiegandInputPassThruType.WiegandPassThru;
+                wiegandConfiguration.InputWiegands = inputs;
+                bool applied = context.Connection.StoreInputWiegandFormatConfig(wiegandConfiguration);
+                logger.Log(IR.Logging.LogLevel.Info, string.Format(StringTable.ReadString(56333), new object[]
                 {
                     deviceName,
-                    Sentinel21.Invoke(context.Connection),
+                    context.Connection.DevicePropertyIdentifiers,
                     StringTable.ReadString(56489),
                     applied,
                     wiegandConfiguration
@@ -197,10 +197,10 @@ namespace Invixium.Integration
             }
             catch (Exception ex)
             {
-                InstanceHolder0402.Write(logger, IR.Logging.LogLevel.Error, string.Format(StringTable.ReadString(55470), new object[]
+                logger.Log(IR.Logging.LogLevel.Error, string.Format(StringTable.ReadString(55470), new object[]
                 {
                     deviceName,
-                    Sentinel21.Invoke(context.Connection),
+                    context.Connection.DevicePropertyIdentifiers,
                     StringTable.ReadString(56489),
                     ex
                 }));

@@ -19,16 +19,16 @@ namespace Invixium.Integration
             {
                 // The start message records the device name, the connection and its address, so a
                 // failure can be matched to a specific reader.
-                InstanceHolder0402.Invoke(logger, LogLevel.LogLevelDebug, string.Format(StringTable.ReadString(58204), deviceName, Sentinel21.Invoke(connection), StringTable.ReadString(58689), connection.DeviceIpAddress, InstanceHolder1262.Invoke(connection).Item2, InstanceHolder1262.Invoke(connection).Item1));
+                logger.Log(LogLevel.LogLevelDebug, string.Format(StringTable.ReadString(58204), deviceName, connection.DevicePropertyIdentifiers, StringTable.ReadString(58689), connection.DeviceIpAddress, connection.DeviceTypeDetails.Item2, connection.DeviceTypeDetails.Item1));
 
-                var osdp = Sentinel012.Invoke(connection);
-                SelfInstanceHolder112.Invoke(Holder94.Invoke(systemData), osdp.Status);
-                UserToken.Invoke(Holder94.Invoke(systemData), osdp.SecureKeyType);
-                SelfInstanceHolder086.Invoke(Holder94.Invoke(systemData), osdp.SecureKeyString);
-                DriftAnchor.Invoke(Holder94.Invoke(systemData), osdp.EnableLog);
-                InstanceHolder1052.Invoke(Holder94.Invoke(systemData), osdp.SmartcardPassthru);
-                WizardToken.Invoke(Holder94.Invoke(systemData), osdp.EnableBiometrics);
-                Sentinel54.Invoke(Holder94.Invoke(systemData), osdp.EnablePanelLogs);
+                var osdp = connection.RetrieveOSDPSettings();
+                systemData.DeviceData.OSDPStatus = osdp.Status;
+                systemData.DeviceData.OSDPSecureKeyType = (SecureChannelKeyTypeOptions)osdp.SecureKeyType;
+                systemData.DeviceData.OSDPSecureKeyString = osdp.SecureKeyString;
+                systemData.DeviceData.OSDPEnableLog = osdp.EnableLog;
+                systemData.DeviceData.OSDPEnableSmartCardPassThru = osdp.SmartcardPassthru;
+                systemData.DeviceData.OSDPEnableBiometrics = osdp.EnableBiometrics;
+                systemData.DeviceData.OSDPEnablePanelLogs = osdp.EnablePanelLogs;
                 var eventset = osdp.Events;
                 // Each event writes its own set of fields, so event order does not matter between
                 // kinds. If the same kind appears twice, the later entry wins. Event kinds without
@@ -39,99 +39,99 @@ namespace Invixium.Integration
                     {
                         case JalviTix.Business.SDK.Data.OSDPEvents.AccessGranted:
                             {
-                                Sentinel84.Invoke(Holder94.Invoke(systemData), eve.ONColor);
-                                SelfInstanceHolder066.Invoke(Holder94.Invoke(systemData), eve.OFFColor);
-                                StatusBarToken.Invoke(Holder94.Invoke(systemData), eve.ONTime);
-                                SingletonHolder027.Invoke(Holder94.Invoke(systemData), eve.OFFTime);
-                                AgateSluice.Invoke(Holder94.Invoke(systemData), eve.EnableRalronexMessage);
+                                systemData.DeviceData.OSDPEventAccessGrantedOnColor = (OSDPLEDColorOptions)eve.ONColor;
+                                systemData.DeviceData.OSDPEventAccessGrantedOffColor = (OSDPLEDColorOptions)eve.OFFColor;
+                                systemData.DeviceData.OSDPEventAccessGrantedOnTime = eve.ONTime;
+                                systemData.DeviceData.OSDPEventAccessGrantedOffTime = eve.OFFTime;
+                                systemData.DeviceData.OSDPEventAccessGrantedDisplayMessage = eve.EnableRalronexMessage;
                                 // Zero on-time and zero off-time together mean no timing was set
                                 // for this event, so defaults replace the values copied above,
                                 // colours included. Only both being zero triggers this; a zero
                                 // on-time with a nonzero off-time is kept as given.
                                 if (eve.ONTime == 0 && eve.OFFTime == 0)
                                 {
-                                    Sentinel84.Invoke(Holder94.Invoke(systemData), OSDPLEDColorOptions.None);
+                                    systemData.DeviceData.OSDPEventAccessGrantedOnColor = OSDPLEDColorOptions.None;
                                     // Access defaults: no colour while on, green while off, 200 on
                                     // and 500 off.
-                                    SelfInstanceHolder066.Invoke(Holder94.Invoke(systemData), OSDPLEDColorOptions.Green);
-                                    StatusBarToken.Invoke(Holder94.Invoke(systemData), Convert.ToUInt16(200));
-                                    SingletonHolder027.Invoke(Holder94.Invoke(systemData), Convert.ToUInt16(500));
+                                    systemData.DeviceData.OSDPEventAccessGrantedOffColor = OSDPLEDColorOptions.Green;
+                                    systemData.DeviceData.OSDPEventAccessGrantedOnTime = Convert.ToUInt16(200);
+                                    systemData.DeviceData.OSDPEventAccessGrantedOffTime = Convert.ToUInt16(500);
                                 }
                                 break;
                             }
 
                         case JalviTix.Business.SDK.Data.OSDPEvents.AccessDenied:
                             {
-                                DumortieriteFlange.Invoke(Holder94.Invoke(systemData), eve.ONColor);
-                                SelfInstanceHolder059.Invoke(Holder94.Invoke(systemData), eve.OFFColor);
-                                Holder56.Invoke(Holder94.Invoke(systemData), eve.ONTime);
-                                InstanceHolder080.Invoke(Holder94.Invoke(systemData), eve.OFFTime);
-                                SingletonHolder033.Invoke(Holder94.Invoke(systemData), eve.EnableRalronexMessage);
+                                systemData.DeviceData.OSDPEventAccessDeniedOnColor = (OSDPLEDColorOptions)eve.ONColor;
+                                systemData.DeviceData.OSDPEventAccessDeniedOffColor = (OSDPLEDColorOptions)eve.OFFColor;
+                                systemData.DeviceData.OSDPEventAccessDeniedOnTime = eve.ONTime;
+                                systemData.DeviceData.OSDPEventAccessDeniedOffTime = eve.OFFTime;
+                                systemData.DeviceData.OSDPEventAccessDeniedDisplayMessage = eve.EnableRalronexMessage;
                                 if (eve.ONTime == 0 && eve.OFFTime == 0)
                                 {
-                                    DumortieriteFlange.Invoke(Holder94.Invoke(systemData), OSDPLEDColorOptions.None);
+                                    systemData.DeviceData.OSDPEventAccessDeniedOnColor = OSDPLEDColorOptions.None;
                                     // Tamper defaults: no colour while on, red while off, 200 on
                                     // and 200 off.
-                                    SelfInstanceHolder059.Invoke(Holder94.Invoke(systemData), OSDPLEDColorOptions.RED);
-                                    Holder56.Invoke(Holder94.Invoke(systemData), Convert.ToUInt16(200));
-                                    InstanceHolder080.Invoke(Holder94.Invoke(systemData), Convert.ToUInt16(200));
+                                    systemData.DeviceData.OSDPEventAccessDeniedOffColor = OSDPLEDColorOptions.RED;
+                                    systemData.DeviceData.OSDPEventAccessDeniedOnTime = Convert.ToUInt16(200);
+                                    systemData.DeviceData.OSDPEventAccessDeniedOffTime = Convert.ToUInt16(200);
                                 }
                                 break;
                             }
 
                         case JalviTix.Business.SDK.Data.OSDPEvents.EnterPin:
                             {
-                                InstanceHolder078.Invoke(Holder94.Invoke(systemData), eve.ONColor);
-                                InstanceHolder025.Invoke(Holder94.Invoke(systemData), eve.OFFColor);
-                                SharedInstanceHolder32.Invoke(Holder94.Invoke(systemData), eve.ONTime);
-                                SelfInstanceHolder027.Invoke(Holder94.Invoke(systemData), eve.OFFTime);
-                                ZincCradle.Invoke(Holder94.Invoke(systemData), eve.EnableRalronexMessage);
+                                systemData.DeviceData.OSDPEventEnterPinOnColor = (OSDPLEDColorOptions)eve.ONColor;
+                                systemData.DeviceData.OSDPEventEnterPinOffColor = (OSDPLEDColorOptions)eve.OFFColor;
+                                systemData.DeviceData.OSDPEventEnterPinOnTime = eve.ONTime;
+                                systemData.DeviceData.OSDPEventEnterPinOffTime = eve.OFFTime;
+                                systemData.DeviceData.OSDPEventEnterPinDisplayMessage = eve.EnableRalronexMessage;
                                 if (eve.ONTime == 0 && eve.OFFTime == 0)
                                 {
                                     // Door-open defaults turn off both colours and set 600 for
                                     // on-time and for off-time.
-                                    InstanceHolder078.Invoke(Holder94.Invoke(systemData), OSDPLEDColorOptions.None);
-                                    InstanceHolder025.Invoke(Holder94.Invoke(systemData), OSDPLEDColorOptions.None);
-                                    SharedInstanceHolder32.Invoke(Holder94.Invoke(systemData), Convert.ToUInt16(600));
-                                    SelfInstanceHolder027.Invoke(Holder94.Invoke(systemData), Convert.ToUInt16(600));
+                                    systemData.DeviceData.OSDPEventEnterPinOnColor = OSDPLEDColorOptions.None;
+                                    systemData.DeviceData.OSDPEventEnterPinOffColor = OSDPLEDColorOptions.None;
+                                    systemData.DeviceData.OSDPEventEnterPinOnTime = Convert.ToUInt16(600);
+                                    systemData.DeviceData.OSDPEventEnterPinOffTime = Convert.ToUInt16(600);
                                 }
                                 break;
                             }
 
                         case JalviTix.Business.SDK.Data.OSDPEvents.DualAuthentication:
                             {
-                                Holder21.Invoke(Holder94.Invoke(systemData), eve.ONColor);
-                                CalibrationToken.Invoke(Holder94.Invoke(systemData), eve.OFFColor);
-                                SelfInstanceHolder050.Invoke(Holder94.Invoke(systemData), eve.ONTime);
-                                Sentinel41.Invoke(Holder94.Invoke(systemData), eve.OFFTime);
-                                Holder93.Invoke(Holder94.Invoke(systemData), eve.EnableRalronexMessage);
+                                systemData.DeviceData.OSDPEventDualAuthenticationOnColor = (OSDPLEDColorOptions)eve.ONColor;
+                                systemData.DeviceData.OSDPEventDualAuthenticationOffColor = (OSDPLEDColorOptions)eve.OFFColor;
+                                systemData.DeviceData.OSDPEventDualAuthenticationOnTime = eve.ONTime;
+                                systemData.DeviceData.OSDPEventDualAuthenticationOffTime = eve.OFFTime;
+                                systemData.DeviceData.OSDPEventDualAuthenticationDisplayMessage = eve.EnableRalronexMessage;
                                 if (eve.ONTime == 0 && eve.OFFTime == 0)
                                 {
                                     // Unlock-schedule defaults turn off both colours and set 880
                                     // for on-time and for off-time.
-                                    Holder21.Invoke(Holder94.Invoke(systemData), OSDPLEDColorOptions.None);
-                                    CalibrationToken.Invoke(Holder94.Invoke(systemData), OSDPLEDColorOptions.None);
-                                    SelfInstanceHolder050.Invoke(Holder94.Invoke(systemData), Convert.ToUInt16(880));
-                                    Sentinel41.Invoke(Holder94.Invoke(systemData), Convert.ToUInt16(880));
+                                    systemData.DeviceData.OSDPEventDualAuthenticationOnColor = OSDPLEDColorOptions.None;
+                                    systemData.DeviceData.OSDPEventDualAuthenticationOffColor = OSDPLEDColorOptions.None;
+                                    systemData.DeviceData.OSDPEventDualAuthenticationOnTime = Convert.ToUInt16(880);
+                                    systemData.DeviceData.OSDPEventDualAuthenticationOffTime = Convert.ToUInt16(880);
                                 }
                                 break;
                             }
                     }
                 }
-                SingletonHolder056.Invoke(Holder94.Invoke(systemData), osdp.Timeout);
+                systemData.DeviceData.OSDPTimeout = osdp.Timeout;
                 // An unset visitor mode is stored as false, the default for a nullable bool.
-                SelfInstanceHolder090.Invoke(Holder94.Invoke(systemData), osdp.VisitorMode.GetValueOrDefault());
+                systemData.DeviceData.OSDPVisitorMode = osdp.VisitorMode.GetValueOrDefault();
 
                 // This line is reached only when every field above was applied without an
                 // exception.
-                InstanceHolder0402.Invoke(logger, LogLevel.LogLevelDebug, string.Format(StringTable.ReadString(58430), deviceName, Sentinel21.Invoke(connection), StringTable.ReadString(58689), connection.DeviceIpAddress, InstanceHolder1262.Invoke(connection).Item2, InstanceHolder1262.Invoke(connection).Item1));
+                logger.Log(LogLevel.LogLevelDebug, string.Format(StringTable.ReadString(58430), deviceName, connection.DevicePropertyIdentifiers, StringTable.ReadString(58689), connection.DeviceIpAddress, connection.DeviceTypeDetails.Item2, connection.DeviceTypeDetails.Item1));
             }
             catch (Exception ex)
             {
                 // The exception is included in the error message and is not rethrown, so callers
                 // cannot tell that applying the settings failed. If connection itself is null,
                 // building this message also throws.
-                InstanceHolder0402.Invoke(logger, LogLevel.LogLevelError, string.Format(StringTable.ReadString(58539), deviceName, Sentinel21.Invoke(connection), StringTable.ReadString(58689), connection.DeviceIpAddress, InstanceHolder1262.Invoke(connection).Item2, InstanceHolder1262.Invoke(connection).Item1, ex));
+                logger.Log(LogLevel.LogLevelError, string.Format(StringTable.ReadString(58539), deviceName, connection.DevicePropertyIdentifiers, StringTable.ReadString(58689), connection.DeviceIpAddress, connection.DeviceTypeDetails.Item2, connection.DeviceTypeDetails.Item1, ex));
             }
         }
     }

@@ -20,8 +20,8 @@ namespace Invixium.Integration
                 // A fresh registrar and fresh lookups on each call keep options from one device
                 // category out of the lists built for another.
                 var registrar = new BiometricAccessRuleRegistrar();
-                registrar.BiometricRuleNameLookup = InstanceHolder009.Create();
-                registrar.BiometricRuleDetailLookup = Sentinel442.Create();
+                registrar.BiometricRuleNameLookup = new XmlDictionary<object, string>();
+                registrar.BiometricRuleDetailLookup = new XmlDictionary<object, (string, int)>();
 
                 List<BiometricAccessRuleOptions> options;
                 if (category == DeviceGroupCategoryName.Mycro)
@@ -69,19 +69,19 @@ namespace Invixium.Integration
             {
                 // The logged message includes the device name, address and connection details, so
                 // a failure can be traced to the device that caused it.
-                InstanceHolder0402.Write(logger, LogLevel.Error, string.Format(
+                logger.Log(LogLevel.Error, string.Format(
                     StringTable.ReadString(58539),
                     deviceName,
-                    Sentinel21.Format(connection),
+                    connection.DevicePropertyIdentifiers,
                     StringTable.ReadString(59771),
                     connection.DeviceIpAddress,
-                    InstanceHolder1262.Resolve(connection).Item2,
-                    InstanceHolder1262.Resolve(connection).Item1,
+                    connection.DeviceTypeDetails.Item2,
+                    connection.DeviceTypeDetails.Item1,
                     ex));
             }
             // This is reached only after an exception. Callers still get two new, empty lookups
             // and never null, so the rule lists show nothing instead of stopping the caller.
-            return (InstanceHolder009.Create(), Sentinel442.Create());
+            return (new XmlDictionary<object, string>(), new XmlDictionary<object, (string, int)>());
         }
 
         /// <summary>
@@ -92,8 +92,8 @@ namespace Invixium.Integration
             try
             {
                 var registrar = new CardAccessRuleRegistrar();
-                registrar.OptionNames = InstanceHolder009.Create();
-                registrar.OptionValues = Sentinel442.Create();
+                registrar.OptionNames = new XmlDictionary<object, string>();
+                registrar.OptionValues = new XmlDictionary<object, (string, int)>();
 
                 // Unlike the biometric builder, the list starts empty here, so an unlisted
                 // category falls through with no options and no else branch.
@@ -135,19 +135,19 @@ namespace Invixium.Integration
             }
             catch (Exception ex)
             {
-                InstanceHolder0402.Write(logger, LogLevel.Error, string.Format(
+                logger.Log(LogLevel.Error, string.Format(
                     StringTable.ReadString(58539),
                     deviceName,
-                    Sentinel21.Format(connection),
+                    connection.DevicePropertyIdentifiers,
                     StringTable.ReadString(59884),
                     connection.DeviceIpAddress,
-                    InstanceHolder1262.Resolve(connection).Item2,
-                    InstanceHolder1262.Resolve(connection).Item1,
+                    connection.DeviceTypeDetails.Item2,
+                    connection.DeviceTypeDetails.Item1,
                     ex));
             }
             // Reached only after an exception, which is already logged; returns empty lookups so
             // the caller continues without card rules.
-            return (InstanceHolder009.Create(), Sentinel442.Create());
+            return (new XmlDictionary<object, string>(), new XmlDictionary<object, (string, int)>());
         }
 
         /// <summary>

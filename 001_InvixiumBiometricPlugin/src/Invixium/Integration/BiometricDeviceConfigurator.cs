@@ -38,7 +38,7 @@ namespace Invixium.Integration
 			// callers never see it.
 			try
 			{
-				(IR.Integration.Util.XmlDictionary<object, string>, IR.Integration.Util.XmlDictionary<object, (string, int)>) n = BuildProximitySensorOptions(connection, InstanceHolder1262.Write(connection).Item2, logger);
+				(IR.Integration.Util.XmlDictionary<object, string>, IR.Integration.Util.XmlDictionary<object, (string, int)>) n = BuildProximitySensorOptions(connection, connection.DeviceTypeDetails.Item2, logger);
 				// Only entries accepted by the context's key match are kept; if several match, the
 				// first in the option table's order wins.
 				IEnumerable<KeyValuePair<object, (string keyValue, int position)>> o = from entry in n.Item2
@@ -53,30 +53,30 @@ namespace Invixium.Integration
 				// and the action is the enum value 0 rather than an exception.
 				i = (ProximitySensorAction)d.Value.position;
 				SensorSetting sensorSetting = new SensorSetting();
-				SharedInstanceHolder21.Write(sensorSetting, InstanceHolder1172.Write(h.DeviceConfiguration));
+				sensorSetting.SecugenSensorStatus = h.DeviceConfiguration.SecugenSensorStatus;
 				SensorSetting sensor = sensorSetting;
-				InstanceHolder0472.Write(sensor, SharedInstanceHolder03.Write(h.DeviceConfiguration));
+				sensor.ProximitySensorStatus = h.DeviceConfiguration.ProximitySensorStatus;
 				SensorSetting sensor2 = sensorSetting;
-				StyleToken.Write(sensor2, OutputToken.Write(h.DeviceConfiguration));
+				sensor2.ProximityLevel = (ProximityLevel)h.DeviceConfiguration.ProximityLevelOptions;
 				SensorSetting sensor3 = sensorSetting;
-				SingletonHolder084.Write(sensor3, InstanceHolder005.Write(h.DeviceConfiguration));
-				InstanceHolder013.Write(sensorSetting, i);
+				sensor3.CameraCloseTimeout = h.DeviceConfiguration.CameraCloseTimeout;
+				sensorSetting.ProximitySensorEventAction = i;
 				j = sensorSetting;
-				InstanceHolder0402.Write(logger, IR.Logging.LogLevel.Information, string.Format(StringTable.ReadString(55168), new object[4]
+				logger.Log(IR.Logging.LogLevel.Information, string.Format(StringTable.ReadString(55168), new object[4]
 				{
 					deviceName,
-					Sentinel21.Write(connection),
+					connection.DevicePropertyIdentifiers,
 					StringTable.ReadString(55243),
 					j
 				}));
 				// The reader's result is logged with the settings, so a false result is still
 				// reported as Information.
-				bool ae = RelayToken.Write(connection, j);
+				bool ae = connection.StorePresenceSettings(j);
 				k = ae;
-				InstanceHolder0402.Write(logger, IR.Logging.LogLevel.Information, string.Format(StringTable.ReadString(55340), new object[5]
+				logger.Log(IR.Logging.LogLevel.Information, string.Format(StringTable.ReadString(55340), new object[5]
 				{
 					deviceName,
-					Sentinel21.Write(connection),
+					connection.DevicePropertyIdentifiers,
 					StringTable.ReadString(55243),
 					k,
 					j
@@ -84,10 +84,10 @@ namespace Invixium.Integration
 			}
 			catch (Exception ex)
 			{
-				InstanceHolder0402.Write(logger, IR.Logging.LogLevel.Error, string.Format(StringTable.ReadString(55470), new object[4]
+				logger.Log(IR.Logging.LogLevel.Error, string.Format(StringTable.ReadString(55470), new object[4]
 				{
 					deviceName,
-					Sentinel21.Write(connection),
+					connection.DevicePropertyIdentifiers,
 					StringTable.ReadString(55243),
 					ex
 				}));

@@ -49,30 +49,30 @@ namespace Invixium.Integration
 			{
 				return null;
 			}
-			InvixiumBiometricPlugin.Models.IBasicDevicePropertyIdentifiers identifiers = Sentinel21.GetConnectionInfo(this._deviceSdkConnection);
-			return (identifiers == null) ? null : Holder40.Invoke(identifiers);
+			InvixiumBiometricPlugin.Models.IBasicDevicePropertyIdentifiers identifiers = this._deviceSdkConnection.DevicePropertyIdentifiers;
+			return (identifiers == null) ? null : identifiers.ReaderMAC;
 		}
 
 		private string ConnectionGroupName()
 		{
-			return (this._deviceSdkConnection == null) ? null : InstanceHolder1262.Get(this._deviceSdkConnection).Item1;
+			return (this._deviceSdkConnection == null) ? null : this._deviceSdkConnection.DeviceTypeDetails.Item1;
 		}
 
 		private DeviceGroupCategoryName? ConnectionCategory()
 		{
-			return (this._deviceSdkConnection == null) ? null : new DeviceGroupCategoryName?(InstanceHolder1262.Get(this._deviceSdkConnection).Item2);
+			return (this._deviceSdkConnection == null) ? null : new DeviceGroupCategoryName?(this._deviceSdkConnection.DeviceTypeDetails.Item2);
 		}
 
 		private string DeviceLabel()
 		{
-			string deviceName = UpdateToken.Invoke(this._device);
+			string deviceName = this._device.Name;
 			string serial = null;
 			if (this._deviceSdkConnection != null)
 			{
-				InvixiumBiometricPlugin.Models.IBasicDevicePropertyIdentifiers identifiers = Sentinel21.GetConnectionInfo(this._deviceSdkConnection);
+				InvixiumBiometricPlugin.Models.IBasicDevicePropertyIdentifiers identifiers = this._deviceSdkConnection.DevicePropertyIdentifiers;
 				if (identifiers != null)
 				{
-					serial = Sentinel130.Invoke(identifiers);
+					serial = identifiers.ReaderSerial;
 				}
 			}
 			// Serial is null when the connection has no info. The IP address is read without a
@@ -97,20 +97,20 @@ namespace Invixium.Integration
 		{
 			try
 			{
-				if (Holder129.Invoke(this._device) > 0L)
+				if (this._device.CardTemplateId > 0L)
 				{
-					using (IR.Integriti.Common.IApiSession session = SelfInstanceHolder108.Invoke(Holder110.Invoke(Holder66.Get())))
+					using (IR.Integriti.Common.IApiSession session = IR.Integration.Util.ApiSessionFactory.Create(InvixiumBiometricPlugin.InvixiumIntegrationParent.GetInstance().IntegritiAPI))
 					{
-						this._faceCardTemplate = session.GetObject<IR.Integriti.DbObjects.CardTemplate>(Holder129.Invoke(this._device));
-						if (this._faceCardTemplate != null && InstanceHolder0672.Get(this._faceCardTemplate) != null)
+						this._faceCardTemplate = session.GetObject<IR.Integriti.DbObjects.CardTemplate>(this._device.CardTemplateId);
+						if (this._faceCardTemplate != null && this._faceCardTemplate.CardFormat != null)
 						{
-							this._faceCardFormatNumberToComparePoolFormatCardNumber = new long?(SelfInstanceHolder002.Invoke(this._faceCardTemplate));
+							this._faceCardFormatNumberToComparePoolFormatCardNumber = new long?(this._faceCardTemplate.CardFormatNumber);
 						}
-						InstanceHolder0402.Write(this._loggingOracle, LogLevel.Debug, string.Format(StringTable.ReadString(2275), new object[]
+						this._loggingOracle.Log(LogLevel.Debug, string.Format(StringTable.ReadString(2275), new object[]
 						{
 							StringTable.ReadString(2629),
 							StringTable.ReadString(2724),
-							(this._faceCardTemplate != null) ? SingletonHolder035.Invoke(this._faceCardTemplate) : null,
+							(this._faceCardTemplate != null) ? this._faceCardTemplate.Name : null,
 							this._faceCardFormatNumberToComparePoolFormatCardNumber,
 							this.ConnectionIdentifier(),
 							this.ConnectionGroupName(),
@@ -119,7 +119,7 @@ namespace Invixium.Integration
 						return;
 					}
 				}
-				InstanceHolder0402.Write(this._loggingOracle, LogLevel.Debug, string.Format(StringTable.ReadString(2789), new object[]
+				this._loggingOracle.Log(LogLevel.Debug, string.Format(StringTable.ReadString(2789), new object[]
 				{
 					StringTable.ReadString(2629),
 					StringTable.ReadString(2724),
@@ -130,7 +130,7 @@ namespace Invixium.Integration
 			}
 			catch (Exception ex)
 			{
-				InstanceHolder0402.Write(this._loggingOracle, LogLevel.Error, string.Format(StringTable.ReadString(3061), new object[]
+				this._loggingOracle.Log(LogLevel.Error, string.Format(StringTable.ReadString(3061), new object[]
 				{
 					StringTable.ReadString(2629),
 					StringTable.ReadString(2724),
@@ -152,11 +152,11 @@ namespace Invixium.Integration
 			{
 				return null;
 			}
-			if (!SelfInstanceHolder036.Invoke(userChange).Any<IR.ORM.DBObject>())
+			if (!userChange.Entities.Any<IR.ORM.DBObject>())
 			{
 				return null;
 			}
-			IR.Integriti.DbObjects.User user = NetworkToken.Invoke(change) as IR.Integriti.DbObjects.User;
+			IR.Integriti.DbObjects.User user = change.Entity as IR.Integriti.DbObjects.User;
 			if (user == null)
 			{
 				return null;
@@ -165,24 +165,24 @@ namespace Invixium.Integration
 			{
 				StringTable.ReadString(2629),
 				StringTable.ReadString(3509),
-				Sentinel022.Invoke(user),
-				Holder126.Invoke(user),
-				InstanceHolder0842.Invoke(user),
-				SelfInstanceHolder036.Invoke(userChange)?.Count,
+				user.Id,
+				user.FirstName,
+				user.LastName,
+				userChange.Entities?.Count,
 				this.ConnectionIdentifier(),
 				this.ConnectionGroupName(),
 				this.ConnectionCategory()
 			});
 			string changeInfo = string.Format(StringTable.ReadString(3534), new object[]
 			{
-				IdentifyToken.Invoke(change),
-				ZoisiteCollar.Invoke(change),
-				Sentinel352.Invoke(change),
-				Sentinel47.Invoke(change)
+				change.ChangeType,
+				change.IsDeleted,
+				change.EntityType,
+				change.TimeStamp
 			});
-			string entityInfo = string.Format(StringTable.ReadString(3752), YofortierCatch.Invoke(change), Holder26.Invoke(change));
-			InstanceHolder0402.Write(this._loggingOracle, LogLevel.Debug, string.Concat(userInfo, changeInfo, entityInfo));
-			return this.CreateUserRecord(user, SelfInstanceHolder036.Invoke(userChange), ZoisiteCollar.Invoke(change), FirmwareToken.Invoke(change));
+			string entityInfo = string.Format(StringTable.ReadString(3752), change.EntityId, change.EntityName);
+			this._loggingOracle.Log(LogLevel.Debug, string.Concat(userInfo, changeInfo, entityInfo));
+			return this.CreateUserRecord(user, userChange.Entities, change.IsDeleted, change.ThirdPartyId);
 		}
 
 		/// <summary>
@@ -198,23 +198,23 @@ namespace Invixium.Integration
 			try
 			{
 				IR.Integriti.DbObjects.BiometricCredentialData firstCredential = entities.FirstOrDefault(entity => entity is IR.Integriti.DbObjects.BiometricCredentialData) as IR.Integriti.DbObjects.BiometricCredentialData;
-				string credentialCardNumber = (firstCredential != null) ? ThemeToken.Get(firstCredential) : null;
+				string credentialCardNumber = (firstCredential != null) ? firstCredential.CardNumber : null;
 
-				UserRecordLocalCopy userRecord = InstanceHolder0152.Get();
-				long userId = Sentinel022.Invoke(user);
-				SingletonHolder090.Invoke(userRecord, userId.ToString());
-				SingletonHolder049.Invoke(userRecord, Holder126.Invoke(user));
-				InstanceHolder0392.Invoke(userRecord, InstanceHolder0842.Invoke(user));
-				if (!string.IsNullOrEmpty(Sentinel121.Invoke(user)))
+				UserRecordLocalCopy userRecord = new UserRecordLocalCopy();
+				long userId = user.Id;
+				userRecord.Identifier = userId.ToString();
+				userRecord.FirstName = user.FirstName;
+				userRecord.LastName = user.LastName;
+				if (!string.IsNullOrEmpty(user.Pin))
 				{
-					Sentinel40.Invoke(userRecord, Sentinel121.Invoke(user));
+					userRecord.PinNumber = user.Pin;
 				}
-				Sentinel512.Invoke(userRecord, new List<InvixiumCard>());
-				InstanceHolder0402.Write(this._loggingOracle, LogLevel.Debug, string.Format(StringTable.ReadString(3773), new object[]
+				userRecord.Cards = new List<InvixiumCard>();
+				this._loggingOracle.Log(LogLevel.Debug, string.Format(StringTable.ReadString(3773), new object[]
 				{
 					StringTable.ReadString(2629),
 					StringTable.ReadString(4071),
-					Sentinel022.Invoke(user),
+					user.Id,
 					entities?.Count,
 					credentialCardNumber,
 					this.ConnectionIdentifier(),
@@ -222,7 +222,7 @@ namespace Invixium.Integration
 					this.ConnectionCategory()
 				}));
 				IR.Integriti.Integration.Interface.InterfaceTypes.DeviceInfo registeredDevice;
-				bool isRegistered = DeviceRegistry.devices.TryGetValue(InstanceHolder0892.Invoke(this._device), out registeredDevice);
+				bool isRegistered = DeviceRegistry.devices.TryGetValue(this._device.Guid, out registeredDevice);
 				List<BiometricRecordWithMetadata> faceRecords = new List<BiometricRecordWithMetadata>();
 				List<BiometricRecordWithMetadata> fingerprintRecords = new List<BiometricRecordWithMetadata>();
 				IR.Integriti.DbObjects.BiometricCredentialData lastCredentialData = null;
@@ -230,82 +230,82 @@ namespace Invixium.Integration
 				foreach (IR.ORM.DBObject entity in entities)
 				{
 					IR.Integriti.DbObjects.BiometricCredentialData credentialData = entity as IR.Integriti.DbObjects.BiometricCredentialData;
-					if (credentialData != null && OverlayToken.Invoke(credentialData) != null)
+					if (credentialData != null && credentialData.Data != null)
 					{
 						BiometricRecordWithMetadata biometricRecord = null;
 						IR.Integriti.DbObjects.ExternalCredentialType credentialType = default(IR.Integriti.DbObjects.ExternalCredentialType);
 						IR.Integriti.DbObjects.FingerprintCredentialData fingerprintCredentialRecord = entity as IR.Integriti.DbObjects.FingerprintCredentialData;
 						// Fingerprints need both the fingerprint type and the fingerprint entity
 						// class. Other credentials of that type are skipped.
-						if (Sentinel48.Invoke(credentialData) == IR.Integriti.DbObjects.ExternalCredentialType.Fingerprint && fingerprintCredentialRecord != null)
+						if (credentialData.CredentialType == IR.Integriti.DbObjects.ExternalCredentialType.Fingerprint && fingerprintCredentialRecord != null)
 						{
-							biometricRecord = JsonConvert.DeserializeObject<BiometricRecordWithMetadata>(Encoding.UTF8.GetString(OverlayToken.Invoke(fingerprintCredentialRecord)));
+							biometricRecord = JsonConvert.DeserializeObject<BiometricRecordWithMetadata>(Encoding.UTF8.GetString(fingerprintCredentialRecord.Data));
 							credentialType = IR.Integriti.DbObjects.ExternalCredentialType.Fingerprint;
 							lastCredentialData = fingerprintCredentialRecord;
-							InstanceHolder0402.Write(this._loggingOracle, LogLevel.Debug, string.Format(StringTable.ReadString(4110), new object[]
+							this._loggingOracle.Log(LogLevel.Debug, string.Format(StringTable.ReadString(4110), new object[]
 							{
 								StringTable.ReadString(2629),
 								StringTable.ReadString(4071),
-								Sentinel022.Invoke(user),
-								Sentinel022.Invoke(user),
+								user.Id,
+								user.Id,
 								this.ConnectionIdentifier(),
 								this.ConnectionGroupName(),
 								this.ConnectionCategory()
 							}));
 						}
-						else if (Sentinel48.Invoke(credentialData) == IR.Integriti.DbObjects.ExternalCredentialType.Face)
+						else if (credentialData.CredentialType == IR.Integriti.DbObjects.ExternalCredentialType.Face)
 						{
 							IR.Integriti.DbObjects.FaceCredentialData credentialRecord = entity as IR.Integriti.DbObjects.FaceCredentialData;
 							if (credentialRecord != null)
 							{
-								byte[] rawData = OverlayToken.Invoke(credentialRecord);
+								byte[] rawData = credentialRecord.Data;
 								// Face credentials may hold plain or encrypted data. The encrypted
 								// field is decrypted when the plain one is empty.
 								if (rawData == null)
 								{
-									rawData = Holder66.Get().DecryptBytes(Sentinel114.Invoke(credentialRecord), this._loggingOracle);
+									rawData = InvixiumBiometricPlugin.InvixiumIntegrationParent.GetInstance().DecryptBytes(credentialRecord.EncryptedData, this._loggingOracle);
 								}
 								biometricRecord = JsonConvert.DeserializeObject<BiometricRecordWithMetadata>(Encoding.UTF8.GetString(rawData));
 								credentialType = IR.Integriti.DbObjects.ExternalCredentialType.Face;
 								lastCredentialData = credentialRecord;
-								InstanceHolder0402.Write(this._loggingOracle, LogLevel.Debug, string.Format(StringTable.ReadString(4388), new object[]
+								this._loggingOracle.Log(LogLevel.Debug, string.Format(StringTable.ReadString(4388), new object[]
 								{
 									StringTable.ReadString(2629),
 									StringTable.ReadString(4071),
-									Sentinel022.Invoke(user),
-									Sentinel022.Invoke(user),
+									user.Id,
+									user.Id,
 									this.ConnectionIdentifier(),
 									this.ConnectionGroupName(),
 									this.ConnectionCategory()
 								}));
-								int biometricRecordType = BrandToken.Invoke(biometricRecord);
-								if (biometricRecordType == (int)InstanceHolder1262.Invoke(this._deviceSdkConnection).Item2)
+								int biometricRecordType = biometricRecord.DeviceTypeCategoryIdentifier;
+								if (biometricRecordType == (int)this._deviceSdkConnection.DeviceTypeDetails.Item2)
 								{
 									deviceMatchesFaceRecord = true;
 								}
 							}
 						}
-						InstanceHolder0402.Write(this._loggingOracle, LogLevel.Debug, string.Format(StringTable.ReadString(4662), new object[]
+						this._loggingOracle.Log(LogLevel.Debug, string.Format(StringTable.ReadString(4662), new object[]
 						{
 							StringTable.ReadString(2629),
 							StringTable.ReadString(4071),
-							Sentinel022.Invoke(user),
-							SingletonHolder057.Invoke(userRecord)?.Count,
+							user.Id,
+							userRecord.AllBiometricRecords?.Count,
 							biometricRecord
 						}));
 						// Records whose type equals the reader's category go straight into the
 						// user record. The rest are kept per kind so they can be handled after the
 						// loop.
-						int biometricRecordType2 = BrandToken.Invoke(biometricRecord);
-						if (biometricRecordType2 == (int)InstanceHolder1262.Invoke(this._deviceSdkConnection).Item2)
+						int biometricRecordType2 = biometricRecord.DeviceTypeCategoryIdentifier;
+						if (biometricRecordType2 == (int)this._deviceSdkConnection.DeviceTypeDetails.Item2)
 						{
-							SingletonHolder057.Invoke(userRecord).Add((biometricRecord != null) ? Holder79.Get(biometricRecord) : null);
-							InstanceHolder0402.Write(this._loggingOracle, LogLevel.Debug, string.Format(StringTable.ReadString(4892), new object[]
+							userRecord.AllBiometricRecords.Add((biometricRecord != null) ? biometricRecord.BiometricRecordDetails : null);
+							this._loggingOracle.Log(LogLevel.Debug, string.Format(StringTable.ReadString(4892), new object[]
 							{
 								StringTable.ReadString(2629),
 								StringTable.ReadString(4071),
-								Sentinel022.Invoke(user),
-								SingletonHolder057.Invoke(userRecord)?.Count,
+								user.Id,
+								userRecord.AllBiometricRecords?.Count,
 								biometricRecord
 							}));
 						}
@@ -323,7 +323,7 @@ namespace Invixium.Integration
 				bool generateFace = !deviceMatchesFaceRecord;
 				if (generateFace)
 				{
-					DeviceGroupCategoryName category = InstanceHolder1262.Invoke(this._deviceSdkConnection).Item2;
+					DeviceGroupCategoryName category = this._deviceSdkConnection.DeviceTypeDetails.Item2;
 					// Face generation from the photo only happens for category values 2 to 5
 					// inclusive, and only when no stored face record already matched this reader's
 					// category.
@@ -334,27 +334,27 @@ namespace Invixium.Integration
 				// filled in the loop.
 				if (generateFace && faceRecords.Count > 0)
 				{
-					InstanceHolder0402.Write(this._loggingOracle, LogLevel.Debug, string.Format(StringTable.ReadString(5146), new object[]
+					this._loggingOracle.Log(LogLevel.Debug, string.Format(StringTable.ReadString(5146), new object[]
 					{
 						StringTable.ReadString(2629),
 						StringTable.ReadString(4071),
-						InstanceHolder1262.Invoke(this._deviceSdkConnection).Item2,
-						(lastCredentialData != null) ? ThemeToken.Get(lastCredentialData) : null
+						this._deviceSdkConnection.DeviceTypeDetails.Item2,
+						(lastCredentialData != null) ? lastCredentialData.CardNumber : null
 					}));
-					IR.Integriti.DbObjects.Photograph photograph = DepartmentToken.Invoke(user);
-					byte[] photo = (photograph != null) ? InstanceHolder033.Get(photograph) : null;
+					IR.Integriti.DbObjects.Photograph photograph = user.Picture;
+					byte[] photo = (photograph != null) ? photograph.Image : null;
 					// Needs the user's photo plus a last credential with a card number, because
 					// the generated credential copies its card and number from that credential.
-					if (photo != null && lastCredentialData != null && ThemeToken.Get(lastCredentialData) != null)
+					if (photo != null && lastCredentialData != null && lastCredentialData.CardNumber != null)
 					{
-						InstanceHolder0402.Write(this._loggingOracle, LogLevel.Debug, string.Format(StringTable.ReadString(5474), new object[]
+						this._loggingOracle.Log(LogLevel.Debug, string.Format(StringTable.ReadString(5474), new object[]
 						{
 							StringTable.ReadString(2629),
 							StringTable.ReadString(4071),
 							this._deviceSdkConnection.DeviceIpAddress,
-							Holder40.Invoke(Sentinel21.Invoke(this._deviceSdkConnection)),
-							InstanceHolder1262.Invoke(this._deviceSdkConnection).Item1,
-							InstanceHolder1262.Invoke(this._deviceSdkConnection).Item2
+							this._deviceSdkConnection.DevicePropertyIdentifiers.ReaderMAC,
+							this._deviceSdkConnection.DeviceTypeDetails.Item1,
+							this._deviceSdkConnection.DeviceTypeDetails.Item2
 						}));
 						try
 						{
@@ -362,45 +362,45 @@ namespace Invixium.Integration
 							{
 								using (Image image = Image.FromStream(photoStream))
 								{
-									string photoUserId = Sentinel022.Invoke(user).ToString();
+									string photoUserId = user.Id.ToString();
 									// Image.FromStream is used only to read the photo's height and
 									// width for the enrolment call. The raw bytes go to the device
 									// unchanged.
-									ValueTuple<JalviTix.Business.SDK.Commands.IEnrollment, string> enrollment = Holder118.Invoke(this._deviceSdkConnection, photoUserId, photo, 1, image.Height, image.Width, InstanceHolder1262.Invoke(this._deviceSdkConnection).Item2);
+									ValueTuple<JalviTix.Business.SDK.Commands.IEnrollment, string> enrollment = this._deviceSdkConnection.ScanFaceForEnrollmentUsingImage(photoUserId, photo, 1, image.Height, image.Width, this._deviceSdkConnection.DeviceTypeDetails.Item2);
 									if (enrollment.Item1 != null)
 									{
-										IR.Integriti.DbObjects.Messages.GenerateFaceCredentialParams faceParams = SharedInstanceHolder58.Get();
-										SingletonHolder100.Invoke(faceParams, default(IR.Integriti.DbObjects.FaceModelType));
-										IR.Integriti.DbObjects.FaceCredentialData faceCredential = CredentialSyncService.BuildFaceCredential(this._device, this._deviceSdkConnection, faceParams, DiopsideRoller.Get(enrollment.Item1), user, this._facilityCode, this._loggingOracle);
-										SingletonHolder059.Invoke(faceCredential, user != null);
-										InstanceHolder011.Invoke(faceCredential, ThemeToken.Invoke(lastCredentialData));
-										InstanceHolder0442.Invoke(faceCredential, GypsumVat.Invoke(lastCredentialData));
-										InstanceHolder095.Invoke(faceCredential, InstanceHolder0892.Invoke(this._device));
+										IR.Integriti.DbObjects.Messages.GenerateFaceCredentialParams faceParams = new IR.Integriti.DbObjects.Messages.GenerateFaceCredentialParams();
+										faceParams.FaceModelType = default(IR.Integriti.DbObjects.FaceModelType);
+										IR.Integriti.DbObjects.FaceCredentialData faceCredential = CredentialSyncService.BuildFaceCredential(this._device, this._deviceSdkConnection, faceParams, new InvixiumBiometricPlugin.Models.BiometricsSDK.EnrollmentRecord(enrollment.Item1), user, this._facilityCode, this._loggingOracle);
+										faceCredential.HasUser = user != null;
+										faceCredential.CardNumber = lastCredentialData.CardNumber;
+										faceCredential.Card = lastCredentialData.Card;
+										faceCredential.DeviceId = this._device.Guid;
 										// Facility falls back to the one given at construction
 										// when there is no earlier credential.
-										DoorToken.Invoke(faceCredential, (lastCredentialData != null) ? Sentinel35.Get(lastCredentialData) : this._facilityCode);
-										ListToken.Invoke(faceCredential, SingletonHolder081.Invoke(lastCredentialData));
-										SingletonHolder011.Invoke(faceCredential, true);
-										IR.Integriti.DbObjects.Card credentialCard = GypsumVat.Invoke(lastCredentialData);
-										IEnumerable<IR.Integriti.DbObjects.ExternalCredentialData> faceCredentials = SharedInstanceHolder30.Invoke(credentialCard)
-											.Where(data => Sentinel48.Invoke(data) == IR.Integriti.DbObjects.ExternalCredentialType.Face && data is IR.Integriti.DbObjects.FaceCredentialData)
+										faceCredential.Facility = (lastCredentialData != null) ? lastCredentialData.Facility : this._facilityCode;
+										faceCredential.UserId = lastCredentialData.UserId;
+										faceCredential.Generated = true;
+										IR.Integriti.DbObjects.Card credentialCard = lastCredentialData.Card;
+										IEnumerable<IR.Integriti.DbObjects.ExternalCredentialData> faceCredentials = credentialCard.ExternalCredentials
+											.Where(data => data.CredentialType == IR.Integriti.DbObjects.ExternalCredentialType.Face && data is IR.Integriti.DbObjects.FaceCredentialData)
 											.Select(data => data);
 										List<int> matchedRecordTypes = new List<int>();
 										foreach (IR.Integriti.DbObjects.ExternalCredentialData existingCredential in faceCredentials)
 										{
-											if (OverlayToken.Invoke(existingCredential) != null || Sentinel114.Invoke(existingCredential) != null)
+											if (existingCredential.Data != null || existingCredential.EncryptedData != null)
 											{
-												byte[] existingData = OverlayToken.Invoke(existingCredential);
+												byte[] existingData = existingCredential.Data;
 												if (existingData == null)
 												{
-													existingData = Holder66.Get().DecryptBytes(Sentinel114.Invoke(existingCredential), this._loggingOracle);
+													existingData = InvixiumBiometricPlugin.InvixiumIntegrationParent.GetInstance().DecryptBytes(existingCredential.EncryptedData, this._loggingOracle);
 												}
 												BiometricRecordWithMetadata existingRecord = JsonConvert.DeserializeObject<BiometricRecordWithMetadata>(Encoding.UTF8.GetString(existingData));
 												if (existingRecord != null)
 												{
-													if (SingletonHolder098.Get(GadgetRegistry.Invoke(faceCredential), BrandToken.Invoke(existingRecord)))
+													if (InvixiumBiometricPlugin.InvixiumIntegrationParent.GetDeviceGroupCategoryNameFromAssociatedInvixiumBiometricReaders(faceCredential.AssociatedReaderType, existingRecord.DeviceTypeCategoryIdentifier))
 													{
-														matchedRecordTypes.Add(BrandToken.Invoke(existingRecord));
+														matchedRecordTypes.Add(existingRecord.DeviceTypeCategoryIdentifier);
 													}
 												}
 											}
@@ -411,41 +411,41 @@ namespace Invixium.Integration
 										// record is still added to the user record either way.
 										if (matchedRecordTypes.Count == 0)
 										{
-											IEnumerable<IR.Integriti.DbObjects.ExternalCredentialData> unloadedCredentials = SharedInstanceHolder30.Invoke(credentialCard)
-												.Where(data => OverlayToken.Invoke(data) == null && Sentinel114.Invoke(data) == null);
+											IEnumerable<IR.Integriti.DbObjects.ExternalCredentialData> unloadedCredentials = credentialCard.ExternalCredentials
+												.Where(data => data.Data == null && data.EncryptedData == null);
 											bool noUnloadedCredentials = unloadedCredentials != null && unloadedCredentials.Count() == 0;
 											if (noUnloadedCredentials)
 											{
 												// The template is encrypted before the credential is
 												// added and the card saved, so stored face data is
 												// held in encrypted form.
-												InstanceHolder0722.Invoke(faceCredential, Holder66.Get().EncryptBytes(OverlayToken.Invoke(faceCredential), this._loggingOracle));
-												SharedInstanceHolder30.Invoke(credentialCard).Add(faceCredential);
-												using (IR.Integriti.Common.IApiSession session = SelfInstanceHolder108.Invoke(Holder110.Invoke(Holder66.Get())))
+												faceCredential.EncryptedData = InvixiumBiometricPlugin.InvixiumIntegrationParent.GetInstance().EncryptBytes(faceCredential.Data, this._loggingOracle);
+												credentialCard.ExternalCredentials.Add(faceCredential);
+												using (IR.Integriti.Common.IApiSession session = IR.Integration.Util.ApiSessionFactory.Create(InvixiumBiometricPlugin.InvixiumIntegrationParent.GetInstance().IntegritiAPI))
 												{
-													SingletonHolder037.Invoke(session, credentialCard);
+													session.Save(credentialCard);
 												}
 											}
 										}
-										SingletonHolder057.Invoke(userRecord).Add(Holder109.Get(enrollment.Item1));
+										userRecord.AllBiometricRecords.Add(new InvixiumBiometricPlugin.Models.BiometricsSDK.BiometricRecord(enrollment.Item1));
 									}
 									else
 									{
-										InstanceHolder0402.Write(this._loggingOracle, LogLevel.Debug, string.Format(StringTable.ReadString(5764), new object[]
+										this._loggingOracle.Log(LogLevel.Debug, string.Format(StringTable.ReadString(5764), new object[]
 										{
 											StringTable.ReadString(2629),
 											StringTable.ReadString(4071),
 											this._deviceSdkConnection.DeviceIpAddress,
-											Holder40.Invoke(Sentinel21.Invoke(this._deviceSdkConnection)),
-											InstanceHolder1262.Invoke(this._deviceSdkConnection).Item1,
-											InstanceHolder1262.Invoke(this._deviceSdkConnection).Item2
+											this._deviceSdkConnection.DevicePropertyIdentifiers.ReaderMAC,
+											this._deviceSdkConnection.DeviceTypeDetails.Item1,
+											this._deviceSdkConnection.DeviceTypeDetails.Item2
 										}));
 										string failureMessage = string.Format(StringTable.ReadString(6006), new object[]
 										{
 											this._deviceSdkConnection.DeviceIpAddress,
-											Holder40.Invoke(Sentinel21.Invoke(this._deviceSdkConnection)),
-											InstanceHolder1262.Invoke(this._deviceSdkConnection).Item1,
-											InstanceHolder1262.Invoke(this._deviceSdkConnection).Item2
+											this._deviceSdkConnection.DevicePropertyIdentifiers.ReaderMAC,
+											this._deviceSdkConnection.DeviceTypeDetails.Item1,
+											this._deviceSdkConnection.DeviceTypeDetails.Item2
 										});
 										this.LogAndRaiseEvent(failureMessage, IR.Integriti.Integration.Interface.Transitions.FaceGenerationFailed);
 									}
@@ -454,34 +454,34 @@ namespace Invixium.Integration
 						}
 						catch (Exception ex)
 						{
-							InstanceHolder0402.Write(this._loggingOracle, LogLevel.Error, string.Format(StringTable.ReadString(6198), new object[]
+							this._loggingOracle.Log(LogLevel.Error, string.Format(StringTable.ReadString(6198), new object[]
 							{
 								StringTable.ReadString(2629),
 								StringTable.ReadString(4071),
 								this._deviceSdkConnection.DeviceIpAddress,
-								Holder40.Invoke(Sentinel21.Invoke(this._deviceSdkConnection)),
-								InstanceHolder1262.Invoke(this._deviceSdkConnection).Item1,
-								InstanceHolder1262.Invoke(this._deviceSdkConnection).Item2,
+								this._deviceSdkConnection.DevicePropertyIdentifiers.ReaderMAC,
+								this._deviceSdkConnection.DeviceTypeDetails.Item1,
+								this._deviceSdkConnection.DeviceTypeDetails.Item2,
 								ex
 							}));
 						}
 					}
 					else
 					{
-						InstanceHolder0402.Write(this._loggingOracle, LogLevel.Debug, StringTable.ReadString(6594));
+						this._loggingOracle.Log(LogLevel.Debug, StringTable.ReadString(6594));
 					}
 				}
 
 				if (fingerprintRecords != null)
 				{
 					// Fingerprint records are never sent to readers in the Rosto category.
-					if (fingerprintRecords.Count > 0 && InstanceHolder1262.Invoke(this._deviceSdkConnection).Item2 != DeviceGroupCategoryName.Rosto)
+					if (fingerprintRecords.Count > 0 && this._deviceSdkConnection.DeviceTypeDetails.Item2 != DeviceGroupCategoryName.Rosto)
 					{
 						foreach (BiometricRecordWithMetadata fingerprintRecord in fingerprintRecords)
 						{
-							if (((fingerprintRecord != null) ? Holder79.Get(fingerprintRecord) : null) != null)
+							if (((fingerprintRecord != null) ? fingerprintRecord.BiometricRecordDetails : null) != null)
 							{
-								SingletonHolder057.Invoke(userRecord).Add(Holder79.Invoke(fingerprintRecord));
+								userRecord.AllBiometricRecords.Add(fingerprintRecord.BiometricRecordDetails);
 							}
 						}
 					}
@@ -491,46 +491,46 @@ namespace Invixium.Integration
 				if (credentialCardNumber != null)
 				{
 					List<InvixiumCard> credentialCards = new List<InvixiumCard>(1);
-					InvixiumCard invixiumCard = PanelToken.Get();
-					DensityToken.Invoke(invixiumCard, this.NumberStringToBytes(credentialCardNumber));
-					InstanceHolder0112.Invoke(invixiumCard, 0);
-					XenonPatch.Invoke(invixiumCard, 1);
+					InvixiumCard invixiumCard = new InvixiumCard();
+					invixiumCard.CardId = this.NumberStringToBytes(credentialCardNumber);
+					invixiumCard.CardType = 0;
+					invixiumCard.CardPriority = 1;
 					// This card takes the format number read from the face card template in
 					// RefreshFaceCardTemplate, which may be null.
-					InstanceHolder076.Invoke(invixiumCard, this._faceCardFormatNumberToComparePoolFormatCardNumber);
-					SharedInstanceHolder22.Invoke(invixiumCard, default(JalviTix.Business.SDK.Data.CardTechnology));
+					invixiumCard.FacilityCode = this._faceCardFormatNumberToComparePoolFormatCardNumber;
+					invixiumCard.CardTechnology = default(JalviTix.Business.SDK.Data.CardTechnology);
 					credentialCards.Add(invixiumCard);
-					Sentinel512.Invoke(userRecord, credentialCards);
+					userRecord.Cards = credentialCards;
 				}
 				IR.Integriti.DbObjects.CardTemplate cardTemplate = null;
 				if (this._faceCardTemplateRef != null)
 				{
-					using (IR.Integriti.Common.IApiSession session = SelfInstanceHolder108.Invoke(Holder110.Invoke(Holder66.Get())))
+					using (IR.Integriti.Common.IApiSession session = IR.Integration.Util.ApiSessionFactory.Create(InvixiumBiometricPlugin.InvixiumIntegrationParent.GetInstance().IntegritiAPI))
 					{
-						cardTemplate = session.GetObject<IR.Integriti.DbObjects.CardTemplate>(Sentinel242.Invoke(this._faceCardTemplateRef));
-						if (((user != null) ? SharedInstanceHolder77.Get(user) : null) != null)
+						cardTemplate = session.GetObject<IR.Integriti.DbObjects.CardTemplate>(this._faceCardTemplateRef.Id);
+						if (((user != null) ? user.Cards : null) != null)
 						{
-							foreach (IR.Integriti.DbObjects.Card card in SharedInstanceHolder77.Invoke(user))
+							foreach (IR.Integriti.DbObjects.Card card in user.Cards)
 							{
 								// Cards built on the configured face card template are added as
 								// QR-technology cards with their own card type value.
-								if (Sentinel022.Invoke(InstanceHolder0962.Invoke(card)) == Sentinel022.Invoke(cardTemplate))
+								if (card.CardTemplate.Id == cardTemplate.Id)
 								{
-									List<InvixiumCard> userCards = InstanceHolder1232.Invoke(userRecord);
-									InvixiumCard invixiumCard = PanelToken.Get();
-									DensityToken.Invoke(invixiumCard, this.NumberStringToBytes(IvoryHandle.Invoke(card)));
-									InstanceHolder0112.Invoke(invixiumCard, 256);
-									SharedInstanceHolder22.Invoke(invixiumCard, JalviTix.Business.SDK.Data.CardTechnology.QR);
+									List<InvixiumCard> userCards = userRecord.Cards;
+									InvixiumCard invixiumCard = new InvixiumCard();
+									invixiumCard.CardId = this.NumberStringToBytes(card.CardNumber);
+									invixiumCard.CardType = 256;
+									invixiumCard.CardTechnology = JalviTix.Business.SDK.Data.CardTechnology.QR;
 									userCards.Add(invixiumCard);
-									InstanceHolder0402.Write(this._loggingOracle, LogLevel.Debug, string.Format(StringTable.ReadString(6920), new object[]
+									this._loggingOracle.Log(LogLevel.Debug, string.Format(StringTable.ReadString(6920), new object[]
 									{
 										StringTable.ReadString(2629),
 										StringTable.ReadString(4071),
-										Sentinel022.Invoke(user),
-										IvoryHandle.Invoke(card),
-										Holder40.Invoke(Sentinel21.Invoke(this._deviceSdkConnection)),
-										InstanceHolder1262.Invoke(this._deviceSdkConnection).Item1,
-										InstanceHolder1262.Invoke(this._deviceSdkConnection).Item2
+										user.Id,
+										card.CardNumber,
+										this._deviceSdkConnection.DevicePropertyIdentifiers.ReaderMAC,
+										this._deviceSdkConnection.DeviceTypeDetails.Item1,
+										this._deviceSdkConnection.DeviceTypeDetails.Item2
 									}));
 								}
 							}
@@ -538,27 +538,27 @@ namespace Invixium.Integration
 					}
 				}
 
-				List<IR.Integriti.DbObjects.Card> assignedCards = SharedInstanceHolder77.Invoke(user);
+				List<IR.Integriti.DbObjects.Card> assignedCards = user.Cards;
 				bool hasCards = assignedCards != null && assignedCards.Count > 0;
 				if (hasCards)
 				{
-					foreach (IR.Integriti.DbObjects.Card card2 in SharedInstanceHolder77.Invoke(user))
+					foreach (IR.Integriti.DbObjects.Card card2 in user.Cards)
 					{
 						// Skips the card already added from the credential card number above, so
 						// it is not sent twice.
-						if (this._faceCardTemplate == null || Sentinel022.Invoke(this._faceCardTemplate) != Sentinel022.Invoke(InstanceHolder0962.Invoke(card2)) || !(IvoryHandle.Invoke(card2) == credentialCardNumber))
+						if (this._faceCardTemplate == null || this._faceCardTemplate.Id != card2.CardTemplate.Id || !(card2.CardNumber == credentialCardNumber))
 						{
 							// Skips cards of the configured template, which the previous block
 							// already added.
-							if (cardTemplate == null || Sentinel022.Invoke(InstanceHolder0962.Invoke(card2)) != Sentinel022.Invoke(cardTemplate))
+							if (cardTemplate == null || card2.CardTemplate.Id != cardTemplate.Id)
 							{
-								long formatNumber = SelfInstanceHolder002.Invoke(InstanceHolder0962.Invoke(card2));
-								List<InvixiumCard> userCards = InstanceHolder1232.Invoke(userRecord);
-								InvixiumCard invixiumCard = PanelToken.Get();
-								DensityToken.Invoke(invixiumCard, this.NumberStringToBytes(IvoryHandle.Invoke(card2)));
-								InstanceHolder0112.Invoke(invixiumCard, 0);
-								InstanceHolder076.Invoke(invixiumCard, new long?(formatNumber));
-								SharedInstanceHolder22.Invoke(invixiumCard, default(JalviTix.Business.SDK.Data.CardTechnology));
+								long formatNumber = card2.CardTemplate.CardFormatNumber;
+								List<InvixiumCard> userCards = userRecord.Cards;
+								InvixiumCard invixiumCard = new InvixiumCard();
+								invixiumCard.CardId = this.NumberStringToBytes(card2.CardNumber);
+								invixiumCard.CardType = 0;
+								invixiumCard.FacilityCode = new long?(formatNumber);
+								invixiumCard.CardTechnology = default(JalviTix.Business.SDK.Data.CardTechnology);
 								userCards.Add(invixiumCard);
 							}
 						}
@@ -568,33 +568,33 @@ namespace Invixium.Integration
 				{
 					StringTable.ReadString(2629),
 					StringTable.ReadString(4071),
-					Sentinel022.Invoke(user),
+					user.Id,
 					this.ConnectionIdentifier(),
 					this.ConnectionGroupName(),
 					this.ConnectionCategory()
 				});
-				string countSummary = string.Format(StringTable.ReadString(7700), SingletonHolder057.Invoke(userRecord)?.Count, faceRecords?.Count, fingerprintRecords?.Count);
-				InstanceHolder0402.Write(this._loggingOracle, LogLevel.Debug, string.Concat(userSummary, countSummary, string.Format(StringTable.ReadString(7749), isDeleted)));
+				string countSummary = string.Format(StringTable.ReadString(7700), userRecord.AllBiometricRecords?.Count, faceRecords?.Count, fingerprintRecords?.Count);
+				this._loggingOracle.Log(LogLevel.Debug, string.Concat(userSummary, countSummary, string.Format(StringTable.ReadString(7749), isDeleted)));
 				// A deleted change still returns the built record, while a live change with no
 				// biometrics returns null.
 				if (!isDeleted)
 				{
-					if (SingletonHolder057.Invoke(userRecord)?.Count == 0)
+					if (userRecord.AllBiometricRecords?.Count == 0)
 					{
 						// Both lists are created above and never null. This means a user record
 						// with no biometric records always ends here, removing the user from the
 						// reader if present and returning null instead of a record.
 						if ((faceRecords != null && (faceRecords.Count == 0 && fingerprintRecords != null && fingerprintRecords.Count == 0)) || (faceRecords != null && faceRecords.Count > 0 || fingerprintRecords != null && fingerprintRecords.Count > 0))
 						{
-							JalviTix.Business.SDK.Commands.IDeviceUserRecord existingUser = (this._deviceSdkConnection != null) ? Sentinel232.FindUserRecord(this._deviceSdkConnection, Sentinel022.Invoke(user).ToString()) : null;
+							JalviTix.Business.SDK.Commands.IDeviceUserRecord existingUser = (this._deviceSdkConnection != null) ? this._deviceSdkConnection.RetrieveUserFromDevice(user.Id.ToString()) : null;
 							if (existingUser != null)
 							{
-								bool userDeleted = SingletonHolder103.Invoke(this._deviceSdkConnection, Sentinel022.Invoke(user).ToString());
-								InstanceHolder0402.Write(this._loggingOracle, LogLevel.Debug, string.Format(StringTable.ReadString(7764), new object[]
+								bool userDeleted = this._deviceSdkConnection.DeleteUserFromDevice(user.Id.ToString());
+								this._loggingOracle.Log(LogLevel.Debug, string.Format(StringTable.ReadString(7764), new object[]
 								{
 									StringTable.ReadString(2629),
 									StringTable.ReadString(4071),
-									Sentinel022.Invoke(user),
+									user.Id,
 									this.ConnectionIdentifier(),
 									this.ConnectionGroupName(),
 									this.ConnectionCategory()
@@ -602,15 +602,15 @@ namespace Invixium.Integration
 								if (userDeleted)
 								{
 									string deviceLabel = this.DeviceLabel();
-									InstanceHolder1092.Get(LogLevel.Info, StringTable.ReadString(8357), new object[] { entityId });
+									Trace.WriteLine(string.Format(StringTable.ReadString(8357), new object[] { entityId }), LogLevel.Info.ToString());
 									this.LogAndRaiseEvent(string.Concat(new string[]
 									{
 										StringTable.ReadString(8380),
 										entityId,
 										StringTable.ReadString(8429),
-										Holder126.Invoke(user),
+										user.FirstName,
 										StringTable.ReadString(8442),
-										InstanceHolder0842.Invoke(user),
+										user.LastName,
 										StringTable.ReadString(8445),
 										deviceLabel
 									}), IR.Integriti.Integration.Interface.Transitions.UserDeleted);
@@ -620,25 +620,25 @@ namespace Invixium.Integration
 						}
 					}
 				}
-				InstanceHolder0402.Write(this._loggingOracle, LogLevel.Debug, string.Format(StringTable.ReadString(8458), new object[]
+				this._loggingOracle.Log(LogLevel.Debug, string.Format(StringTable.ReadString(8458), new object[]
 				{
 					StringTable.ReadString(2629),
 					StringTable.ReadString(4071),
-					Sentinel022.Invoke(user),
-					SingletonHolder057.Invoke(userRecord)?.Count,
-					Holder40.Invoke(Sentinel21.Invoke(this._deviceSdkConnection)),
-					InstanceHolder1262.Invoke(this._deviceSdkConnection).Item1,
-					InstanceHolder1262.Invoke(this._deviceSdkConnection).Item2
+					user.Id,
+					userRecord.AllBiometricRecords?.Count,
+					this._deviceSdkConnection.DevicePropertyIdentifiers.ReaderMAC,
+					this._deviceSdkConnection.DeviceTypeDetails.Item1,
+					this._deviceSdkConnection.DeviceTypeDetails.Item2
 				}));
 				return userRecord;
 			}
 			catch (Exception ex)
 			{
-				InstanceHolder0402.Write(this._loggingOracle, LogLevel.Error, string.Format(StringTable.ReadString(8686), new object[]
+				this._loggingOracle.Log(LogLevel.Error, string.Format(StringTable.ReadString(8686), new object[]
 				{
 					StringTable.ReadString(2629),
 					StringTable.ReadString(4071),
-					Sentinel022.Invoke(user),
+					user.Id,
 					StringTable.ReadString(4071),
 					ex
 				}));
@@ -680,7 +680,7 @@ namespace Invixium.Integration
 			}
 			catch (Exception ex)
 			{
-				InstanceHolder0402.Write(this._loggingOracle, LogLevel.Error, string.Format(StringTable.ReadString(3061), new object[]
+				this._loggingOracle.Log(LogLevel.Error, string.Format(StringTable.ReadString(3061), new object[]
 				{
 					StringTable.ReadString(2629),
 					StringTable.ReadString(8853),
@@ -698,8 +698,8 @@ namespace Invixium.Integration
 		private void LogAndRaiseEvent(string message, IR.Integriti.Integration.Interface.Transitions transition)
 		{
 			Trace.WriteLine(StringTable.ReadString(8920) + message);
-			InstanceHolder0402.Write(this._loggingOracle, LogLevel.Info, message);
-			Sentinel80.Invoke(this._loggingOracle, message, this._device, SelfInstanceHolder134.Invoke(this._device), transition, IR.Integriti.Integration.Interface.Levels.Information, DateTimeOffset.Now);
+			this._loggingOracle.Log(LogLevel.Info, message);
+			this._loggingOracle.RaiseTransition(message, this._device, this._device.ID, transition, IR.Integriti.Integration.Interface.Levels.Information, DateTimeOffset.Now);
 		}
 
 		/// <summary>
@@ -720,59 +720,59 @@ namespace Invixium.Integration
 				// The warning is cleared per item so that a result never carries the previous
 				// item's warning.
 				entitySyncWarning = null;
-				if (ZoisiteCollar.Invoke(pendingEntitySync))
+				if (pendingEntitySync.IsDeleted)
 				{
-					JalviTix.Business.SDK.Commands.IDeviceUserRecord deviceUserRecord = Sentinel232.Invoke(this._deviceSdkConnection, FirmwareToken.Invoke(pendingEntitySync));
-					flag = SingletonHolder103.Invoke(this._deviceSdkConnection, FirmwareToken.Invoke(pendingEntitySync));
-					InstanceHolder0402.Write(this._loggingOracle, LogLevel.Debug, string.Format(StringTable.ReadString(8979), new object[]
+					JalviTix.Business.SDK.Commands.IDeviceUserRecord deviceUserRecord = this._deviceSdkConnection.RetrieveUserFromDevice(pendingEntitySync.ThirdPartyId);
+					flag = this._deviceSdkConnection.DeleteUserFromDevice(pendingEntitySync.ThirdPartyId);
+					this._loggingOracle.Log(LogLevel.Debug, string.Format(StringTable.ReadString(8979), new object[]
 					{
 						StringTable.ReadString(2629),
 						StringTable.ReadString(9129),
-						Holder40.Invoke(Sentinel21.Invoke(this._deviceSdkConnection)),
-						InstanceHolder1262.Invoke(this._deviceSdkConnection).Item1,
-						InstanceHolder1262.Invoke(this._deviceSdkConnection).Item2,
+						this._deviceSdkConnection.DevicePropertyIdentifiers.ReaderMAC,
+						this._deviceSdkConnection.DeviceTypeDetails.Item1,
+						this._deviceSdkConnection.DeviceTypeDetails.Item2,
 						syncContextLogLabel
 					}));
 					if (flag)
 					{
-						InstanceHolder1092.Get(LogLevel.Info, StringTable.ReadString(8357), new object[] { FirmwareToken.Invoke(pendingEntitySync) });
-						this.LogAndRaiseEvent(StringTable.ReadString(8380) + FirmwareToken.Invoke(pendingEntitySync) + StringTable.ReadString(8429) + ((deviceUserRecord != null) ? deviceUserRecord.FirstName : null) + StringTable.ReadString(8442) + ((deviceUserRecord != null) ? deviceUserRecord.LastName : null) + StringTable.ReadString(8445) + syncContextLogLabel, IR.Integriti.Integration.Interface.Transitions.UserDeleted);
+						Trace.WriteLine(string.Format(StringTable.ReadString(8357), new object[] { pendingEntitySync.ThirdPartyId }), LogLevel.Info.ToString());
+						this.LogAndRaiseEvent(StringTable.ReadString(8380) + pendingEntitySync.ThirdPartyId + StringTable.ReadString(8429) + ((deviceUserRecord != null) ? deviceUserRecord.FirstName : null) + StringTable.ReadString(8442) + ((deviceUserRecord != null) ? deviceUserRecord.LastName : null) + StringTable.ReadString(8445) + syncContextLogLabel, IR.Integriti.Integration.Interface.Transitions.UserDeleted);
 					}
 					else
 					{
-						IR.Integriti.Integration.IntegritiInterface.EntitySyncWarning deleteWarning = SelfInstanceHolder009.Get();
-						SerialToken.Invoke(deleteWarning, Sentinel75.Get(UpdateToken.Invoke(this._device) + StringTable.ReadString(9164)));
-						Sentinel77.Invoke(deleteWarning, Sentinel75.Get(StringTable.ReadString(9225) + UpdateToken.Invoke(this._device) + StringTable.ReadString(9260)));
-						Sentinel302.Invoke(deleteWarning, IR.Integriti.DbObjects.ErrorType.FailedToUploadDevice);
+						IR.Integriti.Integration.IntegritiInterface.EntitySyncWarning deleteWarning = new IR.Integriti.Integration.IntegritiInterface.EntitySyncWarning();
+						deleteWarning.Message = IR.Integration.Util.LocalisableMessage.Create(this._device.Name + StringTable.ReadString(9164));
+						deleteWarning.Details = IR.Integration.Util.LocalisableMessage.Create(StringTable.ReadString(9225) + this._device.Name + StringTable.ReadString(9260));
+						deleteWarning.ErrorType = IR.Integriti.DbObjects.ErrorType.FailedToUploadDevice;
 						entitySyncWarning = deleteWarning;
 					}
-					IR.Integriti.Integration.IntegritiInterface.EntitySyncResult entitySyncResult = PinToken.Get();
+					IR.Integriti.Integration.IntegritiInterface.EntitySyncResult entitySyncResult = new IR.Integriti.Integration.IntegritiInterface.EntitySyncResult();
 					// The results copy the pending item and its warning so that the caller can
 					// match each outcome to its request.
-					Holder02.Invoke(entitySyncResult, YofortierCatch.Invoke(pendingEntitySync));
+					entitySyncResult.EntityId = pendingEntitySync.EntityId;
 					// A delete with an empty entity id is reported under a fresh random id.
-					Sentinel18.Invoke(entitySyncResult, !string.IsNullOrEmpty(FirmwareToken.Invoke(pendingEntitySync)) ? FirmwareToken.Invoke(pendingEntitySync) : Guid.NewGuid().ToString());
-					Holder70.Invoke(entitySyncResult, flag);
-					XenophyllitePeg.Invoke(entitySyncResult, pendingEntitySync);
-					Sentinel117.Invoke(entitySyncResult, entitySyncWarning);
+					entitySyncResult.ThirdPartyId = !string.IsNullOrEmpty(pendingEntitySync.ThirdPartyId) ? pendingEntitySync.ThirdPartyId : Guid.NewGuid().ToString();
+					entitySyncResult.Success = flag;
+					entitySyncResult.PendingEntitySync = pendingEntitySync;
+					entitySyncResult.Warning = entitySyncWarning;
 					list.Add(entitySyncResult);
 				}
 				else
 				{
-					UserRecordLocalCopy userRecord = Holder32.Invoke(pendingEntitySync) as UserRecordLocalCopy;
+					UserRecordLocalCopy userRecord = pendingEntitySync.DTO as UserRecordLocalCopy;
 					if (userRecord != null)
 					{
 						if (flag)
 						{
 							int num = 0;
 							int num2 = 0;
-							if (((userRecord != null) ? SingletonHolder057.Get(userRecord) : null) != null)
+							if (((userRecord != null) ? userRecord.AllBiometricRecords : null) != null)
 							{
 								// Types 1 and 2 are counted together and type 3 separately. The
 								// counts are used only for the log lines around the upload.
-								IEnumerable<InvixiumBiometricPlugin.Models.BiometricsSDK.BiometricRecord> source = SingletonHolder057.Invoke(userRecord).Where(record =>
+								IEnumerable<InvixiumBiometricPlugin.Models.BiometricsSDK.BiometricRecord> source = userRecord.AllBiometricRecords.Where(record =>
 								{
-									int recordType = ColorToken.Invoke(record);
+									int recordType = record.BiometricType;
 									return recordType == 1 || recordType == 2;
 								});
 								int num3;
@@ -785,7 +785,7 @@ namespace Invixium.Integration
 									num3 = source.Count<InvixiumBiometricPlugin.Models.BiometricsSDK.BiometricRecord>();
 								}
 								num = num3;
-								IEnumerable<InvixiumBiometricPlugin.Models.BiometricsSDK.BiometricRecord> source2 = SingletonHolder057.Invoke(userRecord).Where(record => ColorToken.Invoke(record) == 3);
+								IEnumerable<InvixiumBiometricPlugin.Models.BiometricsSDK.BiometricRecord> source2 = userRecord.AllBiometricRecords.Where(record => record.BiometricType == 3);
 								int num4;
 								if (source2 == null)
 								{
@@ -797,13 +797,13 @@ namespace Invixium.Integration
 								}
 								num2 = num4;
 							}
-							InvixiumBiometricPlugin.Models.BiometricsSDK.DeviceUserRecord deviceUserRecord2 = Holder82.Get();
-							SapphireClip.Invoke(deviceUserRecord2, Sentinel133.Invoke(userRecord));
-							MatcherToken.Invoke(deviceUserRecord2, Sentinel10.Invoke(userRecord));
-							LanguageToken.Invoke(deviceUserRecord2, SelfInstanceHolder001.Invoke(userRecord));
-							InstanceHolder1272.Invoke(deviceUserRecord2, Sentinel162.Invoke(userRecord));
-							IEnumerable<JalviTix.Business.SDK.Commands.ICard> source3 = InstanceHolder1232.Invoke(userRecord)
-								.Select<InvixiumCard, JalviTix.Business.SDK.Commands.ICard>(card => (card == null) ? null : SingletonHolder117.Get(card));
+							InvixiumBiometricPlugin.Models.BiometricsSDK.DeviceUserRecord deviceUserRecord2 = new InvixiumBiometricPlugin.Models.BiometricsSDK.DeviceUserRecord();
+							deviceUserRecord2.FirstName = userRecord.FirstName;
+							deviceUserRecord2.LastName = userRecord.LastName;
+							deviceUserRecord2.UserRecordId = userRecord.Identifier;
+							deviceUserRecord2.PinNumber = userRecord.PinNumber;
+							IEnumerable<JalviTix.Business.SDK.Commands.ICard> source3 = userRecord.Cards
+								.Select<InvixiumCard, JalviTix.Business.SDK.Commands.ICard>(card => (card == null) ? null : card.CastToType());
 							List<JalviTix.Business.SDK.Commands.ICard> list3;
 							if (source3 == null)
 							{
@@ -819,8 +819,8 @@ namespace Invixium.Integration
 							{
 								list3 = new List<JalviTix.Business.SDK.Commands.ICard>();
 							}
-							WharfNode.Invoke(deviceUserRecord2, list3);
-							IEnumerable<JalviTix.Business.SDK.Commands.IBiometricRecord> source4 = SingletonHolder057.Invoke(userRecord)
+							deviceUserRecord2.Cards = list3;
+							IEnumerable<JalviTix.Business.SDK.Commands.IBiometricRecord> source4 = userRecord.AllBiometricRecords
 								.Select<InvixiumBiometricPlugin.Models.BiometricsSDK.BiometricRecord, JalviTix.Business.SDK.Commands.IBiometricRecord>(record => record?.AsBiometricRecord());
 							List<JalviTix.Business.SDK.Commands.IBiometricRecord> list4;
 							if (source4 == null)
@@ -835,35 +835,35 @@ namespace Invixium.Integration
 							{
 								list4 = new List<JalviTix.Business.SDK.Commands.IBiometricRecord>();
 							}
-							AccessModeToken.Invoke(deviceUserRecord2, list4);
-							InstanceHolder105.Invoke(deviceUserRecord2, SingletonHolder116.Invoke(userRecord));
-							Sentinel382.Invoke(deviceUserRecord2, InstanceHolder034.Invoke(userRecord));
-							SharedInstanceHolder72.Invoke(deviceUserRecord2, new int?(SingletonHolder064.Invoke(userRecord)));
-							InstanceHolder0942.Invoke(deviceUserRecord2, new bool?(true));
-							SharedInstanceHolder18.Invoke(deviceUserRecord2, 0);
+							deviceUserRecord2.ListOfBiometricRecords = list4;
+							deviceUserRecord2.AccessSchedule = userRecord.AccessSchedule;
+							deviceUserRecord2.AccessRule = userRecord.AccessRule;
+							deviceUserRecord2.DoorTimeout = new int?(userRecord.DoorTimeout);
+							deviceUserRecord2.Overwrite = new bool?(true);
+							deviceUserRecord2.UserType = 0;
 							InvixiumBiometricPlugin.Models.BiometricsSDK.DeviceUserRecord x = deviceUserRecord2;
-							InstanceHolder0402.Write(this._loggingOracle, LogLevel.Debug, string.Format(StringTable.ReadString(9359), new object[]
+							this._loggingOracle.Log(LogLevel.Debug, string.Format(StringTable.ReadString(9359), new object[]
 							{
 								StringTable.ReadString(2629),
 								StringTable.ReadString(9129),
-								SelfInstanceHolder001.Invoke(userRecord),
-								Holder40.Invoke(Sentinel21.Invoke(this._deviceSdkConnection)),
-								InstanceHolder1262.Invoke(this._deviceSdkConnection).Item1,
-								InstanceHolder1262.Invoke(this._deviceSdkConnection).Item2,
+								userRecord.Identifier,
+								this._deviceSdkConnection.DevicePropertyIdentifiers.ReaderMAC,
+								this._deviceSdkConnection.DeviceTypeDetails.Item1,
+								this._deviceSdkConnection.DeviceTypeDetails.Item2,
 								x,
 								num,
 								num2
 							}));
-							flag = SingletonHolder109.Invoke(this._deviceSdkConnection, x);
-							InstanceHolder0402.Write(this._loggingOracle, LogLevel.Debug, string.Format(StringTable.ReadString(9707), new object[]
+							flag = this._deviceSdkConnection.AddOrUpdateUserToDevice(x);
+							this._loggingOracle.Log(LogLevel.Debug, string.Format(StringTable.ReadString(9707), new object[]
 							{
 								StringTable.ReadString(2629),
 								StringTable.ReadString(9129),
 								flag,
-								SelfInstanceHolder001.Invoke(userRecord),
-								Holder40.Invoke(Sentinel21.Invoke(this._deviceSdkConnection)),
-								InstanceHolder1262.Invoke(this._deviceSdkConnection).Item1,
-								InstanceHolder1262.Invoke(this._deviceSdkConnection).Item2,
+								userRecord.Identifier,
+								this._deviceSdkConnection.DevicePropertyIdentifiers.ReaderMAC,
+								this._deviceSdkConnection.DeviceTypeDetails.Item1,
+								this._deviceSdkConnection.DeviceTypeDetails.Item2,
 								x,
 								num,
 								num2
@@ -871,22 +871,22 @@ namespace Invixium.Integration
 						}
 						if (!flag)
 						{
-							IR.Integriti.Integration.IntegritiInterface.EntitySyncWarning uploadWarning = SelfInstanceHolder009.Get();
-							SerialToken.Invoke(uploadWarning, Sentinel75.Get(UpdateToken.Invoke(this._device) + StringTable.ReadString(10091)));
-							Sentinel77.Invoke(uploadWarning, Sentinel75.Get(StringTable.ReadString(9225) + UpdateToken.Invoke(this._device) + StringTable.ReadString(10148)));
-							Sentinel302.Invoke(uploadWarning, IR.Integriti.DbObjects.ErrorType.FailedToUploadDevice);
+							IR.Integriti.Integration.IntegritiInterface.EntitySyncWarning uploadWarning = new IR.Integriti.Integration.IntegritiInterface.EntitySyncWarning();
+							uploadWarning.Message = IR.Integration.Util.LocalisableMessage.Create(this._device.Name + StringTable.ReadString(10091));
+							uploadWarning.Details = IR.Integration.Util.LocalisableMessage.Create(StringTable.ReadString(9225) + this._device.Name + StringTable.ReadString(10148));
+							uploadWarning.ErrorType = IR.Integriti.DbObjects.ErrorType.FailedToUploadDevice;
 							entitySyncWarning = uploadWarning;
 						}
-						IR.Integriti.Integration.IntegritiInterface.EntitySyncResult entitySyncResult2 = PinToken.Get();
-						Holder02.Invoke(entitySyncResult2, YofortierCatch.Invoke(pendingEntitySync));
-						Sentinel18.Invoke(entitySyncResult2, SelfInstanceHolder001.Invoke(userRecord));
-						Holder70.Invoke(entitySyncResult2, flag);
-						XenophyllitePeg.Invoke(entitySyncResult2, pendingEntitySync);
-						Sentinel117.Invoke(entitySyncResult2, entitySyncWarning);
+						IR.Integriti.Integration.IntegritiInterface.EntitySyncResult entitySyncResult2 = new IR.Integriti.Integration.IntegritiInterface.EntitySyncResult();
+						entitySyncResult2.EntityId = pendingEntitySync.EntityId;
+						entitySyncResult2.ThirdPartyId = userRecord.Identifier;
+						entitySyncResult2.Success = flag;
+						entitySyncResult2.PendingEntitySync = pendingEntitySync;
+						entitySyncResult2.Warning = entitySyncWarning;
 						list.Add(entitySyncResult2);
 						if (flag)
 						{
-							this.LogAndRaiseEvent(StringTable.ReadString(10239) + SelfInstanceHolder001.Invoke(userRecord) + StringTable.ReadString(10298) + Sentinel133.Invoke(userRecord) + StringTable.ReadString(10321) + Sentinel10.Invoke(userRecord) + StringTable.ReadString(10342) + syncContextLogLabel, IR.Integriti.Integration.Interface.Transitions.UserUploaded);
+							this.LogAndRaiseEvent(StringTable.ReadString(10239) + userRecord.Identifier + StringTable.ReadString(10298) + userRecord.FirstName + StringTable.ReadString(10321) + userRecord.LastName + StringTable.ReadString(10342) + syncContextLogLabel, IR.Integriti.Integration.Interface.Transitions.UserUploaded);
 						}
 					}
 				}

@@ -35,13 +35,13 @@ namespace Invixium.Integration
             {
                 // Rule tables are rebuilt from the connection on every call; only the dictionary
                 // in Item2 of the result is used.
-                XmlDictionary<object, ValueTuple<string, int>> biometricRules = BuildBiometricRules(connection, InstanceHolder1262.Get(connection).Item2, this.logger).Item2;
+                XmlDictionary<object, ValueTuple<string, int>> biometricRules = BuildBiometricRules(connection, connection.DeviceTypeDetails.Item2, this.logger).Item2;
                 // Rules are matched by comparing the key's string form with the configured token,
                 // so the comparison is exact and case-sensitive; the first match wins if keys
                 // repeat.
                 KeyValuePair<object, ValueTuple<string, int>> biometricRule = biometricRules.Where<KeyValuePair<object, ValueTuple<string, int>>>(delegate (KeyValuePair<object, ValueTuple<string, int>> rule)
                 {
-                    return rule.Key.ToString() == GroupToken.Get(configurationData);
+                    return rule.Key.ToString() == configurationData.FingerBiometricAccessRule;
                 }).Select(delegate (KeyValuePair<object, ValueTuple<string, int>> rule)
                 {
                     return rule;
@@ -50,10 +50,10 @@ namespace Invixium.Integration
                 // default pair whose tuple Item2 is 0, so the cast produces rule value 0 rather
                 // than failing.
                 BiometricAccessRule biometricAccessRule = (BiometricAccessRule)biometricRule.Value.Item2;
-                XmlDictionary<object, ValueTuple<string, int>> cardRules = BuildCardRules(connection, InstanceHolder1262.Get(connection).Item2, this.logger).Item2;
+                XmlDictionary<object, ValueTuple<string, int>> cardRules = BuildCardRules(connection, connection.DeviceTypeDetails.Item2, this.logger).Item2;
                 KeyValuePair<object, ValueTuple<string, int>> cardRule = cardRules.Where<KeyValuePair<object, ValueTuple<string, int>>>(delegate (KeyValuePair<object, ValueTuple<string, int>> rule)
                 {
-                    return rule.Key.ToString() == CheckToken.Get(configurationData);
+                    return rule.Key.ToString() == configurationData.CardAccessRule;
                 }).Select(delegate (KeyValuePair<object, ValueTuple<string, int>> rule)
                 {
                     return rule;
@@ -61,50 +61,50 @@ namespace Invixium.Integration
                 // Same default rule: an unmatched check token gives card rule value 0 instead of
                 // an exception.
                 CardAccessRule cardAccessRule = (CardAccessRule)cardRule.Value.Item2;
-                BiometricConfiguration biometricConfiguration = Sentinel101.Create();
-                Holder14.Set(biometricConfiguration, true);
-                BorateSpool.Set(biometricConfiguration, biometricAccessRule);
-                InstanceHolder1022.Set(biometricConfiguration, cardAccessRule);
-                PalmToken.Set(biometricConfiguration, SingletonHolder052.Get(configurationData));
-                InstanceHolder0682.Set(biometricConfiguration, SelfInstanceHolder094.Get(configurationData));
-                Sentinel131.Set(biometricConfiguration, Holder102.Get(configurationData));
-                SelfInstanceHolder132.Set(biometricConfiguration, Sentinel52.Get(configurationData));
-                InstanceHolder113.Set(biometricConfiguration, Sentinel202.Get(configurationData));
-                AnnealerDock.Set(biometricConfiguration, InstanceHolder0332.Get(configurationData));
-                SelfInstanceHolder060.Set(biometricConfiguration, InstanceHolder023.Get(configurationData));
-                InstanceHolder0402.Write(this.logger, LogLevel.Info, string.Format(StringTable.ReadString(66682), componentName, StringTable.ReadString(55648), biometricConfiguration));
+                BiometricConfiguration biometricConfiguration = new BiometricConfiguration();
+                biometricConfiguration.AccessScheduleInDuress = true;
+                biometricConfiguration.BiometricAccessRule = biometricAccessRule;
+                biometricConfiguration.CardAccessRule = cardAccessRule;
+                biometricConfiguration.EnablePrivateAuthentication = configurationData.EnablePrivateAuthentication;
+                biometricConfiguration.FingerWaitTime = configurationData.BiometricWaitTime;
+                biometricConfiguration.DeviceMode = (DeviceMode)configurationData.BiometricDeviceMode;
+                biometricConfiguration.VerifySecurityLevel = configurationData.VerifyFingerSecurityLevel;
+                biometricConfiguration.IdentifySecurityLevel = configurationData.IdentifyFingerSecurityLevel;
+                biometricConfiguration.DisableBiometricVerification = configurationData.DisableBiometricVerification;
+                biometricConfiguration.DisablePinVerification = configurationData.DisablePinVerification;
+                this.logger.Log(LogLevel.Info, string.Format(StringTable.ReadString(66682), componentName, StringTable.ReadString(55648), biometricConfiguration));
                 // The send result is only logged, not returned, so a rejected configuration does
                 // not stop the following steps.
-                bool sent = InstanceHolder1182.Send(connection, biometricConfiguration);
-                InstanceHolder0402.Write(this.logger, LogLevel.Info, string.Format(StringTable.ReadString(66741), componentName, StringTable.ReadString(55648), sent, biometricConfiguration));
+                bool sent = connection.StoreBiometricConfiguration(biometricConfiguration);
+                this.logger.Log(LogLevel.Info, string.Format(StringTable.ReadString(66741), componentName, StringTable.ReadString(55648), sent, biometricConfiguration));
             }
             catch (Exception ex)
             {
-                InstanceHolder0402.Write(this.logger, LogLevel.Error, string.Format(StringTable.ReadString(39833), componentName, StringTable.ReadString(55648), ex));
+                this.logger.Log(LogLevel.Error, string.Format(StringTable.ReadString(39833), componentName, StringTable.ReadString(55648), ex));
             }
         }
         public string ReadSystemInfo(InvixiumDeviceSdkConnection connection, InvixiumSystemData systemData)
         {
             // Logs the device address and both connection identifiers before any device access, so
             // a failed read can be traced to its reader.
-            InstanceHolder0402.Write(this.logger, LogLevel.Info, string.Format(StringTable.ReadString(66345), componentName, StringTable.ReadString(66446), connection.DeviceIpAddress, InstanceHolder1262.Get(connection).Item2, InstanceHolder1262.Get(connection).Item1));
+            this.logger.Log(LogLevel.Info, string.Format(StringTable.ReadString(66345), componentName, StringTable.ReadString(66446), connection.DeviceIpAddress, connection.DeviceTypeDetails.Item2, connection.DeviceTypeDetails.Item1));
             try
             {
                 // Each field is copied from the same device info object on the connection into the
                 // system section of systemData; a null there makes the whole read fail.
-                SharedInstanceHolder36.Set(Holder94.Get(systemData), InstanceHolder1112.Get(Sentinel21.Get(connection)));
-                InstanceHolder1192.Set(Holder94.Get(systemData), Sanbornite.Get(Sentinel21.Get(connection)));
-                Holder50.Set(Holder94.Get(systemData), Sentinel130.Get(Sentinel21.Get(connection)));
-                InstanceHolder086.Set(Holder94.Get(systemData), SelfInstanceHolder087.Get(Sentinel21.Get(connection)));
-                InstanceHolder0792.Set(Holder94.Get(systemData), Holder40.Get(Sentinel21.Get(connection)));
-                InstanceHolder0272.Set(Holder94.Get(systemData), InstanceHolder117.Get(Sentinel21.Get(connection)));
-                InstanceHolder0262.Set(Holder94.Get(systemData), SingletonHolder092.Get(Sentinel21.Get(connection)));
-                BasaltTrough.Set(Holder94.Get(systemData), SingletonHolder046.Get(Sentinel21.Get(connection)));
-                Sentinel93.Set(Holder94.Get(systemData), PectolitePin.Get(Sentinel21.Get(connection)));
-                InstanceHolder082.Set(Holder94.Get(systemData), SelfInstanceHolder043.GetDeviceType(Sentinel21.Get(connection)));
-                Sentinel73.Set(Holder94.Get(systemData), XanthiteSpar.Get(Sentinel21.Get(connection)));
-                LeucositeStud.Set(Holder94.Get(systemData), InstanceHolder019.Get(Sentinel21.Get(connection)));
-                SharedInstanceHolder15.Set(Holder94.Get(systemData), SelfInstanceHolder007.Get(connection));
+                systemData.DeviceData.DeviceName = connection.DevicePropertyIdentifiers.DeviceName;
+                systemData.DeviceData.ModelFamilyName = connection.DevicePropertyIdentifiers.ModelFamilyName;
+                systemData.DeviceData.ReaderSerial = connection.DevicePropertyIdentifiers.ReaderSerial;
+                systemData.DeviceData.ReaderFirmware = connection.DevicePropertyIdentifiers.ReaderFirmware;
+                systemData.DeviceData.ReaderMAC = connection.DevicePropertyIdentifiers.ReaderMAC;
+                systemData.DeviceData.ProductCode = connection.DevicePropertyIdentifiers.ProductCode;
+                systemData.DeviceData.Port = connection.DevicePropertyIdentifiers.Port;
+                systemData.DeviceData.ReaderCapacityInIdentificationMode = connection.DevicePropertyIdentifiers.ReaderCapacityInIdentificationMode;
+                systemData.DeviceData.ReaderCapacityInVerificationMode = connection.DevicePropertyIdentifiers.ReaderCapacityInVerficationMode;
+                systemData.DeviceData.ModelName = connection.DevicePropertyIdentifiers.ModelName;
+                systemData.DeviceData.HasFinger = connection.DevicePropertyIdentifiers.HasFinger;
+                systemData.DeviceData.HasFace = connection.DevicePropertyIdentifiers.HasFace;
+                systemData.DeviceData.IpAddress = connection.DeviceIpAddress;
                 // Reset, push and sync run after all fields are filled, so they see the freshly
                 // read values.
                 ResetSystemData(systemData, connection);
@@ -116,7 +116,7 @@ namespace Invixium.Integration
             }
             catch (Exception ex)
             {
-                InstanceHolder0402.Write(this.logger, LogLevel.Error, string.Format(StringTable.ReadString(66509), componentName, StringTable.ReadString(66446), connection.DeviceIpAddress, InstanceHolder1262.Get(connection).Item2, InstanceHolder1262.Get(connection).Item1, ex));
+                this.logger.Log(LogLevel.Error, string.Format(StringTable.ReadString(66509), componentName, StringTable.ReadString(66446), connection.DeviceIpAddress, connection.DeviceTypeDetails.Item2, connection.DeviceTypeDetails.Item1, ex));
                 // Rethrowing with "throw ex" resets the stack trace to this method; the logged
                 // message keeps the original exception text.
                 throw ex;

@@ -36,40 +36,28 @@ namespace Invixium.Integration
         public string ReadSystemInfo(InvixiumBiometricPlugin.Models.InvixiumDeviceSdkConnection connection, 
                     InvixiumBiometricPlugin.InvixiumSystemData systemData)
         {
-            InstanceHolder0402.Write(this.logger, LogLevel.Debug, string.Format(StringTable.ReadString(66345),
+            this.logger.Log(LogLevel.Debug, string.Format(StringTable.ReadString(66345),
                     DeviceSystemSync.componentName,
                     StringTable.ReadString(66446),
                     connection.DeviceIpAddress,
-                    InstanceHolder1262.Invoke(connection).Item2,
-                    InstanceHolder1262.Invoke(connection).Item1));
+                    connection.DeviceTypeDetails.Item2,
+                    connection.DeviceTypeDetails.Item1));
             try
             {
                 // Each pair copies one value read from the connection into the same target taken
                 // from systemData; every value is read again from the device rather than cached.
-                SharedInstanceHolder36.Invoke(Holder94.Invoke(systemData), 
-                        InstanceHolder1112.Invoke(Sentinel21.Invoke(connection)));
-                InstanceHolder1192.Invoke(Holder94.Invoke(systemData), 
-                        Sanbornite.Invoke(Sentinel21.Invoke(connection)));
-                Holder50.Invoke(Holder94.Invoke(systemData), 
-                        Sentinel130.Invoke(Sentinel21.Invoke(connection)));
-                InstanceHolder086.Invoke(Holder94.Invoke(systemData), 
-                        SelfInstanceHolder087.Invoke(Sentinel21.Invoke(connection)));
-                InstanceHolder0792.Invoke(Holder94.Invoke(systemData), 
-                        Holder40.Invoke(Sentinel21.Invoke(connection)));
-                InstanceHolder0272.Invoke(Holder94.Invoke(systemData), 
-                        InstanceHolder117.Invoke(Sentinel21.Invoke(connection)));
-                InstanceHolder0262.Invoke(Holder94.Invoke(systemData), 
-                        SingletonHolder092.Invoke(Sentinel21.Invoke(connection)));
-                BasaltTrough.Invoke(Holder94.Invoke(systemData), 
-                        SingletonHolder046.Invoke(Sentinel21.Invoke(connection)));
-                InstanceHolder082.Invoke(Holder94.Invoke(systemData), 
-                        SelfInstanceHolder043.GetDeviceType(Sentinel21.Invoke(connection)));
-                Sentinel73.Invoke(Holder94.Invoke(systemData), 
-                        XanthiteSpar.Invoke(Sentinel21.Invoke(connection)));
-                LeucositeStud.Invoke(Holder94.Invoke(systemData), 
-                        InstanceHolder019.Invoke(Sentinel21.Invoke(connection)));
-                SharedInstanceHolder15.Invoke(Holder94.Invoke(systemData), 
-                        SelfInstanceHolder007.Invoke(connection));
+                systemData.DeviceData.DeviceName = connection.DevicePropertyIdentifiers.DeviceName;
+                systemData.DeviceData.ModelFamilyName = connection.DevicePropertyIdentifiers.ModelFamilyName;
+                systemData.DeviceData.ReaderSerial = connection.DevicePropertyIdentifiers.ReaderSerial;
+                systemData.DeviceData.ReaderFirmware = connection.DevicePropertyIdentifiers.ReaderFirmware;
+                systemData.DeviceData.ReaderMAC = connection.DevicePropertyIdentifiers.ReaderMAC;
+                systemData.DeviceData.ProductCode = connection.DevicePropertyIdentifiers.ProductCode;
+                systemData.DeviceData.Port = connection.DevicePropertyIdentifiers.Port;
+                systemData.DeviceData.ReaderCapacityInIdentificationMode = connection.DevicePropertyIdentifiers.ReaderCapacityInIdentificationMode;
+                systemData.DeviceData.ModelName = connection.DevicePropertyIdentifiers.ModelName;
+                systemData.DeviceData.HasFinger = connection.DevicePropertyIdentifiers.HasFinger;
+                systemData.DeviceData.HasFace = connection.DevicePropertyIdentifiers.HasFace;
+                systemData.DeviceData.IpAddress = connection.DeviceIpAddress;
                 // These steps run in fixed order after the copies above, so validation and saving
                 // see the freshly read values; a failure in any step skips the rest and the
                 // serialization.
@@ -88,12 +76,12 @@ namespace Invixium.Integration
             {
                 // The error entry carries the same device details as the debug entry plus the
                 // exception, so a failure can be matched to the attempt that started it.
-                InstanceHolder0402.Write(this.logger, LogLevel.Error, string.Format(StringTable.ReadString(66509),
+                this.logger.Log(LogLevel.Error, string.Format(StringTable.ReadString(66509),
                         DeviceSystemSync.componentName,
                         StringTable.ReadString(66446),
                         connection.DeviceIpAddress,
-                        InstanceHolder1262.Invoke(connection).Item2,
-                        InstanceHolder1262.Invoke(connection).Item1,
+                        connection.DeviceTypeDetails.Item2,
+                        connection.DeviceTypeDetails.Item1,
                         ex));
                 // Rethrowing with "throw ex" resets the stack trace to this method, so callers see
                 // the failure as raised here rather than at its source.

@@ -31,7 +31,7 @@ namespace InvixiumBiometricPlugin.Models
                 // Every method in this file starts with this check. A null result counts as
                 // disabled through GetValueOrDefault, so the method returns its failure value
                 // without creating a manager or contacting the terminal.
-                if (!InstanceHolder0532.IsSslFeatureEnabled(this).GetValueOrDefault())
+                if (!this.IsDeviceOnline.GetValueOrDefault())
                 {
                     return false;
                 }
@@ -75,7 +75,7 @@ namespace InvixiumBiometricPlugin.Models
 
             try
             {
-                if (!InstanceHolder0532.IsSslFeatureEnabled(this).GetValueOrDefault())
+                if (!this.IsDeviceOnline.GetValueOrDefault())
                 {
                     return false;
                 }
@@ -111,7 +111,7 @@ namespace InvixiumBiometricPlugin.Models
 
             try
             {
-                if (!InstanceHolder0532.IsSslFeatureEnabled(this).GetValueOrDefault())
+                if (!this.IsDeviceOnline.GetValueOrDefault())
                 {
                     return false;
                 }
@@ -149,7 +149,7 @@ namespace InvixiumBiometricPlugin.Models
 
             try
             {
-                if (!InstanceHolder0532.IsSslFeatureEnabled(this).GetValueOrDefault())
+                if (!this.IsDeviceOnline.GetValueOrDefault())
                 {
                     // A disabled feature and a failure both return null, so a null result does not
                     // mean the terminal has no QR code configuration.
@@ -195,7 +195,7 @@ namespace InvixiumBiometricPlugin.Models
 
             try
             {
-                if (!InstanceHolder0532.IsSslFeatureEnabled(this).GetValueOrDefault())
+                if (!this.IsDeviceOnline.GetValueOrDefault())
                 {
                     return false;
                 }
@@ -236,7 +236,7 @@ namespace InvixiumBiometricPlugin.Models
 
             try
             {
-                if (!InstanceHolder0532.IsSslFeatureEnabled(this).GetValueOrDefault())
+                if (!this.IsDeviceOnline.GetValueOrDefault())
                 {
                     return false;
                 }
@@ -282,7 +282,7 @@ namespace InvixiumBiometricPlugin.Models
 
             try
             {
-                if (!InstanceHolder0532.IsSslFeatureEnabled(this).GetValueOrDefault())
+                if (!this.IsDeviceOnline.GetValueOrDefault())
                 {
                     // Null here means the feature is disabled or an error occurred. An empty
                     // string can still come back from the terminal as a real value.
@@ -326,7 +326,7 @@ namespace InvixiumBiometricPlugin.Models
 
             try
             {
-                if (!InstanceHolder0532.IsSslFeatureEnabled(this).GetValueOrDefault())
+                if (!this.IsDeviceOnline.GetValueOrDefault())
                 {
                     return false;
                 }
@@ -362,7 +362,7 @@ namespace InvixiumBiometricPlugin.Models
 
             try
             {
-                if (!InstanceHolder0532.IsSslFeatureEnabled(this).GetValueOrDefault())
+                if (!this.IsDeviceOnline.GetValueOrDefault())
                 {
                     return false;
                 }
@@ -399,7 +399,7 @@ namespace InvixiumBiometricPlugin.Models
 
             try
             {
-                if (!InstanceHolder0532.IsSslFeatureEnabled(this).GetValueOrDefault())
+                if (!this.IsDeviceOnline.GetValueOrDefault())
                 {
                     return false;
                 }
@@ -436,7 +436,7 @@ namespace InvixiumBiometricPlugin.Models
             // null-conditional call, so a null logger does not throw here.
             try
             {
-                if (!InstanceHolder0532.IsSslFeatureEnabled(this).GetValueOrDefault())
+                if (!this.IsDeviceOnline.GetValueOrDefault())
                 {
                     return false;
                 }

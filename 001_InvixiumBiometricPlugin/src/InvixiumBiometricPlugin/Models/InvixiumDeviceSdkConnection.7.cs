@@ -20,14 +20,14 @@ namespace InvixiumBiometricPlugin.Models
         /// </summary>
         public bool StoredOSDPSettings(OSDP osdp)
         {
-            InstanceHolder0402.Write(logger, LogLevel.DEBUG, string.Format("{0} in component {1}", logBuilder, "called StoredOSDPSettings"));
+            logger.Log(LogLevel.DEBUG, string.Format("{0} in component {1}", logBuilder, "called StoredOSDPSettings"));
             try
             {
 
                 // A null result from the feature check counts as disabled, so the method returns
                 // false without touching the device; callers cannot tell this apart from a failed
                 // store.
-                if (!InstanceHolder0532.IsSslFeatureEnabled(this).GetValueOrDefault())
+                if (!this.IsDeviceOnline.GetValueOrDefault())
                     return false;
                 // The OSDP manager is created on first use and then reused by every OSDP call on
                 // this connection, so it keeps the context obtained at that first call.
@@ -45,12 +45,12 @@ namespace InvixiumBiometricPlugin.Models
             {
                 // SDK errors and all other exceptions are logged the same way and both map to
                 // false, so nothing escapes to the caller.
-                InstanceHolder0402.Write(logger, LogLevel.ERROR, string.Format("{0} in component {1} {2}", logBuilder, "called StoredOSDPSettings", ex));
+                logger.Log(LogLevel.ERROR, string.Format("{0} in component {1} {2}", logBuilder, "called StoredOSDPSettings", ex));
                 return false;
             }
             catch (Exception ex)
             {
-                InstanceHolder0402.Write(logger, LogLevel.ERROR, string.Format("{0} in component {1} {2}", logBuilder, "called StoredOSDPSettings", ex));
+                logger.Log(LogLevel.ERROR, string.Format("{0} in component {1} {2}", logBuilder, "called StoredOSDPSettings", ex));
                 return false;
             }
         }
@@ -61,11 +61,11 @@ namespace InvixiumBiometricPlugin.Models
         /// </summary>
         public IOSDP RetrieveOSDPSettings()
         {
-            InstanceHolder0402.Write(logger, LogLevel.DEBUG, string.Format("{0} in component {1}", logBuilder, "called RetrieveOSDPSettings"));
+            logger.Log(LogLevel.DEBUG, string.Format("{0} in component {1}", logBuilder, "called RetrieveOSDPSettings"));
             try
             {
 
-                if (!InstanceHolder0532.IsSslFeatureEnabled(this).GetValueOrDefault())
+                if (!this.IsDeviceOnline.GetValueOrDefault())
                     return null;
                 if (osdpManager == null)
                     osdpManager = new JalviTix.Business.SDK.OSDPManager(LicenseToken.GetContext(this));
@@ -76,12 +76,12 @@ namespace InvixiumBiometricPlugin.Models
             }
             catch (IXMSDKException ex)
             {
-                InstanceHolder0402.Write(logger, LogLevel.ERROR, string.Format("{0} in component {1} {2}", logBuilder, "called RetrieveOSDPSettings", ex));
+                logger.Log(LogLevel.ERROR, string.Format("{0} in component {1} {2}", logBuilder, "called RetrieveOSDPSettings", ex));
                 return null;
             }
             catch (Exception ex)
             {
-                InstanceHolder0402.Write(logger, LogLevel.ERROR, string.Format("{0} in component {1} {2}", logBuilder, "called RetrieveOSDPSettings", ex));
+                logger.Log(LogLevel.ERROR, string.Format("{0} in component {1} {2}", logBuilder, "called RetrieveOSDPSettings", ex));
                 return null;
             }
         }
@@ -92,11 +92,11 @@ namespace InvixiumBiometricPlugin.Models
         /// </summary>
         public bool RestoreOSDPSettings()
         {
-            InstanceHolder0402.Write(logger, LogLevel.DEBUG, string.Format("{0} in component {1}", logBuilder, "called RestoreOSDPSettings"));
+            logger.Log(LogLevel.DEBUG, string.Format("{0} in component {1}", logBuilder, "called RestoreOSDPSettings"));
             try
             {
 
-                if (!InstanceHolder0532.IsSslFeatureEnabled(this).GetValueOrDefault())
+                if (!this.IsDeviceOnline.GetValueOrDefault())
                     return false;
                 if (osdpManager == null)
                     osdpManager = new JalviTix.Business.SDK.OSDPManager(LicenseToken.GetContext(this));
@@ -106,12 +106,12 @@ namespace InvixiumBiometricPlugin.Models
             }
             catch (IXMSDKException ex)
             {
-                InstanceHolder0402.Write(logger, LogLevel.ERROR, string.Format("{0} in component {1} {2}", logBuilder, "called RestoreOSDPSettings", ex));
+                logger.Log(LogLevel.ERROR, string.Format("{0} in component {1} {2}", logBuilder, "called RestoreOSDPSettings", ex));
                 return false;
             }
             catch (Exception ex)
             {
-                InstanceHolder0402.Write(logger, LogLevel.ERROR, string.Format("{0} in component {1} {2}", logBuilder, "called RestoreOSDPSettings", ex));
+                logger.Log(LogLevel.ERROR, string.Format("{0} in component {1} {2}", logBuilder, "called RestoreOSDPSettings", ex));
                 return false;
             }
         }
@@ -119,11 +119,11 @@ namespace InvixiumBiometricPlugin.Models
         //Methods to store and retrieve the clock settings from the device
         public bool StoreClockSettings(Clock clock)
         {
-            InstanceHolder0402.Write(logger, LogLevel.DEBUG, string.Format("{0} in component {1}", logBuilder, "called StoreClockSettings"));
+            logger.Log(LogLevel.DEBUG, string.Format("{0} in component {1}", logBuilder, "called StoreClockSettings"));
             try
             {
 
-                if (!InstanceHolder0532.IsSslFeatureEnabled(this).GetValueOrDefault())
+                if (!this.IsDeviceOnline.GetValueOrDefault())
                     return false;
                 // The clock manager is created once and shared by the clock store and read.
                 if (clockManager == null)
@@ -133,12 +133,12 @@ namespace InvixiumBiometricPlugin.Models
             }
             catch (IXMSDKException ex)
             {
-                InstanceHolder0402.Write(logger, LogLevel.ERROR, string.Format("{0} in component {1} {2}", logBuilder, "called StoreClockSettings", ex));
+                logger.Log(LogLevel.ERROR, string.Format("{0} in component {1} {2}", logBuilder, "called StoreClockSettings", ex));
                 return false;
             }
             catch (Exception ex)
             {
-                InstanceHolder0402.Write(logger, LogLevel.ERROR, string.Format("{0} in component {1} {2}", logBuilder, "called StoreClockSettings", ex));
+                logger.Log(LogLevel.ERROR, string.Format("{0} in component {1} {2}", logBuilder, "called StoreClockSettings", ex));
                 return false;
             }
 
@@ -150,11 +150,11 @@ namespace InvixiumBiometricPlugin.Models
         /// </summary>
         public IClock RetrieveDateTime()
         {
-            InstanceHolder0402.Write(logger, LogLevel.DEBUG, string.Format("{0} in component {1}", logBuilder, "called RetrieveDateTime"));
+            logger.Log(LogLevel.DEBUG, string.Format("{0} in component {1}", logBuilder, "called RetrieveDateTime"));
             try
             {
 
-                if (!InstanceHolder0532.IsSslFeatureEnabled(this).GetValueOrDefault())
+                if (!this.IsDeviceOnline.GetValueOrDefault())
                     return null;
                 if (clockManager == null)
                     clockManager = new ClockManager(LicenseToken.GetContext(this));
@@ -162,12 +162,12 @@ namespace InvixiumBiometricPlugin.Models
             }
             catch (IXMSDKException ex)
             {
-                InstanceHolder0402.Write(logger, LogLevel.ERROR, string.Format("{0} in component {1} {2}", logBuilder, "called RetrieveDateTime", ex));
+                logger.Log(LogLevel.ERROR, string.Format("{0} in component {1} {2}", logBuilder, "called RetrieveDateTime", ex));
                 return null;
             }
             catch (Exception ex)
             {
-                InstanceHolder0402.Write(logger, LogLevel.ERROR, string.Format("{0} in component {1} {2}", logBuilder, "called RetrieveDateTime", ex));
+                logger.Log(LogLevel.ERROR, string.Format("{0} in component {1} {2}", logBuilder, "called RetrieveDateTime", ex));
                 return null;
             }
 
@@ -182,11 +182,11 @@ namespace InvixiumBiometricPlugin.Models
         {
             // Stores the app menu lock flag on the reader and returns the value the store call
             // reported.
-            InstanceHolder0402.Write(logger, LogLevel.DEBUG, string.Format("{0} in component {1}", logBuilder, "called DisableAppMenu"));
+            logger.Log(LogLevel.DEBUG, string.Format("{0} in component {1}", logBuilder, "called DisableAppMenu"));
             try
             {
 
-                if (!InstanceHolder0532.IsSslFeatureEnabled(this).GetValueOrDefault())
+                if (!this.IsDeviceOnline.GetValueOrDefault())
                     return false;
                 // One device info manager serves the app menu store, read and restore calls.
                 if (deviceInfoManager == null)
@@ -196,12 +196,12 @@ namespace InvixiumBiometricPlugin.Models
             }
             catch (IXMSDKException ex)
             {
-                InstanceHolder0402.Write(logger, LogLevel.ERROR, string.Format("{0} in component {1} {2}", logBuilder, "called DisableAppMenu", ex));
+                logger.Log(LogLevel.ERROR, string.Format("{0} in component {1} {2}", logBuilder, "called DisableAppMenu", ex));
                 return false;
             }
             catch (Exception ex)
             {
-                InstanceHolder0402.Write(logger, LogLevel.ERROR, string.Format("{0} in component {1} {2}", logBuilder, "called DisableAppMenu", ex));
+                logger.Log(LogLevel.ERROR, string.Format("{0} in component {1} {2}", logBuilder, "called DisableAppMenu", ex));
                 return false;
             }
 
@@ -212,11 +212,11 @@ namespace InvixiumBiometricPlugin.Models
         /// </summary>
         public bool RetrieveDisableAppMenu()
         {
-            InstanceHolder0402.Write(logger, LogLevel.DEBUG, string.Format("{0} in component {1}", logBuilder, "called RetrieveDisableAppMenu"));
+            logger.Log(LogLevel.DEBUG, string.Format("{0} in component {1}", logBuilder, "called RetrieveDisableAppMenu"));
             try
             {
 
-                if (!InstanceHolder0532.IsSslFeatureEnabled(this).GetValueOrDefault())
+                if (!this.IsDeviceOnline.GetValueOrDefault())
                     return false;
                 if (deviceInfoManager == null)
                     deviceInfoManager = new JalviTix.Business.SDK.DeviceInfoManager(LicenseToken.GetContext(this));
@@ -225,12 +225,12 @@ namespace InvixiumBiometricPlugin.Models
             }
             catch (IXMSDKException ex)
             {
-                InstanceHolder0402.Write(logger, LogLevel.ERROR, string.Format("{0} in component {1} {2}", logBuilder, "called RetrieveDisableAppMenu", ex));
+                logger.Log(LogLevel.ERROR, string.Format("{0} in component {1} {2}", logBuilder, "called RetrieveDisableAppMenu", ex));
                 return false;
             }
             catch (Exception ex)
             {
-                InstanceHolder0402.Write(logger, LogLevel.ERROR, string.Format("{0} in component {1} {2}", logBuilder, "called RetrieveDisableAppMenu", ex));
+                logger.Log(LogLevel.ERROR, string.Format("{0} in component {1} {2}", logBuilder, "called RetrieveDisableAppMenu", ex));
                 return false;
             }
 
@@ -242,11 +242,11 @@ namespace InvixiumBiometricPlugin.Models
         /// </summary>
         public bool RestoreAppMenuStatus()
         {
-            InstanceHolder0402.Write(logger, LogLevel.DEBUG, string.Format("{0} in component {1}", logBuilder, "called RestoreAppMenuStatus"));
+            logger.Log(LogLevel.DEBUG, string.Format("{0} in component {1}", logBuilder, "called RestoreAppMenuStatus"));
             try
             {
 
-                if (!InstanceHolder0532.IsSslFeatureEnabled(this).GetValueOrDefault())
+                if (!this.IsDeviceOnline.GetValueOrDefault())
                     return false;
                 if (deviceInfoManager == null)
                     deviceInfoManager = new JalviTix.Business.SDK.DeviceInfoManager(LicenseToken.GetContext(this));
@@ -255,12 +255,12 @@ namespace InvixiumBiometricPlugin.Models
             }
             catch (IXMSDKException ex)
             {
-                InstanceHolder0402.Write(logger, LogLevel.ERROR, string.Format("{0} in component {1} {2}", logBuilder, "called RestoreAppMenuStatus", ex));
+                logger.Log(LogLevel.ERROR, string.Format("{0} in component {1} {2}", logBuilder, "called RestoreAppMenuStatus", ex));
                 return false;
             }
             catch (Exception ex)
             {
-                InstanceHolder0402.Write(logger, LogLevel.ERROR, string.Format("{0} in component {1} {2}", logBuilder, "called RestoreAppMenuStatus", ex));
+                logger.Log(LogLevel.ERROR, string.Format("{0} in component {1} {2}", logBuilder, "called RestoreAppMenuStatus", ex));
                 return false;
             }
 
@@ -272,10 +272,10 @@ namespace InvixiumBiometricPlugin.Models
         /// </summary>
         public List<WiegandValues> RetrieveAllWiegandCardFormatsInputAndOutput()
         {
-            InstanceHolder0402.Write(logger, LogLevel.DEBUG, string.Format("{0} in component {1}", logBuilder, "called RetrieveAllWiegandFormats"));
+            logger.Log(LogLevel.DEBUG, string.Format("{0} in component {1}", logBuilder, "called RetrieveAllWiegandFormats"));
             try
             {
-                if (!InstanceHolder0532.IsSslFeatureEnabled(this).GetValueOrDefault())
+                if (!this.IsDeviceOnline.GetValueOrDefault())
                     return null;
                 // One Wiegand manager is created lazily and reused by both Wiegand reads.
                 if (wiegandConfigurationManager == null)
@@ -291,12 +291,12 @@ namespace InvixiumBiometricPlugin.Models
             }
             catch (IXMSDKException ex)
             {
-                InstanceHolder0402.Write(logger, LogLevel.ERROR, string.Format("{0} in component {1} {2}", logBuilder, "called RetrieveAllWiegandFormats", ex));
+                logger.Log(LogLevel.ERROR, string.Format("{0} in component {1} {2}", logBuilder, "called RetrieveAllWiegandFormats", ex));
                 return null;
             }
             catch (System.Exception ex)
             {
-                InstanceHolder0402.Write(logger, LogLevel.ERROR, string.Format("{0} in component {1} {2}", logBuilder, "called RetrieveAllWiegandFormats", ex));
+                logger.Log(LogLevel.ERROR, string.Format("{0} in component {1} {2}", logBuilder, "called RetrieveAllWiegandFormats", ex));
                 return null;
             }
 
@@ -308,10 +308,10 @@ namespace InvixiumBiometricPlugin.Models
         public InputWiegandConfiguration RetrieveOnlyInputWiegandConfiguration()
         {
 
-            InstanceHolder0402.Write(logger, LogLevel.DEBUG, string.Format("{0} in component {1}", logBuilder, "called RetrieveOnlyInputWiegandConfiguration"));
+            logger.Log(LogLevel.DEBUG, string.Format("{0} in component {1}", logBuilder, "called RetrieveOnlyInputWiegandConfiguration"));
             try
             {
-                if (!InstanceHolder0532.IsSslFeatureEnabled(this).GetValueOrDefault())
+                if (!this.IsDeviceOnline.GetValueOrDefault())
                     return null;
                 if (wiegandConfigurationManager == null)
                 {
@@ -320,17 +320,17 @@ namespace InvixiumBiometricPlugin.Models
                 var inputWiegandConfigList = wiegandConfigurationManager.RetrieveInputWiegandFormatConfiguration();
                 // The SDK configuration is passed to the conversion only when present; a null
                 // configuration is never handed on.
-                return inputWiegandConfigList != null ? SharedInstanceHolder46.GetContext(inputWiegandConfigList) : null;
+                return inputWiegandConfigList != null ? new InputWiegandConfiguration(inputWiegandConfigList) : null;
 
             }
             catch (IXMSDKException ex)
             {
-                InstanceHolder0402.Write(logger, LogLevel.ERROR, string.Format("{0} in component {1} {2}", logBuilder, "called RetrieveOnlyInputWiegandConfiguration", ex));
+                logger.Log(LogLevel.ERROR, string.Format("{0} in component {1} {2}", logBuilder, "called RetrieveOnlyInputWiegandConfiguration", ex));
                 return null;
             }
             catch (System.Exception ex)
             {
-                InstanceHolder0402.Write(logger, LogLevel.ERROR, string.Format("{0} in component {1} {2}", logBuilder, "called RetrieveOnlyInputWiegandConfiguration", ex));
+                logger.Log(LogLevel.ERROR, string.Format("{0} in component {1} {2}", logBuilder, "called RetrieveOnlyInputWiegandConfiguration", ex));
                 return null;
             }
 

@@ -17,30 +17,30 @@ namespace Invixium.Integration
 			{
 				// The start, error and end entries share these format arguments; the error entry
 				// adds the exception as one more.
-				InstanceHolder0402.Write(this.logger, global::IR.Logging.LogLevel.Info, string.Format(StringTable.ReadString(0xE35C), this.deviceName, Sentinel21.Invoke(connection), StringTable.ReadString(0x1009C), connection.DeviceIpAddress, InstanceHolder1262.Invoke(connection).Item2, InstanceHolder1262.Invoke(connection).Item1));
-				CameraSettings cameraSettings = SharedInstanceHolder24.Invoke(connection);
+				this.logger.Log(global::IR.Logging.LogLevel.Info, string.Format(StringTable.ReadString(0xE35C), this.deviceName, connection.DevicePropertyIdentifiers, StringTable.ReadString(0x1009C), connection.DeviceIpAddress, connection.DeviceTypeDetails.Item2, connection.DeviceTypeDetails.Item1));
+				CameraSettings cameraSettings = connection.RetrieveCameraSettings();
 				// Value throws when the flash setting is absent, so the catch logs it and every
 				// later camera setting is skipped.
-				AntiPassbackToken.Invoke(Holder94.Invoke(systemData), (CameraFlashOptions)SharedInstanceHolder52.Invoke(cameraSettings).Value);
-				SingletonHolder050.Invoke(Holder94.Invoke(systemData), InstanceHolder015.Invoke(cameraSettings).GetValueOrDefault());
-				InstanceHolder124.Invoke(Holder94.Invoke(systemData), Holder57.Invoke(cameraSettings).GetValueOrDefault());
-				InstanceHolder1122.Invoke(Holder94.Invoke(systemData), InstanceHolder094.Invoke(cameraSettings).GetValueOrDefault());
-				TimeToken.Invoke(Holder94.Invoke(systemData), MapleHinge.Invoke(cameraSettings).GetValueOrDefault());
-				SelfInstanceHolder116.Invoke(Holder94.Invoke(systemData), Sentinel152.Invoke(cameraSettings).GetValueOrDefault());
-				Holder107.Invoke(Holder94.Invoke(systemData), LampToken.Invoke(cameraSettings).GetValueOrDefault());
-				Holder116.Invoke(Holder94.Invoke(systemData), AlarmToken.Invoke(cameraSettings).GetValueOrDefault());
-				InstanceHolder029.Invoke(Holder94.Invoke(systemData), Sentinel312.Invoke(cameraSettings));
-				InstanceHolder0972.Invoke(Holder94.Invoke(systemData), Holder48.Invoke(cameraSettings));
+				systemData.DeviceData.CameraSettingsFlash = (CameraFlashOptions)cameraSettings.FlashStatus.Value;
+				systemData.DeviceData.CameraSettingsEnableFaceDetection = cameraSettings.FaceDetection.GetValueOrDefault();
+				systemData.DeviceData.CameraSettingsEnableFaceIdentification = cameraSettings.FaceIdentification.GetValueOrDefault();
+				systemData.DeviceData.CameraSettingsEnabledLiveFaceDetection = cameraSettings.LiveFace.GetValueOrDefault();
+				systemData.DeviceData.CameraSettingsEnabledMultipleFaceDetection = cameraSettings.MultipleFaceDetection.GetValueOrDefault();
+				systemData.DeviceData.CameraSettingsAutoExposure = cameraSettings.AutoExposure.GetValueOrDefault();
+				systemData.DeviceData.CameraSettingsCaptureOnTouch = cameraSettings.CaptureOnTouch.GetValueOrDefault();
+				systemData.DeviceData.CameraSettingsAutoFocusWithPresenceDetect = cameraSettings.AutoFocusWithPresenceDetect.GetValueOrDefault();
+				systemData.DeviceData.CameraSettingsPreviewResumeTime = cameraSettings.CameraReopenTime;
+				systemData.DeviceData.CameraSettingsCaptureRequestWaitTime = cameraSettings.CameraContinuousAuthDelay;
 				// A missing value here falls back to 1, while the other nullable settings fall
 				// back to their type default (zero or false).
-				SelfInstanceHolder045.Invoke(Holder94.Invoke(systemData), Sentinel62.Invoke(cameraSettings).GetValueOrDefault(1));
+				systemData.DeviceData.CameraSettingsShutterVolume = cameraSettings.ShutterVolume.GetValueOrDefault(1);
 			}
 			catch (Exception ex)
 			{
-				InstanceHolder0402.Write(this.logger, global::IR.Logging.LogLevel.Error, string.Format(StringTable.ReadString(0x100E7), this.deviceName, Sentinel21.Invoke(connection), StringTable.ReadString(0x1009C), connection.DeviceIpAddress, InstanceHolder1262.Invoke(connection).Item2, InstanceHolder1262.Invoke(connection).Item1, ex));
+				this.logger.Log(global::IR.Logging.LogLevel.Error, string.Format(StringTable.ReadString(0x100E7), this.deviceName, connection.DevicePropertyIdentifiers, StringTable.ReadString(0x1009C), connection.DeviceIpAddress, connection.DeviceTypeDetails.Item2, connection.DeviceTypeDetails.Item1, ex));
 			}
 			// This runs after the catch, so the end entry is logged even when the step failed.
-			InstanceHolder0402.Write(this.logger, global::IR.Logging.LogLevel.Info, string.Format(StringTable.ReadString(0xE43E), this.deviceName, Sentinel21.Invoke(connection), StringTable.ReadString(0x1009C), connection.DeviceIpAddress, InstanceHolder1262.Invoke(connection).Item2, InstanceHolder1262.Invoke(connection).Item1));
+			this.logger.Log(global::IR.Logging.LogLevel.Info, string.Format(StringTable.ReadString(0xE43E), this.deviceName, connection.DevicePropertyIdentifiers, StringTable.ReadString(0x1009C), connection.DeviceIpAddress, connection.DeviceTypeDetails.Item2, connection.DeviceTypeDetails.Item1));
 		}
 
 		public void ReadSystemData(InvixiumSystemData systemData, InvixiumDeviceSdkConnection connection)
@@ -50,27 +50,27 @@ namespace Invixium.Integration
 				// The holder keeps the sensor so that MatchesSensorName can compare each proximity
 				// option against it.
 				SensorSettingHolder sensorSettingHolder = new SensorSettingHolder();
-				InstanceHolder0402.Write(this.logger, global::IR.Logging.LogLevel.Info, string.Format(StringTable.ReadString(0xE35C), this.deviceName, Sentinel21.Invoke(connection), StringTable.ReadString(0x10189), connection.DeviceIpAddress, InstanceHolder1262.Invoke(connection).Item2, InstanceHolder1262.Invoke(connection).Item1));
+				this.logger.Log(global::IR.Logging.LogLevel.Info, string.Format(StringTable.ReadString(0xE35C), this.deviceName, connection.DevicePropertyIdentifiers, StringTable.ReadString(0x10189), connection.DeviceIpAddress, connection.DeviceTypeDetails.Item2, connection.DeviceTypeDetails.Item1));
 				// This sensor is read once and reused for every setting below.
-				sensorSettingHolder.Sensor = Holder23.Invoke(connection);
-				Holder124.Invoke(Holder94.Invoke(systemData), SelfInstanceHolder013.Invoke(sensorSettingHolder.Sensor));
-				SharedInstanceHolder57.Invoke(Holder94.Invoke(systemData), EpidoteCradle.Invoke(sensorSettingHolder.Sensor));
-				(global::IR.Integration.Util.XmlDictionary<object, string>, global::IR.Integration.Util.XmlDictionary<object, (string Desc, int Code)>) proximitySensorOptions = BuildProximitySensorOptions(connection, InstanceHolder1262.Invoke(connection).Item2, this.logger);
-				SingletonHolder099.Invoke(Holder94.Invoke(systemData), proximitySensorOptions.Item1);
+				sensorSettingHolder.Sensor = connection.RetrievePresenceSettings();
+				systemData.DeviceData.SecugenSensorStatus = sensorSettingHolder.Sensor.SecugenSensorStatus;
+				systemData.DeviceData.ProximitySensorStatus = sensorSettingHolder.Sensor.ProximitySensorStatus;
+				(global::IR.Integration.Util.XmlDictionary<object, string>, global::IR.Integration.Util.XmlDictionary<object, (string Desc, int Code)>) proximitySensorOptions = BuildProximitySensorOptions(connection, connection.DeviceTypeDetails.Item2, this.logger);
+				systemData.DeviceData.MappedProximitySensorOptions = proximitySensorOptions.Item1;
 				// With no matching option, FirstOrDefault yields a default pair whose Key is null,
 				// so the next line throws; the catch logs it and the remaining settings are not
 				// loaded.
 				KeyValuePair<object, (string Desc, int Code)> selectedSensor = proximitySensorOptions.Item2.Where<KeyValuePair<object, (string Desc, int Code)>>(new Func<KeyValuePair<object, (string Desc, int Code)>, bool>(sensorSettingHolder.MatchesSensorName)).FirstOrDefault<KeyValuePair<object, (string Desc, int Code)>>();
-				Sentinel103.Invoke(Holder94.Invoke(systemData), selectedSensor.Key.ToString());
-				SelfInstanceHolder114.Invoke(Holder94.Invoke(systemData), Sentinel83.Invoke(sensorSettingHolder.Sensor));
-				InstanceHolder120.Invoke(Holder94.Invoke(systemData), InstanceHolder0732.Invoke(sensorSettingHolder.Sensor));
+				systemData.DeviceData.ProximitySensorEventAction = selectedSensor.Key.ToString();
+				systemData.DeviceData.ProximityLevelOptions = (ProximityLevelOptions)sensorSettingHolder.Sensor.ProximityLevel;
+				systemData.DeviceData.CameraCloseTimeout = sensorSettingHolder.Sensor.CameraCloseTimeout;
 			}
 			catch (Exception ex)
 			{
-				InstanceHolder0402.Write(this.logger, global::IR.Logging.LogLevel.Error, string.Format(StringTable.ReadString(0xE4AB), this.deviceName, Sentinel21.Invoke(connection), StringTable.ReadString(0x10189), connection.DeviceIpAddress, InstanceHolder1262.Invoke(connection).Item2, InstanceHolder1262.Invoke(connection).Item1, ex));
+				this.logger.Log(global::IR.Logging.LogLevel.Error, string.Format(StringTable.ReadString(0xE4AB), this.deviceName, connection.DevicePropertyIdentifiers, StringTable.ReadString(0x10189), connection.DeviceIpAddress, connection.DeviceTypeDetails.Item2, connection.DeviceTypeDetails.Item1, ex));
 			}
 			// This runs after the catch, so the end entry is logged even when the read failed.
-			InstanceHolder0402.Write(this.logger, global::IR.Logging.LogLevel.Info, string.Format(StringTable.ReadString(0xE43E), this.deviceName, Sentinel21.Invoke(connection), StringTable.ReadString(0x10189), connection.DeviceIpAddress, InstanceHolder1262.Invoke(connection).Item2, InstanceHolder1262.Invoke(connection).Item1));
+			this.logger.Log(global::IR.Logging.LogLevel.Info, string.Format(StringTable.ReadString(0xE43E), this.deviceName, connection.DevicePropertyIdentifiers, StringTable.ReadString(0x10189), connection.DeviceIpAddress, connection.DeviceTypeDetails.Item2, connection.DeviceTypeDetails.Item1));
 		}
 	}
 }

@@ -19,7 +19,7 @@ namespace Invixium.Integration
       /// </summary>
       internal void AddBiometricRule(BiometricAccessRuleOptions option)
       {
-        ((Dictionary<object, (string, int)>)BiometricRuleDetailLookup).Add(key: (object)GateToken.GetDescription((Enum)option), value: (option.ToString(), (int)option));
+        ((Dictionary<object, (string, int)>)BiometricRuleDetailLookup).Add(key: (object)option.GetDescription(), value: (option.ToString(), (int)option));
       }
     }
 
@@ -36,7 +36,7 @@ namespace Invixium.Integration
       /// </summary>
       internal void AddCardRuleName(CardAccessRuleOptions option)
       {
-        ((Dictionary<object, string>)OptionNames).Add(key: (object)GateToken.GetDescription((Enum)option), value: GateToken.GetDescription((Enum)option));
+        ((Dictionary<object, string>)OptionNames).Add(key: (object)option.GetDescription(), value: option.GetDescription());
       }
 
       /// <summary>
@@ -44,7 +44,7 @@ namespace Invixium.Integration
       /// </summary>
       internal void AddCardRuleValue(CardAccessRuleOptions option)
       {
-        ((Dictionary<object, (string, int)>)OptionValues).Add(key: (object)GateToken.GetDescription((Enum)option), value: (option.ToString(), (int)option));
+        ((Dictionary<object, (string, int)>)OptionValues).Add(key: (object)option.GetDescription(), value: (option.ToString(), (int)option));
       }
     }
 
@@ -55,7 +55,7 @@ namespace Invixium.Integration
 
       internal void AddIdRuleName(IdAccessRuleOptions option)
       {
-        ((Dictionary<object, string>)OptionNames).Add(key: (object)GateToken.GetDescription((Enum)option), value: GateToken.GetDescription((Enum)option));
+        ((Dictionary<object, string>)OptionNames).Add(key: (object)option.GetDescription(), value: option.GetDescription());
       }
 
       /// <summary>
@@ -63,7 +63,7 @@ namespace Invixium.Integration
       /// </summary>
       internal void AddIdRuleValue(IdAccessRuleOptions option)
       {
-        ((Dictionary<object, (string, int)>)OptionValues).Add(key: (object)GateToken.GetDescription((Enum)option), value: (option.ToString(), (int)option));
+        ((Dictionary<object, (string, int)>)OptionValues).Add(key: (object)option.GetDescription(), value: (option.ToString(), (int)option));
       }
     }
 
@@ -81,7 +81,7 @@ namespace Invixium.Integration
         BiometricDeviceConfigurator.WiegandInputMatcher matcher = new BiometricDeviceConfigurator.WiegandInputMatcher();
         matcher.WiegandValue = wiegandValues;
         
-        IEnumerable<IInputWiegand> matches = System.Linq.Enumerable.Where<IInputWiegand>((IEnumerable<IInputWiegand>)Holder24.Get(InputConfiguration), predicate: new Func<IInputWiegand, bool>(matcher.IsMatchingWiegandInput));
+        IEnumerable<IInputWiegand> matches = System.Linq.Enumerable.Where<IInputWiegand>((IEnumerable<IInputWiegand>)InputConfiguration.InputWiegands, predicate: new Func<IInputWiegand, bool>(matcher.IsMatchingWiegandInput));
         if (matches != null)
         {
           bool hasMatch = System.Linq.Enumerable.Count<IInputWiegand>(matches) > 0;
@@ -97,22 +97,22 @@ namespace Invixium.Integration
       /// </summary>
       internal bool MatchesOutputWiegandVariant1(BiometricsSDK.WiegandValues wiegandValues)
       {
-        return Holder33.Get(wiegandValues) == PaddingToken.Get(OutputConfiguration);
+        return wiegandValues.Id == OutputConfiguration.IdentificationPassId;
       }
 
       internal bool MatchesOutputWiegandVariant2(BiometricsSDK.WiegandValues wiegandValues)
       {
-        return Holder33.Get(wiegandValues) == InstanceHolder0762.Get(OutputConfiguration);
+        return wiegandValues.Id == OutputConfiguration.IdentificationFailId;
       }
 
       internal bool MatchesOutputWiegandVariant3(BiometricsSDK.WiegandValues wiegandValues)
       {
-        return Holder33.Get(wiegandValues) == SingletonHolder058.Get(OutputConfiguration);
+        return wiegandValues.Id == OutputConfiguration.VerificationPassId;
       }
 
       internal bool MatchesOutputWiegandVariant4(BiometricsSDK.WiegandValues wiegandValues)
       {
-        return Holder33.Get(wiegandValues) == Sentinel492.Get(OutputConfiguration);
+        return wiegandValues.Id == OutputConfiguration.VerificationFailId;
       }
     }
 
@@ -125,7 +125,7 @@ namespace Invixium.Integration
         // Inputs with the status flag off never match, even with an equal id.
         if (wiegand.WiegandInputStatus)
         {
-          return wiegand.WiegandId == Holder33.Get(WiegandValue);
+          return wiegand.WiegandId == WiegandValue.Id;
         }
 
         return false;
@@ -142,7 +142,7 @@ namespace Invixium.Integration
       internal bool MatchesSensorName(KeyValuePair<object, (string name, int value)> entry)
       {
         (string, int) value = entry.Value;
-        return value.Item1.ToString().ToLower() == SelfInstanceHolder074.Get(Sensor).ToString().ToLower();
+        return value.Item1.ToString().ToLower() == Sensor.ProximitySensorEventAction.ToString().ToLower();
       }
     }
 
@@ -155,23 +155,23 @@ namespace Invixium.Integration
       /// </summary>
       internal bool MatchesConfigurationName1(KeyValuePair<object, (string name, int value)> entry)
       {
-        return entry.Value.Item1.ToString().ToLower() == Sentinel342.Get(Configuration).ToString().ToLower();
+        return entry.Value.Item1.ToString().ToLower() == Configuration.BiometricAccessRule.ToString().ToLower();
       }
 
       internal bool MatchesConfigurationName2(KeyValuePair<object, (string name, int value)> entry)
       {
-        return entry.Value.Item1.ToString().ToLower() == KermesiteRack.Get(Configuration).ToString().ToLower();
+        return entry.Value.Item1.ToString().ToLower() == Configuration.CardAccessRule.ToString().ToLower();
       }
 
       internal bool MatchesConfigurationName3(KeyValuePair<object, (string name, int value)> entry)
       {
         (string, int) value = entry.Value;
-        return value.Item1.ToString().ToLower() == SingletonHolder108.Get(Configuration).ToString().ToLower();
+        return value.Item1.ToString().ToLower() == Configuration.IdAccessRule.ToString().ToLower();
       }
 
       internal bool MatchesConfigurationName4(KeyValuePair<object, (string name, int value)> entry)
       {
-        return entry.Value.Item1.ToString().ToLower() == Sentinel113.Get(Configuration).ToString().ToLower();
+        return entry.Value.Item1.ToString().ToLower() == Configuration.FaceAccessRule.ToString().ToLower();
       }
     }
 
@@ -184,7 +184,7 @@ namespace Invixium.Integration
       /// </summary>
       internal bool MatchesConfigurationKey(KeyValuePair<object, (string name, int value)> entry)
       {
-        return entry.Key.ToString() == Sentinel422.Get(DeviceConfiguration);
+        return entry.Key.ToString() == DeviceConfiguration.ProximitySensorEventAction;
       }
     }
 
@@ -197,22 +197,22 @@ namespace Invixium.Integration
       /// </summary>
       internal bool MatchesDeviceKey1(KeyValuePair<object, (string name, int value)> entry)
       {
-        return entry.Key.ToString() == GroupToken.Get(DeviceConfiguration);
+        return entry.Key.ToString() == DeviceConfiguration.FingerBiometricAccessRule;
       }
 
       internal bool MatchesDeviceKey2(KeyValuePair<object, (string name, int value)> entry)
       {
-        return entry.Key.ToString() == CheckToken.Get(DeviceConfiguration);
+        return entry.Key.ToString() == DeviceConfiguration.CardAccessRule;
       }
 
       internal bool MatchesDeviceKey3(KeyValuePair<object, (string name, int value)> entry)
       {
-        return entry.Key.ToString() == CableSpool.Get(DeviceConfiguration);
+        return entry.Key.ToString() == DeviceConfiguration.IdAccessRule;
       }
 
       internal bool MatchesDeviceKey4(KeyValuePair<object, (string name, int value)> entry)
       {
-        return entry.Key.ToString() == Sentinel282.Get(DeviceConfiguration);
+        return entry.Key.ToString() == DeviceConfiguration.FaceAccessRule;
       }
     }
   }
