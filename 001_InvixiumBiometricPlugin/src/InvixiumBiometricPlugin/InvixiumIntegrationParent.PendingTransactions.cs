@@ -42,7 +42,7 @@ namespace InvixiumBiometricPlugin
 
                     // Throws InvalidCastException when the queued item carries anything other than
                     // a transaction log; the catch below logs it and the item is not processed.
-                    var transLog = (IXMTransLogData)ixm.TransLogData;
+                    var transLog = ixm.TransLogData;
                     // ToUniversalTime treats a DeviceTime of Unspecified kind as local time, so
                     // the device clock is assumed to share this host's time zone before the value
                     // is expressed as a local offset.

@@ -18,7 +18,7 @@ namespace Invixium.Integration
 
             internal void RegisterBiometricRuleName(BiometricAccessRuleOptions value)
             {
-                ((Dictionary<object, string>)BiometricRuleNameLookup).Add((object)value.GetDescription(), value.GetDescription());
+                ((Dictionary<object, string>)BiometricRuleNameLookup).Add(value.GetDescription(), value.GetDescription());
             }
         }
 
@@ -30,12 +30,12 @@ namespace Invixium.Integration
 
             internal void RegisterFaceRuleName(FaceAccessRuleOptions value)
             {
-                ((Dictionary<object, string>)FaceRuleNameLookup).Add((object)value.GetDescription(), value.GetDescription());
+                ((Dictionary<object, string>)FaceRuleNameLookup).Add(value.GetDescription(), value.GetDescription());
             }
 
             internal void RegisterFaceRuleDetail(FaceAccessRuleOptions value)
             {
-                ((Dictionary<object, ValueTuple<string, int>>)FaceRuleDetailLookup).Add((object)value.GetDescription(), new ValueTuple<string, int>(((object)value).ToString(), (int)value));
+                ((Dictionary<object, ValueTuple<string, int>>)FaceRuleDetailLookup).Add(value.GetDescription(), new ValueTuple<string, int>(value.ToString(), (int)value));
             }
         }
 
@@ -47,12 +47,12 @@ namespace Invixium.Integration
 
             internal void RegisterActionName(ProximitySensorActionOptions value)
             {
-                ((Dictionary<object, string>)ActionNameLookup).Add((object)value.GetDescription(), value.GetDescription());
+                ((Dictionary<object, string>)ActionNameLookup).Add(value.GetDescription(), value.GetDescription());
             }
 
             internal void RegisterActionDetail(ProximitySensorActionOptions value)
             {
-                ((Dictionary<object, ValueTuple<string, int>>)ActionDetailLookup).Add((object)value.GetDescription(), new ValueTuple<string, int>(((object)value).ToString(), (int)value));
+                ((Dictionary<object, ValueTuple<string, int>>)ActionDetailLookup).Add(value.GetDescription(), new ValueTuple<string, int>(value.ToString(), (int)value));
             }
         }
 
@@ -256,7 +256,7 @@ namespace Invixium.Integration
             {
                 // Reads the status flag directly, so it can be used as a filter that keeps only
                 // inputs that are on.
-                return ((IInputWiegand)value).WiegandInputStatus;
+                return value.WiegandInputStatus;
             }
 
             internal string GetWiegandValueText(WiegandValues value)

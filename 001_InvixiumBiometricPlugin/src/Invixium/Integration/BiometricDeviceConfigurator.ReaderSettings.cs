@@ -24,22 +24,22 @@ namespace Invixium.Integration
                 // Read before building so reader-owned values survive the push.
                 CameraSettings current = connection.RetrieveCameraSettings();
                 CameraSettings settings = new CameraSettings();
-                settings.FlashStatus = new int?((int)configuration.CameraSettingsFlash);
-                settings.FaceDetection = new bool?(configuration.CameraSettingsEnableFaceDetection);
+                settings.FlashStatus = (int)configuration.CameraSettingsFlash;
+                settings.FaceDetection = configuration.CameraSettingsEnableFaceDetection;
                 // Fields fed from current keep the reader's own value; when the reader returned
                 // nothing they are left null rather than defaulted.
                 settings.PushNotificationImage = current == null ? default(bool?) : current.PushNotificationImage;
-                settings.FaceIdentification = new bool?(configuration.CameraSettingsEnableFaceIdentification);
-                settings.LiveFace = new bool?(configuration.CameraSettingsEnabledLiveFaceDetection);
+                settings.FaceIdentification = configuration.CameraSettingsEnableFaceIdentification;
+                settings.LiveFace = configuration.CameraSettingsEnabledLiveFaceDetection;
                 settings.LivenessLevel = current == null ? default(int?) : current.LivenessLevel;
-                settings.ShutterVolume = new int?(configuration.CameraSettingsShutterVolume);
-                settings.MultipleFaceDetection = new bool?(configuration.CameraSettingsEnabledMultipleFaceDetection);
-                settings.AutoExposure = new bool?(configuration.CameraSettingsAutoExposure);
+                settings.ShutterVolume = configuration.CameraSettingsShutterVolume;
+                settings.MultipleFaceDetection = configuration.CameraSettingsEnabledMultipleFaceDetection;
+                settings.AutoExposure = configuration.CameraSettingsAutoExposure;
                 // This flag is always sent as false, whatever the site or the reader holds.
-                settings.ShortcutIcons = new bool?(false);
-                settings.CaptureOnTouch = new bool?(configuration.CameraSettingsCaptureOnTouch);
+                settings.ShortcutIcons = false;
+                settings.CaptureOnTouch = configuration.CameraSettingsCaptureOnTouch;
                 settings.FaceDetectionOnAccessDenied = current == null ? default(bool?) : current.FaceDetectionOnAccessDenied;
-                settings.FusionLiveness = new bool?(configuration.CameraSettingsAutoFocusWithPresenceDetect);
+                settings.FusionLiveness = configuration.CameraSettingsAutoFocusWithPresenceDetect;
                 settings.AutoFocusWithPresenceDetect = current == null ? default(bool?) : current.AutoFocusWithPresenceDetect;
                 settings.LivenessAlgorithm = current == null ? default(LivenessAlgorithm?) : current.LivenessAlgorithm;
                 settings.FaceDetectionAlgorithm = current == null ? default(FaceDetectionAlgorithm?) : current.FaceDetectionAlgorithm;

@@ -19,7 +19,7 @@ namespace Invixium.Integration
       /// </summary>
       internal void AddBiometricRule(BiometricAccessRuleOptions option)
       {
-        ((Dictionary<object, (string, int)>)BiometricRuleDetailLookup).Add(key: (object)option.GetDescription(), value: (option.ToString(), (int)option));
+        ((Dictionary<object, (string, int)>)BiometricRuleDetailLookup).Add(key: option.GetDescription(), value: (option.ToString(), (int)option));
       }
     }
 
@@ -36,7 +36,7 @@ namespace Invixium.Integration
       /// </summary>
       internal void AddCardRuleName(CardAccessRuleOptions option)
       {
-        ((Dictionary<object, string>)OptionNames).Add(key: (object)option.GetDescription(), value: option.GetDescription());
+        ((Dictionary<object, string>)OptionNames).Add(key: option.GetDescription(), value: option.GetDescription());
       }
 
       /// <summary>
@@ -44,7 +44,7 @@ namespace Invixium.Integration
       /// </summary>
       internal void AddCardRuleValue(CardAccessRuleOptions option)
       {
-        ((Dictionary<object, (string, int)>)OptionValues).Add(key: (object)option.GetDescription(), value: (option.ToString(), (int)option));
+        ((Dictionary<object, (string, int)>)OptionValues).Add(key: option.GetDescription(), value: (option.ToString(), (int)option));
       }
     }
 
@@ -55,7 +55,7 @@ namespace Invixium.Integration
 
       internal void AddIdRuleName(IdAccessRuleOptions option)
       {
-        ((Dictionary<object, string>)OptionNames).Add(key: (object)option.GetDescription(), value: option.GetDescription());
+        ((Dictionary<object, string>)OptionNames).Add(key: option.GetDescription(), value: option.GetDescription());
       }
 
       /// <summary>
@@ -63,7 +63,7 @@ namespace Invixium.Integration
       /// </summary>
       internal void AddIdRuleValue(IdAccessRuleOptions option)
       {
-        ((Dictionary<object, (string, int)>)OptionValues).Add(key: (object)option.GetDescription(), value: (option.ToString(), (int)option));
+        ((Dictionary<object, (string, int)>)OptionValues).Add(key: option.GetDescription(), value: (option.ToString(), (int)option));
       }
     }
 

@@ -54,7 +54,7 @@ namespace Invixium.Integration
                 // This is the same instance as configuration, so both log lines show every value
                 // set above.
                 BiometricConfiguration appliedConfiguration = configuration;
-                loggingOracle.Log(IR.Logging.LogLevel.Information, string.Format(StringTable.ReadString(66682), (object)ComponentName, (object)StringTable.ReadString(55648), (object)appliedConfiguration));
+                loggingOracle.Log(IR.Logging.LogLevel.Information, string.Format(StringTable.ReadString(66682), ComponentName, StringTable.ReadString(55648), appliedConfiguration));
                 // The result of the push is only logged. The caller is never told, and a false
                 // result does not raise an exception.
                 bool applied = connection.StoreBiometricConfiguration(appliedConfiguration);
@@ -67,7 +67,7 @@ namespace Invixium.Integration
                 // Every failure in this method, from the rule lookups to the push, is logged as an
                 // error and swallowed. The caller therefore carries on with the remaining
                 // configuration steps.
-                loggingOracle.Log(IR.Logging.LogLevel.Error, string.Format(StringTable.ReadString(39833), (object)ComponentName, (object)StringTable.ReadString(55648), (object)exception));
+                loggingOracle.Log(IR.Logging.LogLevel.Error, string.Format(StringTable.ReadString(39833), ComponentName, StringTable.ReadString(55648), exception));
             }
         }
 

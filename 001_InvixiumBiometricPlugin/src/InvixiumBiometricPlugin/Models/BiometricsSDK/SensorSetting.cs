@@ -33,8 +33,8 @@ namespace InvixiumBiometricPlugin.Models.BiometricsSDK
             ProximitySensorStatus = sensorSetting?.ProximitySensorStatus ?? false;
             // The cast to a nullable type lets the null-conditional access fall back to a default
             // when the source is null.
-            ProximitySensorEventAction = (ProximitySensorAction?)sensorSetting?.ProximitySensorEventAction ?? default(ProximitySensorAction);
-            ProximityLevel = (ProximityLevel?)sensorSetting?.ProximityLevel ?? JalviTix.Business.SDK.Data.ProximityLevel.Low;
+            ProximitySensorEventAction = sensorSetting?.ProximitySensorEventAction ?? default(ProximitySensorAction);
+            ProximityLevel = sensorSetting?.ProximityLevel ?? JalviTix.Business.SDK.Data.ProximityLevel.Low;
             CameraCloseTimeout = sensorSetting?.CameraCloseTimeout ?? 10;
         }
 
