@@ -2,7 +2,7 @@ namespace JalviTix.Business.SDK.Commands.PropertyTag
 {
     /// <summary>
     /// Codes are explicit in several blocks: the threat levels are 30 to 34, and the time slots
-    /// fill 9 to 28 across the two time blocks.
+    /// take 9 to 16 and 18 to 29 in two time blocks.
     /// </summary>
     internal enum ThreatLevelSchedulePropertyTag
     {        
@@ -15,7 +15,8 @@ namespace JalviTix.Business.SDK.Commands.PropertyTag
         FifthThreatLevel,
 
         /// <summary>
-        /// Slot n (1 to 5) takes codes 4n+5 to 4n+8, so the fifth slot's FifthEndMin is 28.
+        /// Slots 1 and 2 take codes 9 to 16; slots 3 to 5 start again at 18, so the fifth slot's
+        /// FifthEndMin is 29.
         /// </summary>
         FirstStartHour = 9,
         FirstStartMin,
