@@ -21,7 +21,7 @@ internal static partial class LicenseToken
 }
 
 // The device data holds no 24-hour clock setting, so there is nothing to copy the value into.
-internal static partial class HarborLog { public static void Write(Cfg cfg, bool is24Hr) { } }
+internal static class TwentyFourHourClock { public static void Write(Cfg cfg, bool is24Hr) { } }
 
 // The device data's Known* tables are the editor's option lists themselves, so there is nothing more to register.
 internal static class DeviceConfigurationDataOptionLists

@@ -1,4 +1,4 @@
-// Issue 7: for each reader family, the family's handler reads the reader's settings into the system data,
+// For each reader family, the family's handler reads the reader's settings into the system data,
 // and applying a changed configuration leaves the new values on the reader (read back through the SDK).
 using System.Linq;
 using Invixium.Integration;

@@ -63,7 +63,7 @@ namespace Invixium.Integration
                 var is24Hr = GetIs24Hr(invixiumDevice);
                 var deviceSecurity = invixiumDevice.RetrieveDeviceSecurityMode();
 
-                HarborLog.Write(invSysData.DeviceData, is24Hr);
+                TwentyFourHourClock.Write(invSysData.DeviceData, is24Hr);
                 invSysData.DeviceData.LockMenu = displaySettings.LockMenuSetting;
                 invSysData.DeviceData.DisplayTimeout = displaySettings.DisplayTimeOut;
                 invSysData.DeviceData.DeviceSecurityMode = (DeviceSecurityModeOptions)deviceSecurity.DeviceSecurityMode;
