@@ -1,9 +1,8 @@
-// Helpers the plug-in's code calls by name: log writers and the connection getter forward to that member, and
+// Helpers the plug-in's code calls by name: the log writers forward to the logger, and
 // two stand-ins do nothing because the device data has nothing for them to set.
 using IR.Integration.Util;
 using LogLevel = IR.Logging.LogLevel;
 using Cfg = InvixiumBiometricPlugin.InvixiumDeviceConfigurationData;
-using Conn = InvixiumBiometricPlugin.Models.InvixiumDeviceSdkConnection;
 
 internal static class ConnectionLayerLogger
 {
@@ -13,11 +12,6 @@ internal static class ConnectionLayerLogger
 internal static class LogProcessor
 {
     public static void Log(LoggingOracle logger, LogLevel level, string message) => logger.Log(level, message);
-}
-
-internal static partial class LicenseToken
-{
-    public static JalviTix.Business.SDK.NetworkConnection GetContext(Conn c) => c.m_connection;
 }
 
 // The device data holds no 24-hour clock setting, so there is nothing to copy the value into.

@@ -32,7 +32,7 @@ namespace InvixiumBiometricPlugin.Models
                 // The OSDP manager is created on first use and then reused by every OSDP call on
                 // this connection, so it keeps the context obtained at that first call.
                 if (osdpManager == null)
-                    osdpManager = new JalviTix.Business.SDK.OSDPManager(LicenseToken.GetContext(this));
+                    osdpManager = new JalviTix.Business.SDK.OSDPManager(m_connection);
                 // Logged before the store so the attempted values reach the log even if the SDK
                 // call throws.
                 LogObject(osdp, "called StoredOSDPSettings");
@@ -68,7 +68,7 @@ namespace InvixiumBiometricPlugin.Models
                 if (!this.IsDeviceOnline.GetValueOrDefault())
                     return null;
                 if (osdpManager == null)
-                    osdpManager = new JalviTix.Business.SDK.OSDPManager(LicenseToken.GetContext(this));
+                    osdpManager = new JalviTix.Business.SDK.OSDPManager(m_connection);
                 var retrieveOSDP = osdpManager.RetrieveOSDPSettings();
                 // Logged after a successful read, so a failed read leaves only the error entry.
                 LogObject(retrieveOSDP, "called RetrieveOSDPSettings");
@@ -99,7 +99,7 @@ namespace InvixiumBiometricPlugin.Models
                 if (!this.IsDeviceOnline.GetValueOrDefault())
                     return false;
                 if (osdpManager == null)
-                    osdpManager = new JalviTix.Business.SDK.OSDPManager(LicenseToken.GetContext(this));
+                    osdpManager = new JalviTix.Business.SDK.OSDPManager(m_connection);
                 // The SDK result is returned as is; an exception still becomes false.
                 return osdpManager.RestoreOSDPSettings();
 
@@ -127,7 +127,7 @@ namespace InvixiumBiometricPlugin.Models
                     return false;
                 // The clock manager is created once and shared by the clock store and read.
                 if (clockManager == null)
-                    clockManager = new ClockManager(LicenseToken.GetContext(this));
+                    clockManager = new ClockManager(m_connection);
                 clockManager.StoreDateTime(clock);
                 return true;
             }
@@ -157,7 +157,7 @@ namespace InvixiumBiometricPlugin.Models
                 if (!this.IsDeviceOnline.GetValueOrDefault())
                     return null;
                 if (clockManager == null)
-                    clockManager = new ClockManager(LicenseToken.GetContext(this));
+                    clockManager = new ClockManager(m_connection);
                 return clockManager.RetrieveDateTime();
             }
             catch (IXMSDKException ex)
@@ -190,7 +190,7 @@ namespace InvixiumBiometricPlugin.Models
                     return false;
                 // One device info manager serves the app menu store, read and restore calls.
                 if (deviceInfoManager == null)
-                    deviceInfoManager = new JalviTix.Business.SDK.DeviceInfoManager(LicenseToken.GetContext(this));
+                    deviceInfoManager = new JalviTix.Business.SDK.DeviceInfoManager(m_connection);
                 bool getAppMenuStatus = deviceInfoManager.StoreAppMenuStatus(disableAppMenuOnDevice);
                 return getAppMenuStatus;
             }
@@ -219,7 +219,7 @@ namespace InvixiumBiometricPlugin.Models
                 if (!this.IsDeviceOnline.GetValueOrDefault())
                     return false;
                 if (deviceInfoManager == null)
-                    deviceInfoManager = new JalviTix.Business.SDK.DeviceInfoManager(LicenseToken.GetContext(this));
+                    deviceInfoManager = new JalviTix.Business.SDK.DeviceInfoManager(m_connection);
                 return deviceInfoManager.RetrieveAppMenuStatus();
 
             }
@@ -249,7 +249,7 @@ namespace InvixiumBiometricPlugin.Models
                 if (!this.IsDeviceOnline.GetValueOrDefault())
                     return false;
                 if (deviceInfoManager == null)
-                    deviceInfoManager = new JalviTix.Business.SDK.DeviceInfoManager(LicenseToken.GetContext(this));
+                    deviceInfoManager = new JalviTix.Business.SDK.DeviceInfoManager(m_connection);
                 return deviceInfoManager.RestoreAppMenuStatus();
 
             }
@@ -280,7 +280,7 @@ namespace InvixiumBiometricPlugin.Models
                 // One Wiegand manager is created lazily and reused by both Wiegand reads.
                 if (wiegandConfigurationManager == null)
                 {
-                    wiegandConfigurationManager = new JalviTix.Business.SDK.WiegandConfigurationManager(LicenseToken.GetContext(this));
+                    wiegandConfigurationManager = new JalviTix.Business.SDK.WiegandConfigurationManager(m_connection);
                 }
 
                 var iwiegandList = wiegandConfigurationManager.RetrieveAllWiegandFormats();
@@ -315,7 +315,7 @@ namespace InvixiumBiometricPlugin.Models
                     return null;
                 if (wiegandConfigurationManager == null)
                 {
-                    wiegandConfigurationManager = new JalviTix.Business.SDK.WiegandConfigurationManager(LicenseToken.GetContext(this));
+                    wiegandConfigurationManager = new JalviTix.Business.SDK.WiegandConfigurationManager(m_connection);
                 }
                 var inputWiegandConfigList = wiegandConfigurationManager.RetrieveInputWiegandFormatConfiguration();
                 // The SDK configuration is passed to the conversion only when present; a null

@@ -41,7 +41,7 @@ namespace InvixiumBiometricPlugin.Models
                 // locking, two calls can each create a manager.
                 if (this.sensorConfigurationManager == null)
                 {
-                    this.sensorConfigurationManager = new SensorConfigurationManager(LicenseToken.GetContext(this));
+                    this.sensorConfigurationManager = new SensorConfigurationManager(m_connection);
                 }
 
                 // The null-conditional call does nothing extra, because the field was just
@@ -82,7 +82,7 @@ namespace InvixiumBiometricPlugin.Models
 
                 if (this.barcodeAuthenticationManager == null)
                 {
-                    this.barcodeAuthenticationManager = new BarcodeAuthenticationManager(LicenseToken.GetContext(this));
+                    this.barcodeAuthenticationManager = new BarcodeAuthenticationManager(m_connection);
                 }
                 // Unlike EnableQRCodeAuthentication, this method passes the SDK's own boolean
                 // result through instead of assuming success.
@@ -118,7 +118,7 @@ namespace InvixiumBiometricPlugin.Models
 
                 if (this.barcodeAuthenticationManager == null)
                 {
-                    this.barcodeAuthenticationManager = new BarcodeAuthenticationManager(LicenseToken.GetContext(this));
+                    this.barcodeAuthenticationManager = new BarcodeAuthenticationManager(m_connection);
                 }
 
                 // Returns true once the store call completes without throwing. A null settings
@@ -158,7 +158,7 @@ namespace InvixiumBiometricPlugin.Models
 
                 if (this.barcodeAuthenticationManager == null)
                 {
-                    this.barcodeAuthenticationManager = new BarcodeAuthenticationManager(LicenseToken.GetContext(this));
+                    this.barcodeAuthenticationManager = new BarcodeAuthenticationManager(m_connection);
                 }
 
                 var barcodeAuthentication = this.barcodeAuthenticationManager?.RetrieveBarcodeAuthenticationSettings();
@@ -202,7 +202,7 @@ namespace InvixiumBiometricPlugin.Models
 
                 if (this.webUrlManager == null)
                 {
-                    this.webUrlManager = new WebURLManager(LicenseToken.GetContext(this));
+                    this.webUrlManager = new WebURLManager(m_connection);
                 }
 
                 // The restore call is skipped when the stored URL is null or empty. True is still
@@ -243,7 +243,7 @@ namespace InvixiumBiometricPlugin.Models
 
                 if (this.webUrlManager == null)
                 {
-                    this.webUrlManager = new WebURLManager(LicenseToken.GetContext(this));
+                    this.webUrlManager = new WebURLManager(m_connection);
                 }
 
                 // The current URL is read first so an unchanged value is not written again. For
@@ -291,7 +291,7 @@ namespace InvixiumBiometricPlugin.Models
 
                 if (this.webUrlManager == null)
                 {
-                    this.webUrlManager = new WebURLManager(LicenseToken.GetContext(this));
+                    this.webUrlManager = new WebURLManager(m_connection);
                 }
 
                 string webUrl = this.webUrlManager?.RetrieveWEBUrl();
@@ -333,7 +333,7 @@ namespace InvixiumBiometricPlugin.Models
 
                 if (this.transactionLogManager == null)
                 {
-                    this.transactionLogManager = new TransactionLogManager(LicenseToken.GetContext(this));
+                    this.transactionLogManager = new TransactionLogManager(m_connection);
                 }
 
                 // The SDK's boolean is returned directly, so a false from the terminal is not
@@ -369,7 +369,7 @@ namespace InvixiumBiometricPlugin.Models
 
                 if (this.deviceInfoManager == null)
                 {
-                    this.deviceInfoManager = new DeviceInfoManager(LicenseToken.GetContext(this));
+                    this.deviceInfoManager = new DeviceInfoManager(m_connection);
                 }
                 // The forceful reboot call returns nothing that is checked, so true only means the
                 // request was sent without an exception, not that the terminal restarted.
@@ -406,7 +406,7 @@ namespace InvixiumBiometricPlugin.Models
 
                 if (this.deviceInfoManager == null)
                 {
-                    this.deviceInfoManager = new DeviceInfoManager(LicenseToken.GetContext(this));
+                    this.deviceInfoManager = new DeviceInfoManager(m_connection);
                 }
                 // As with the forceful reboot, true only reports that the command was issued
                 // without an exception.
@@ -445,7 +445,7 @@ namespace InvixiumBiometricPlugin.Models
                 {
                     // Both reboot methods and the firmware upgrade share this cached
                     // DeviceInfoManager.
-                    this.deviceInfoManager = new DeviceInfoManager(LicenseToken.GetContext(this));
+                    this.deviceInfoManager = new DeviceInfoManager(m_connection);
                 }
 
                 // The SDK's boolean result is returned as-is, so false here means the terminal

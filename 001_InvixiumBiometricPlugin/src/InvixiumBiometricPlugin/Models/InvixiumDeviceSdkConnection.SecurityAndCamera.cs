@@ -36,7 +36,7 @@ namespace InvixiumBiometricPlugin.Models
                 {
                     // The file manager is created once on first use and then reused by later calls
                     // on this connection.
-                    ixmFileManager = new IxmFileManager(LicenseToken.GetContext(this));
+                    ixmFileManager = new IxmFileManager(m_connection);
                 }
 
                 //Construct the prefix followed by the format of time using file time method
@@ -105,7 +105,7 @@ namespace InvixiumBiometricPlugin.Models
 
                 if (deviceInfoManager == null)
                 {
-                    deviceInfoManager = new DeviceInfoManager(LicenseToken.GetContext(this));
+                    deviceInfoManager = new DeviceInfoManager(m_connection);
                 }
 
                 //Call the SDK method that retrieves device mode
@@ -142,7 +142,7 @@ namespace InvixiumBiometricPlugin.Models
 
                 if (deviceInfoManager == null)
                 {
-                    deviceInfoManager = new DeviceInfoManager(LicenseToken.GetContext(this));
+                    deviceInfoManager = new DeviceInfoManager(m_connection);
                 }
 
                 // This read must come before the store, because the new object copies mode and
@@ -185,7 +185,7 @@ namespace InvixiumBiometricPlugin.Models
 
                 if (deviceInfoManager == null)
                 {
-                    deviceInfoManager = new DeviceInfoManager(LicenseToken.GetContext(this));
+                    deviceInfoManager = new DeviceInfoManager(m_connection);
                 }
 
                 return deviceInfoManager?.RestoreDeviceSecurityMode() ?? false;
@@ -219,7 +219,7 @@ namespace InvixiumBiometricPlugin.Models
 
                 if (cameraManager == null)
                 {
-                    cameraManager = new CameraManager(LicenseToken.GetContext(this));
+                    cameraManager = new CameraManager(m_connection);
                 }
                 return cameraManager.RestoreConfiguration();
             }
@@ -249,7 +249,7 @@ namespace InvixiumBiometricPlugin.Models
 
                 if (cameraManager == null)
                 {
-                    cameraManager = new CameraManager(LicenseToken.GetContext(this));
+                    cameraManager = new CameraManager(m_connection);
                 }
 
                 ICamera cameraSettings = cameraManager?.RetrieveConfiguration();
@@ -287,7 +287,7 @@ namespace InvixiumBiometricPlugin.Models
 
                 if (cameraManager == null)
                 {
-                    cameraManager = new CameraManager(LicenseToken.GetContext(this));
+                    cameraManager = new CameraManager(m_connection);
                 }
 
                 cameraManager?.StoredCameraConfiguration(cameraSettings);
@@ -324,7 +324,7 @@ namespace InvixiumBiometricPlugin.Models
 
                 if (sensorConfigurationManager == null)
                 {
-                    sensorConfigurationManager = new SensorConfigurationManager(LicenseToken.GetContext(this));
+                    sensorConfigurationManager = new SensorConfigurationManager(m_connection);
                 }
                 return sensorConfigurationManager.RestoreProximitySensorSetting();
             }
@@ -354,7 +354,7 @@ namespace InvixiumBiometricPlugin.Models
 
                 if (sensorConfigurationManager == null)
                 {
-                    sensorConfigurationManager = new SensorConfigurationManager(LicenseToken.GetContext(this));
+                    sensorConfigurationManager = new SensorConfigurationManager(m_connection);
                 }
 
                 ISensorSetting presenceSensorSettings = sensorConfigurationManager?.RetrieveProximitySensorSetting();
