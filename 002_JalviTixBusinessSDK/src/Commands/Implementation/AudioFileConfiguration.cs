@@ -38,7 +38,7 @@ namespace JalviTix.Business.SDK.Commands.Implementation
                         byte tag = TLVSerializer.ReadTag(reader);
                         switch (tag)
                         {
-                            case 9:
+                            case (byte)AudioTag.AudioFileList:
                                 {                                   
                                     int length = TLVSerializer.ReadPayLoadLength(reader);
                                     byte[] data = TLVSerializer.ReadPayLoad(reader, length);
@@ -46,7 +46,7 @@ namespace JalviTix.Business.SDK.Commands.Implementation
                                     audioFileConfiguration.AudioFileList = strings;
                                     break;
                                 }
-                            case 11:
+                            case (byte)AudioTag.UploadedFileSize:
                                 {
                                     int length = TLVSerializer.ReadPayLoadLength(reader);
                                     byte[] data = TLVSerializer.ReadPayLoad(reader, length);
@@ -56,7 +56,7 @@ namespace JalviTix.Business.SDK.Commands.Implementation
                                     audioFileConfiguration.UploadedFileSize = BitConverter.ToInt32(data, 0);
                                     break;
                                 }
-                            case 12:
+                            case (byte)AudioTag.UploadFreeSpace:
                                 {
                                     int length = TLVSerializer.ReadPayLoadLength(reader);
                                     byte[] data = TLVSerializer.ReadPayLoad(reader, length);

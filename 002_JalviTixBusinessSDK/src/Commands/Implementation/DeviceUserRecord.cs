@@ -122,11 +122,11 @@ namespace JalviTix.Business.SDK.Commands.Implementation
               switch ((UserRecordDevicePropertyTag)Enum.Parse(typeof(UserRecordDevicePropertyTag), propInfo.Name))
               {
                 case UserRecordDevicePropertyTag.StartIndex:
-                  writer.WriteTLV<uint>(27, (uint)obj.StartIndex);
+                  writer.WriteTLV<uint>((byte)UserRecordDevicePropertyTag.StartIndex, (uint)obj.StartIndex);
                   break;
 
                 case UserRecordDevicePropertyTag.EndIndex:
-                  writer.WriteTLV<uint>(28, (uint)obj.EndIndex);
+                  writer.WriteTLV<uint>((byte)UserRecordDevicePropertyTag.EndIndex, (uint)obj.EndIndex);
                   break;
 
               }
@@ -148,52 +148,52 @@ namespace JalviTix.Business.SDK.Commands.Implementation
       {
         using (var writer = new BinaryWriter(stream))
         {
-          writer.WriteTLV(2, obj.UserRecordId);
-          writer.WriteTLV(3, obj.FirstName);
-          writer.WriteTLV(4, obj.LastName);
-          writer.WriteTLV(5, obj.DateOfBirth);
+          writer.WriteTLV((byte)UserRecordDevicePropertyTag.UserRecordId, obj.UserRecordId);
+          writer.WriteTLV((byte)UserRecordDevicePropertyTag.FirstName, obj.FirstName);
+          writer.WriteTLV((byte)UserRecordDevicePropertyTag.LastName, obj.LastName);
+          writer.WriteTLV((byte)UserRecordDevicePropertyTag.DateOfBirth, obj.DateOfBirth);
           // The int properties cast to byte here keep only the low 8 bits. For example, a UserType
           // of 300 is sent as 44.
-          writer.WriteTLV(6, (byte)obj.UserType);
+          writer.WriteTLV((byte)UserRecordDevicePropertyTag.UserType, (byte)obj.UserType);
           // The date and its time of day go out as two separate tags: 8 carries the date and 79
           // carries the time. If StartDate is null, neither tag is written.
           if (obj.StartDate.HasValue)
           {
 
-            writer.WriteTLV(8, obj.StartDate.Value);
+            writer.WriteTLV((byte)UserRecordDevicePropertyTag.StartDate, obj.StartDate.Value);
             // The time is rebuilt from hour, minute and second only, so any milliseconds are
             // dropped. For example, 14:05:09.750 is sent as 14:05:09.
-            writer.WriteTLV(79, new TimeSpan(obj.StartDate.Value.Hour, obj.StartDate.Value.Minute, obj.StartDate.Value.Second)); //For time
+            writer.WriteTLV((byte)UserRecordDevicePropertyTag.StartTime, new TimeSpan(obj.StartDate.Value.Hour, obj.StartDate.Value.Minute, obj.StartDate.Value.Second)); //For time
           }
           // EndDate follows the same rule with tags 9 and 80: both are written or neither is.
           if (obj.EndDate.HasValue)
           {
-            writer.WriteTLV(9, obj.EndDate.Value);
-            writer.WriteTLV(80, new TimeSpan(obj.EndDate.Value.Hour, obj.EndDate.Value.Minute, obj.EndDate.Value.Second));
+            writer.WriteTLV((byte)UserRecordDevicePropertyTag.EndDate, obj.EndDate.Value);
+            writer.WriteTLV((byte)UserRecordDevicePropertyTag.EndTime, new TimeSpan(obj.EndDate.Value.Hour, obj.EndDate.Value.Minute, obj.EndDate.Value.Second));
 
           }
-          writer.WriteTLV(10, obj.PinNumber);
-          writer.WriteTLV(11, (byte)obj.IdentifySecurityLevel);
-          writer.WriteTLV(12, (byte)obj.VerifySecurityLevel);
-          writer.WriteTLV(52, (byte)obj.FaceIdentifySecurityLevel);
-          writer.WriteTLV(53, (byte)obj.FaceVerifySecurityLevel);
-          writer.WriteTLV(13, (byte)obj.AccessSchedule);
+          writer.WriteTLV((byte)UserRecordDevicePropertyTag.PinNumber, obj.PinNumber);
+          writer.WriteTLV((byte)UserRecordDevicePropertyTag.IdentifySecurityLevel, (byte)obj.IdentifySecurityLevel);
+          writer.WriteTLV((byte)UserRecordDevicePropertyTag.VerifySecurityLevel, (byte)obj.VerifySecurityLevel);
+          writer.WriteTLV((byte)UserRecordDevicePropertyTag.FaceIdentifySecurityLevel, (byte)obj.FaceIdentifySecurityLevel);
+          writer.WriteTLV((byte)UserRecordDevicePropertyTag.FaceVerifySecurityLevel, (byte)obj.FaceVerifySecurityLevel);
+          writer.WriteTLV((byte)UserRecordDevicePropertyTag.AccessSchedule, (byte)obj.AccessSchedule);
           //Convert observe holiday to byte
           byte observeHoliday = obj.ObserveHoliday ? (byte)1 : (byte)0;
-          writer.WriteTLV(14, observeHoliday);
-          writer.WriteTLV(16, (byte)obj.AccessRule);
-          writer.WriteTLV(18, obj.DoorTimeout);
+          writer.WriteTLV((byte)UserRecordDevicePropertyTag.ObserveHoliday, observeHoliday);
+          writer.WriteTLV((byte)UserRecordDevicePropertyTag.AccessRule, (byte)obj.AccessRule);
+          writer.WriteTLV((byte)UserRecordDevicePropertyTag.DoorTimeout, obj.DoorTimeout);
           byte antiPassBackEnableStatus = obj.AntiPassBackEnableStatus ? (byte)1 : (byte)0;
-          writer.WriteTLV(36, antiPassBackEnableStatus);
+          writer.WriteTLV((byte)UserRecordDevicePropertyTag.AntiPassBackEnableStatus, antiPassBackEnableStatus);
           //ReadOnly properties
-          writer.WriteTLV(19, obj.SmartCardId);
-          writer.WriteTLV(20, obj.ProxId);
+          writer.WriteTLV((byte)UserRecordDevicePropertyTag.SmartCardId, obj.SmartCardId);
+          writer.WriteTLV((byte)UserRecordDevicePropertyTag.ProxId, obj.ProxId);
           if (obj.Cards != null)
           {
             foreach (var l in obj.Cards)
             {
               var cardserialized = DeviceUserRecord.SerializeCardsForUser(l);
-              writer.WriteTLV<byte[]>(64, cardserialized);
+              writer.WriteTLV<byte[]>((byte)UserRecordDevicePropertyTag.Cards, cardserialized);
             }
           }
           if (obj.ListOfBiometricRecords != null)
@@ -201,7 +201,7 @@ namespace JalviTix.Business.SDK.Commands.Implementation
             foreach (var biometricRecord in obj.ListOfBiometricRecords)
             {
               var biometricRecordSerialized = DeviceUserRecord.SerializeTemplateDeviceForUser(biometricRecord);
-              writer.WriteTLV<byte[]>(22, biometricRecordSerialized);
+              writer.WriteTLV<byte[]>((byte)UserRecordDevicePropertyTag.ListOfBiometricRecords, biometricRecordSerialized);
             }
           }
 
@@ -209,15 +209,15 @@ namespace JalviTix.Business.SDK.Commands.Implementation
           // Overwrite has three states. Null stays null instead of becoming 0, so "not set" is
           // passed to WriteTLV separately from false.
           byte? boolVal = obj.Overwrite.HasValue ? (obj.Overwrite.Value ? (byte)1 : (byte)0) : (byte?)null;
-          writer.WriteTLV<byte?>(29, boolVal);
+          writer.WriteTLV<byte?>((byte)UserRecordDevicePropertyTag.Overwrite, boolVal);
           var susPendStatus = obj.SuspendedUser ? (byte)1 : (byte)0;
-          writer.WriteTLV(33, susPendStatus);
+          writer.WriteTLV((byte)UserRecordDevicePropertyTag.SuspendedUser, susPendStatus);
           if (obj.ListOfUserGroup != null)
           {
             foreach (var group in obj.ListOfUserGroup)
             {
               var groupSerialize = DeviceUserRecord.SerializeGroup(group.GroupId);
-              writer.WriteTLV<byte[]>(34, groupSerialize);
+              writer.WriteTLV<byte[]>((byte)UserRecordDevicePropertyTag.ListOfUserGroup, groupSerialize);
             }
           }
           // A FacilityCode of -1 means "not set", just like null. In both cases tag 38 is left out
@@ -225,33 +225,33 @@ namespace JalviTix.Business.SDK.Commands.Implementation
           if (obj.FacilityCode.HasValue == true)
           {
             if (obj.FacilityCode.Value != -1)
-              writer.WriteTLV(38, obj.FacilityCode);
+              writer.WriteTLV((byte)UserRecordDevicePropertyTag.FacilityCode, obj.FacilityCode);
           }
           // An IssueLevel of -1 also means "not set", and tag 39 is omitted.
           if (obj.IssueLevel.HasValue == true)
           {
             if (obj.IssueLevel.Value != -1)
-              writer.WriteTLV(39, obj.IssueLevel);
+              writer.WriteTLV((byte)UserRecordDevicePropertyTag.IssueLevel, obj.IssueLevel);
           }
-          writer.WriteTLV(48, obj.ScheduleId);
-          writer.WriteTLV(49, obj.ShiftId);
-          writer.WriteTLV(50, obj.ShiftAccess);
-          writer.WriteTLV(51, obj.HolidayId);
-          writer.WriteTLV(62, obj.IsMaskDetection);
-          writer.WriteTLV(63, (byte)obj.MaskDetectionRule);
+          writer.WriteTLV((byte)UserRecordDevicePropertyTag.ScheduleId, obj.ScheduleId);
+          writer.WriteTLV((byte)UserRecordDevicePropertyTag.ShiftId, obj.ShiftId);
+          writer.WriteTLV((byte)UserRecordDevicePropertyTag.ShiftAccess, obj.ShiftAccess);
+          writer.WriteTLV((byte)UserRecordDevicePropertyTag.HolidayId, obj.HolidayId);
+          writer.WriteTLV((byte)UserRecordDevicePropertyTag.IsMaskDetection, obj.IsMaskDetection);
+          writer.WriteTLV((byte)UserRecordDevicePropertyTag.MaskDetectionRule, (byte)obj.MaskDetectionRule);
 
-          writer.WriteTLV(60, obj.IsThermalScreening);
-          writer.WriteTLV(61, (byte)obj.ThermalScreeningRule);
+          writer.WriteTLV((byte)UserRecordDevicePropertyTag.IsThermalScreening, obj.IsThermalScreening);
+          writer.WriteTLV((byte)UserRecordDevicePropertyTag.ThermalScreeningRule, (byte)obj.ThermalScreeningRule);
           // IsThreatLevel is converted to an int, 1 or 0, so tag 55 carries a 4-byte value and not
           // a single byte.
-          writer.WriteTLV(55, Convert.ToInt32(obj.IsThreatLevel));
-          writer.WriteTLV(87, obj.VisitConfigStatus);
+          writer.WriteTLV((byte)UserRecordDevicePropertyTag.IsThreatLevel, Convert.ToInt32(obj.IsThreatLevel));
+          writer.WriteTLV((byte)UserRecordDevicePropertyTag.VisitConfigStatus, obj.VisitConfigStatus);
           if (obj.VisitConfiguration != null)
           {
             foreach (var vc in obj.VisitConfiguration)
             {
               var serialized = Implementation.VisitConfiguration.Serialize(vc);
-              writer.WriteTLV<byte[]>(88, serialized);
+              writer.WriteTLV<byte[]>((byte)UserRecordDevicePropertyTag.VisitConfiguration, serialized);
             }
           }
         }
@@ -273,7 +273,7 @@ namespace JalviTix.Business.SDK.Commands.Implementation
           foreach (var item in obj)
           {
             var serializedResult = DeviceUserRecord.SerializeUserRecordDevice(item);
-            writer.WriteTLV(1, serializedResult);
+            writer.WriteTLV((byte)UserRecordDevicePropertyTag.UserRecord, serializedResult);
           }
         }
         return stream.ToArray();
@@ -305,39 +305,39 @@ namespace JalviTix.Business.SDK.Commands.Implementation
             switch (propertyTag)
             {
               case UserRecordDevicePropertyTag.BiometricIndex:
-                writer.WriteTLV<byte>(7, (byte)obj.BiometricIndex);
+                writer.WriteTLV<byte>((byte)UserRecordDevicePropertyTag.BiometricIndex, (byte)obj.BiometricIndex);
                 break;
               case UserRecordDevicePropertyTag.DuressFinger:
                 var boolVal = obj.DuressFinger == true ? (byte)1 : (byte)0;
-                writer.WriteTLV<byte>(15, boolVal);
+                writer.WriteTLV<byte>((byte)UserRecordDevicePropertyTag.DuressFinger, boolVal);
                 break;
               case UserRecordDevicePropertyTag.SensorType:
-                writer.WriteTLV<byte>(21, (byte)obj.SensorType);
+                writer.WriteTLV<byte>((byte)UserRecordDevicePropertyTag.SensorType, (byte)obj.SensorType);
                 break;
               case UserRecordDevicePropertyTag.BiometricType:
-                writer.WriteTLV<byte>(17, (byte)obj.BiometricType);
+                writer.WriteTLV<byte>((byte)UserRecordDevicePropertyTag.BiometricType, (byte)obj.BiometricType);
                 break;
               case UserRecordDevicePropertyTag.BiometricData:
-                writer.WriteTLV(23, obj.BiometricData);
+                writer.WriteTLV((byte)UserRecordDevicePropertyTag.BiometricData, obj.BiometricData);
                 break;
               case UserRecordDevicePropertyTag.Quality:
-                writer.WriteTLV(40, (byte)obj.Quality);
+                writer.WriteTLV((byte)UserRecordDevicePropertyTag.Quality, (byte)obj.Quality);
                 break;
               case UserRecordDevicePropertyTag.TemplateQuality:
-                writer.WriteTLV<byte>(41, (byte)obj.TemplateQuality);
+                writer.WriteTLV<byte>((byte)UserRecordDevicePropertyTag.TemplateQuality, (byte)obj.TemplateQuality);
                 break;
               case UserRecordDevicePropertyTag.FaceType:
-                writer.WriteTLV<byte>(54, (byte)obj.FaceType);
+                writer.WriteTLV<byte>((byte)UserRecordDevicePropertyTag.FaceType, (byte)obj.FaceType);
                 break;
               case UserRecordDevicePropertyTag.FaceTemplateVersion:
-                writer.WriteTLV(74, obj.FaceTemplateVersion);
+                writer.WriteTLV((byte)UserRecordDevicePropertyTag.FaceTemplateVersion, obj.FaceTemplateVersion);
                 break;
               // The smart-card template goes out only when BiometricType is 3 and the data is
               // present. Otherwise tag 59 is omitted.
               case UserRecordDevicePropertyTag.SmartCardBiometricDataForTouch2:
                 if (obj.SmartCardBiometricDataForTouch2 != null && obj.BiometricType == 3)
                 {
-                  writer.WriteTLV(59, obj.SmartCardBiometricDataForTouch2);
+                  writer.WriteTLV((byte)UserRecordDevicePropertyTag.SmartCardBiometricDataForTouch2, obj.SmartCardBiometricDataForTouch2);
                 }
                 break;
 
@@ -358,37 +358,37 @@ namespace JalviTix.Business.SDK.Commands.Implementation
       {
         using (var writer = new BinaryWriter(stream))
         {
-          writer.WriteTLV<byte[]>(65, obj.CardId);
-          writer.WriteTLV<byte>(66, (byte)obj.CardType);
-          writer.WriteTLV<byte>(67, (byte)obj.CardStatus);
+          writer.WriteTLV<byte[]>((byte)CardPropertyTag.CardId, obj.CardId);
+          writer.WriteTLV<byte>((byte)CardPropertyTag.CardType, (byte)obj.CardType);
+          writer.WriteTLV<byte>((byte)CardPropertyTag.CardStatus, (byte)obj.CardStatus);
           if (obj.CardStartDate != null)
           {
-            writer.WriteTLV(68, obj.CardStartDate.Value);
+            writer.WriteTLV((byte)CardPropertyTag.CardStartDate, obj.CardStartDate.Value);
             // send time from Card StartDate
-            writer.WriteTLV(81, new TimeSpan(obj.CardStartDate.Value.Hour, obj.CardStartDate.Value.Minute, obj.CardStartDate.Value.Second)); //For time
+            writer.WriteTLV((byte)CardPropertyTag.CardStartTime, new TimeSpan(obj.CardStartDate.Value.Hour, obj.CardStartDate.Value.Minute, obj.CardStartDate.Value.Second)); //For time
           }
           if (obj.CardEndDate != null)
           {
-            writer.WriteTLV(69, obj.CardEndDate.Value);
+            writer.WriteTLV((byte)CardPropertyTag.CardEndDate, obj.CardEndDate.Value);
             // send time from Card EndDate
-            writer.WriteTLV(82, new TimeSpan(obj.CardEndDate.Value.Hour, obj.CardEndDate.Value.Minute, obj.CardEndDate.Value.Second));
+            writer.WriteTLV((byte)CardPropertyTag.CardEndTime, new TimeSpan(obj.CardEndDate.Value.Hour, obj.CardEndDate.Value.Minute, obj.CardEndDate.Value.Second));
           }
           // For cards, -1 also means "not set": FacilityCode (70) and IssueLevel (71) are skipped
           // when it is -1 or null.
           if (obj.FacilityCode.HasValue == true)
           {
             if (obj.FacilityCode.Value != -1)
-              writer.WriteTLV(70, obj.FacilityCode);
+              writer.WriteTLV((byte)CardPropertyTag.FacilityCode, obj.FacilityCode);
           }
           if (obj.IssueLevel.HasValue == true)
           {
             if (obj.IssueLevel.Value != -1)
-              writer.WriteTLV(71, obj.IssueLevel);
+              writer.WriteTLV((byte)CardPropertyTag.IssueLevel, obj.IssueLevel);
           }
-          writer.WriteTLV(72, obj.Pin);
+          writer.WriteTLV((byte)CardPropertyTag.Pin, obj.Pin);
           // CardPriority is reduced to a bool: any non-zero value is sent as true.
-          writer.WriteTLV(73, Convert.ToBoolean(obj.CardPriority));
-          writer.WriteTLV<byte>(83, (byte)obj.CardTechnology);
+          writer.WriteTLV((byte)CardPropertyTag.CardPriority, Convert.ToBoolean(obj.CardPriority));
+          writer.WriteTLV<byte>((byte)CardPropertyTag.CardTechnology, (byte)obj.CardTechnology);
         }
         return stream.ToArray();
       }
@@ -827,7 +827,7 @@ namespace JalviTix.Business.SDK.Commands.Implementation
           var val1 = (UserRecordDevicePropertyTag)Enum.Parse(typeof(UserRecordDevicePropertyTag), UserRecordDevicePropertyTag.GroupId.ToString());
           if (val1 == UserRecordDevicePropertyTag.GroupId)
           {
-            writer.WriteTLV(35, groupId);
+            writer.WriteTLV((byte)UserRecordDevicePropertyTag.GroupId, groupId);
           }
         }
         return stream.ToArray();
@@ -849,7 +849,7 @@ namespace JalviTix.Business.SDK.Commands.Implementation
             var tag = TLVSerializer.ReadTag(reader);
             var length = TLVSerializer.ReadPayLoadLength(reader);
             var data = TLVSerializer.ReadPayLoad(reader, length);
-            if (tag == 0x23)
+            if (tag == (byte)UserRecordDevicePropertyTag.GroupId)
             {
               obj.GroupId = BitConverter.ToInt32(data, 0);
             }
@@ -1010,7 +1010,7 @@ namespace JalviTix.Business.SDK.Commands.Implementation
             {
               var val = (UserRecordDevicePropertyTag)Enum.Parse(typeof(UserRecordDevicePropertyTag), propInfo.Name);
               if (val == UserRecordDevicePropertyTag.FirstName)
-                writer.WriteTLV(3, obj.FirstName);
+                writer.WriteTLV((byte)UserRecordDevicePropertyTag.FirstName, obj.FirstName);
             }
           }
         }
@@ -1036,14 +1036,14 @@ namespace JalviTix.Business.SDK.Commands.Implementation
               switch ((UserRecordDevicePropertyTag)Enum.Parse(typeof(UserRecordDevicePropertyTag), propInfo.Name))
               {
                 case UserRecordDevicePropertyTag.FirstName:
-                  writer.WriteTLV(3, obj.FirstName);
+                  writer.WriteTLV((byte)UserRecordDevicePropertyTag.FirstName, obj.FirstName);
                   break;
                 case UserRecordDevicePropertyTag.StartIndex:
-                  writer.WriteTLV<uint>(27, (uint)obj.StartIndex);
+                  writer.WriteTLV<uint>((byte)UserRecordDevicePropertyTag.StartIndex, (uint)obj.StartIndex);
                   break;
 
                 case UserRecordDevicePropertyTag.EndIndex:
-                  writer.WriteTLV<uint>(28, (uint)obj.EndIndex);
+                  writer.WriteTLV<uint>((byte)UserRecordDevicePropertyTag.EndIndex, (uint)obj.EndIndex);
                   break;
               }
             }

@@ -89,10 +89,10 @@ namespace JalviTix.Business.SDK.Commands.Implementation
                         switch (tagname)
                         {
                             case UserRecordDevicePropertyForSyncTag.StartIndex:
-                                TLVSerializer.WriteTLV(writer, 27, (uint)obj.StartIndex);
+                                TLVSerializer.WriteTLV(writer, (byte)UserRecordDevicePropertyForSyncTag.StartIndex, (uint)obj.StartIndex);
                                 break;
                             case UserRecordDevicePropertyForSyncTag.EndIndex:
-                                TLVSerializer.WriteTLV(writer, 28, (uint)obj.EndIndex);
+                                TLVSerializer.WriteTLV(writer, (byte)UserRecordDevicePropertyForSyncTag.EndIndex, (uint)obj.EndIndex);
                                 break;
                         }
                     }
@@ -109,49 +109,49 @@ namespace JalviTix.Business.SDK.Commands.Implementation
             using (var memoryStream = new MemoryStream())
             using (var writer = new BinaryWriter(memoryStream))
             {
-                TLVSerializer.WriteTLV(writer, 2, obj.UserRecordId);
-                TLVSerializer.WriteTLV(writer, 3, obj.FirstName);
-                TLVSerializer.WriteTLV(writer, 4, obj.LastName);
+                TLVSerializer.WriteTLV(writer, (byte)UserRecordDevicePropertyForSyncTag.UserRecordId, obj.UserRecordId);
+                TLVSerializer.WriteTLV(writer, (byte)UserRecordDevicePropertyForSyncTag.FirstName, obj.FirstName);
+                TLVSerializer.WriteTLV(writer, (byte)UserRecordDevicePropertyForSyncTag.LastName, obj.LastName);
                 // DateOfBirth is nullable and is passed as it stands, so a null value is handled
                 // by the serializer overload rather than skipped here.
-                TLVSerializer.WriteTLV(writer, 5, obj.DateOfBirth);
+                TLVSerializer.WriteTLV(writer, (byte)UserRecordDevicePropertyForSyncTag.DateOfBirth, obj.DateOfBirth);
                 // Byte casts keep only the low 8 bits, so a UserType of 256 is sent as 0. The same
                 // applies to every other (byte) cast below.
-                TLVSerializer.WriteTLV(writer, 6, (byte)obj.UserType);
+                TLVSerializer.WriteTLV(writer, (byte)UserRecordDevicePropertyForSyncTag.UserType, (byte)obj.UserType);
                 // A start date is sent as a date tag plus a separate time-of-day tag. Both are
                 // written only when the date is set, so the receiver never gets one without the
                 // other.
                 if (obj.StartDate != null)
                 {
-                    TLVSerializer.WriteTLV(writer, 8, obj.StartDate.Value);
+                    TLVSerializer.WriteTLV(writer, (byte)UserRecordDevicePropertyForSyncTag.StartDate, obj.StartDate.Value);
                     // Milliseconds are dropped here, so 08:30:15.750 is sent as 08:30:15.
-                    TLVSerializer.WriteTLV(writer, 79, new TimeSpan(obj.StartDate.Value.Hour, obj.StartDate.Value.Minute, obj.StartDate.Value.Second));
+                    TLVSerializer.WriteTLV(writer, (byte)UserRecordDevicePropertyForSyncTag.StartTime, new TimeSpan(obj.StartDate.Value.Hour, obj.StartDate.Value.Minute, obj.StartDate.Value.Second));
                 }
                 if (obj.EndDate != null)
                 {
-                    TLVSerializer.WriteTLV(writer, 9, obj.EndDate.Value);
-                    TLVSerializer.WriteTLV(writer, 80, new TimeSpan(obj.EndDate.Value.Hour, obj.EndDate.Value.Minute, obj.EndDate.Value.Second));
+                    TLVSerializer.WriteTLV(writer, (byte)UserRecordDevicePropertyForSyncTag.EndDate, obj.EndDate.Value);
+                    TLVSerializer.WriteTLV(writer, (byte)UserRecordDevicePropertyForSyncTag.EndTime, new TimeSpan(obj.EndDate.Value.Hour, obj.EndDate.Value.Minute, obj.EndDate.Value.Second));
                 }               
-                TLVSerializer.WriteTLV(writer, 10, obj.PinNumber);
-                TLVSerializer.WriteTLV(writer, 11, (byte)obj.IdentifySecurityLevel);
-                TLVSerializer.WriteTLV(writer, 12, (byte)obj.VerifySecurityLevel);
-                TLVSerializer.WriteTLV(writer, 52, (byte)obj.FaceIdentifySecurityLevel);
-                TLVSerializer.WriteTLV(writer, 53, (byte)obj.FaceVerifySecurityLevel);
-                TLVSerializer.WriteTLV(writer, 13, (byte)obj.AccessSchedule);
+                TLVSerializer.WriteTLV(writer, (byte)UserRecordDevicePropertyForSyncTag.PinNumber, obj.PinNumber);
+                TLVSerializer.WriteTLV(writer, (byte)UserRecordDevicePropertyForSyncTag.IdentifySecurityLevel, (byte)obj.IdentifySecurityLevel);
+                TLVSerializer.WriteTLV(writer, (byte)UserRecordDevicePropertyForSyncTag.VerifySecurityLevel, (byte)obj.VerifySecurityLevel);
+                TLVSerializer.WriteTLV(writer, (byte)UserRecordDevicePropertyForSyncTag.FaceIdentifySecurityLevel, (byte)obj.FaceIdentifySecurityLevel);
+                TLVSerializer.WriteTLV(writer, (byte)UserRecordDevicePropertyForSyncTag.FaceVerifySecurityLevel, (byte)obj.FaceVerifySecurityLevel);
+                TLVSerializer.WriteTLV(writer, (byte)UserRecordDevicePropertyForSyncTag.AccessSchedule, (byte)obj.AccessSchedule);
                 byte holidaySettingFlag = obj.ObserveHoliday ? (byte)1 : (byte)0;
-                TLVSerializer.WriteTLV(writer, 14, holidaySettingFlag);
-                TLVSerializer.WriteTLV(writer, 16, (byte)obj.AccessRule);
-                TLVSerializer.WriteTLV(writer, 18, obj.DoorTimeout);
+                TLVSerializer.WriteTLV(writer, (byte)UserRecordDevicePropertyForSyncTag.ObserveHoliday, holidaySettingFlag);
+                TLVSerializer.WriteTLV(writer, (byte)UserRecordDevicePropertyForSyncTag.AccessRule, (byte)obj.AccessRule);
+                TLVSerializer.WriteTLV(writer, (byte)UserRecordDevicePropertyForSyncTag.DoorTimeout, obj.DoorTimeout);
                 byte antiPassbackStatus = obj.AntiPassBackEnableStatus ? (byte)1 : (byte)0;
-                TLVSerializer.WriteTLV(writer, 36, antiPassbackStatus);
-                TLVSerializer.WriteTLV(writer, 19, obj.SmartCardId);
-                TLVSerializer.WriteTLV(writer, 20, obj.ProxId);
+                TLVSerializer.WriteTLV(writer, (byte)UserRecordDevicePropertyForSyncTag.AntiPassBackEnableStatus, antiPassbackStatus);
+                TLVSerializer.WriteTLV(writer, (byte)UserRecordDevicePropertyForSyncTag.SmartCardId, obj.SmartCardId);
+                TLVSerializer.WriteTLV(writer, (byte)UserRecordDevicePropertyForSyncTag.ProxId, obj.ProxId);
                 if (obj.Cards != null)
                 {
                     foreach (var card in obj.Cards)
                     {
                         byte[] cardBytes = SerializeCardsForUser(card);
-                        TLVSerializer.WriteTLV(writer, 64, cardBytes);
+                        TLVSerializer.WriteTLV(writer, (byte)UserRecordDevicePropertyForSyncTag.Cards, cardBytes);
                     }
                 }
                 if (obj.ListOfBiometricRecords != null)
@@ -159,7 +159,7 @@ namespace JalviTix.Business.SDK.Commands.Implementation
                     foreach (var item in obj.ListOfBiometricRecords)
                     {
                         byte[] bioTemplate = SerializeTemplateDeviceForUser(item);
-                        TLVSerializer.WriteTLV(writer, 22, bioTemplate);
+                        TLVSerializer.WriteTLV(writer, (byte)UserRecordDevicePropertyForSyncTag.ListOfBiometricRecords, bioTemplate);
                     }
                 }
                 // A three-state flag. Null is passed through so the serializer can leave the field
@@ -176,16 +176,16 @@ namespace JalviTix.Business.SDK.Commands.Implementation
                         overWrite = (byte)0;
                     }
                 }
-                TLVSerializer.WriteTLV(writer, 29, overWrite);
+                TLVSerializer.WriteTLV(writer, (byte)UserRecordDevicePropertyForSyncTag.Overwrite, overWrite);
 
                 byte suspendedUserSettingFlag = obj.SuspendedUser ? (byte)1 : (byte)0;
-                TLVSerializer.WriteTLV(writer, 33, suspendedUserSettingFlag);
+                TLVSerializer.WriteTLV(writer, (byte)UserRecordDevicePropertyForSyncTag.SuspendedUser, suspendedUserSettingFlag);
                 if (obj.ListOfUserGroup != null)
                 {
                     foreach (var item in obj.ListOfUserGroup)
                     {
                         byte[] groupBytes = SerializeGroup(item.GroupId);
-                        TLVSerializer.WriteTLV(writer, 34, groupBytes);
+                        TLVSerializer.WriteTLV(writer, (byte)UserRecordDevicePropertyForSyncTag.ListOfUserGroup, groupBytes);
                     }
                 }
                 // A value of -1 means no facility code and suppresses tag 38, as does null. Every
@@ -194,7 +194,7 @@ namespace JalviTix.Business.SDK.Commands.Implementation
                 {
                     if (obj.FacilityCode.Value != -1L)
                     {
-                        TLVSerializer.WriteTLV(writer, 38, obj.FacilityCode);
+                        TLVSerializer.WriteTLV(writer, (byte)UserRecordDevicePropertyForSyncTag.FacilityCode, obj.FacilityCode);
                     }
                 }
                 // Issue level follows the same rule: null or -1 omits tag 39.
@@ -202,34 +202,34 @@ namespace JalviTix.Business.SDK.Commands.Implementation
                 {
                     if (obj.IssueLevel.Value != -1)
                     {
-                        TLVSerializer.WriteTLV(writer, 39, obj.IssueLevel);
+                        TLVSerializer.WriteTLV(writer, (byte)UserRecordDevicePropertyForSyncTag.IssueLevel, obj.IssueLevel);
                     }
                 }
 
-                TLVSerializer.WriteTLV(writer, 48, obj.ScheduleId);
-                TLVSerializer.WriteTLV(writer, 49, obj.ShiftId);
-                TLVSerializer.WriteTLV(writer, 50, obj.ShiftAccess);
-                TLVSerializer.WriteTLV(writer, 51, obj.HolidayId);
+                TLVSerializer.WriteTLV(writer, (byte)UserRecordDevicePropertyForSyncTag.ScheduleId, obj.ScheduleId);
+                TLVSerializer.WriteTLV(writer, (byte)UserRecordDevicePropertyForSyncTag.ShiftId, obj.ShiftId);
+                TLVSerializer.WriteTLV(writer, (byte)UserRecordDevicePropertyForSyncTag.ShiftAccess, obj.ShiftAccess);
+                TLVSerializer.WriteTLV(writer, (byte)UserRecordDevicePropertyForSyncTag.HolidayId, obj.HolidayId);
                 // An absent or empty image is not simply left out. Tag 57 instead carries the
                 // ASCII text "Delete", so omitting a user image clears the stored one.
                 if (obj.UserImage != null && obj.UserImage.Length>0)
                 {
-                    TLVSerializer.WriteTLV(writer, 57, obj.UserImage);
+                    TLVSerializer.WriteTLV(writer, (byte)UserRecordDevicePropertyForSyncTag.UserImage, obj.UserImage);
                 }
                 else
                 {
                     byte[] delete = Encoding.ASCII.GetBytes("Delete");
-                    TLVSerializer.WriteTLV(writer, 57, delete);
+                    TLVSerializer.WriteTLV(writer, (byte)UserRecordDevicePropertyForSyncTag.UserImage, delete);
                 }
-                TLVSerializer.WriteTLV(writer, 62, obj.IsMaskDetection);
+                TLVSerializer.WriteTLV(writer, (byte)UserRecordDevicePropertyForSyncTag.IsMaskDetection, obj.IsMaskDetection);
                 // The rule enums are narrowed to a byte, so any enum value above 255 would wrap.
-                TLVSerializer.WriteTLV(writer, 63, (byte)obj.MaskDetectionRule);
-                TLVSerializer.WriteTLV(writer, 60, obj.IsThermalScreening);
-                TLVSerializer.WriteTLV(writer, 61, (byte)obj.ThermalScreeningRule);
-                TLVSerializer.WriteTLV(writer, 75, obj.IXMVitalEnabled);
-                TLVSerializer.WriteTLV(writer, 76, (byte)obj.VitalSignsRule);
-                TLVSerializer.WriteTLV(writer, 77, obj.AttestationEnabled);
-                TLVSerializer.WriteTLV(writer, 78, (byte)obj.IXMAttestationRule);
+                TLVSerializer.WriteTLV(writer, (byte)UserRecordDevicePropertyForSyncTag.MaskDetectionRule, (byte)obj.MaskDetectionRule);
+                TLVSerializer.WriteTLV(writer, (byte)UserRecordDevicePropertyForSyncTag.IsThermalScreening, obj.IsThermalScreening);
+                TLVSerializer.WriteTLV(writer, (byte)UserRecordDevicePropertyForSyncTag.ThermalScreeningRule, (byte)obj.ThermalScreeningRule);
+                TLVSerializer.WriteTLV(writer, (byte)UserRecordDevicePropertyForSyncTag.IXMVitalEnabled, obj.IXMVitalEnabled);
+                TLVSerializer.WriteTLV(writer, (byte)UserRecordDevicePropertyForSyncTag.VitalSignsRule, (byte)obj.VitalSignsRule);
+                TLVSerializer.WriteTLV(writer, (byte)UserRecordDevicePropertyForSyncTag.AttestationEnabled, obj.AttestationEnabled);
+                TLVSerializer.WriteTLV(writer, (byte)UserRecordDevicePropertyForSyncTag.IXMAttestationRule, (byte)obj.IXMAttestationRule);
                 return memoryStream.ToArray();
             }
         }
@@ -243,37 +243,37 @@ namespace JalviTix.Business.SDK.Commands.Implementation
             using (var memoryStream = new MemoryStream())
             using (var writer = new BinaryWriter(memoryStream))
             {
-                TLVSerializer.WriteTLV(writer, 65, obj.CardId);
-                TLVSerializer.WriteTLV(writer, 66, (byte)obj.CardType);
-                TLVSerializer.WriteTLV(writer, 67, (byte)obj.CardStatus);
+                TLVSerializer.WriteTLV(writer, (byte)CardPropertyTag.CardId, obj.CardId);
+                TLVSerializer.WriteTLV(writer, (byte)CardPropertyTag.CardType, (byte)obj.CardType);
+                TLVSerializer.WriteTLV(writer, (byte)CardPropertyTag.CardStatus, (byte)obj.CardStatus);
                 if (obj.CardStartDate != null)
                 {
-                    TLVSerializer.WriteTLV(writer, 68, obj.CardStartDate.Value);
-                    TLVSerializer.WriteTLV(writer, 81, new TimeSpan(obj.CardStartDate.Value.Hour, obj.CardStartDate.Value.Minute, obj.CardStartDate.Value.Second));
+                    TLVSerializer.WriteTLV(writer, (byte)CardPropertyTag.CardStartDate, obj.CardStartDate.Value);
+                    TLVSerializer.WriteTLV(writer, (byte)CardPropertyTag.CardStartTime, new TimeSpan(obj.CardStartDate.Value.Hour, obj.CardStartDate.Value.Minute, obj.CardStartDate.Value.Second));
                 }
                 if (obj.CardEndDate != null)
                 {
-                    TLVSerializer.WriteTLV(writer, 69, obj.CardEndDate.Value);
-                    TLVSerializer.WriteTLV(writer, 82, new TimeSpan(obj.CardEndDate.Value.Hour, obj.CardEndDate.Value.Minute, obj.CardEndDate.Value.Second));
+                    TLVSerializer.WriteTLV(writer, (byte)CardPropertyTag.CardEndDate, obj.CardEndDate.Value);
+                    TLVSerializer.WriteTLV(writer, (byte)CardPropertyTag.CardEndTime, new TimeSpan(obj.CardEndDate.Value.Hour, obj.CardEndDate.Value.Minute, obj.CardEndDate.Value.Second));
                 }
                 if (obj.FacilityCode != null)
                 {
                     if (obj.FacilityCode.Value != -1L)
                     {
-                        TLVSerializer.WriteTLV(writer, 70, obj.FacilityCode);
+                        TLVSerializer.WriteTLV(writer, (byte)CardPropertyTag.FacilityCode, obj.FacilityCode);
                     }
                 }
                 if (obj.IssueLevel != null)
                 {
                     if (obj.IssueLevel.Value != -1)
                     {
-                        TLVSerializer.WriteTLV(writer, 71, obj.IssueLevel);
+                        TLVSerializer.WriteTLV(writer, (byte)CardPropertyTag.IssueLevel, obj.IssueLevel);
                     }
                 }
-                TLVSerializer.WriteTLV(writer, 72, obj.Pin);
+                TLVSerializer.WriteTLV(writer, (byte)CardPropertyTag.Pin, obj.Pin);
                 // Convert.ToBoolean sends any non-zero CardPriority as true and zero as false.
-                TLVSerializer.WriteTLV(writer, 73, Convert.ToBoolean(obj.CardPriority));
-                TLVSerializer.WriteTLV(writer, 83, (byte)obj.CardTechnology);
+                TLVSerializer.WriteTLV(writer, (byte)CardPropertyTag.CardPriority, Convert.ToBoolean(obj.CardPriority));
+                TLVSerializer.WriteTLV(writer, (byte)CardPropertyTag.CardTechnology, (byte)obj.CardTechnology);
                 return memoryStream.ToArray();
             }
         }
@@ -289,7 +289,7 @@ namespace JalviTix.Business.SDK.Commands.Implementation
                 foreach (var item in obj)
                 {
                     byte[] userRecord = SerializeUserRecordDevice(item);
-                    TLVSerializer.WriteTLV(writer, 1, userRecord);
+                    TLVSerializer.WriteTLV(writer, (byte)UserRecordDevicePropertyForSyncTag.UserRecord, userRecord);
                 }
                 return memoryStream.ToArray();
             }
@@ -318,32 +318,32 @@ namespace JalviTix.Business.SDK.Commands.Implementation
                     switch (tagname)
                     {
                         case UserRecordDevicePropertyTag.BiometricIndex:
-                            TLVSerializer.WriteTLV(writer, 7, (byte)obj.BiometricIndex);
+                            TLVSerializer.WriteTLV(writer, (byte)UserRecordDevicePropertyTag.BiometricIndex, (byte)obj.BiometricIndex);
                             break;
                         case UserRecordDevicePropertyTag.DuressFinger:
                             byte duressFlag = obj.DuressFinger ? (byte)1 : (byte)0;
-                            TLVSerializer.WriteTLV(writer, 15, duressFlag);
+                            TLVSerializer.WriteTLV(writer, (byte)UserRecordDevicePropertyTag.DuressFinger, duressFlag);
                             break;
                         case UserRecordDevicePropertyTag.SensorType:
-                            TLVSerializer.WriteTLV(writer, 21, (byte)obj.SensorType);
+                            TLVSerializer.WriteTLV(writer, (byte)UserRecordDevicePropertyTag.SensorType, (byte)obj.SensorType);
                             break;
                         case UserRecordDevicePropertyTag.BiometricType:
-                            TLVSerializer.WriteTLV(writer, 17, (byte)obj.BiometricType);
+                            TLVSerializer.WriteTLV(writer, (byte)UserRecordDevicePropertyTag.BiometricType, (byte)obj.BiometricType);
                             break;
                         case UserRecordDevicePropertyTag.BiometricData:
-                            TLVSerializer.WriteTLV(writer, 23, obj.BiometricData);
+                            TLVSerializer.WriteTLV(writer, (byte)UserRecordDevicePropertyTag.BiometricData, obj.BiometricData);
                             break;
                         case UserRecordDevicePropertyTag.Quality:
-                            TLVSerializer.WriteTLV(writer, 40, (byte)obj.Quality);
+                            TLVSerializer.WriteTLV(writer, (byte)UserRecordDevicePropertyTag.Quality, (byte)obj.Quality);
                             break;
                         case UserRecordDevicePropertyTag.TemplateQuality:
-                            TLVSerializer.WriteTLV(writer, 41, (byte)obj.TemplateQuality);
+                            TLVSerializer.WriteTLV(writer, (byte)UserRecordDevicePropertyTag.TemplateQuality, (byte)obj.TemplateQuality);
                             break;
                         case UserRecordDevicePropertyTag.FaceType:
-                            TLVSerializer.WriteTLV(writer, 54, (byte)obj.FaceType);
+                            TLVSerializer.WriteTLV(writer, (byte)UserRecordDevicePropertyTag.FaceType, (byte)obj.FaceType);
                             break;
                         case UserRecordDevicePropertyTag.FaceTemplateVersion:
-                            TLVSerializer.WriteTLV(writer, 74, obj.FaceTemplateVersion);
+                            TLVSerializer.WriteTLV(writer, (byte)UserRecordDevicePropertyTag.FaceTemplateVersion, obj.FaceTemplateVersion);
                             break;                           
                     }
                 }
@@ -361,7 +361,7 @@ namespace JalviTix.Business.SDK.Commands.Implementation
             {
                 if ((UserRecordDevicePropertyTag)Enum.Parse(typeof(UserRecordDevicePropertyTag), UserRecordDevicePropertyTag.GroupId.ToString()) == UserRecordDevicePropertyTag.GroupId)
                 {
-                    TLVSerializer.WriteTLV(writer, 35, groupId);
+                    TLVSerializer.WriteTLV(writer, (byte)UserRecordDevicePropertyTag.GroupId, groupId);
                 }
                 return memoryStream.ToArray();
             }
@@ -399,7 +399,7 @@ namespace JalviTix.Business.SDK.Commands.Implementation
                         switch (tagname)
                         {
                             case UserRecordDevicePropertyTag.FirstName:
-                                TLVSerializer.WriteTLV(writer, 3, obj.FirstName);
+                                TLVSerializer.WriteTLV(writer, (byte)UserRecordDevicePropertyTag.FirstName, obj.FirstName);
                                 break;
                         }
                     }
@@ -426,13 +426,13 @@ namespace JalviTix.Business.SDK.Commands.Implementation
                         switch (tagname)
                         {
                             case UserRecordDevicePropertyTag.FirstName:
-                                TLVSerializer.WriteTLV(writer, 3, obj.FirstName);
+                                TLVSerializer.WriteTLV(writer, (byte)UserRecordDevicePropertyTag.FirstName, obj.FirstName);
                                 break;
                             case UserRecordDevicePropertyTag.StartIndex:
-                                TLVSerializer.WriteTLV(writer, 27, (uint)obj.StartIndex);
+                                TLVSerializer.WriteTLV(writer, (byte)UserRecordDevicePropertyTag.StartIndex, (uint)obj.StartIndex);
                                 break;
                             case UserRecordDevicePropertyTag.EndIndex:
-                                TLVSerializer.WriteTLV(writer, 28, (uint)obj.EndIndex);
+                                TLVSerializer.WriteTLV(writer, (byte)UserRecordDevicePropertyTag.EndIndex, (uint)obj.EndIndex);
                                 break;
                         }
                     }

@@ -24,19 +24,19 @@ namespace JalviTix.Business.SDK.Commands.Implementation
             {
                 if (!String.IsNullOrEmpty(obj.FirmwareVersion))
                 {
-                    TLVSerializer.WriteTLV(writer, 1, obj.FirmwareVersion);
+                    TLVSerializer.WriteTLV(writer, (byte)FirmwareUpgradePropertyTag.FirmwareVersion, obj.FirmwareVersion);
                 }
                 if (!String.IsNullOrEmpty(obj.FirmwareDownloadURL))
                 {
-                    TLVSerializer.WriteTLV(writer, 2, obj.FirmwareDownloadURL);
+                    TLVSerializer.WriteTLV(writer, (byte)FirmwareUpgradePropertyTag.FirmwareDownloadURL, obj.FirmwareDownloadURL);
                 }
                 if (obj.Checksum != null)
                 {
-                    TLVSerializer.WriteTLV(writer, 3, obj.Checksum);
+                    TLVSerializer.WriteTLV(writer, (byte)FirmwareUpgradePropertyTag.Checksum, obj.Checksum);
                 }
                 if (obj.SHAChecksum != null)
                 {
-                    TLVSerializer.WriteTLV(writer, 4, obj.SHAChecksum);
+                    TLVSerializer.WriteTLV(writer, (byte)FirmwareUpgradePropertyTag.SHAChecksum, obj.SHAChecksum);
                 }
                 return memoryStream.ToArray();
             }

@@ -21,11 +21,11 @@ namespace JalviTix.Business.SDK.Commands.Implementation
             using (var memoryStream = new MemoryStream())
             using (var writer = new BinaryWriter(memoryStream))
             {
-                TLVSerializer.WriteTLV(writer, 1, obj.IsSchedule);
+                TLVSerializer.WriteTLV(writer, (byte)FirmwareUpgradeSchedulePropertyTag.IsSchedule, obj.IsSchedule);
                 if (obj.ScheduleDateTime > DateTime.MinValue)
                 {
-                    TLVSerializer.WriteTLV(writer, 2, obj.ScheduleDateTime);
-                    TLVSerializer.WriteTLV(writer, 3, new TimeSpan(obj.ScheduleDateTime.Hour, obj.ScheduleDateTime.Minute, obj.ScheduleDateTime.Second));
+                    TLVSerializer.WriteTLV(writer, (byte)FirmwareUpgradeSchedulePropertyTag.ScheduleDate, obj.ScheduleDateTime);
+                    TLVSerializer.WriteTLV(writer, (byte)FirmwareUpgradeSchedulePropertyTag.ScheduleTime, new TimeSpan(obj.ScheduleDateTime.Hour, obj.ScheduleDateTime.Minute, obj.ScheduleDateTime.Second));
                 }
                 return memoryStream.ToArray();
             }

@@ -18,7 +18,7 @@ namespace JalviTix.Business.SDK.Commands.Implementation
         public List<string> ListOfImageFiles { get; set; }
 
         /// <summary>
-        /// The tags are raw numbers: 1 is the uploaded size, 2 is the free space and 3 is one file
+        /// The tags are ImageFilePropertyTag values: 1 is the uploaded size, 2 is the free space and 3 is one file
         /// name per record. A tag other than these has its length and payload read and discarded.
         /// </summary>
         internal static IImageFileList DeserializeImageFiles(byte[] buffer)
@@ -32,19 +32,19 @@ namespace JalviTix.Business.SDK.Commands.Implementation
                     while (reader.BaseStream.Length != reader.BaseStream.Position)
                     {
                         var tag = TLVSerializer.ReadTag(reader);
-                        if (tag==0x01)
+                        if (tag==(byte)ImageFilePropertyTag.UploadedFileSize)
                         {
                             var payLoadLength = TLVSerializer.ReadPayLoadLength(reader);
                             var payLoad = TLVSerializer.ReadPayLoad(reader, payLoadLength);
                             obj.UploadedFileSize = BitConverter.ToInt32(payLoad, 0);
                         }
-                        if (tag == 0x02)
+                        if (tag == (byte)ImageFilePropertyTag.UploadFreeSpace)
                         {
                             var payLoadLength = TLVSerializer.ReadPayLoadLength(reader);
                             var payLoad = TLVSerializer.ReadPayLoad(reader, payLoadLength);
                             obj.UploadFreeSpace = BitConverter.ToInt32(payLoad, 0);
                         }
-                        if (tag == 0x03)
+                        if (tag == (byte)ImageFilePropertyTag.ListOfImageFiles)
                         {
                             var payLoadLength = TLVSerializer.ReadPayLoadLength(reader);
                             var payLoad = TLVSerializer.ReadPayLoad(reader, payLoadLength);
@@ -53,7 +53,7 @@ namespace JalviTix.Business.SDK.Commands.Implementation
                             // see null rather than an empty list.
                             obj.ListOfImageFiles = imageFiles;
                         }
-                        if (tag != 0x01 && tag != 0x02 && tag != 0x03)
+                        if (tag != (byte)ImageFilePropertyTag.UploadedFileSize && tag != (byte)ImageFilePropertyTag.UploadFreeSpace && tag != (byte)ImageFilePropertyTag.ListOfImageFiles)
                         {
                             TLVSerializer.ReadPayLoad(reader, TLVSerializer.ReadPayLoadLength(reader));
                         }
