@@ -169,7 +169,7 @@ namespace JalviTix.Business.SDK
             Trace.WriteLine(certificateSubjectName);
 
             bool connectedTCP = false;
-            bool connectedSSL0x3060 = false;
+            bool connectedSSL = false;
 
 
             try
@@ -201,7 +201,7 @@ namespace JalviTix.Business.SDK
                             SslProtocols.None, 
                             false);
 
-                        connectedSSL0x3060 = true;
+                        connectedSSL = true;
                         _connectionType = DeviceConnectionType.EthernetSecure;
                     }
                     else
@@ -215,7 +215,7 @@ namespace JalviTix.Business.SDK
                 }
 
 
-                if (connectedTCP && !connectedSSL0x3060)
+                if (connectedTCP && !connectedSSL)
                 {
                     try
                     {
@@ -240,7 +240,7 @@ namespace JalviTix.Business.SDK
                                 SslProtocols.Ssl3, 
                                 false);
 
-                            connectedSSL0x3060 = true;
+                            connectedSSL = true;
                             _connectionType = DeviceConnectionType.EthernetSecure;
                         }
                         else
