@@ -75,7 +75,7 @@ namespace Invixium.Integration
             catch (Exception e)
             {
                 // The log uses the device type name pair.
-                LogProcessor.Log(loggingOracle, LogLevel.ERROR, string.Format(Code.Message.FunctionError__, deviceName, deviceSdkConnection.DeviceTypeName, Code.Message.GetConfigData, $"{deviceSdkConnection.DeviceIpAddress} {deviceSdkConnection.DeviceTypeDetails.Item2} {deviceSdkConnection.DeviceTypeDetails.Item1} {e}"));
+                loggingOracle.Log(LogLevel.ERROR, string.Format(Code.Message.FunctionError__, deviceName, deviceSdkConnection.DeviceTypeName, Code.Message.GetConfigData, $"{deviceSdkConnection.DeviceIpAddress} {deviceSdkConnection.DeviceTypeDetails.Item2} {deviceSdkConnection.DeviceTypeDetails.Item1} {e}"));
             }
             return (new XmlDictionary<object, string>(), new XmlDictionary<object, (string, int)>());
         }
@@ -101,7 +101,7 @@ namespace Invixium.Integration
             }
             catch (Exception e)
             {
-                LogProcessor.Log(logger, LogLevel.ERROR, string.Format(Code.Message.FunctionError__, deviceName, deviceSdkConnection.DeviceTypeName, Code.Message.SetDeviceOffline, e));
+                logger.Log(LogLevel.ERROR, string.Format(Code.Message.FunctionError__, deviceName, deviceSdkConnection.DeviceTypeName, Code.Message.SetDeviceOffline, e));
             }
         }
 
@@ -126,7 +126,7 @@ namespace Invixium.Integration
             }
             catch (Exception e)
             {
-                LogProcessor.Log(logger, LogLevel.ERROR, string.Format(Code.Message.FunctionError__, deviceName, deviceSdkConnection.DeviceTypeName, Code.Message.SetCardMediaMsg, e));
+                logger.Log(LogLevel.ERROR, string.Format(Code.Message.FunctionError__, deviceName, deviceSdkConnection.DeviceTypeName, Code.Message.SetCardMediaMsg, e));
             }
         }
 
@@ -141,7 +141,7 @@ namespace Invixium.Integration
             }
             catch (Exception e)
             {
-                LogProcessor.Log(logger, LogLevel.ERROR, string.Format(Code.Message.FunctionError__, deviceName, deviceSdkConnection.DeviceTypeName, Code.Message.SetTemplate, e));
+                logger.Log(LogLevel.ERROR, string.Format(Code.Message.FunctionError__, deviceName, deviceSdkConnection.DeviceTypeName, Code.Message.SetTemplate, e));
             }
         }
         
@@ -151,7 +151,7 @@ namespace Invixium.Integration
         /// </summary>
         private void UploadMediaFiles(InvixiumBiometricPlugin.Models.InvixiumDeviceSdkConnection deviceSdkConnection, string mediaFolder, string bannerMessage)
         {
-            LogProcessor.Log(logger, LogLevel.DEBUG, $"{deviceName}: Device {deviceSdkConnection.DeviceTypeName} ({deviceSdkConnection.DeviceIpAddress}) media in {mediaFolder} not sent, the SDK has no command for it.");
+            logger.Log(LogLevel.DEBUG, $"{deviceName}: Device {deviceSdkConnection.DeviceTypeName} ({deviceSdkConnection.DeviceIpAddress}) media in {mediaFolder} not sent, the SDK has no command for it.");
         }
 
         /// <summary>
@@ -159,7 +159,7 @@ namespace Invixium.Integration
         /// </summary>
         private bool SendTemplateToDevice(InvixiumBiometricPlugin.Models.InvixiumDeviceSdkConnection deviceSdkConnection, string template)
         {
-            LogProcessor.Log(logger, LogLevel.DEBUG, $"{deviceName}: Device {deviceSdkConnection.DeviceTypeName} ({deviceSdkConnection.DeviceIpAddress}) template not sent, the SDK has no command for it.");
+            logger.Log(LogLevel.DEBUG, $"{deviceName}: Device {deviceSdkConnection.DeviceTypeName} ({deviceSdkConnection.DeviceIpAddress}) template not sent, the SDK has no command for it.");
             return false;
         }
 
@@ -179,7 +179,7 @@ namespace Invixium.Integration
             }
             catch (Exception e)
             {
-                LogProcessor.Log(logger, LogLevel.ERROR, string.Format(Code.Message.FunctionError__, deviceName, deviceSdkConnection.DeviceTypeName, Code.Message.Register, e));
+                logger.Log(LogLevel.ERROR, string.Format(Code.Message.FunctionError__, deviceName, deviceSdkConnection.DeviceTypeName, Code.Message.Register, e));
             }
         }
 
@@ -259,7 +259,7 @@ namespace Invixium.Integration
                         ConfigureOsdpDevice(deviceSdkConnection, deviceConfiguration, controlModule.EncryptionProtocolKey); 
                     }
                     else
-                        LogProcessor.Log(logger, LogLevel.WARNING, Code.Message.ENCRYPTION_MODE_GT_ONE_USING_SAME_KEY + controlModule?.EncryptionMode + Code.Message.PLEASE_REFER_TO_SDK_DOCUMENTATION);
+                        logger.Log(LogLevel.WARNING, Code.Message.ENCRYPTION_MODE_GT_ONE_USING_SAME_KEY + controlModule?.EncryptionMode + Code.Message.PLEASE_REFER_TO_SDK_DOCUMENTATION);
                 }
                 else
                     ConfigureOsdpDevice(deviceSdkConnection, deviceConfiguration, null);
@@ -271,7 +271,7 @@ namespace Invixium.Integration
             }
             catch (Exception e)
             {
-                LogProcessor.Log(logger, LogLevel.ERROR, string.Format(Code.Message.FunctionError__, deviceName, deviceSdkConnection.DeviceTypeName, Code.Message.OperationName, e));
+                logger.Log(LogLevel.ERROR, string.Format(Code.Message.FunctionError__, deviceName, deviceSdkConnection.DeviceTypeName, Code.Message.OperationName, e));
             }
         }
         

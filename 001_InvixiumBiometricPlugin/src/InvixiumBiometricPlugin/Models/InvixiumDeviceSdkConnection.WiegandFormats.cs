@@ -15,7 +15,7 @@ namespace InvixiumBiometricPlugin.Models
     {
         public InputWiegand RetrieveOnlyInputWiegandCardFormats()
         {
-            ConnectionLayerLogger.LogMessage(logger, Logging.LogLevel.DEBUG, string.Format("{0} - {1} - Started...", logBuilder, "RetrieveOnlyInputWiegandCardFormats"));
+            logger.Log(Logging.LogLevel.DEBUG, string.Format("{0} - {1} - Started...", logBuilder, "RetrieveOnlyInputWiegandCardFormats"));
             try
             {
                 // When disconnected, this returns null without logging, so callers cannot tell
@@ -32,18 +32,18 @@ namespace InvixiumBiometricPlugin.Models
             }
             catch (IXMSDKException ex)
             {
-                ConnectionLayerLogger.LogMessage(logger, Logging.LogLevel.ERROR, string.Format("{0} - {1} - IXMSDKException - {2}", logBuilder, "RetrieveOnlyInputWiegandCardFormats", ex));
+                logger.Log(Logging.LogLevel.ERROR, string.Format("{0} - {1} - IXMSDKException - {2}", logBuilder, "RetrieveOnlyInputWiegandCardFormats", ex));
                 return null;
             }
             catch (Exception ex)
             {
-                ConnectionLayerLogger.LogMessage(logger, Logging.LogLevel.ERROR, string.Format("{0} - {1} - Exception - {2}", logBuilder, "RetrieveOnlyInputWiegandCardFormats", ex));
+                logger.Log(Logging.LogLevel.ERROR, string.Format("{0} - {1} - Exception - {2}", logBuilder, "RetrieveOnlyInputWiegandCardFormats", ex));
                 return null;
             }
         }
         public OutputWiegand RetrieveOnlyOutputWiegandCardFormats()
         {
-            ConnectionLayerLogger.LogMessage(logger, Logging.LogLevel.DEBUG, string.Format("{0} - {1} - Started...", logBuilder, "RetrieveOnlyOutputWiegandCardFormats"));
+            logger.Log(Logging.LogLevel.DEBUG, string.Format("{0} - {1} - Started...", logBuilder, "RetrieveOnlyOutputWiegandCardFormats"));
             try
             {
                 // As with input, being disconnected and having no output format both return null.
@@ -55,12 +55,12 @@ namespace InvixiumBiometricPlugin.Models
             }
             catch (IXMSDKException ex)
             {
-                ConnectionLayerLogger.LogMessage(logger, Logging.LogLevel.ERROR, string.Format("{0} - {1} - IXMSDKException - {2}", logBuilder, "RetrieveOnlyOutputWiegandCardFormats", ex));
+                logger.Log(Logging.LogLevel.ERROR, string.Format("{0} - {1} - IXMSDKException - {2}", logBuilder, "RetrieveOnlyOutputWiegandCardFormats", ex));
                 return null;
             }
             catch (Exception ex)
             {
-                ConnectionLayerLogger.LogMessage(logger, Logging.LogLevel.ERROR, string.Format("{0} - {1} - Exception - {2}", logBuilder, "RetrieveOnlyOutputWiegandCardFormats", ex));
+                logger.Log(Logging.LogLevel.ERROR, string.Format("{0} - {1} - Exception - {2}", logBuilder, "RetrieveOnlyOutputWiegandCardFormats", ex));
                 return null;
             }
         }
@@ -71,7 +71,7 @@ namespace InvixiumBiometricPlugin.Models
         /// </summary>
         public bool RestoreOutputWiegandCardFormats()
         {
-            ConnectionLayerLogger.LogMessage(logger, Logging.LogLevel.DEBUG, string.Format("{0} - {1} - Started...", logBuilder, "RestoreOutputWiegandCardFormats"));
+            logger.Log(Logging.LogLevel.DEBUG, string.Format("{0} - {1} - Started...", logBuilder, "RestoreOutputWiegandCardFormats"));
             try
             {
                 if (IsDeviceOnline != true) return false;
@@ -83,14 +83,14 @@ namespace InvixiumBiometricPlugin.Models
             }
             catch (Exception ex)
             {
-                ConnectionLayerLogger.LogMessage(logger, Logging.LogLevel.ERROR, string.Format("{0} - {1} - Exception - {2}", logBuilder, "RestoreOutputWiegandCardFormats", ex));
+                logger.Log(Logging.LogLevel.ERROR, string.Format("{0} - {1} - Exception - {2}", logBuilder, "RestoreOutputWiegandCardFormats", ex));
                 return false;
             }
         }
 
         public bool RestoreInputWiegandCardFormats()
         {
-            ConnectionLayerLogger.LogMessage(logger, Logging.LogLevel.DEBUG, string.Format("{0} - {1} - Started...", logBuilder, "RestoreInputWiegandCardFormats"));
+            logger.Log(Logging.LogLevel.DEBUG, string.Format("{0} - {1} - Started...", logBuilder, "RestoreInputWiegandCardFormats"));
             try
             {
                 if (IsDeviceOnline != true) return false;
@@ -100,12 +100,12 @@ namespace InvixiumBiometricPlugin.Models
             }
             catch (IXMSDKException ex)
             {
-                ConnectionLayerLogger.LogMessage(logger, Logging.LogLevel.ERROR, string.Format("{0} - {1} - IXMSDKException - {2}", logBuilder, "RestoreInputWiegandCardFormats", ex));
+                logger.Log(Logging.LogLevel.ERROR, string.Format("{0} - {1} - IXMSDKException - {2}", logBuilder, "RestoreInputWiegandCardFormats", ex));
                 return false;
             }
             catch (Exception ex)
             {
-                ConnectionLayerLogger.LogMessage(logger, Logging.LogLevel.ERROR, string.Format("{0} - {1} - Exception - {2}", logBuilder, "RestoreInputWiegandCardFormats", ex));
+                logger.Log(Logging.LogLevel.ERROR, string.Format("{0} - {1} - Exception - {2}", logBuilder, "RestoreInputWiegandCardFormats", ex));
                 return false;
             }
         }
@@ -113,7 +113,7 @@ namespace InvixiumBiometricPlugin.Models
         public bool DeleteWiegandValue(string cardName)
         {
             // The log entries in this method use the card name in place of the method name.
-            ConnectionLayerLogger.LogMessage(logger, Logging.LogLevel.DEBUG, string.Format("{0} - {1} - Started {2} ", logBuilder, "DeleteWiegandValue", cardName));
+            logger.Log(Logging.LogLevel.DEBUG, string.Format("{0} - {1} - Started {2} ", logBuilder, "DeleteWiegandValue", cardName));
             try
             {
                 if (IsDeviceOnline != true) return false;
@@ -130,7 +130,7 @@ namespace InvixiumBiometricPlugin.Models
                     if (wiegandValuesList.Count > 0)
                     {
                         var idToBeDeleted = wiegandValuesList.First();
-                        ConnectionLayerLogger.LogMessage(logger, Logging.LogLevel.INFO, string.Format("{0} - {1} - Wiegand card format is going to be deleted from device ({2} - {3} - {4} - {5})", logBuilder, cardName, idToBeDeleted.Id, idToBeDeleted.Name, idToBeDeleted.NoOfBits, idToBeDeleted.WiegandType));
+                        logger.Log(Logging.LogLevel.INFO, string.Format("{0} - {1} - Wiegand card format is going to be deleted from device ({2} - {3} - {4} - {5})", logBuilder, cardName, idToBeDeleted.Id, idToBeDeleted.Name, idToBeDeleted.NoOfBits, idToBeDeleted.WiegandType));
                         // Convert.ToByte throws on a negative Id, and the general catch below
                         // turns that into false.
                         deleteStatus = wiegandConfigurationManager.DeleteWiegandFormat(Convert.ToByte(wiegandValuesList.First().Id));
@@ -140,19 +140,19 @@ namespace InvixiumBiometricPlugin.Models
             }
             catch (IXMSDKException ex)
             {
-                ConnectionLayerLogger.LogMessage(logger, Logging.LogLevel.ERROR, string.Format("{0} - {1} - IXMSDKException - {2}", logBuilder, cardName, ex));
+                logger.Log(Logging.LogLevel.ERROR, string.Format("{0} - {1} - IXMSDKException - {2}", logBuilder, cardName, ex));
                 return false;
             }
             catch (Exception ex)
             {
-                ConnectionLayerLogger.LogMessage(logger, Logging.LogLevel.ERROR, string.Format("{0} - {1} - Exception - {2}", logBuilder, cardName, ex));
+                logger.Log(Logging.LogLevel.ERROR, string.Format("{0} - {1} - Exception - {2}", logBuilder, cardName, ex));
                 return false;
             }
         }
 
         public bool StoreWiegandCardFormats(List<WiegandValues> wiegandValuesList)
         {
-            ConnectionLayerLogger.LogMessage(logger, Logging.LogLevel.DEBUG, string.Format("{0} - {1} - Started...", logBuilder, "StoreWiegandCardFormats"));
+            logger.Log(Logging.LogLevel.DEBUG, string.Format("{0} - {1} - Started...", logBuilder, "StoreWiegandCardFormats"));
             // A null or empty list returns false, so an empty request is not treated as a success.
             if (wiegandValuesList == null || wiegandValuesList.Count < 1) return false;
             bool storedSuccessfullyStatus = true;
@@ -162,7 +162,7 @@ namespace InvixiumBiometricPlugin.Models
                 // from being stored.
                 try
                 {
-                    ConnectionLayerLogger.LogMessage(logger, Logging.LogLevel.INFO, string.Format("{0} - {1} - Wiegand card format is going to be stored in device ({2} - {3} - {4})", logBuilder, "StoreWiegandCardFormats", wiegandValue.Name, wiegandValue.Id, wiegandValue.NoOfBits));
+                    logger.Log(Logging.LogLevel.INFO, string.Format("{0} - {1} - Wiegand card format is going to be stored in device ({2} - {3} - {4})", logBuilder, "StoreWiegandCardFormats", wiegandValue.Name, wiegandValue.Id, wiegandValue.NoOfBits));
                     if (wiegandConfigurationManager == null)
                         wiegandConfigurationManager = new WiegandConfigurationManager(m_connection);
                     // Entries with an Id of zero or less are skipped, yet still count as success,
@@ -173,7 +173,7 @@ namespace InvixiumBiometricPlugin.Models
                 catch (Exception ex)
                 {
                     storedSuccessfullyStatus = false;
-                    ConnectionLayerLogger.LogMessage(logger, Logging.LogLevel.ERROR, string.Format("{0} - {1} - Exception - {2}", logBuilder, "StoreWiegandCardFormats", ex));
+                    logger.Log(Logging.LogLevel.ERROR, string.Format("{0} - {1} - Exception - {2}", logBuilder, "StoreWiegandCardFormats", ex));
                 }
             }
 
@@ -188,7 +188,7 @@ namespace InvixiumBiometricPlugin.Models
         /// </summary>
         public bool AddWeigandCardFormatSupportFromIntegriti(string wiegandName, JalviTix.Business.SDK.Data.WiegandType wiegandType, UInt16 totalBits, byte startPosition, byte endPosition)
         {
-            ConnectionLayerLogger.LogMessage(logger, Logging.LogLevel.DEBUG, string.Format("{0} - {1} - Started...", logBuilder, "AddWeigandCardFormatSupportFromIntegriti"));
+            logger.Log(Logging.LogLevel.DEBUG, string.Format("{0} - {1} - Started...", logBuilder, "AddWeigandCardFormatSupportFromIntegriti"));
             try
             {
                 IWiegand wiegandCard = new InvixiumBiometricPlugin.Models.BiometricsSDK.WiegandValues();
@@ -241,19 +241,19 @@ namespace InvixiumBiometricPlugin.Models
             }
             catch (IXMSDKException ex)
             {
-                ConnectionLayerLogger.LogMessage(logger, Logging.LogLevel.ERROR, string.Format("{0} - {1} - IXMSDKException - {2}", logBuilder, "AddWeigandCardFormatSupportFromIntegriti", ex));
+                logger.Log(Logging.LogLevel.ERROR, string.Format("{0} - {1} - IXMSDKException - {2}", logBuilder, "AddWeigandCardFormatSupportFromIntegriti", ex));
                 return false;
             }
             catch (Exception ex)
             {
-                ConnectionLayerLogger.LogMessage(logger, Logging.LogLevel.ERROR, string.Format("{0} - {1} - Exception - {2}", logBuilder, "AddWeigandCardFormatSupportFromIntegriti", ex));
+                logger.Log(Logging.LogLevel.ERROR, string.Format("{0} - {1} - Exception - {2}", logBuilder, "AddWeigandCardFormatSupportFromIntegriti", ex));
                 return false;
             }
         }
 
         public bool AddWeigandCardFormatSupportFromIntegriti(WiegandValues wiegandValues)
         {
-            ConnectionLayerLogger.LogMessage(logger, Logging.LogLevel.DEBUG, string.Format("{0} - {1} - Started...", logBuilder, "AddWeigandCardFormatSupportFromIntegriti"));
+            logger.Log(Logging.LogLevel.DEBUG, string.Format("{0} - {1} - Started...", logBuilder, "AddWeigandCardFormatSupportFromIntegriti"));
             // No connection check, no null check on the manager and no exception handling here, so
             // any failure reaches the caller, and the method returns true whenever the store call
             // does not throw.
@@ -263,7 +263,7 @@ namespace InvixiumBiometricPlugin.Models
 
         public bool SaveOutputWiegandCardFormat(OutputWiegand wiegandOutput)
         {
-            ConnectionLayerLogger.LogMessage(logger, Logging.LogLevel.DEBUG, string.Format("{0} - {1} - Started...", logBuilder, "SaveOutputWiegandCardFormat"));
+            logger.Log(Logging.LogLevel.DEBUG, string.Format("{0} - {1} - Started...", logBuilder, "SaveOutputWiegandCardFormat"));
             try
             {
                 if (IsDeviceOnline != true) return false;
@@ -273,19 +273,19 @@ namespace InvixiumBiometricPlugin.Models
             }
             catch (IXMSDKException ex)
             {
-                ConnectionLayerLogger.LogMessage(logger, Logging.LogLevel.ERROR, string.Format("{0} - {1} - IXMSDKException - {2}", logBuilder, "SaveOutputWiegandCardFormat", ex));
+                logger.Log(Logging.LogLevel.ERROR, string.Format("{0} - {1} - IXMSDKException - {2}", logBuilder, "SaveOutputWiegandCardFormat", ex));
                 return false;
             }
             catch (Exception ex)
             {
-                ConnectionLayerLogger.LogMessage(logger, Logging.LogLevel.ERROR, string.Format("{0} - {1} - Exception - {2}", logBuilder, "SaveOutputWiegandCardFormat", ex));
+                logger.Log(Logging.LogLevel.ERROR, string.Format("{0} - {1} - Exception - {2}", logBuilder, "SaveOutputWiegandCardFormat", ex));
                 return false;
             }
         }
 
         public bool StoreInputWiegandCardFormat(InputWiegand wiegandInput)
         {
-            ConnectionLayerLogger.LogMessage(logger, Logging.LogLevel.DEBUG, string.Format("{0} - {1} - Started...", logBuilder, "StoreInputWiegandCardFormat"));
+            logger.Log(Logging.LogLevel.DEBUG, string.Format("{0} - {1} - Started...", logBuilder, "StoreInputWiegandCardFormat"));
             try
             {
                 if (IsDeviceOnline != true) return false;
@@ -295,12 +295,12 @@ namespace InvixiumBiometricPlugin.Models
             }
             catch (IXMSDKException ex)
             {
-                ConnectionLayerLogger.LogMessage(logger, Logging.LogLevel.ERROR, string.Format("{0} - {1} - IXMSDKException - {2}", logBuilder, "StoreInputWiegandCardFormat", ex));
+                logger.Log(Logging.LogLevel.ERROR, string.Format("{0} - {1} - IXMSDKException - {2}", logBuilder, "StoreInputWiegandCardFormat", ex));
                 return false;
             }
             catch (Exception ex)
             {
-                ConnectionLayerLogger.LogMessage(logger, Logging.LogLevel.ERROR, string.Format("{0} - {1} - Exception - {2}", logBuilder, "StoreInputWiegandCardFormat", ex));
+                logger.Log(Logging.LogLevel.ERROR, string.Format("{0} - {1} - Exception - {2}", logBuilder, "StoreInputWiegandCardFormat", ex));
                 return false;
             }
         }
