@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using InvixiumBiometricPlugin.Models.BiometricsSDK;
+using IR.Integriti.DbObjects;
 using IR.Util;
 using JalviTix.Business.SDK;
 using Xunit;
@@ -44,6 +45,8 @@ namespace InvixiumBiometricPlugin.Tests
             // Read after the pin code step, on the same connection.
             Assert.Equal(45, read.DisplayTimeout);
             Assert.True(device.CanInsertTemplateOnReader);
+            // The refresh time is stored as a date.
+            Assert.InRange(DateTime.Parse(read.RefreshDeviceDateTimeUpdated), DateTime.Now.AddMinutes(-1), DateTime.Now);
         }
     }
 }

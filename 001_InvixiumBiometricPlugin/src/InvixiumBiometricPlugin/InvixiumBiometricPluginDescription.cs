@@ -43,9 +43,9 @@ namespace InvixiumBiometricPlugin
         }
 
         /// <summary>
-        /// This holds the assembly's file path, not a display label.
+        /// The date and time format of the times the plug-in stores and reads back.
         /// </summary>
-        internal static string PluginLabel = Assembly.GetExecutingAssembly().Location;
+        internal static string PluginLabel = "yyyy-MM-dd HH:mm:ss";
 
         private static IHostInterface _hostInterface;
 

@@ -376,8 +376,7 @@ namespace Invixium.Integration
              logger?.Write(LogLevel.Trace, "Plugin Core: InvixiumPluginCore - SaveDeviceState - Start saving device state.");
 
              var systemData = SerializeHelper.DeserializeItem<InvixiumSystemData>(deviceInfo.SystemData);
-             // Both timestamps are formatted with PluginLabel as the DateTime format string, so
-             // that value decides how they are stored.
+             // Both timestamps are formatted with PluginLabel, the plug-in's date and time format.
              systemData.DeviceData.RefreshDeviceDateTimeUpdated = DateTime.Now.ToString(InvixiumBiometricPluginDescription.PluginLabel);
              systemData.DeviceData.PushDeviceDateTimeUpdated = DateTime.Now.ToString(InvixiumBiometricPluginDescription.PluginLabel);
 
