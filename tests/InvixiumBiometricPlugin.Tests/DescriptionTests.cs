@@ -45,7 +45,8 @@ namespace InvixiumBiometricPlugin.Tests
             // Read after the pin code step, on the same connection.
             Assert.Equal(45, read.DisplayTimeout);
             Assert.True(device.CanInsertTemplateOnReader);
-            // The refresh time is stored as a date.
+            // The reader has finger and face; the refresh time is stored as a date.
+            Assert.Equal(ExternalCredentialType.CardAndPIN, device.ExternalCredentialType);
             Assert.InRange(DateTime.Parse(read.RefreshDeviceDateTimeUpdated), DateTime.Now.AddMinutes(-1), DateTime.Now);
         }
     }

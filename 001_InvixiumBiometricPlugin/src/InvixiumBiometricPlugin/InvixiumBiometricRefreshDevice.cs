@@ -82,8 +82,7 @@ namespace InvixiumBiometricPlugin
                         deviceInfo.DeviceData = DeviceGroupHandlerFactory.CreateHandler(loggingOracle, sdkConnection.DeviceTypeDetails.Item2).ReadSystemInfo(sdkConnection, system);
 
                         UpdateNames(sdkConnection, deviceInfo);
-                        // Permissions are set last, so the Card credential type set there replaces
-                        // the one chosen above.
+                        // Permissions are set last; they leave the credential type chosen above.
                         SetDevicePermissions(sdkConnection, deviceInfo);
                     }
                 }
@@ -143,8 +142,6 @@ namespace InvixiumBiometricPlugin
 
             // set canInsertTemplateOnReader flag
             iExternalDeviceInfo.SetCanInsertTemplateOnReader(true);
-
-            iExternalDeviceInfo.SetExternalCredentialType(ExternalCredentialType.Card);
 
             // A null finger value counts as no finger, which permits template deletion.
             if (!invixiumDeviceSdkConnection.m_HasFinger.GetValueOrDefault())
