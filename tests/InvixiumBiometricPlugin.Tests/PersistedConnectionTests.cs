@@ -62,11 +62,15 @@ namespace InvixiumBiometricPlugin.Tests
         public void AHeartbeatKeepsTheReaderOnline()
         {
             var device = Begin();
+            var other = Begin(serial: "OTHER");
             var seen = StatesOf(device).Count;
+            var seenOther = StatesOf(other).Count;
 
             Heartbeat();
 
             Assert.Equal(new[] { DeviceState.Online }, StatesOf(device).Skip(seen).Select(s => s.State).ToArray());
+            // The heartbeat names the first reader's serial, so it says nothing of the other.
+            Assert.Empty(StatesOf(other).Skip(seenOther));
         }
 
         [Fact]
@@ -207,9 +211,9 @@ namespace InvixiumBiometricPlugin.Tests
 
         /// <summary>The reader as the host holds it (also among its integrated devices), its API assigned and its
         /// persisted connection begun.</summary>
-        private DeviceInfo Begin(string address = "127.0.0.1")
+        private DeviceInfo Begin(string address = "127.0.0.1", string serial = null)
         {
-            var device = ReaderDevice(configure: d => { d.DeviceName = "Reader " + Reader.Port; d.ReaderSerial = Serial; d.IpAddress = address; });
+            var device = ReaderDevice(configure: d => { d.DeviceName = "Reader " + Reader.Port; d.ReaderSerial = serial ?? Serial; d.IpAddress = address; });
             MemoryApiSession.Shared.Save(new IntegratedDevice { ID = device.ID, InstanceID = device.InstanceId, Name = device.Name });
             Description.AssignDeviceIntegritiAPI(device, MemoryApiSession.Shared);
             Description.BeginPersistedConnection(device);

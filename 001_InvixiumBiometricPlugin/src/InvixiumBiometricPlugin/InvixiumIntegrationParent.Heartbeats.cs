@@ -14,8 +14,9 @@ namespace InvixiumBiometricPlugin
     public partial class InvixiumIntegrationParent : IDisposable
     {
         /// <summary>
-        /// Each call takes at most one heartbeat from the queue. The same heartbeat data is then
-        /// applied to every cached device that has a device record and is not in activeDeviceIds.
+        /// Each call takes at most one heartbeat from the queue. Its data is then applied to the
+        /// cached device whose serial it names, or to every cached device when it names none;
+        /// devices without a device record or in activeDeviceIds are skipped.
         /// </summary>
         private void ProcessHeartBeats(object state)
         {
@@ -46,7 +47,8 @@ namespace InvixiumBiometricPlugin
                     {
                         // activeDeviceIds holds the cached IDs that RefreshDeviceIds did not find
                         // in the database, so those devices get no online logging here.
-                        if (activeDeviceIds.ContainsKey(v.Value.device.ID))
+                        // A heartbeat that names its reader's serial is applied to that reader only.
+                        if (activeDeviceIds.ContainsKey(v.Value.device.ID) || heartbeatData?.DeviceStatus?.SerialNumber != null && !MatchesHeartBeat(heartbeatData, v))
                         {
                             continue;
                         }
