@@ -41,6 +41,8 @@ namespace InvixiumBiometricPlugin.Tests
             var ids = connection.DevicePropertyIdentifiers;
             Assert.Equal((Reader.SerialNumber, Reader.Firmware, Reader.Mac, Reader.Port), (ids.ReaderSerial, ids.ReaderFirmware, ids.ReaderMAC, ids.Port));
             Assert.Equal((DeviceGroupCategoryName.Titan.ToString(), DeviceGroupCategoryName.Titan), (ids.ModelFamilyName, connection.DeviceTypeDetails.Item2));
+            // A reader from the factory has SSL authentication off.
+            Assert.False(connection.RetrieveSslAuthenticationStatus());
         }
 
         [Fact]

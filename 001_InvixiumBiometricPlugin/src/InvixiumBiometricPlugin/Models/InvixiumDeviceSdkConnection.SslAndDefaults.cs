@@ -18,9 +18,8 @@ namespace InvixiumBiometricPlugin.Models
     {
 #region NETWORK CONFIGURATION METHODS
         /// <summary>
-        /// Returns true once the SDK call finishes without throwing. The status the SDK reads is
-        /// not passed back, so true means only that the request completed, not that SSL
-        /// authentication is on.
+        /// Returns the SSL authentication status the SDK reads, or false when the device is
+        /// offline or the call fails.
         /// </summary>
         public bool RetrieveSslAuthenticationStatus()
         {
@@ -33,8 +32,7 @@ namespace InvixiumBiometricPlugin.Models
                 // in this region goes through this same instance, which is built on the current
                 // _connection.
                 if (networkConfigurationManager == null) networkConfigurationManager = new NetworkConfigurationManager(m_connection);
-                networkConfigurationManager.RetrieveSslAuthenticationStatus();
-                return true;
+                return networkConfigurationManager.RetrieveSslAuthenticationStatus();
             }
             catch (IXMSDKException ex)
             {
